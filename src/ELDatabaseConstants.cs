@@ -1,0 +1,12 @@
+using Mono.Data.Sqlite;
+ 
+ 
+using UnityEngine;
+
+/// <summary>
+/// Holds no members.
+/// </summary>
+public class ELDatabaseConstants
+{
+
+}

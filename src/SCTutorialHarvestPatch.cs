@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.UI;
+using ColorCode;
+
+	/// <summary>
+	/// Placeholder for the harvest tutorial panel; it only logs and performs no animation.
+	/// </summary>
+	public class SCTutorialHarvestPatch : MonoBehaviour {
+
+	public SCTutorialHarvestPatch()
+	{
+		
+	}
+
+	public SCTutorialHarvestPatch getInstance () {
+		SCTutorialHarvestPatch retObj = this;
+		
+
+		Debug.Log("run Animation here");
+			
+		return retObj;
+	}
+
+	public void changeState(string state)
+	{
+		Debug.Log("Animation here");
+	}
+
+}
