@@ -36,7 +36,7 @@ public class ELArray : ELCollection
         return vector_[pIndex];
     }
 
-    public String getStringValueAtIndex(int index, String aDefVal)
+    public String getStringValueAtIndex(int index, String aDefVal = "")
     {
         ELString aVal = (ELString)getValueAtIndex(index);
         if (aVal != null)

@@ -139,7 +139,7 @@ public class ELMap : ELCollection
 		}
 	}
 	
-	public string getStringValueForKey(string aKey, string aDefVal)
+	public string getStringValueForKey(string aKey, string aDefVal = "")
 	{
 		ELObject _value = getValueForKey(aKey);
 		// Only plain ELString (id 19) matches; an ELPath has id 20 and yields the default.
@@ -152,7 +152,7 @@ public class ELMap : ELCollection
 		return aDefVal;
 	}
 	
-	public bool getBoolValueForKey(string aKey, long aDefVal)
+	public bool getBoolValueForKey(string aKey, long aDefVal = 0)
 	{
 
 		// Any nonzero value is true; a missing key tests aDefVal, so a default of 1 gives true.
@@ -167,7 +167,7 @@ public class ELMap : ELCollection
 		}
 	}
 	
-	public int getIntValueForKey(string aKey, int aDefVal)
+	public int getIntValueForKey(string aKey, int aDefVal = 0)
 	{
 		// Narrowing to int keeps the low 32 bits when unchecked: 4294967297 becomes 1.
 		return (int)getDiscreteValue(aKey, aDefVal);
@@ -189,7 +189,7 @@ public class ELMap : ELCollection
 		return getRealValue(aKey, aDefVal);
 	}
 	
-	public long getLongValueForKey(string aKey, long aDefVal)
+	public long getLongValueForKey(string aKey, long aDefVal = 0)
 	{
 		return getDiscreteValue(aKey, aDefVal);
 	}

@@ -1,8 +1,6 @@
-using UnityEngine.Advertisements;
 
 
 using UnityEngine;
-using UnityEngine.Purchasing;
 
 
 //External Libraries require for In-App functionality.
@@ -191,6 +189,26 @@ public partial class ELInAppCWrapper  : ELInAppCWrapperDelegate
 	public void productPurchasedSuccessfully (string transaction)
 	{
 		didPurchaseProductSuccessfully (transaction);
+	}
+
+	public void productsLoadedSuccessfully ()
+	{
+		didLoadProductsSuccessfully ();
+	}
+
+	public void failedToLoadProducts ()
+	{
+		didLoadProductsFailed ();
+	}
+
+	public void productRestoredSuccessfully (string transaction, bool shouldRemove)
+	{
+		didRestoreProductSuccessfully (transaction, shouldRemove);
+	}
+
+	public void failedToRestoreProduct ()
+	{
+		didRestoreProductFailed ();
 	}
 }
 

@@ -195,7 +195,7 @@ public class ELSqliteDbManager : ELObject
 	/// this manager, the reader, the status, parentObj and anEchoObj. T must therefore have a
 	/// public populate method taking those five arguments.
 	/// </summary>
-	public void execSelectQuery<T>(string pQuery, ELSqliteStatus pSqliteStatus, object parentObj, object anEchoObj)
+	public void execSelectQuery<T>(string pQuery, ELSqliteStatus pSqliteStatus, object parentObj, object anEchoObj = null)
 	where T:class,new()
 	{
 		T temp;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Firebase;
 using Firebase.Analytics;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using VG;
 
 /// <summary>
 /// An offer package: price, discount, start time and expiry, and the item keys with their counts.

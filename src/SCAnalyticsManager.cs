@@ -1,11 +1,9 @@
  
 
 
-using Login;
  
  
 using UnityEngine;
-using UDBL;
 using GameAnalyticsSDK;
 /// <summary>
 /// Routes analytics messages to both GameAnalytics and Unity Analytics.

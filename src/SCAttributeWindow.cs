@@ -1003,7 +1003,7 @@ public class SCAttributeWindow : MonoBehaviour {
 		}
 
 		//this methods adds attribute window sprites to operations requierd for make up of attribute window
-		public void populateUI (Vector3 touchLocation, bool isUIRefreshCall)
+		public void populateUI (Vector3 touchLocation, bool isUIRefreshCall = false)
 		{
 				SCControlLayer.sharedControlLayer (true).showMainHud (false);
 				if (isUIRefreshCall == true) {

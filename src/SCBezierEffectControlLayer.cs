@@ -160,7 +160,7 @@ public class SCBezierEffectControlLayer : SCLayer
         //Reset level only if there is level up
 		level_ = levelTrigger ? user_.getLevel() : level_;
 
-		if ( SCGameState.sharedGameState().getGameMode() != kGameMode.kTrainMode)
+		if ( SCGameState.sharedGameState().getGameMode() != sc_kGameMode.kTrainMode)
 		{
 			levelTrigger = false;
 		}

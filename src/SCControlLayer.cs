@@ -776,7 +776,7 @@ public class SCControlLayer : MonoBehaviour
 	/// <summary>
 	/// Updates the player HUD.
 	/// </summary>
-	public void updatePlayerHud(float dt)
+	public void updatePlayerHud(float dt = 0f)
 	{
 		
 		SCUser playerObj = SCGameState.sharedGameState().getUser();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using VG;
 using System.Collections.Generic;
 
 /// <summary>

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
 using MEC;
-using ConsoliDLL;
 
 /// <summary>
 /// Scroller cell for one custom offer; the buy label is localized on creation.
@@ -62,9 +61,9 @@ public class SCCustomOfferCell : EnhancedScrollerCellView {
 
 		// These three types use their own artwork with the package label; every other type uses
 		// the plain cell with an item icon and count.
-		if( offerModel.getOfferType() == OfferType.OfferTypeSuperCrops 
-			|| offerModel.getOfferType() == OfferType.OfferTypeGold 
-			|| offerModel.getOfferType() == OfferType.OfferTypeWoodPack ) {
+		if( offerModel.getOfferType() == (int)OfferType.OfferTypeSuperCrops 
+			|| offerModel.getOfferType() == (int)OfferType.OfferTypeGold 
+			|| offerModel.getOfferType() == (int)OfferType.OfferTypeWoodPack ) {
 
 			bgSprite_.sprite = SCUtil.LoadSprite(offerModel.getImageName());
 			showImage = false;

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using GridManager;
 
 
 public class SCDailyLoginModel : ELObject

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Runtime.InteropServices;
-using GridManager;
 using System;
 
 public class SCDailyLoginSpin : SCBasePopUp, SCInAppOverlayDelegate,SCCustomOfferDelegate {

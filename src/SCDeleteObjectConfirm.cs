@@ -1,4 +1,3 @@
-using ConsoliDLL;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Kingdoms;
 using UnityEngine;
 
 public class SCHand_TutorialActions : MonoBehaviour

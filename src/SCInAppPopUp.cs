@@ -1,5 +1,4 @@
 using UnityEngine;
-using EnhancedUI;
 using EnhancedUI.EnhancedScroller;
 using UnityEngine.UI;
 /// <summary>

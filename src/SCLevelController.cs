@@ -1,8 +1,5 @@
 using System;
-using Prime31;
 
-using ConsoliSDK;
-using GridManager;
 using UnityEngine;
 
 

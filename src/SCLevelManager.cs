@@ -1,6 +1,4 @@
 using System;
-using GridManager;
-using Prime31;
 using UnityEngine;
 
 /// <summary>
@@ -368,7 +366,7 @@ public class SCLevelManager
 					// Get the count for the next offset now
 					int itemValue = typeMap1.getIntValueForKey(itemKey, -1000);
 	
-					string assetPath = VGLoadUtil.getResourcePath(prod, prod.getResourceCheckPath(kGResourceType.kGResourceTypeBundle));
+					string assetPath = VGLoadUtil.getResourcePath(prod, prod.getResourceCheckPath((int)kGResourceType.kGResourceTypeBundle));
 					
 					// Previous offset request for this item
 					int prevValue = itemValue;
@@ -478,7 +476,7 @@ public class SCLevelManager
 			{
 				int count = itemInfo.getCount();
 		
-				string resourcePath = VGLoadUtil.getResourcePath(gridProd, gridProd.getResourceCheckPath(kGResourceType.kGResourceTypeBundle));
+				string resourcePath = VGLoadUtil.getResourcePath(gridProd, gridProd.getResourceCheckPath((int)kGResourceType.kGResourceTypeBundle));
 		
 				int inCount = count;
 				
@@ -844,7 +842,7 @@ public class SCLevelManager
 			string requiredStr = val.Substring(index);
 			int count = int.Parse(requiredStr);
 			
-			string assetPath = VGLoadUtil.getResourcePath(productInfo, productInfo.getResourceCheckPath(kGResourceType.kGResourceTypeBundle));
+			string assetPath = VGLoadUtil.getResourcePath(productInfo, productInfo.getResourceCheckPath((int)kGResourceType.kGResourceTypeBundle));
 			SCLevelUpCellInfo itemInfo = new SCLevelUpCellInfo(count, productInfo.getName(), assetPath, isNew, key);
 			return itemInfo;
 		}

@@ -1,9 +1,4 @@
 using BitBenderGames;
-using ELGS;
-using ELMORPG;
-using GameDataEditor;
-using GameDataModel.Models;
-using LeanCloud;
 using System;
 using System.Collections;
 using UnityEngine;
@@ -302,7 +297,7 @@ public class SCMainController : MonoBehaviour
             this.selectedObject_.removeBorders();
             this.removeCurrentSelectedObject();
         }
-        SCTrainOrdersManager trainOrdersManager = SCGameState.sharedGameState().getTrainOrdersManager();
+        SCTrainOrderManager trainOrdersManager = SCGameState.sharedGameState().getTrainOrdersManager();
         // Taps are ignored while the tutorial train moves.
         if (trainOrdersManager.isTrainMovingDuringTutorial())
             return;
@@ -1337,7 +1332,7 @@ public class SCMainController : MonoBehaviour
                     if (!popUpManager.canAdd())
                         break;
                     SCQuestsPopUp questPopup = SCQuestsPopUp.getInstance();
-                    popUpManager.addAndShowPopUp((SCPopUpBase) questPopup);
+                    popUpManager.addAndShowPopUp((SCBasePopUp) questPopup);
                     // The refresh waits 0.2 s so the popup has been shown first.
                     LeanTween.delayedCall(0.2f, (System.Action) (() => questPopup.Refresh()));
                     break;
@@ -1355,7 +1350,7 @@ public class SCMainController : MonoBehaviour
                 if (!popUpManager1.canAdd())
                     break;
                 SCOrdersPopup orderPopup = SCOrdersPopup.sharedOrderPopup();
-                popUpManager1.addAndShowPopUp((SCPopUpBase) orderPopup);
+                popUpManager1.addAndShowPopUp((SCBasePopUp) orderPopup);
                 SCGameState.sharedGameState().getTruckOrderManager().updateOrdersBoard();
                 break;
         }
@@ -1600,7 +1595,7 @@ public class SCMainController : MonoBehaviour
         this.dailyLoginBonusRacoonPrefeb.SetActive(false);
     }
 
-    public void addBubbleLabel(string text, Vector2 position, float deltaX, float deltaY, bool isControlLayerPoint = false, Color color = default(Color), bool forceShow = false)
+    public void addBubbleLabel(string text, Vector2 position, float deltaX = 0.0f, float deltaY = 0.0f, bool isControlLayerPoint = false, Color color = default(Color), bool forceShow = false)
     {
         Debug.Log((object) "showing status label");
         // Only one status label shows at a time. Later calls are dropped until the fade-out

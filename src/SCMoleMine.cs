@@ -67,7 +67,7 @@ public class SCMoleMine : MonoBehaviour
     /// The unscheduled MoleMine.
     /// </summary>
     /// <param name="dt">Dt.</param>
-    public void unScheduleMoleMine(float dt)
+    public void unScheduleMoleMine(float dt = 0f)
     {
     }
 

@@ -5,7 +5,6 @@ using LitJson;
 
 using UnityEngine;
 using UnityEngine.UI;
-using ConsoliDLL;
 
 /// <summary>
 /// Mine introduction shown the first time; closing it opens the mine popup.

@@ -74,7 +74,7 @@ public class SCMoleMineManager   {
 		Vector3 positionInMap = modelObject_.getPositionOnGrid();
 		SCUIMoleMine scUIObject  = SCMainController.sharedMainController().sCUIMoleMine;
 		scUIObject.Initialize(modelObject_, new Vector2(positionInMap.x, positionInMap.y), 5041);
-		scUIObject.replaceImagewithCCbi();
+		scUIObject.replaceImagewithCCbi(false);
 	}
 
 	public void setMineOperationDone()
@@ -284,7 +284,7 @@ public class SCMoleMineManager   {
 	public void checkRemainingProcessTime()
 	{
 		// Only acts in offline mode; in other modes this method changes nothing.
-		if(SCGameState.sharedGameState().getGameMode() == kGameMode.kGameModeOffline)
+		if(SCGameState.sharedGameState().getGameMode() == sc_kGameMode.kGameModeOffline)
 		{
 			SCGameState.sharedGameState().stopPosting();
 

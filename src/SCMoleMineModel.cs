@@ -160,13 +160,13 @@ public class SCMoleMineModel : SCObject
         return this.mineState_;
     }
 
-    public GridPoint getLocation()
+    public override GridPoint getLocation()
     {
         // Derived from the fixed layer position below, not from stored data.
         return SCUtil.convertLayerPointToGridPoint((Vector2) this.getPositionOnGrid());
     }
 
-    public GridSize getSize()
+    public override GridSize getSize()
     {
         return new GridSize(3, 3);
     }
@@ -176,7 +176,7 @@ public class SCMoleMineModel : SCObject
         return new Vector3(1790f, 2745f, 0f);
     }
 
-    public VGObject getVGObject()
+    public override VGObject getVGObject()
     {
         return null;
     }

@@ -99,6 +99,13 @@ public class SCNotificationModel : SCSqliteDbObject
 	operationType_ = (sc_kObjectType)getIntVal (aRowResult, 7, 0);
 	isNightTimeIncrement_ = getIntVal (aRowResult, 8, 0);
     }
+
+    /// <summary>
+    /// A notification row has no tables of its own below it, so there is nothing more to query.
+    /// </summary>
+    public override void processQuery (ELSqliteDbManager aDbManager, System.Data.IDataReader aRowResult, ELSqliteStatus pSqliteStatus, object aParentRef, object aCustomObj)
+    {
+    }
 	
 
     #region Getters/Setters

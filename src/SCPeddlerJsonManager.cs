@@ -1,6 +1,5 @@
 using System;
 using System.Runtime;
-using VG;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using LitJson;
-using EnhancedUI;
 using EnhancedUI.EnhancedScroller;
 using UnityEngine.UI;
 

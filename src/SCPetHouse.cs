@@ -29,12 +29,12 @@ public class SCPetHouse : SCHabitant
         return base.populate(aMap);
     }
 
-    public void setOrientation(sc_kObjectOrientation orientation)
+    public override void setOrientation(sc_kObjectOrientation orientation)
     {
         this.orientation_ = orientation;
     }
 
-    public sc_kObjectOrientation getOrientation()
+    public override sc_kObjectOrientation getOrientation()
     {
         return this.orientation_;
     }

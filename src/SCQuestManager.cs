@@ -341,7 +341,7 @@ public class SCQuestManager  {
 		sortQuestVGItems();
 		appendQuestItemsUptoCurrentLevel();
 		
-		if(VGGameConfig.sharedInstance().isAmazonBuild() && SCGameState.sharedGameState().getGameMode() == kGameMode.kGameModeOffline)
+		if(VGGameConfig.sharedInstance().isAmazonBuild() && SCGameState.sharedGameState().getGameMode() == sc_kGameMode.kGameModeOffline)
 		{
 			loadGameCircleAchievement();
 		}

@@ -3,7 +3,6 @@ using System;
 using UnityEngine.SceneManagement;
 
 using UnityEngine;
-using GridManager;
 
 /// <summary>
 /// Gates purchases and crafting on the player's balances and storage. When something is short it

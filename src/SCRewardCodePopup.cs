@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using SCUtils;
 using System.Collections.Generic;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SCConstants;
 
 using UnityEngine.UI;
 

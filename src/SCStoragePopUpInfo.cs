@@ -1,5 +1,4 @@
 using UnityEngine;
-using Prime31;
 
 /// <summary>
 /// Plain data holder that the storage controller fills for the pop-up: capacities, upgrade preview

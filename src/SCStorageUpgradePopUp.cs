@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-using SCConstants;
 
 /// <summary>
 /// Shared pop-up for upgrading the barn or silo and for land expansion. It has at most three

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Prime31;
 
 /// <summary>
 /// Shop for up to four ticket types bought with gems. Slot positions come from the order of the

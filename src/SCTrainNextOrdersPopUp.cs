@@ -357,7 +357,7 @@ public class SCTrainNextOrdersPopUp : SCBasePopUp, IPointerDownHandler
 
         // The speed-up button is shown only in puzzle mode, with the train stationary and a
         // positive price.
-        if (trainMoving || (SCGameState.sharedGameState().getGameMode() != EGameMode.GameMode_Puzzle))
+        if (trainMoving || (SCGameState.sharedGameState().getGameMode() != sc_kGameMode.GameMode_Puzzle))
         {
             flag = false;
         }

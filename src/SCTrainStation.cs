@@ -128,7 +128,7 @@ public class SCTrainStation : MonoBehaviour
 	public	void displayNotificationIcon(bool display)
 	{
 		// The badge is never changed during the tutorial, so it keeps whatever state it had.
-		if(SCGameState.sharedGameState(true).getGameMode() == kGamePlayMode.kGamePlayModeTutorial)
+		if(SCGameState.sharedGameState(true).getGameMode() == sc_kGameMode.kGamePlayModeTutorial)
 		{
 			return;
 		}

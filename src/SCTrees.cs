@@ -1,5 +1,4 @@
 using UnityEngine;
-using VG;
 using Mono.Data.Sqlite;
 
 /// <summary>

@@ -94,7 +94,7 @@ public class SCTruckOrderManager : ELObject
 	/// the key is missing or generation returns null, the key comes back unchanged and the slot
 	/// stays empty. When the key is missing, the board is still refreshed.
 	/// </summary>
-	public string deletePrevAndGenerateNew(string orderKey, SCOrderItemMenuCell orderCell, bool isInstant)
+	public string deletePrevAndGenerateNew(string orderKey, SCOrderItemMenuCell orderCell, bool isInstant = false)
 	{
 		SCOrdersModel scordersModel = (SCOrdersModel)this.ordersMap_.getValueForKey(orderKey);
 		if (scordersModel != null)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ColorCode;
 
 	/// <summary>
 	/// Placeholder for the harvest tutorial panel; it only logs and performs no animation.

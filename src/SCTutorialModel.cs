@@ -1,4 +1,3 @@
-using ColorCode;
 
 public class SCTutorialModel : ELObject
 	{

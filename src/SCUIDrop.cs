@@ -10,7 +10,7 @@ public class SCUIDrop : MonoBehaviour {
 	public SpriteRenderer image;
 
 	public void SetImage(string imagePath) {
-		image.sprite =  SCUtils.SCUtil.LoadSprite(imagePath);
+		image.sprite =  SCUtil.LoadSprite(imagePath);
 	}
 
 

@@ -92,7 +92,7 @@ public class SCUIFeaturedItem : SCUIObject {
 		return null;
 	}
 	
-	public void showNotificationSprite(bool shouldShow, string spriteImagePath)
+	public void showNotificationSprite(bool shouldShow, string spriteImagePath = "awardIcon")
 	{
 		if (shouldShow)
 		{

@@ -1,4 +1,3 @@
-using ELTilingEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;

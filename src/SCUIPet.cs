@@ -6,8 +6,6 @@ using UnityEngine;
 using ExitGames.Client.Photon;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 using System.Linq;
-using IsoEngine;
-using Rmc2;
 /// <summary>
 /// Pet shown on the farm grid near its house; walks paths step by step, picks actions by energy and
 /// the house's action table, and eats from a bowl of that house.

@@ -424,7 +424,7 @@ public class SCUIPetHouse : SCUIObject
 		return transparent == true ? false : true;
 	}
 
-	public void updateBowlForBowlId(bool isVisible, sc_kPetBowl bowl, bool isFoodAvailable)
+	public void updateBowlForBowlId(bool isVisible, sc_kPetBowl bowl, bool isFoodAvailable = false)
 	{
 		petHouseAnimNode_.updateBowlForBowlId(isVisible, bowl, isFoodAvailable);
 	}

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using VG;
 
 /// <summary>
 /// View for one field patch: plants a seed, drives the crop's growth frames on coroutine timers and

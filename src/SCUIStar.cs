@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using SCConstants;
 
 /// <summary>
 /// Plain object, not a MonoBehaviour, that starts a bezier effect and then notifies its controller.

@@ -112,7 +112,7 @@ public class SCUITrain : SCUIObject
     /// Only the on-station branch clears isMovingTowardsStation_, so the next move-completion
     /// callback treats the train as leaving.
     /// </summary>
-    public void setPositionOfTrain(bool onStation, bool centrePos)
+    public void setPositionOfTrain(bool onStation, bool centrePos = false)
     {
         if (onStation)
         {
@@ -537,7 +537,7 @@ public class SCUITrain : SCUIObject
         }
     }
 	
-	public void departTrain(float dt)
+	public void departTrain(float dt = 0f)
 	{
 		trainStoppedOnStation_ = false;
 		

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using VG;
  
 public class SCUpgradeStorageConfirm : SCBasePopUp
 {	

@@ -1,7 +1,6 @@
 using System;
 
 using UnityEngine;
-using ConsoliDLL;
 
 /// <summary>
 /// Player profile held on the client. Most setters raise isUserChanged_ so the profile is sent
@@ -461,7 +460,7 @@ public class SCUser
 
 			// In play mode, a copy-paste action whose "new_userid" is set and differs from this
 			// user id rejects the whole load.
-			if (SCGameState.sharedGameState().getGameMode() == kSCGameMode.kSCGameModePlay)
+			if (SCGameState.sharedGameState().getGameMode() == sc_kGameMode.kSCGameModePlay)
  			{
 				ELArray userActions = (ELArray)userInfoMap.getValueForKey("actions");
 				if ((userActions != null) && (userActions.count() > 0))
@@ -667,7 +666,7 @@ public class SCUser
 			// In play mode the language branch returns early with the result of the language
 			// change. When it is taken, the version, JSON version, invite rewards and tickets
 			// below are not loaded.
-			if (SCGameState.sharedGameState().getGameMode() == kSCGameMode.kSCGameModePlay)
+			if (SCGameState.sharedGameState().getGameMode() == sc_kGameMode.kSCGameModePlay)
  			{
 				kVGLangugaeCode LanguageCodeFromServer = VGUtil.getLanguageCodeFromString(languageCode_);
 				kVGLangugaeCode LangugeCodeSetinGame = VGGameLoader.sharedInstance().getLangugeCodeNum();

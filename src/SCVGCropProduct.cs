@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using LitJson;
 using System.Data;
-using VG;
 
 /// <summary>
 /// Crop meta data: an operation product with one extra column, total_states, appended after the

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using LitJson;
 using System.Data;
-using VG;
 
 /// <summary>
 /// Operation meta data read from one database row; columns are read in the order listed by
@@ -14,6 +13,7 @@ public class SCVGOperationProduct : SCVGStorageOperationProduct
     private int speedup_currency_type_;
     private int speedup_cost_;
     private int output_count_;
+    private int order_reward_xp_;
     
     public SCVGOperationProduct() : base() { }
 

@@ -59,7 +59,7 @@ public class SCVGProduct : VGProduct
         return description_;
     }
 
-    public sc_kObjectType getType()
+    public override sc_kObjectType getType()
     {
         return type_;
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using UnityEngine;
-using MiniJSON;
 
 public class SCVGQuestItem: VGItem
 {

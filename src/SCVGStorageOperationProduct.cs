@@ -106,7 +106,7 @@ public class SCVGStorageOperationProduct : VGProduct
 	/// Resource id 2 maps to a fixed path. Every other id uses the product resource name with the
 	/// version of resource 1.
 	/// </summary>
-	public override string getResourceCheckPath(int aResourceId)
+	public override string getResourceCheckPath(int aResourceId = 1)
 	{
 		if (aResourceId == 2)
 			return ("/2/");

@@ -1,5 +1,4 @@
 using UnityEngine;
-using play.backend;
 
 /// <summary>
 /// Plays one-shot effects on this object's AudioSource and keeps music and ambience on two child

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using UnityEngine.Events;
 

@@ -192,6 +192,14 @@ public class VGObject : ELSqliteDbObject
 	}
 
 	/// <summary>
+	/// The object type of a grid product or grid item; other store objects have none.
+	/// </summary>
+	virtual public sc_kObjectType getType()
+	{
+		return sc_kObjectType.sc_kObjectTypeNone;
+	}
+
+	/// <summary>
 	/// Gets the product.
 	/// </summary>
 	/// <returns>The product.</returns>

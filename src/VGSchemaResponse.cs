@@ -567,7 +567,7 @@ public class SCVGGridItem : VGItem
         return height_;
     }
 
-    public sc_kObjectType getType()
+    public override sc_kObjectType getType()
     {
         return type_;
     }

@@ -1,0 +1,7 @@
+/// <summary>
+/// Told by SCRateUsManager whether the report email was sent.
+/// </summary>
+public interface IMailResponceHandler
+{
+	void onMailResponce(EmailResult result);
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Listener of an SCAlertLayer.
+/// </summary>
+public interface SCAlertLayerDelegate
+{
+}

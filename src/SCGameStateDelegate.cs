@@ -1,0 +1,6 @@
+/// <summary>
+/// Listener passed to SCGameStateHandler when the game state is posted.
+/// </summary>
+public interface SCGameStateDelegate
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Listener set on SCPeddlerSpecialOrderPopUp.
+/// </summary>
+public interface SCSpecialPeddlerDelegate
+{
+}

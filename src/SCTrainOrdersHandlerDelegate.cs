@@ -1,0 +1,6 @@
+/// <summary>
+/// Listener set on SCTrainOrdersHandler.
+/// </summary>
+public interface SCTrainOrdersHandlerDelegate
+{
+}

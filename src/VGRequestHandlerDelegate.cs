@@ -1,0 +1,6 @@
+/// <summary>
+/// Listener of a VGRequestHandler.
+/// </summary>
+public interface VGRequestHandlerDelegate
+{
+}

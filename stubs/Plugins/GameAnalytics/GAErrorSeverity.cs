@@ -1,0 +1,8 @@
+// Stand-in for GameAnalytics' error severity enum.
+namespace GameAnalyticsSDK
+{
+	public enum GAErrorSeverity
+	{
+		Info = 2
+	}
+}

@@ -1,0 +1,27 @@
+// Stand-in for UnityEngine.Collider2D and BoxCollider2D: a box around the object; no physics runs.
+namespace UnityEngine
+{
+	public abstract class Collider2D : Behaviour
+	{
+		public virtual Bounds bounds
+		{
+			get { return new Bounds(transform.position, Vector3.zero); }
+		}
+	}
+
+	public class BoxCollider2D : Collider2D
+	{
+		public Vector2 size { get; set; } = Vector2.one;
+
+		public Vector2 offset { get; set; }
+
+		public override Bounds bounds
+		{
+			get
+			{
+				Vector3 scale = transform.lossyScale;
+				return new Bounds(transform.TransformPoint(offset), new Vector3(Mathf.Abs(size.x * scale.x), Mathf.Abs(size.y * scale.y), 0f));
+			}
+		}
+	}
+}

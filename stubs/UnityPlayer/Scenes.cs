@@ -1,0 +1,94 @@
+// The start's knowledge of the game's three scenes: which root components each holds, and the few scene values
+// (set in Unity's editor) that the code needs. Serialized fields left empty here get the stand-in's blank
+// placeholders (PlayerLoopStandIn.AddSceneComponent).
+using System;
+using UnityEngine;
+
+public static class Scenes
+{
+	public static void Register()
+	{
+		PlayerLoopStandIn.RegisterScene(0, "Splash", BuildSplash);
+		PlayerLoopStandIn.RegisterScene(1, "Loading", BuildLoading);
+		PlayerLoopStandIn.RegisterScene(2, "Game", BuildGame);
+	}
+
+	static T Root<T>() where T : Component
+	{
+		return PlayerLoopStandIn.AddSceneComponent<T>(new GameObject(typeof(T).Name));
+	}
+
+	static void BuildSplash()
+	{
+		GameObject splash = new GameObject("Splash");
+		PlayerLoopStandIn.AddSceneComponent<SplashScreen>(splash);
+		PlayerLoopStandIn.AddSceneComponent<SplashManager_PKE>(splash);
+	}
+
+	static void BuildLoading()
+	{
+		// The language popup starts hidden; LoadingHandler shows it on a first run.
+		GameObject languagePopup = new GameObject("SelectLanguagePopup");
+		languagePopup.SetActive(false);
+		SelectLanguagePopup language = PlayerLoopStandIn.AddSceneComponent<SelectLanguagePopup>(languagePopup);
+		language.languages = new string[] { "English" };
+		language.languageCodes = new string[] { "en" };
+
+		LoadingHandler loading = Root<LoadingHandler>();
+		loading.languageSelectPopup = languagePopup;
+		Root<LoadingCloud_Manager>();
+		Root<Fade>();
+	}
+
+	// The Game scene's roots. Order matters as in a scene file only through Awake, which runs for all of them
+	// after the scene is built.
+	static readonly Type[] GameRoots =
+	{
+		typeof(SCMainController), typeof(SCControlLayer), typeof(SCDownloadHelper), typeof(SCGameStateHandler),
+		typeof(SCPeddlerManager), typeof(SoundManager), typeof(GridManager),
+		typeof(SCAttributeWindow), typeof(SCInformationBox), typeof(SCCropOperationController), typeof(SCTutorialArrow),
+		typeof(SCHand_TutorialActions), typeof(SCTrainStation), typeof(SCUITrain), typeof(SCMoleMine), typeof(SCRacoon),
+		typeof(IronSourceAdHelper), typeof(SCParticlesManager), typeof(SCShopScene), typeof(SCOperationFactory),
+		typeof(InAppPurchaser), typeof(RewardedVideoAdManager), typeof(BezierAnimationHandler), typeof(SCTutorialRacoon),
+		typeof(SCTimerWindow), typeof(SCBezierEffectControlLayer),
+		// Popups that set their shared instance in Awake.
+		typeof(MessageBox), typeof(SCAchievementCompletePopUp), typeof(SCAlertLayer), typeof(SCCustomOfferLayer),
+		typeof(SCCustomOfferPopUp), typeof(SCDailyLoginSpin), typeof(SCDeleteObjectConfirm), typeof(SCEarnCurrencyPopUp),
+		typeof(SCGameQuit), typeof(SCGameStoryPopup), typeof(SCInAppPopUp), typeof(SCItemSaleLayer), typeof(SCLevelUpPopup),
+		typeof(SCMoleMineIntroPopUp), typeof(SCMoleMinePopUp), typeof(SCNotEnoughCurrencyPopUp), typeof(SCOfferPopup),
+		typeof(SCOrdersPopup), typeof(SCPeddlerPopUp), typeof(SCPeddlerSpecialOrderPopUp), typeof(SCQuestsPopUp),
+		typeof(SCRecoverGamePopUp), typeof(SCResourceNeedPopUpLayer), typeof(SCRewardCodePopup), typeof(SCSettingLayer),
+		typeof(SCStorageFullPopUpLayer), typeof(SCStoragePopUp), typeof(SCStorageUpgradePopUp), typeof(SCTicketPopup),
+		typeof(SCTrainCastConfirmPopUp), typeof(SCTrainNextOrdersPopUp), typeof(SCTrainOrdersPopUp), typeof(SCTrainRepairPopUp),
+		typeof(SCTutorialMessageLayer), typeof(SCUpdateGamePopup), typeof(SCUpgradeStorageConfirm), typeof(SCUseLastCrop),
+		typeof(SCVisitorLayer), typeof(SC_CrossPromotionPopup), typeof(SC_EventInAppPopup), typeof(SC_RateUsPopup),
+		typeof(SC_RewardAfterGameUpdate), typeof(SCCustomItemPopUp),
+	};
+
+	static void BuildGame()
+	{
+		// The touch camera comes first: CCLayerPanZoom's Awake reads MobileTouchCamera.Instance.
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		PlayerLoopStandIn.AddSceneComponent<Camera>(camera);
+		PlayerLoopStandIn.AddSceneComponent<BitBenderGames.MobileTouchCamera>(camera);
+		PlayerLoopStandIn.AddSceneComponent<BitBenderGames.FocusCameraOnItem>(camera);
+		PlayerLoopStandIn.AddSceneComponent<BitBenderGames.TouchInputController>(camera);
+		Root<CCLayerPanZoom>();
+
+		foreach (Type type in GameRoots)
+		{
+			PlayerLoopStandIn.AddSceneComponent(new GameObject(type.Name), type);
+		}
+
+		GameObject freeGems = new GameObject("FreeGems_Character");
+		PlayerLoopStandIn.AddSceneComponent<FreeGems>(freeGems);
+		PlayerLoopStandIn.AddSceneComponent<FreeGems_Character>(freeGems);
+
+		// Runtime state that the scene holds empty.
+		SCMainController main = UnityEngine.Object.FindObjectOfType<SCMainController>();
+		main.selectedObject_ = null;
+		main.proposedObject_ = null;
+		main.selectedOperation_ = null;
+	}
+}
