@@ -1,16 +1,12 @@
 /// <summary>
-/// A cell of the farm grid: x and y are the model coordinates.
+/// A cell of the farm grid: x and y are the model coordinates. A value type: fields of this type are usable
+/// without being assigned (SCUIObject.currentLocation_), and nothing compares one with null.
 /// </summary>
-public class GridPoint
+[System.Serializable]
+public struct GridPoint
 {
 	public int x;
 	public int y;
-
-	public GridPoint()
-	{
-		x = 0;
-		y = 0;
-	}
 
 	public GridPoint(int aX, int aY)
 	{

@@ -150,6 +150,14 @@ public class SCObject : ELObject
 
 		clientId_ = aMap.getStringValueForKey(GConstants.kG_KEY_CLIENT_ID, string.Empty);
 		orientation_ = (sc_kObjectOrientation)aMap.getIntValueForKey(GConstants.kG_KEY_ORIENTATION, (int)sc_kObjectOrientation.sc_kObjectOrientationFrontLeft);
+
+		// The product's type tells a featured item's kind (home, orders board, ...); the farm manager sets the
+		// type of the other kinds after populate.
+		VGObject vgObject = getVGObject();
+		if (vgObject != null && vgObject.getType() != sc_kObjectType.sc_kObjectTypeNone)
+		{
+			objectType_ = vgObject.getType();
+		}
 		return true;
 	}
 
