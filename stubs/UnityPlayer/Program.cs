@@ -41,6 +41,10 @@ public static class Program
 			}
 		}
 		Console.WriteLine("scene: " + UnityPlayer.ActiveScene + ", frames run: " + Time.frameCount);
+		if (UnityPlayer.ActiveScene == "Game")
+		{
+			Console.Write("farm loaded: " + UnityPlayer.FarmSummary());
+		}
 		UnityPlayer.Quit();
 		return 0;
 	}

@@ -37,7 +37,9 @@ public static class Scenes
 		LoadingHandler loading = Root<LoadingHandler>();
 		loading.languageSelectPopup = languagePopup;
 		Root<LoadingCloud_Manager>();
-		Root<Fade>();
+		GameObject fade = new GameObject("Fade");
+		PlayerLoopStandIn.AddSceneComponent<UnityEngine.UI.Image>(fade);
+		PlayerLoopStandIn.AddSceneComponent<Fade>(fade);
 	}
 
 	// The Game scene's roots. Order matters as in a scene file only through Awake, which runs for all of them
@@ -45,12 +47,12 @@ public static class Scenes
 	static readonly Type[] GameRoots =
 	{
 		typeof(SCMainController), typeof(SCControlLayer), typeof(SCDownloadHelper), typeof(SCGameStateHandler),
-		typeof(SCPeddlerManager), typeof(SoundManager), typeof(GridManager),
+		typeof(SCPeddlerManager), typeof(GridManager),
 		typeof(SCAttributeWindow), typeof(SCInformationBox), typeof(SCCropOperationController), typeof(SCTutorialArrow),
 		typeof(SCHand_TutorialActions), typeof(SCTrainStation), typeof(SCUITrain), typeof(SCMoleMine), typeof(SCRacoon),
 		typeof(IronSourceAdHelper), typeof(SCParticlesManager), typeof(SCShopScene), typeof(SCOperationFactory),
 		typeof(InAppPurchaser), typeof(RewardedVideoAdManager), typeof(BezierAnimationHandler), typeof(SCTutorialRacoon),
-		typeof(SCTimerWindow), typeof(SCBezierEffectControlLayer),
+		typeof(SCTimerWindow), typeof(SCBezierEffectControlLayer), typeof(SC_MineWorker),
 		// Popups that set their shared instance in Awake.
 		typeof(MessageBox), typeof(SCAchievementCompletePopUp), typeof(SCAlertLayer), typeof(SCCustomOfferLayer),
 		typeof(SCCustomOfferPopUp), typeof(SCDailyLoginSpin), typeof(SCDeleteObjectConfirm), typeof(SCEarnCurrencyPopUp),
@@ -74,14 +76,21 @@ public static class Scenes
 		PlayerLoopStandIn.AddSceneComponent<BitBenderGames.MobileTouchCamera>(camera);
 		PlayerLoopStandIn.AddSceneComponent<BitBenderGames.FocusCameraOnItem>(camera);
 		PlayerLoopStandIn.AddSceneComponent<BitBenderGames.TouchInputController>(camera);
-		Root<CCLayerPanZoom>();
 
 		foreach (Type type in GameRoots)
 		{
 			PlayerLoopStandIn.AddSceneComponent(new GameObject(type.Name), type);
 		}
 
+		// After SCMainController: its Start loads the stores that CCLayerPanZoom's Start reads.
+		Root<CCLayerPanZoom>();
+
+		GameObject sound = new GameObject("SoundManager");
+		PlayerLoopStandIn.AddSceneComponent<AudioSource>(sound);
+		PlayerLoopStandIn.AddSceneComponent<SoundManager>(sound);
+
 		GameObject freeGems = new GameObject("FreeGems_Character");
+		PlayerLoopStandIn.AddSceneComponent<UnityEngine.Rendering.SortingGroup>(freeGems);
 		PlayerLoopStandIn.AddSceneComponent<FreeGems>(freeGems);
 		PlayerLoopStandIn.AddSceneComponent<FreeGems_Character>(freeGems);
 

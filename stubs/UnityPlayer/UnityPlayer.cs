@@ -92,6 +92,36 @@ public static class UnityPlayer
 		}
 	}
 
+	// The farm objects that are on the grid now, by kind, with their model and place.
+	public static SCUIObject[] FarmObjects()
+	{
+		return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(UnityEngine.Object.FindObjectsOfType<SCUIObject>(), o => o.modelObject_ != null));
+	}
+
+	public static string FarmSummary()
+	{
+		System.Text.StringBuilder text = new System.Text.StringBuilder();
+		SCGameState state = SCGameState.sharedGameState();
+		if (state != null && state.getUser() != null)
+		{
+			SCUser user = state.getUser();
+			text.AppendLine("user: level " + user.getLevel() + ", xp " + user.getExperience() + ", coins " + user.getCoins() + ", gems " + user.getBucks());
+		}
+		int borders = 0;
+		foreach (SCUIObject o in FarmObjects())
+		{
+			SCObject model = o.modelObject_;
+			if (model.getObjectType() == sc_kObjectType.sc_kObjectTypeExpansionBorder)
+			{
+				borders++;
+				continue;
+			}
+			text.AppendLine("  " + model.getObjectType() + " " + model.getStoreKey() + " at (" + model.getLocation().x + "," + model.getLocation().y + ")");
+		}
+		text.AppendLine("  and " + borders + " expansion border pieces");
+		return text.ToString();
+	}
+
 	// Ends the run as the device would: the game is paused and told it quits.
 	public static void Quit()
 	{
