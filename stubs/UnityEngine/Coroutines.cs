@@ -1,6 +1,6 @@
 // Stand-in for Unity's coroutine scheduler: runs each coroutine to its first yield at once, then resumes it
 // in the frame loop when what it yielded is over (null: next frame; WaitForSeconds: on scaled Time;
-// WaitForEndOfFrame: at the end of the frame; Coroutine/AsyncOperation: when done; IEnumerator and
+// WaitForEndOfFrame: at the end of the frame; Coroutine/AsyncOperation: when done; WWW: when done, next frame at the earliest; IEnumerator and
 // CustomYieldInstruction (WWW, WaitUntil, ...): run nested).
 using System;
 using System.Collections;
@@ -73,7 +73,7 @@ namespace UnityEngine
 					continue;
 				}
 				object y = top.Current;
-				if (y is IEnumerator && !(y is Coroutine))
+				if (y is IEnumerator && !(y is Coroutine) && !(y is WWW))
 				{
 					co.stack_.Push((IEnumerator)y);
 					continue;
@@ -130,6 +130,11 @@ namespace UnityEngine
 			if (w is AsyncOperation)
 			{
 				return ((AsyncOperation)w).isDone;
+			}
+			// A download is never over within the frame that asked for it.
+			if (w is WWW)
+			{
+				return ((WWW)w).isDone && co.yieldFrame_ < Time.frameCount;
 			}
 			// null or any other value: the next frame.
 			return co.yieldFrame_ < Time.frameCount;

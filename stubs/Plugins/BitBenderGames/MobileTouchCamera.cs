@@ -20,8 +20,11 @@ namespace BitBenderGames
 
 		void Awake()
 		{
-			Instance = this;
 			main = GetComponent<Camera>();
+			// The scene's touch camera sits on the main camera; a placeholder made for a field
+			// (SCAttributeWindow, SCOperation) does not take its place.
+			if (Instance == null || main != null)
+				Instance = this;
 			touchInput = GetComponent<TouchInputController>();
 			if (touchInput == null)
 				touchInput = gameObject.AddComponent<TouchInputController>();

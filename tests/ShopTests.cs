@@ -1,0 +1,64 @@
+using System.IO;
+using System.Linq;
+using BitBenderGames;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class ShopTests
+{
+	// The screen point over the middle of a grid cell, as the drop of a shop drag reads it
+	// (ShopCellItemDrag.OnEndDrag takes one off each axis).
+	static Vector2 screenPointOverCell(int x, int y)
+	{
+		Vector3 world = new Vector3(((x + 0.5f) - (y + 0.5f)) * 64f, -((x + 0.5f) + (y + 0.5f)) * 32f, 0f);
+		return MobileTouchCamera.Instance.main.WorldToScreenPoint(world);
+	}
+
+	// The shop's cell of a product on a tab, or null when the tab does not list it.
+	static SCShopCell openShopCell(kGShopsCategoryType tab, string key)
+	{
+		SCControlLayer.sharedControlLayer().openShop(tab, string.Empty);
+		return SCShopScene.Instance.GetComponentsInChildren<SCShopCell>().FirstOrDefault(c => c.currentItem != null && c.currentItem.getKey() == key);
+	}
+
+	// Presses the cell and drags its picture out onto a cell of the farm, as the player does.
+	static void dragOntoFarm(SCShopCell cell, int x, int y)
+	{
+		cell.gameObject.AddComponent<ShopCellItemSelect>().shopcell = cell;
+		cell.GetComponent<ShopCellItemSelect>().OnPointerDown(new PointerEventData(null));
+		ShopCellItemDrag drag = cell.gameObject.AddComponent<ShopCellItemDrag>();
+		Vector2 over = cell.itemImage.transform.position;
+		drag.OnBeginDrag(new PointerEventData(null) { position = over });
+		drag.OnDrag(new PointerEventData(null) { position = over, delta = new Vector2(10f, 0f) });
+		drag.OnEndDrag(new PointerEventData(null) { position = screenPointOverCell(x, y) });
+		UnityPlayer.RunFrames(45);
+	}
+
+	static ELArray savedGridObjects(string persistent, string kind)
+	{
+		ELMap saved = ELJsonUtil.createELMapFromString(File.ReadAllText(Path.Combine(persistent, "SampleGameState.txt")));
+		return (ELArray)((ELMap)((ELMap)saved.getValueForKey("data")).getValueForKey("grid_objs")).getValueForKey(kind);
+	}
+
+	[Fact]
+	public void BuyADecorationAndPlaceIt()
+	{
+		string persistent = Play.StartGame();
+		SCUser user = SCGameState.sharedGameState().getUser();
+		long coins = user.getCoins();
+		long xp = user.getExperience();
+
+		dragOntoFarm(openShopCell(kGShopsCategoryType.kGDecorationsShop, "1_2_1"), 50, 50);
+
+		Assert.Equal(coins - 20, user.getCoins());
+		Assert.Equal(xp + 1, user.getExperience());
+		SCUIObject placed = SCMainController.sharedMainController().getGridController().getUIObjectAtModelPoint(new GridPoint(50, 50));
+		Assert.IsType<SCUIDecoration>(placed);
+		Assert.Equal("1_2_1", placed.modelObject_.getStoreKey());
+		Assert.Null(SCMainController.sharedMainController().proposedObject_);
+		ELArray decorations = savedGridObjects(persistent, "decorations");
+		Assert.Contains(Enumerable.Range(0, decorations.count()).Select(i => (ELMap)decorations.getValueAtIndex(i)),
+			d => d.getStringValueForKey("meta_id", "") == "1_2_1" && d.getIntValueForKey("pos_x", 0) == 50 && d.getIntValueForKey("pos_y", 0) == 50);
+	}
+}
