@@ -61,4 +61,43 @@ public class ShopTests
 		Assert.Contains(Enumerable.Range(0, decorations.count()).Select(i => (ELMap)decorations.getValueAtIndex(i)),
 			d => d.getStringValueForKey("meta_id", "") == "1_2_1" && d.getIntValueForKey("pos_x", 0) == 50 && d.getIntValueForKey("pos_y", 0) == 50);
 	}
+
+	[Fact]
+	public void BuyATreeAndPlaceIt()
+	{
+		string persistent = Play.StartGame();
+		SCUser user = SCGameState.sharedGameState().getUser();
+		long coins = user.getCoins();
+
+		dragOntoFarm(openShopCell(kGShopsCategoryType.kGTreesShop, "1_5_1"), 52, 50);
+
+		Assert.Equal(coins - 30, user.getCoins());
+		Assert.IsType<SCUITree>(SCMainController.sharedMainController().getGridController().getUIObjectAtModelPoint(new GridPoint(52, 50)));
+		ELArray trees = savedGridObjects(persistent, "trees");
+		Assert.Contains(Enumerable.Range(0, trees.count()).Select(i => (ELMap)trees.getValueAtIndex(i)),
+			t => t.getStringValueForKey("meta_id", "") == "1_5_1" && t.getIntValueForKey("pos_x", 0) == 52);
+	}
+
+	[Fact]
+	public void ShortOfCoinsTheItemIsNotPlaced()
+	{
+		Play.StartGame();
+		SCUser user = SCGameState.sharedGameState().getUser();
+		user.updateCoins(kGArithmaticOperationType.kGArithmaticSubtract, (int)user.getCoins() - 5);
+
+		dragOntoFarm(openShopCell(kGShopsCategoryType.kGDecorationsShop, "1_2_1"), 50, 50);
+
+		Assert.Equal(5, user.getCoins());
+		Assert.Null(SCMainController.sharedMainController().getGridController().getUIObjectAtModelPoint(new GridPoint(50, 50)));
+	}
+
+	[Fact]
+	public void ItemsAboveThePlayersLevelAreNotOffered()
+	{
+		Play.StartGame();
+		SCGameState.sharedGameState().getUser().setLevel(2);
+
+		Assert.NotNull(openShopCell(kGShopsCategoryType.kGDecorationsShop, "1_2_2"));
+		Assert.Null(openShopCell(kGShopsCategoryType.kGDecorationsShop, "1_2_4"));
+	}
 }
