@@ -79,6 +79,22 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void BuyAHenIntoItsCoop()
+	{
+		string persistent = Play.StartGame();
+		SCUser user = SCGameState.sharedGameState().getUser();
+		long coins = user.getCoins();
+		SCHabitant coop = (SCHabitant)SCMainController.sharedMainController().getGridController().getUIObjectAtModelPoint(new GridPoint(30, 40)).getobjectModel();
+
+		dragOntoFarm(openShopCell(kGShopsCategoryType.kGAnimalShop, "1_4_1"), 29, 39);
+
+		Assert.Equal(coins - 10, user.getCoins());
+		Assert.Equal(3, coop.getAnimalCount());
+		ELMap saved = ELJsonUtil.createELMapFromString(File.ReadAllText(Path.Combine(persistent, "SampleGameState.txt")));
+		Assert.Equal(3, ((ELArray)((ELMap)saved.getValueForKey("data")).getValueForKey("animals")).count());
+	}
+
+	[Fact]
 	public void ShortOfCoinsTheItemIsNotPlaced()
 	{
 		Play.StartGame();
