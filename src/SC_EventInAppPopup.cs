@@ -14,7 +14,8 @@ public class SC_EventInAppPopup : SCBasePopUp
 
 	public Text titleLabel;
 
-	public string jsonUrl = "https://cdn.example/unity.assets.bundle/kitchenStationChef/EventBundle/EventBundles.json";
+	// The event feed's address: a scene value.
+	public string jsonUrl;
 
 	bool shouldShowOffer_ = false;
 

@@ -94,6 +94,15 @@ public static class Scenes
 		PlayerLoopStandIn.AddSceneComponent<FreeGems>(freeGems);
 		PlayerLoopStandIn.AddSceneComponent<FreeGems_Character>(freeGems);
 
+		// The event feed's address is a scene value; runs point it at this machine (the setting FARM_EVENT_FEED_URL,
+		// else a file in the persistent folder, absent unless a test writes it).
+		string feed = Environment.GetEnvironmentVariable("FARM_EVENT_FEED_URL");
+		if (string.IsNullOrEmpty(feed))
+		{
+			feed = "file://" + Application.persistentDataPath + "/EventBundles.json";
+		}
+		UnityEngine.Object.FindObjectOfType<SC_EventInAppPopup>().jsonUrl = feed;
+
 		// Runtime state that the scene holds empty.
 		SCMainController main = UnityEngine.Object.FindObjectOfType<SCMainController>();
 		main.selectedObject_ = null;
