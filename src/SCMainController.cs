@@ -1349,7 +1349,7 @@ public class SCMainController : MonoBehaviour
                 SCPopUpManager popUpManager1 = SCGameState.sharedGameState().getPopUpManager();
                 if (!popUpManager1.canAdd())
                     break;
-                SCOrdersPopup orderPopup = SCOrdersPopup.sharedOrderPopup();
+                SCOrdersPopup orderPopup = SCOrdersPopup.sharedOrderPopup(true);
                 popUpManager1.addAndShowPopUp((SCBasePopUp) orderPopup);
                 SCGameState.sharedGameState().getTruckOrderManager().updateOrdersBoard();
                 break;

@@ -23,7 +23,7 @@ public class SCPresetTruckOrdersManager : ELObject
 		string localPath = ELFileUtil.getBundledPathWithFile(subPathOnServer);
 
 		// Read once and cached; a level missing from the file gives no preset orders.
-		string jsonStr = ELFileUtil.getStringFromFile(localPath);
+		string jsonStr = ELFileUtil.getStringFromFile(UnityEngine.Application.dataPath + "/Resources/" + localPath);
 		populatePresetOrdersInfo(jsonStr);
 	}
 

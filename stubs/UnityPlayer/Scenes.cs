@@ -45,12 +45,12 @@ public static class Scenes
 	static readonly Type[] GameRoots =
 	{
 		typeof(SCMainController), typeof(SCControlLayer), typeof(SCDownloadHelper), typeof(SCGameStateHandler),
-		typeof(SCPeddlerManager), typeof(SoundManager), typeof(GridManager),
+		typeof(SCPeddlerManager), typeof(GridManager),
 		typeof(SCAttributeWindow), typeof(SCInformationBox), typeof(SCCropOperationController), typeof(SCTutorialArrow),
 		typeof(SCHand_TutorialActions), typeof(SCTrainStation), typeof(SCUITrain), typeof(SCMoleMine), typeof(SCRacoon),
 		typeof(IronSourceAdHelper), typeof(SCParticlesManager), typeof(SCShopScene), typeof(SCOperationFactory),
 		typeof(InAppPurchaser), typeof(RewardedVideoAdManager), typeof(BezierAnimationHandler), typeof(SCTutorialRacoon),
-		typeof(SCTimerWindow), typeof(SCBezierEffectControlLayer),
+		typeof(SCTimerWindow), typeof(SCBezierEffectControlLayer), typeof(SC_MineWorker),
 		// Popups that set their shared instance in Awake.
 		typeof(MessageBox), typeof(SCAchievementCompletePopUp), typeof(SCAlertLayer), typeof(SCCustomOfferLayer),
 		typeof(SCCustomOfferPopUp), typeof(SCDailyLoginSpin), typeof(SCDeleteObjectConfirm), typeof(SCEarnCurrencyPopUp),
@@ -81,6 +81,10 @@ public static class Scenes
 			PlayerLoopStandIn.AddSceneComponent(new GameObject(type.Name), type);
 		}
 
+		GameObject sound = new GameObject("SoundManager");
+		PlayerLoopStandIn.AddSceneComponent<AudioSource>(sound);
+		PlayerLoopStandIn.AddSceneComponent<SoundManager>(sound);
+
 		GameObject freeGems = new GameObject("FreeGems_Character");
 		PlayerLoopStandIn.AddSceneComponent<FreeGems>(freeGems);
 		PlayerLoopStandIn.AddSceneComponent<FreeGems_Character>(freeGems);
@@ -90,5 +94,27 @@ public static class Scenes
 		main.selectedObject_ = null;
 		main.proposedObject_ = null;
 		main.selectedOperation_ = null;
+
+		BuildOrderCells(UnityEngine.Object.FindObjectOfType<SCOrdersPopup>(), main.ordersBoardPrefab);
+	}
+
+	// The orders popup's six order cells and six item cells, and the orders board prefab's six pages (the most orders
+	// a level has).
+	static void BuildOrderCells(SCOrdersPopup popup, GameObject ordersBoardPrefab)
+	{
+		System.Collections.Generic.List<SCOrderItemMenuCell> cells = new System.Collections.Generic.List<SCOrderItemMenuCell>();
+		System.Collections.Generic.List<SCOrderItem> items = new System.Collections.Generic.List<SCOrderItem>();
+		SpriteRenderer[] pages = new SpriteRenderer[6];
+		for (int i = 0; i < 6; i++)
+		{
+			cells.Add(PlayerLoopStandIn.AddSceneComponent<SCOrderItemMenuCell>(new GameObject("OrderCell" + i)));
+			items.Add(PlayerLoopStandIn.AddSceneComponent<SCOrderItem>(new GameObject("OrderItem" + i)));
+			pages[i] = new GameObject("OrderPage" + i).AddComponent<SpriteRenderer>();
+			pages[i].transform.SetParent(ordersBoardPrefab.transform, false);
+		}
+		const System.Reflection.BindingFlags field = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+		typeof(SCOrdersPopup).GetField("ordersMenuArray", field).SetValue(popup, cells);
+		typeof(SCOrdersPopup).GetField("orderItemsArray", field).SetValue(popup, items);
+		typeof(SCOrdersBoard).GetField("orderPages", field).SetValue(ordersBoardPrefab.GetComponent<SCOrdersBoard>(), pages);
 	}
 }

@@ -1,0 +1,95 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class OrderTests
+{
+	static SCUser User()
+	{
+		return SCGameState.sharedGameState().getUser();
+	}
+
+	static int Stored(string key)
+	{
+		return SCCentralStorageWrapper.sharedStorageWrapper().getCountForKey(key);
+	}
+
+	// Taps the orders board on the farm and selects the order at the given board position, as a tap on its cell does.
+	static SCOrdersPopup OpenOrdersBoard(int position)
+	{
+		SCUIObject board = Object.FindObjectsOfType<SCUIFeaturedItem>().First(o => o.modelObject_ != null && o.getObjectType() == sc_kObjectType.sc_kObjectTypeOrdersBoard);
+		SCMainController.sharedMainController().handelClickOnObjects(board);
+		SCOrdersPopup popup = SCOrdersPopup.sharedOrderPopup();
+		popup.refreshViews(position);
+		return popup;
+	}
+
+	[Fact]
+	public void ShippedOrderIsPaidWhenTheTruckReturns()
+	{
+		string persistent = Play.StartGame();
+		// Level 3 starts with its preset orders: 1 = 2 wheat + 1 egg for 15 coins, 5 XP; 2 = 1 bread.
+		SCTruckOrderManager orders = SCGameState.sharedGameState().getTruckOrderManager();
+		SCOrdersModel order = (SCOrdersModel)orders.getOrdersMap().getValueForKey("1");
+		Assert.Equal(15, order.getCoins());
+		long coins = User().getCoins();
+		long xp = User().getExperience();
+
+		OpenOrdersBoard(1).shipOrderClicked();
+
+		Assert.Equal(8, Stored("3_2_1"));
+		Assert.Equal(1, Stored("3_4_2"));
+		Assert.NotSame(order, orders.getOrdersMap().getValueForKey("1"));
+		Assert.False(SCOrderTruck.sharedInstance().getIsTruckAvailable());
+		Assert.Equal(15, orders.getTruckOrder().getCoins());
+
+		Assert.True(UnityPlayer.RunUntil(() => SCOrderTruck.sharedInstance().getIsTruckAvailable(), 1200), "the truck did not come back");
+		Assert.Equal(coins, User().getCoins());
+		SCOrderTruck.sharedInstance().collectOrderReward();
+		UnityPlayer.RunFrames(60);
+
+		Assert.Equal(coins + 15, User().getCoins());
+		Assert.Equal(xp + 5, User().getExperience());
+		Assert.Equal(0, orders.getTruckOrder().getCoins());
+		ELMap saved = ELJsonUtil.createELMapFromString(File.ReadAllText(Path.Combine(persistent, "SampleGameState.txt")));
+		Assert.Equal(coins + 15, ((ELMap)((ELMap)saved.getValueForKey("data")).getValueForKey("user")).getIntValueForKey("coins", 0));
+	}
+
+	[Fact]
+	public void OrderWithMissingItemsIsNotShipped()
+	{
+		Play.StartGame();
+		SCTruckOrderManager orders = SCGameState.sharedGameState().getTruckOrderManager();
+		SCOrdersModel order = (SCOrdersModel)orders.getOrdersMap().getValueForKey("2");
+		Assert.Equal(0, Stored("3_1_3"));
+
+		OpenOrdersBoard(2).shipOrderClicked();
+
+		Assert.Same(order, orders.getOrdersMap().getValueForKey("2"));
+		Assert.True(SCOrderTruck.sharedInstance().getIsTruckAvailable());
+		Assert.Null(orders.getTruckOrder());
+		Assert.True(Object.FindObjectOfType<SCResourceNeedPopUpLayer>().gameObject.activeInHierarchy);
+	}
+
+	[Fact]
+	public void DeletedOrderWaitsOrIsBoughtNowWithGems()
+	{
+		Play.StartGame();
+		SCTruckOrderManager orders = SCGameState.sharedGameState().getTruckOrderManager();
+		SCOrdersModel order = (SCOrdersModel)orders.getOrdersMap().getValueForKey("2");
+		long gems = User().getBucks();
+
+		SCOrdersPopup popup = OpenOrdersBoard(2);
+		popup.deleteOrderCliked();
+
+		// The replacement waits level 3's Delete_Order_Time (10 s) unless 2 gems (Speedup_cost) bring it now.
+		SCOrdersModel next = (SCOrdersModel)orders.getOrdersMap().getValueForKey("2");
+		Assert.NotSame(order, next);
+		Assert.InRange(next.getOrderRemainingTime(), 9, 10);
+		Assert.Equal(2, next.getSpeedUpCost());
+		popup.speedUpButtonPressed();
+		Assert.False(next.getIsOrderDeleted());
+		Assert.Equal(gems - 2, User().getBucks());
+	}
+}
