@@ -92,4 +92,38 @@ public class OrderTests
 		Assert.False(next.getIsOrderDeleted());
 		Assert.Equal(gems - 2, User().getBucks());
 	}
+
+	[Fact]
+	public void TicketIsBoughtWithGems()
+	{
+		string persistent = Play.StartGame();
+		SCControlLayer.sharedControlLayer().TicketButtonPressed();
+		SCTicketPopup popup = SCTicketPopup.getInstance();
+
+		// 2_11_1 costs 2 gems; the farm has 50 gems and 5 of those tickets.
+		popup.buyTicket1Pressed();
+		UnityPlayer.RunFrames(60);
+
+		Assert.Equal(6, User().getTicketsCountForMetaId("2_11_1"));
+		Assert.Equal(48, User().getBucks());
+		Assert.Equal("6", popup.ticket1Count_.text);
+		ELMap saved = ELJsonUtil.createELMapFromString(File.ReadAllText(Path.Combine(persistent, "SampleGameState.txt")));
+		ELMap user = (ELMap)((ELMap)saved.getValueForKey("data")).getValueForKey("user");
+		Assert.Equal(6, ((ELMap)user.getValueForKey("tickets")).getIntValueForKey("2_11_1", 0));
+		Assert.Equal(48, user.getIntValueForKey("bucks", 0));
+	}
+
+	[Fact]
+	public void TicketIsNotBoughtWithoutEnoughGems()
+	{
+		Play.StartGame();
+		User().updateBucks(kGArithmaticOperationType.kGArithmaticSubtract, 40);
+		SCControlLayer.sharedControlLayer().TicketButtonPressed();
+
+		// 2_11_4 costs 15 gems; 10 are left.
+		SCTicketPopup.getInstance().buyTicket4Pressed();
+
+		Assert.Equal(0, User().getTicketsCountForMetaId("2_11_4"));
+		Assert.Equal(10, User().getBucks());
+	}
 }
