@@ -108,5 +108,27 @@ public static class Scenes
 		main.selectedObject_ = null;
 		main.proposedObject_ = null;
 		main.selectedOperation_ = null;
+
+		BuildOrderCells(UnityEngine.Object.FindObjectOfType<SCOrdersPopup>(), main.ordersBoardPrefab);
+	}
+
+	// The orders popup's six order cells and six item cells, and the orders board prefab's six pages (the most orders
+	// a level has).
+	static void BuildOrderCells(SCOrdersPopup popup, GameObject ordersBoardPrefab)
+	{
+		System.Collections.Generic.List<SCOrderItemMenuCell> cells = new System.Collections.Generic.List<SCOrderItemMenuCell>();
+		System.Collections.Generic.List<SCOrderItem> items = new System.Collections.Generic.List<SCOrderItem>();
+		SpriteRenderer[] pages = new SpriteRenderer[6];
+		for (int i = 0; i < 6; i++)
+		{
+			cells.Add(PlayerLoopStandIn.AddSceneComponent<SCOrderItemMenuCell>(new GameObject("OrderCell" + i)));
+			items.Add(PlayerLoopStandIn.AddSceneComponent<SCOrderItem>(new GameObject("OrderItem" + i)));
+			pages[i] = new GameObject("OrderPage" + i).AddComponent<SpriteRenderer>();
+			pages[i].transform.SetParent(ordersBoardPrefab.transform, false);
+		}
+		const System.Reflection.BindingFlags field = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+		typeof(SCOrdersPopup).GetField("ordersMenuArray", field).SetValue(popup, cells);
+		typeof(SCOrdersPopup).GetField("orderItemsArray", field).SetValue(popup, items);
+		typeof(SCOrdersBoard).GetField("orderPages", field).SetValue(ordersBoardPrefab.GetComponent<SCOrdersBoard>(), pages);
 	}
 }
