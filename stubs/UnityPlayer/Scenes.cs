@@ -50,7 +50,7 @@ public static class Scenes
 		typeof(SCHand_TutorialActions), typeof(SCTrainStation), typeof(SCUITrain), typeof(SCMoleMine), typeof(SCRacoon),
 		typeof(IronSourceAdHelper), typeof(SCParticlesManager), typeof(SCShopScene), typeof(SCOperationFactory),
 		typeof(InAppPurchaser), typeof(RewardedVideoAdManager), typeof(BezierAnimationHandler), typeof(SCTutorialRacoon),
-		typeof(SCTimerWindow), typeof(SCBezierEffectControlLayer),
+		typeof(SCTimerWindow), typeof(SCBezierEffectControlLayer), typeof(SC_MineWorker),
 		// Popups that set their shared instance in Awake.
 		typeof(MessageBox), typeof(SCAchievementCompletePopUp), typeof(SCAlertLayer), typeof(SCCustomOfferLayer),
 		typeof(SCCustomOfferPopUp), typeof(SCDailyLoginSpin), typeof(SCDeleteObjectConfirm), typeof(SCEarnCurrencyPopUp),
@@ -78,7 +78,13 @@ public static class Scenes
 
 		foreach (Type type in GameRoots)
 		{
-			PlayerLoopStandIn.AddSceneComponent(new GameObject(type.Name), type);
+			GameObject root = new GameObject(type.Name);
+			if (type == typeof(SoundManager))
+			{
+				// The scene's SoundManager object carries the AudioSource its effects play through.
+				root.AddComponent<AudioSource>();
+			}
+			PlayerLoopStandIn.AddSceneComponent(root, type);
 		}
 
 		GameObject freeGems = new GameObject("FreeGems_Character");

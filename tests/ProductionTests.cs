@@ -1,0 +1,84 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ProductionTests
+{
+	// Offline, so the HUD's offer-feed download does not go out to the network on every call.
+	static string Start()
+	{
+		PlayerLoopStandIn.InternetReachability = NetworkReachability.NotReachable;
+		return Play.StartGame();
+	}
+
+	static SCUIMaker Maker(string clientId)
+	{
+		return Object.FindObjectsOfType<SCUIMaker>().First(m => m.getobjectModel().getClientId() == clientId);
+	}
+
+	static int Count(string key)
+	{
+		return SCCentralStorageWrapper.sharedStorageWrapper(true).getCountForKey(key);
+	}
+
+	static string Saved(string persistent)
+	{
+		UnityPlayer.RunFrames(45);
+		return File.ReadAllText(Path.Combine(persistent, "SampleGameState.txt"));
+	}
+
+	// The player drags the product's icon from the maker's window and drops it on the maker.
+	static void DropOn(SCUIMaker maker, string productKey)
+	{
+		SCMakerOperation operation = new GameObject(productKey).AddComponent<SCMakerOperation>();
+		operation.setKey(productKey);
+		SCMainController.sharedMainController().selectedObject_ = maker;
+		operation.collidedObject = maker;
+		operation.handleTouchEnd(maker.transform.position);
+	}
+
+	[Fact]
+	public void BakeryTurnsWheatIntoBreadAndTheBreadIsCollected()
+	{
+		string persistent = Start();
+		SCUIMaker bakery = Maker("m1");
+		long xp = SCGameState.sharedGameState().getUser().getExperience();
+
+		DropOn(bakery, "3_1_3");
+
+		Assert.Equal(7, Count("3_2_1"));
+		Assert.Equal("3_1_3", ((SCMakerOperationModel)bakery.getMakerOperations().getValueAtIndex(0)).getMetaId());
+		Assert.Contains("\"meta_id\":\"3_1_3\"", Saved(persistent));
+
+		UnityPlayer.RunFrames(8 * 30);
+		Assert.Equal(0, bakery.getMakerOperations().count());
+		Assert.Equal(1, bakery.getMakerOutPuts().count());
+
+		bakery.handelClickOnObject();
+
+		Assert.Equal(1, Count("3_1_3"));
+		Assert.Equal(0, bakery.getMakerOutPuts().count());
+		Assert.Equal(xp + 3, SCGameState.sharedGameState().getUser().getExperience());
+		Assert.Contains("\"3_1_3\"", Saved(persistent));
+	}
+
+	[Fact]
+	public void NothingStartsWithoutTheInputsOrAFreeSlot()
+	{
+		Start();
+		SCUIMaker bakery = Maker("m1");
+		SCUIMaker mill = Maker("m2");
+
+		SCCentralStorageWrapper.sharedStorageWrapper().consumeItemForKey("3_2_2", 4);
+		DropOn(mill, "3_1_1");
+		Assert.Null(mill.getMakerOperations());
+		Assert.Equal(10, Count("3_2_1"));
+
+		DropOn(bakery, "3_1_3");
+		DropOn(bakery, "3_1_3");
+		DropOn(bakery, "3_1_3");
+		Assert.Equal(2, bakery.getMakerOperations().count());
+		Assert.Equal(4, Count("3_2_1"));
+	}
+}
