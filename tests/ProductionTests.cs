@@ -81,4 +81,22 @@ public class ProductionTests
 		Assert.Equal(2, bakery.getMakerOperations().count());
 		Assert.Equal(4, Count("3_2_1"));
 	}
+
+	[Fact]
+	public void ChickenFeedIsSoldFromTheBarn()
+	{
+		string persistent = Start();
+		SCUIStorage barn = Object.FindObjectsOfType<SCUIStorage>().First(s => s.getobjectModel().getClientId() == "3");
+		long coins = SCGameState.sharedGameState().getUser().getCoins();
+
+		SCMainController.sharedMainController().handelClickOnObjects(barn);
+		Assert.True(SCStoragePopUp.Instance.gameObject.activeInHierarchy);
+		SCItemSaleLayer sale = SCItemSaleLayer.getInstance(SCStoragePopUp.Instance, "3_1_1");
+		sale.increaseItemCountPressed();
+		sale.confirmSalePressed();
+
+		Assert.Equal(2, Count("3_1_1"));
+		Assert.Equal(coins + 4 * 3, SCGameState.sharedGameState().getUser().getCoins());
+		Assert.Contains("\"coins\":" + (coins + 12), Saved(persistent));
+	}
 }
