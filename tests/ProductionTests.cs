@@ -99,4 +99,19 @@ public class ProductionTests
 		Assert.Equal(coins + 4 * 3, SCGameState.sharedGameState().getUser().getCoins());
 		Assert.Contains("\"coins\":" + (coins + 12), Saved(persistent));
 	}
+
+	[Fact]
+	public void TheSaleCountStopsAtWhatTheBarnHolds()
+	{
+		Start();
+		SCItemSaleLayer sale = SCItemSaleLayer.getInstance(SCStoragePopUp.Instance, "3_4_2");
+		UnityEngine.UI.Button more = sale.GetComponentsInChildren<UnityEngine.UI.Button>(true).First(b => b.name == "btnIncreaseCount_");
+		Assert.True(more.interactable);
+
+		sale.increaseItemCountPressed();
+
+		Assert.False(more.interactable);
+		sale.confirmSalePressed();
+		Assert.Equal(0, Count("3_4_2"));
+	}
 }
