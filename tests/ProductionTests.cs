@@ -24,7 +24,8 @@ public class ProductionTests
 
 	static string Saved(string persistent)
 	{
-		UnityPlayer.RunFrames(45);
+		// The game writes its state every second, and at the latest every fourth second without a user change.
+		UnityPlayer.RunFrames(5 * 30);
 		return File.ReadAllText(Path.Combine(persistent, "SampleGameState.txt"));
 	}
 
@@ -113,5 +114,38 @@ public class ProductionTests
 		Assert.False(more.interactable);
 		sale.confirmSalePressed();
 		Assert.Equal(0, Count("3_4_2"));
+	}
+
+	static SCStorage Barn(string persistent)
+	{
+		SCUIStorage barn = Object.FindObjectsOfType<SCUIStorage>().First(s => s.getobjectModel().getClientId() == "3");
+		SCMainController.sharedMainController().handelClickOnObjects(barn);
+		SCStoragePopUp.Instance.upgradeButtonPressed();
+		SCStorageUpgradePopUp.instance.confirmButtonPressed();
+		return (SCStorage)barn.getobjectModel();
+	}
+
+	[Fact]
+	public void BarnIsUpgradedWithItsUpgradeItems()
+	{
+		string persistent = Start();
+
+		SCStorage barn = Barn(persistent);
+
+		Assert.Equal(75, barn.getCurrentCapacity());
+		Assert.Equal(0, Count("3_5_3") + Count("3_5_4") + Count("3_5_5"));
+		Assert.Contains("\"capacity\":75", Saved(persistent));
+	}
+
+	[Fact]
+	public void BarnStaysWithoutItsUpgradeItems()
+	{
+		string persistent = Start();
+		SCCentralStorageWrapper.sharedStorageWrapper().consumeItemForKey("3_5_4", 1);
+
+		SCStorage barn = Barn(persistent);
+
+		Assert.Equal(50, barn.getCurrentCapacity());
+		Assert.Equal(1, Count("3_5_3"));
 	}
 }
