@@ -3,13 +3,18 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class ProductionTests
+public class ProductionTests : System.IDisposable
 {
 	// Offline, so the HUD's offer-feed download does not go out to the network on every call.
 	static string Start()
 	{
 		PlayerLoopStandIn.InternetReachability = NetworkReachability.NotReachable;
 		return Play.StartGame();
+	}
+
+	public void Dispose()
+	{
+		PlayerLoopStandIn.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 	}
 
 	static SCUIMaker Maker(string clientId)
@@ -91,7 +96,7 @@ public class ProductionTests
 		long coins = SCGameState.sharedGameState().getUser().getCoins();
 
 		SCMainController.sharedMainController().handelClickOnObjects(barn);
-		Assert.True(SCStoragePopUp.Instance.gameObject.activeInHierarchy);
+		Assert.True(SCGameState.sharedGameState().getPopUpManager().isShowingPopup());
 		SCItemSaleLayer sale = SCItemSaleLayer.getInstance(SCStoragePopUp.Instance, "3_1_1");
 		sale.increaseItemCountPressed();
 		sale.confirmSalePressed();
