@@ -1,0 +1,156 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ProductionTests : System.IDisposable
+{
+	// Offline, so the HUD's offer-feed download does not go out to the network on every call.
+	static string Start()
+	{
+		PlayerLoopStandIn.InternetReachability = NetworkReachability.NotReachable;
+		return Play.StartGame();
+	}
+
+	public void Dispose()
+	{
+		PlayerLoopStandIn.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+	}
+
+	static SCUIMaker Maker(string clientId)
+	{
+		return Object.FindObjectsOfType<SCUIMaker>().First(m => m.getobjectModel().getClientId() == clientId);
+	}
+
+	static int Count(string key)
+	{
+		return SCCentralStorageWrapper.sharedStorageWrapper(true).getCountForKey(key);
+	}
+
+	static string Saved(string persistent)
+	{
+		// The game writes its state every second, and at the latest every fourth second without a user change.
+		UnityPlayer.RunFrames(5 * 30);
+		return File.ReadAllText(Path.Combine(persistent, "SampleGameState.txt"));
+	}
+
+	// The player drags the product's icon from the maker's window and drops it on the maker.
+	static void DropOn(SCUIMaker maker, string productKey)
+	{
+		SCMakerOperation operation = new GameObject(productKey).AddComponent<SCMakerOperation>();
+		operation.setKey(productKey);
+		SCMainController.sharedMainController().selectedObject_ = maker;
+		operation.collidedObject = maker;
+		operation.handleTouchEnd(maker.transform.position);
+	}
+
+	[Fact]
+	public void BakeryTurnsWheatIntoBreadAndTheBreadIsCollected()
+	{
+		string persistent = Start();
+		SCUIMaker bakery = Maker("m1");
+		long xp = SCGameState.sharedGameState().getUser().getExperience();
+
+		DropOn(bakery, "3_1_3");
+
+		Assert.Equal(7, Count("3_2_1"));
+		Assert.Equal("3_1_3", ((SCMakerOperationModel)bakery.getMakerOperations().getValueAtIndex(0)).getMetaId());
+		Assert.Contains("\"meta_id\":\"3_1_3\"", Saved(persistent));
+
+		UnityPlayer.RunFrames(8 * 30);
+		Assert.Equal(0, bakery.getMakerOperations().count());
+		Assert.Equal(1, bakery.getMakerOutPuts().count());
+
+		bakery.handelClickOnObject();
+
+		Assert.Equal(1, Count("3_1_3"));
+		Assert.Equal(0, bakery.getMakerOutPuts().count());
+		Assert.Equal(xp + 3, SCGameState.sharedGameState().getUser().getExperience());
+		Assert.Contains("\"3_1_3\"", Saved(persistent));
+	}
+
+	[Fact]
+	public void NothingStartsWithoutTheInputsOrAFreeSlot()
+	{
+		Start();
+		SCUIMaker bakery = Maker("m1");
+		SCUIMaker mill = Maker("m2");
+
+		SCCentralStorageWrapper.sharedStorageWrapper().consumeItemForKey("3_2_2", 4);
+		DropOn(mill, "3_1_1");
+		Assert.Null(mill.getMakerOperations());
+		Assert.Equal(10, Count("3_2_1"));
+
+		DropOn(bakery, "3_1_3");
+		DropOn(bakery, "3_1_3");
+		DropOn(bakery, "3_1_3");
+		Assert.Equal(2, bakery.getMakerOperations().count());
+		Assert.Equal(4, Count("3_2_1"));
+	}
+
+	[Fact]
+	public void ChickenFeedIsSoldFromTheBarn()
+	{
+		string persistent = Start();
+		SCUIStorage barn = Object.FindObjectsOfType<SCUIStorage>().First(s => s.getobjectModel().getClientId() == "3");
+		long coins = SCGameState.sharedGameState().getUser().getCoins();
+
+		SCMainController.sharedMainController().handelClickOnObjects(barn);
+		Assert.True(SCGameState.sharedGameState().getPopUpManager().isShowingPopup());
+		SCItemSaleLayer sale = SCItemSaleLayer.getInstance(SCStoragePopUp.Instance, "3_1_1");
+		sale.increaseItemCountPressed();
+		sale.confirmSalePressed();
+
+		Assert.Equal(2, Count("3_1_1"));
+		Assert.Equal(coins + 4 * 3, SCGameState.sharedGameState().getUser().getCoins());
+		Assert.Contains("\"coins\":" + (coins + 12), Saved(persistent));
+	}
+
+	[Fact]
+	public void TheSaleCountStopsAtWhatTheBarnHolds()
+	{
+		Start();
+		SCItemSaleLayer sale = SCItemSaleLayer.getInstance(SCStoragePopUp.Instance, "3_4_2");
+		UnityEngine.UI.Button more = sale.GetComponentsInChildren<UnityEngine.UI.Button>(true).First(b => b.name == "btnIncreaseCount_");
+		Assert.True(more.interactable);
+
+		sale.increaseItemCountPressed();
+
+		Assert.False(more.interactable);
+		sale.confirmSalePressed();
+		Assert.Equal(0, Count("3_4_2"));
+	}
+
+	static SCStorage Barn(string persistent)
+	{
+		SCUIStorage barn = Object.FindObjectsOfType<SCUIStorage>().First(s => s.getobjectModel().getClientId() == "3");
+		SCMainController.sharedMainController().handelClickOnObjects(barn);
+		SCStoragePopUp.Instance.upgradeButtonPressed();
+		SCStorageUpgradePopUp.instance.confirmButtonPressed();
+		return (SCStorage)barn.getobjectModel();
+	}
+
+	[Fact]
+	public void BarnIsUpgradedWithItsUpgradeItems()
+	{
+		string persistent = Start();
+
+		SCStorage barn = Barn(persistent);
+
+		Assert.Equal(75, barn.getCurrentCapacity());
+		Assert.Equal(0, Count("3_5_3") + Count("3_5_4") + Count("3_5_5"));
+		Assert.Contains("\"capacity\":75", Saved(persistent));
+	}
+
+	[Fact]
+	public void BarnStaysWithoutItsUpgradeItems()
+	{
+		string persistent = Start();
+		SCCentralStorageWrapper.sharedStorageWrapper().consumeItemForKey("3_5_4", 1);
+
+		SCStorage barn = Barn(persistent);
+
+		Assert.Equal(50, barn.getCurrentCapacity());
+		Assert.Equal(1, Count("3_5_3"));
+	}
+}
