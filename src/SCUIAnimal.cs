@@ -518,6 +518,7 @@ public class SCUIAnimal : SCUIObject
 			reOrder();
 		}
 		animalAnimationNode = GetComponentInChildren<SCAnimalAnimationUI>();
+		animalAnimationNode.setStoreKey(sCVGAnimalProduct.getKey());
 		switch (getCurrentstate())
 		{
 			case sc_kAnimalState.sc_kAnimalStateIdle:

@@ -1,7 +1,7 @@
 // Stand-in behaviour for Unity's scene data: Unity fills a component's serialized fields from scene and prefab
 // files, which don't exist here. Fill() gives each public or [SerializeField] field that is null a blank placeholder
 // of its declared type: a new child GameObject carrying the component for Component types, a new child GameObject
-// for GameObject (answering GetComponent<T>() by adding a T, as a placeholder prefab does), a new instance for assets (Sprite, Material, ...), [Serializable] classes and UnityEvents, an empty
+// for GameObject (each such GameObject answers GetComponent<T>() by adding a T, as a placeholder prefab does), a new instance for assets (Sprite, Material, ...), [Serializable] classes and UnityEvents, an empty
 // array or list for arrays and List<T>. The placeholders' own fields are filled too, down to a fixed depth.
 // Fields of System types (string, Dictionary, ...) stay null, and fields that are set are left alone.
 using System;
@@ -73,10 +73,7 @@ namespace UnityEngine
 			}
 			if (type == typeof(GameObject))
 			{
-				// It may be a prefab reference: like a placeholder prefab it answers GetComponent<T>() by adding a T.
-				GameObject placeholder = NewChild(name, owner);
-				placeholder.placeholder_ = true;
-				return placeholder;
+				return NewChild(name, owner);
 			}
 			if (typeof(Component).IsAssignableFrom(type))
 			{
@@ -159,6 +156,8 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(name);
 			go.transform.SetParent(owner, false);
+			// Its other components are unknown: like a placeholder prefab it answers GetComponent<T>() by adding a T.
+			go.placeholder_ = true;
 			return go;
 		}
 	}

@@ -2,6 +2,8 @@
 // (set in Unity's editor) that the code needs. Serialized fields left empty here get the stand-in's blank
 // placeholders (PlayerLoopStandIn.AddSceneComponent).
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 public static class Scenes
@@ -45,12 +47,12 @@ public static class Scenes
 	static readonly Type[] GameRoots =
 	{
 		typeof(SCMainController), typeof(SCControlLayer), typeof(SCDownloadHelper), typeof(SCGameStateHandler),
-		typeof(SCPeddlerManager), typeof(SoundManager), typeof(GridManager),
+		typeof(SCPeddlerManager), typeof(GridManager),
 		typeof(SCAttributeWindow), typeof(SCInformationBox), typeof(SCCropOperationController), typeof(SCTutorialArrow),
 		typeof(SCHand_TutorialActions), typeof(SCTrainStation), typeof(SCUITrain), typeof(SCMoleMine), typeof(SCRacoon),
 		typeof(IronSourceAdHelper), typeof(SCParticlesManager), typeof(SCShopScene), typeof(SCOperationFactory),
 		typeof(InAppPurchaser), typeof(RewardedVideoAdManager), typeof(BezierAnimationHandler), typeof(SCTutorialRacoon),
-		typeof(SCTimerWindow), typeof(SCBezierEffectControlLayer),
+		typeof(SCTimerWindow), typeof(SCBezierEffectControlLayer), typeof(SC_MineWorker),
 		// Popups that set their shared instance in Awake.
 		typeof(MessageBox), typeof(SCAchievementCompletePopUp), typeof(SCAlertLayer), typeof(SCCustomOfferLayer),
 		typeof(SCCustomOfferPopUp), typeof(SCDailyLoginSpin), typeof(SCDeleteObjectConfirm), typeof(SCEarnCurrencyPopUp),
@@ -81,6 +83,10 @@ public static class Scenes
 			PlayerLoopStandIn.AddSceneComponent(new GameObject(type.Name), type);
 		}
 
+		GameObject sound = new GameObject("SoundManager");
+		PlayerLoopStandIn.AddSceneComponent<AudioSource>(sound);
+		PlayerLoopStandIn.AddSceneComponent<SoundManager>(sound);
+
 		GameObject freeGems = new GameObject("FreeGems_Character");
 		PlayerLoopStandIn.AddSceneComponent<FreeGems>(freeGems);
 		PlayerLoopStandIn.AddSceneComponent<FreeGems_Character>(freeGems);
@@ -90,5 +96,74 @@ public static class Scenes
 		main.selectedObject_ = null;
 		main.proposedObject_ = null;
 		main.selectedOperation_ = null;
+
+		SCAttributeWindow window = GameObject.Find("SCAttributeWindow").GetComponent<SCAttributeWindow>();
+		UseSceneObject(window);
+		UseSceneObject(camera.GetComponent<BitBenderGames.MobileTouchCamera>());
+		UseSceneObject(camera.GetComponent<BitBenderGames.TouchInputController>());
+		UseSceneObject(camera.GetComponent<BitBenderGames.FocusCameraOnItem>());
+		BuildAttributeWindowCells(window, GameObject.Find("SCOperationFactory").GetComponent<SCOperationFactory>());
+	}
+
+	// The scene holds one of these, and every field of its type in the scene names it: the blank placeholders
+	// made for such fields are taken out before they wake.
+	static void UseSceneObject<T>(T sceneObject) where T : Component
+	{
+		foreach (MonoBehaviour behaviour in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+		{
+			for (Type t = behaviour.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			{
+				foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					T value = field.FieldType == typeof(T) ? field.GetValue(behaviour) as T : null;
+					if (value != null && value != sceneObject)
+					{
+						value.gameObject.SetActive(false);
+						field.SetValue(behaviour, sceneObject);
+					}
+				}
+			}
+		}
+	}
+
+	// The attribute window as laid out in the scene: its animation, and the honeycomb: combs of five cells, a page toggle per comb (an
+	// image whose first child is the selected mark), and the factory's cells, each on its background cell with an
+	// item image, a lock image and a count label inside a badge.
+	static void BuildAttributeWindowCells(SCAttributeWindow window, SCOperationFactory factory)
+	{
+		// Its opening animation sits on the window's own object.
+		window.gameObject.AddComponent<Animation>();
+		const int combCount = 3;
+		GameObject[] combs = new GameObject[combCount];
+		GameObject[] toggles = new GameObject[combCount];
+		for (int i = 0; i < combCount; i++)
+		{
+			combs[i] = Child("Comb" + i, window.MainComb.transform);
+			toggles[i] = Child("CombToggle" + i, window.transform);
+			toggles[i].AddComponent<UnityEngine.UI.Image>();
+			Child("Selected", toggles[i].transform);
+		}
+		typeof(SCAttributeWindow).GetField("COMBS", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(window, combs);
+		typeof(SCAttributeWindow).GetField("COMBS_TOGGLES", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(window, toggles);
+		factory.BigWindowImages = new List<GameObject>();
+		for (int i = 0; i < combCount * 5; i++)
+		{
+			GameObject background = Child("BGCell" + i, combs[i / 5].transform);
+			GameObject cell = Child("Cell" + i, background.transform);
+			cell.AddComponent<RectTransform>();
+			SCOperationsReff reff = cell.AddComponent<SCOperationsReff>();
+			reff.BGCell = background.AddComponent<UnityEngine.UI.Image>();
+			reff.itemImage = Child("Item", cell.transform).AddComponent<UnityEngine.UI.Image>();
+			reff.LockImage = Child("Lock", cell.transform).AddComponent<UnityEngine.UI.Image>();
+			reff.countLabel = Child("Count", Child("CountBadge", cell.transform).transform).AddComponent<UnityEngine.UI.Text>();
+			factory.BigWindowImages.Add(cell);
+		}
+	}
+
+	static GameObject Child(string name, Transform parent)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent, false);
+		return go;
 	}
 }
