@@ -27,6 +27,8 @@ public class CropTests
 	// touch window's pixel test pick the top-most neighbour.
 	static void Select(SCUIObject obj)
 	{
+		// A tap during the camera's move to the last selection is ignored, so the player waits for it.
+		UnityPlayer.RunUntil(() => !BitBenderGames.FocusCameraOnItem.Instance.isCamTransitioning(), 300);
 		SCMainController main = SCMainController.sharedMainController();
 		obj.setObjectTouchState(sc_kObjectTouchState.sc_kObjectTouchStateShowAttribute);
 		main.selectedObject_ = obj;
@@ -41,15 +43,18 @@ public class CropTests
 			.FirstOrDefault(o => o != null && o.getKey() == key);
 	}
 
-	// Drags the tool from its cell onto grid cell (x, y) and lets go.
-	static void Drag(SCOperation tool, int x, int y)
+	// Drags the tool from its cell over the grid cells given as x, y pairs and lets go.
+	static void Drag(SCOperation tool, params int[] cells)
 	{
 		PointerEventData e = new PointerEventData(null) { position = BitBenderGames.MobileTouchCamera.Instance.main.WorldToScreenPoint(tool.transform.position) };
 		tool.OnPointerDown(e);
 		tool.OnBeginDrag(e);
-		e.position = ScreenPointOf(x, y);
 		e.delta = new Vector2(10f, 10f);
-		tool.OnDrag(e);
+		for (int i = 0; i < cells.Length; i += 2)
+		{
+			e.position = ScreenPointOf(cells[i], cells[i + 1]);
+			tool.OnDrag(e);
+		}
 		tool.OnPointerUp(e);
 		UnityPlayer.RunFrames(2);
 	}
@@ -81,5 +86,68 @@ public class CropTests
 		Assert.True(plot.getHarvestTime() > 0);
 		Assert.Equal(seeds - 1, Count(Wheat));
 		Assert.Contains("\"cid\":\"p3\",\"crop_id\":\"3_2_1\"", Saved(persistent));
+	}
+
+	[Fact]
+	public void HarvestGrownWheatIntoTheSilo()
+	{
+		string persistent = Play.StartGame();
+		SCUIPllowPatch p1 = (SCUIPllowPatch)At(30, 35);
+		int wheat = Count(Wheat);
+		long xp = SCGameState.sharedGameState().getUser().getExperience();
+
+		Select(p1);
+		Drag(Tool(Constants.KEY_COLLECT_ACTION), 30, 35);
+		// The end of the crop's harvest animation (its animation event SCCropCCB.harvestCropComplete).
+		p1.OnApplicationEnd(4);
+		UnityPlayer.RunFrames(2);
+
+		Assert.Equal(wheat + 2, Count(Wheat));
+		Assert.True(SCGameState.sharedGameState().getUser().getExperience() > xp);
+		Assert.Equal(sc_kPatchState.sc_kPatchStateIdle, p1.getCurrentstate());
+		Assert.Matches("\"cid\":\"p1\"[^}]*\"started_at\":0}", Saved(persistent));
+	}
+
+	[Fact]
+	public void WithoutTimeOrSeedsThePlotStaysAsItIs()
+	{
+		Play.StartGame();
+		SCUIPllowPatch p1 = (SCUIPllowPatch)At(30, 35);
+		SCUIPllowPatch p2 = (SCUIPllowPatch)At(32, 35);
+		SCUIPllowPatch p3 = (SCUIPllowPatch)At(34, 35);
+		SCUIPllowPatch p4 = (SCUIPllowPatch)At(36, 35);
+		Select(p3);
+		Drag(Tool(Wheat), 34, 35);
+		long planted = ((SCPllowPatch)p3.modelObject_).getHarvestTime();
+
+		// Not yet grown: the sickle swept on from a grown plot leaves the new crop growing.
+		int wheat = Count(Wheat);
+		Select(p1);
+		Drag(Tool(Constants.KEY_COLLECT_ACTION), 30, 35, 34, 35);
+		Assert.Equal(wheat + 2, Count(Wheat));
+		Assert.Equal(sc_kPatchState.sc_kPatchStateFilled, p3.getCurrentstate());
+		Assert.Equal(planted, ((SCPllowPatch)p3.modelObject_).getHarvestTime());
+
+		SCCentralStorageWrapper storage = SCCentralStorageWrapper.sharedStorageWrapper();
+		// No seed left: the plot stays empty.
+		storage.consumeItemForKey(Wheat, Count(Wheat));
+		Select(p4);
+		Drag(Tool(Wheat), 36, 35);
+		Assert.Equal(sc_kPatchState.sc_kPatchStateIdle, p4.getCurrentstate());
+		Assert.Equal(0L, ((SCPllowPatch)p4.modelObject_).getHarvestTime());
+	}
+
+	[Fact]
+	public void AFullSiloRefusesTheHarvest()
+	{
+		Play.StartGame();
+		SCUIPllowPatch p2 = (SCUIPllowPatch)At(32, 35);
+		SCCentralStorageWrapper storage = SCCentralStorageWrapper.sharedStorageWrapper();
+		storage.checkAndAddItem("3_2_2", SCStorageManager.sharedStorageManager().getAvailableStorageCount() - 1, Vector2.zero, false);
+		int wheat = Count(Wheat);
+		Select(p2);
+		Drag(Tool(Constants.KEY_COLLECT_ACTION), 32, 35);
+		Assert.Equal(wheat, Count(Wheat));
+		Assert.Equal(sc_kPatchState.sc_kPatchStateFilled, p2.getCurrentstate());
 	}
 }
