@@ -150,4 +150,27 @@ public class CropTests
 		Assert.Equal(wheat, Count(Wheat));
 		Assert.Equal(sc_kPatchState.sc_kPatchStateFilled, p2.getCurrentstate());
 	}
+
+	[Fact]
+	public void FeedTheHensAndCollectTheEggs()
+	{
+		string persistent = Play.StartGame();
+		SCUIHabitant coop = (SCUIHabitant)At(30, 40);
+		int feed = Count("3_1_1");
+		int eggs = Count("3_4_2");
+
+		Select(coop);
+		Drag(Tool("3_1_1"), 30, 40, 30, 40);
+		Assert.Equal(feed - 2, Count("3_1_1"));
+
+		// The game reads the device clock (VGGameLoader.getServerTime): the hens' 6 s pass in real time.
+		System.Threading.Thread.Sleep(6500);
+		UnityPlayer.RunFrames(4 * 30);
+		long xp = SCGameState.sharedGameState().getUser().getExperience();
+		Select(coop);
+		Drag(Tool(Constants.KEY_COLLECT_ACTION), 30, 40, 30, 40);
+		Assert.Equal(eggs + 2, Count("3_4_2"));
+		Assert.True(SCGameState.sharedGameState().getUser().getExperience() > xp);
+		Assert.Contains("\"count\":" + (eggs + 2) + ",\"meta_id\":\"3_4_2\"", Saved(persistent));
+	}
 }
