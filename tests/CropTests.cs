@@ -173,4 +173,18 @@ public class CropTests
 		Assert.True(SCGameState.sharedGameState().getUser().getExperience() > xp);
 		Assert.Contains("\"count\":" + (eggs + 2) + ",\"meta_id\":\"3_4_2\"", Saved(persistent));
 	}
+
+	[Fact]
+	public void PickApplesFromTheTree()
+	{
+		string persistent = Play.StartGame();
+		SCUITree tree = (SCUITree)At(39, 35);
+		int apples = Count("3_3_1");
+
+		Select(tree);
+		Drag(Tool(Constants.KEY_COLLECT_ACTION), 39, 35, 39, 35);
+
+		Assert.Equal(apples + 2, Count("3_3_1"));
+		Assert.Contains("\"count\":" + (apples + 2) + ",\"meta_id\":\"3_3_1\"", Saved(persistent));
+	}
 }
