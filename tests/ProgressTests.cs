@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 public class ProgressTests : System.IDisposable
@@ -29,20 +30,54 @@ public class ProgressTests : System.IDisposable
 		return (ELMap)saved.getValueForKey("data");
 	}
 
-	static SCUIPllowPatch Patch(string clientId)
+	static SCUIObject At(int x, int y)
 	{
-		return Object.FindObjectsOfType<SCUIPllowPatch>().First(p => p.modelObject_.getClientId() == clientId);
+		return SCMainController.sharedMainController().getGridController().getUIObjectAtModelPoint(new GridPoint(x, y));
 	}
 
-	// The player drags the sickle from the patch's window over the patch.
-	static void Harvest(string clientId)
+	// The screen point over the middle of grid cell (x, y), as the touch camera sees it.
+	static Vector2 ScreenPointOf(int x, int y)
 	{
-		SCUIPllowPatch patch = Patch(clientId);
-		SCPllowPatchOperation sickle = PlayerLoopStandIn.AddSceneComponent<SCPllowPatchOperation>(new GameObject("sickle"));
-		sickle.setOperationType(sc_kPllowOperationType.sc_Knife);
-		SCMainController.sharedMainController().selectedObject_ = patch;
-		sickle.collidedObject = patch;
-		sickle.handleCollision();
+		float mx = x - 0.5f, my = y - 0.5f;
+		GridManager grid = GridManager.instance;
+		Vector3 world = new Vector3((mx - my) * grid.gridCellWidth / 2f, -(mx + my) * grid.gridCellHeight / 2f, 0f);
+		return BitBenderGames.MobileTouchCamera.Instance.main.WorldToScreenPoint(world);
+	}
+
+	// What a tap on a plot does: select it and open its attribute window (as in CropTests).
+	static void Select(SCUIObject obj)
+	{
+		UnityPlayer.RunUntil(() => !BitBenderGames.FocusCameraOnItem.Instance.isCamTransitioning(), 300);
+		SCMainController main = SCMainController.sharedMainController();
+		obj.setObjectTouchState(sc_kObjectTouchState.sc_kObjectTouchStateShowAttribute);
+		main.selectedObject_ = obj;
+		main.focusCameraOnTarget();
+		main.handelClickOnObjects(obj);
+		UnityPlayer.RunFrames(2);
+	}
+
+	// Drags the tool of the given key from the open attribute window over the plots in the row y = 35 at the given x.
+	static void DragOverPlots(string key, params int[] xs)
+	{
+		SCOperation tool = SCOperationFactory.Instance.BigWindowImages.Where(g => g.activeSelf).Select(g => g.GetComponent<SCOperation>())
+			.First(o => o != null && o.getKey() == key);
+		PointerEventData e = new PointerEventData(null) { position = BitBenderGames.MobileTouchCamera.Instance.main.WorldToScreenPoint(tool.transform.position) };
+		tool.OnPointerDown(e);
+		tool.OnBeginDrag(e);
+		e.delta = new Vector2(10f, 10f);
+		foreach (int x in xs)
+		{
+			e.position = ScreenPointOf(x, 35);
+			tool.OnDrag(e);
+		}
+		tool.OnPointerUp(e);
+		UnityPlayer.RunFrames(2);
+	}
+
+	static void Harvest(params int[] xs)
+	{
+		Select(At(xs[0], 35));
+		DragOverPlots(Constants.KEY_COLLECT_ACTION, xs);
 	}
 
 	// Taps the farm house, which opens the achievements.
@@ -67,8 +102,7 @@ public class ProgressTests : System.IDisposable
 		long xp = User().getExperience();
 
 		// "Wheat Farmer" stage 1: harvest 2 wheat (5 XP, 2 gems); the start farm has two grown wheat fields.
-		Harvest("p1");
-		Harvest("p2");
+		Harvest(30, 32);
 		SCQuestModel quest = SCGameState.sharedGameState().getQuestManager().getModelForKey("2_3_1");
 		Assert.Equal((int)sc_kQuestStatus.sc_kQuestStatusClaimable, quest.getStatus());
 		UnityPlayer.RunFrames(10);
@@ -101,7 +135,7 @@ public class ProgressTests : System.IDisposable
 		long gems = User().getBucks();
 		long xp = User().getExperience();
 
-		Harvest("p1");
+		Harvest(30);
 		SCQuestModel quest = SCGameState.sharedGameState().getQuestManager().getModelForKey("2_3_1");
 		Assert.Equal((int)sc_kQuestStatus.sc_kQuestStatusInProgress, quest.getStatus());
 
@@ -120,8 +154,7 @@ public class ProgressTests : System.IDisposable
 	public void AClaimedRewardIsNotGivenTwiceNorAfterARestart()
 	{
 		string persistent = Start();
-		Harvest("p1");
-		Harvest("p2");
+		Harvest(30, 32);
 		SCAchievementCompletePopUp.instance.Close();
 		UnityPlayer.RunFrames(10);
 		SCQuestsCell cell = Cell(OpenQuests(), "Wheat Farmer");
@@ -139,5 +172,97 @@ public class ProgressTests : System.IDisposable
 		Cell(OpenQuests(), "Wheat Farmer").claimButtonPressed();
 		UnityPlayer.RunFrames(30);
 		Assert.Equal(gems, User().getBucks());
+	}
+
+	// A new game: the saved state of a first start (tests/TutorialGameState.json: level 1, tutorial step 0, six grown
+	// wheat plots at x = 30..40, y = 35, a chicken coop without hens) is in the persistent folder before the boot.
+	static string StartNewGame(string persistent = null)
+	{
+		if (persistent == null)
+		{
+			persistent = Play.NewPersistentFolder();
+			File.Copy(Path.Combine(UnityPlayer.FindAssetsFolder(), "..", "tests", "TutorialGameState.json"), Path.Combine(persistent, "SampleGameState.txt"));
+		}
+		Start(persistent);
+		// The tutorial resumes a second after the farm is loaded, and its step shows two seconds later.
+		UnityPlayer.RunFrames(4 * 30);
+		return persistent;
+	}
+
+	static kTutorialStep Step()
+	{
+		return (kTutorialStep)User().getTutorialStep();
+	}
+
+	static void Next()
+	{
+		UnityPlayer.RunFrames(3 * 30);
+	}
+
+	static readonly int[] Plots = { 30, 32, 34, 36, 38, 40 };
+
+	[Fact]
+	public void TheTutorialAdvancesThroughTheCropStepsAndResumesAfterARestart()
+	{
+		string persistent = StartNewGame();
+		Assert.Equal(kTutorialStep.kTutorialWelcomeNote, Step());
+		Assert.True(SCTutorialMessageLayer.instance.gameObject.activeInHierarchy);
+		SCTutorialMessageLayer.instance.okButtonPressed();
+		Next();
+
+		Assert.Equal(kTutorialStep.kTutorialCropsHarvestingVisual, Step());
+		SCControlLayer.Instance.Tutorial_HarvestCrop.confirmButtonPressed();
+		Next();
+
+		Assert.Equal(kTutorialStep.kTutorialCropsHarvestingAction, Step());
+		Assert.True(SCControlLayer.Instance.Tutorial_Racoon.GetComponentsInChildren<UnityEngine.UI.Text>().Any(t => t.text == "Tutorial crops harvesting action"));
+		Harvest(Plots);
+		Next();
+		// Harvesting also completed the first stage of "Wheat Farmer"; the player closes its popup.
+		SCAchievementCompletePopUp.instance.Close();
+
+		Assert.Equal(kTutorialStep.kTutorialCropsSeedingVisual, Step());
+		SCControlLayer.Instance.Tutorial_CommonPopUp.confirmButtonPressed();
+		Next();
+
+		Assert.Equal(kTutorialStep.kTutorialCropsSeedingAction, Step());
+		Select(At(30, 35));
+		DragOverPlots("3_2_1", Plots);
+		Next();
+		Assert.Equal(12 - 6, SCCentralStorageWrapper.sharedStorageWrapper().getCountForKey("3_2_1"));
+
+		Assert.Equal(kTutorialStep.kTutorialCropsTakeTimeNote, Step());
+		Assert.True(SCTutorialMessageLayer.instance.gameObject.activeInHierarchy);
+		UnityPlayer.RunFrames(5 * 30);
+		UnityPlayer.Quit();
+
+		StartNewGame(persistent);
+		Assert.Equal(kTutorialStep.kTutorialCropsTakeTimeNote, Step());
+		Assert.True(SCGameState.sharedGameState().getTutorialManager().isDone(kTutorialStep.kTutorialCropsSeedingAction));
+		Assert.True(SCTutorialMessageLayer.instance.gameObject.activeInHierarchy);
+		SCTutorialMessageLayer.instance.okButtonPressed();
+		Next();
+		Assert.Equal(kTutorialStep.kTutorialCropsMultiplyVisual, Step());
+	}
+
+	[Fact]
+	public void AnActionStepWaitsUntilItIsDoneItsCountOfTimes()
+	{
+		StartNewGame();
+		SCTutorialMessageLayer.instance.okButtonPressed();
+		Next();
+		SCControlLayer.Instance.Tutorial_HarvestCrop.confirmButtonPressed();
+		Next();
+
+		Harvest(30, 32, 34, 36, 38);
+		Next();
+		Assert.Equal(kTutorialStep.kTutorialCropsHarvestingAction, Step());
+		Assert.Equal(5, User().getTutorialCounter());
+		Assert.True(SCControlLayer.Instance.Tutorial_Racoon.GetComponentsInChildren<UnityEngine.UI.Text>().Any(t => t.text == "Harvest 1 more fields."));
+
+		Harvest(40);
+		Next();
+		Assert.Equal(kTutorialStep.kTutorialCropsSeedingVisual, Step());
+		Assert.Equal(0, User().getTutorialCounter());
 	}
 }
