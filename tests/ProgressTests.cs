@@ -265,4 +265,64 @@ public class ProgressTests : System.IDisposable
 		Assert.Equal(kTutorialStep.kTutorialCropsSeedingVisual, Step());
 		Assert.Equal(0, User().getTutorialCounter());
 	}
+
+	// The player drags the shop's hen onto the coop at (30, 40) (as in ShopTests).
+	static void BuyAHen()
+	{
+		SCControlLayer.sharedControlLayer().openShop(kGShopsCategoryType.kGAnimalShop, string.Empty);
+		SCShopCell cell = SCShopScene.Instance.GetComponentsInChildren<SCShopCell>().First(c => c.currentItem != null && c.currentItem.getKey() == "1_4_1");
+		cell.gameObject.AddComponent<ShopCellItemSelect>().shopcell = cell;
+		cell.GetComponent<ShopCellItemSelect>().OnPointerDown(new PointerEventData(null));
+		ShopCellItemDrag drag = cell.gameObject.AddComponent<ShopCellItemDrag>();
+		Vector2 over = cell.itemImage.transform.position;
+		drag.OnBeginDrag(new PointerEventData(null) { position = over });
+		drag.OnDrag(new PointerEventData(null) { position = over, delta = new Vector2(10f, 0f) });
+		Vector3 world = new Vector3(((29 + 0.5f) - (39 + 0.5f)) * 64f, -((29 + 0.5f) + (39 + 0.5f)) * 32f, 0f);
+		drag.OnEndDrag(new PointerEventData(null) { position = BitBenderGames.MobileTouchCamera.Instance.main.WorldToScreenPoint(world) });
+		UnityPlayer.RunFrames(45);
+	}
+
+	[Fact]
+	public void TheChickenStepsAdvanceOnBuyingAndFeedingHens()
+	{
+		// A new game saved after the crop steps (steps 0 to 7 done, at step 8).
+		string persistent = Play.NewPersistentFolder();
+		string state = File.ReadAllText(Path.Combine(UnityPlayer.FindAssetsFolder(), "..", "tests", "TutorialGameState.json"));
+		state = state.Replace("\"tutorial_step\": 0", "\"tutorial_step\": 8").Replace("\"tutorial_completion_flag\": 0", "\"tutorial_completion_flag\": 255");
+		File.WriteAllText(Path.Combine(persistent, "SampleGameState.txt"), state);
+		StartNewGame(persistent);
+
+		Assert.Equal(kTutorialStep.kTutorialChickenPurchaseVisual, Step());
+		Assert.Contains(SCControlLayer.Instance.Tutorial_BuyChicken.GetComponentsInChildren<UnityEngine.UI.Text>(), t => t.text == "10");
+		SCControlLayer.Instance.Tutorial_BuyChicken.confirmButtonPressed();
+		Next();
+
+		Assert.Equal(kTutorialStep.kTutorialChickenPurchaseAction, Step());
+		BuyAHen();
+		BuyAHen();
+		Assert.Equal(kTutorialStep.kTutorialChickenPurchaseAction, Step());
+		BuyAHen();
+		Next();
+		Assert.Equal(3, ((SCHabitant)At(30, 40).getobjectModel()).getAnimalCount());
+
+		Assert.Equal(kTutorialStep.kTutorialChickenFeedVisual, Step());
+		SCControlLayer.Instance.Tutorial_CommonPopUp.confirmButtonPressed();
+		Next();
+
+		Assert.Equal(kTutorialStep.kTutorialChickenFeedAction, Step());
+		Select(At(30, 40));
+		SCOperation feed = SCOperationFactory.Instance.BigWindowImages.Where(g => g.activeSelf).Select(g => g.GetComponent<SCOperation>()).First(o => o != null && o.getKey() == "3_1_1");
+		PointerEventData e = new PointerEventData(null) { position = BitBenderGames.MobileTouchCamera.Instance.main.WorldToScreenPoint(feed.transform.position) };
+		feed.OnPointerDown(e);
+		feed.OnBeginDrag(e);
+		e.delta = new Vector2(10f, 10f);
+		float mx = 29.5f, my = 39.5f;
+		e.position = BitBenderGames.MobileTouchCamera.Instance.main.WorldToScreenPoint(new Vector3((mx - my) * GridManager.instance.gridCellWidth / 2f, -(mx + my) * GridManager.instance.gridCellHeight / 2f, 0f));
+		feed.OnDrag(e);
+		feed.OnDrag(e);
+		feed.OnPointerUp(e);
+		Next();
+		Assert.Equal(6 - 3, SCCentralStorageWrapper.sharedStorageWrapper().getCountForKey("3_1_1"));
+		Assert.Equal(kTutorialStep.kTutorialSpeedUpEggAction, Step());
+	}
 }
