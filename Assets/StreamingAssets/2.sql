@@ -62,4 +62,32 @@ INSERT INTO store2cat11items (_id,_name,_resource_info,description,probability,g
 INSERT INTO store2cat11items (_id,_name,_resource_info,description,probability,gems_cost) VALUES (3,'Gold Ticket','','Gold Ticket',15,8.0);
 INSERT INTO store2cat11items (_id,_name,_resource_info,description,probability,gems_cost) VALUES (4,'Diamond Ticket','','Diamond Ticket',5,15.0);
 
+-- French (K1): the columns the store queries read with the language suffix; names not translated here stay as in English.
+ALTER TABLE stores ADD COLUMN _name_fr TEXT;
+UPDATE stores SET _name_fr = _name;
+ALTER TABLE store2cats ADD COLUMN _name_fr TEXT;
+UPDATE store2cats SET _name_fr = _name;
+ALTER TABLE store2cat1items ADD COLUMN _name_fr TEXT;
+UPDATE store2cat1items SET _name_fr = _name;
+ALTER TABLE store2cat2items ADD COLUMN _name_fr TEXT;
+UPDATE store2cat2items SET _name_fr = _name;
+ALTER TABLE store2cat3items ADD COLUMN _name_fr TEXT;
+ALTER TABLE store2cat3items ADD COLUMN description_fr TEXT;
+ALTER TABLE store2cat3items ADD COLUMN hint_description_fr TEXT;
+UPDATE store2cat3items SET _name_fr = _name, description_fr = description, hint_description_fr = hint_description;
+ALTER TABLE store2cat4items ADD COLUMN _name_fr TEXT;
+UPDATE store2cat4items SET _name_fr = _name;
+ALTER TABLE store2cat5items ADD COLUMN _name_fr TEXT;
+UPDATE store2cat5items SET _name_fr = _name;
+ALTER TABLE store2cat9items ADD COLUMN _name_fr TEXT;
+UPDATE store2cat9items SET _name_fr = _name;
+ALTER TABLE store2cat7items ADD COLUMN _name_fr TEXT;
+UPDATE store2cat7items SET _name_fr = _name;
+ALTER TABLE store2cat8items ADD COLUMN _name_fr TEXT;
+UPDATE store2cat8items SET _name_fr = _name;
+ALTER TABLE store2cat10items ADD COLUMN _name_fr TEXT;
+UPDATE store2cat10items SET _name_fr = _name;
+ALTER TABLE store2cat11items ADD COLUMN _name_fr TEXT;
+UPDATE store2cat11items SET _name_fr = _name;
+
 COMMIT;

@@ -39,4 +39,44 @@ INSERT INTO store3cat5prods (_id,_name,_resource_info,_buy_buckets,_sell_buckets
 INSERT INTO store3cat5prods (_id,_name,_resource_info,_buy_buckets,_sell_buckets,_min_version,_max_version,_visible_to,_is_new,_is_active,_visible_from_level,storage_type_,sell_price_type_,sell_price_range_,sell_price_count_factor_,description_,completion_xp_,type) VALUES (10,'Mallet','','1,2,0,0','2,10',1.0,0.0,0,0,1,1,0,2,'8,10,12',1,'',0,0);
 INSERT INTO store3cat5prods (_id,_name,_resource_info,_buy_buckets,_sell_buckets,_min_version,_max_version,_visible_to,_is_new,_is_active,_visible_from_level,storage_type_,sell_price_type_,sell_price_range_,sell_price_count_factor_,description_,completion_xp_,type) VALUES (11,'Marker Stake','','1,2,0,0','2,10',1.0,0.0,0,0,1,1,0,2,'8,10,12',1,'',0,0);
 
+-- French (K1): the columns the store queries read with the language suffix; names not translated here stay as in English.
+ALTER TABLE stores ADD COLUMN _name_fr TEXT;
+UPDATE stores SET _name_fr = _name;
+ALTER TABLE store3cats ADD COLUMN _name_fr TEXT;
+UPDATE store3cats SET _name_fr = _name;
+ALTER TABLE store3cat1prods ADD COLUMN _name_fr TEXT;
+ALTER TABLE store3cat1prods ADD COLUMN description__fr TEXT;
+UPDATE store3cat1prods SET _name_fr = _name, description__fr = description_;
+UPDATE store3cat1prods SET _name_fr = 'Nourriture pour poules' WHERE _id = 1;
+UPDATE store3cat1prods SET _name_fr = 'Nourriture pour vaches' WHERE _id = 2;
+UPDATE store3cat1prods SET _name_fr = 'Pain' WHERE _id = 3;
+ALTER TABLE store3cat2prods ADD COLUMN _name_fr TEXT;
+ALTER TABLE store3cat2prods ADD COLUMN description__fr TEXT;
+UPDATE store3cat2prods SET _name_fr = _name, description__fr = description_;
+UPDATE store3cat2prods SET _name_fr = 'Blé' WHERE _id = 1;
+UPDATE store3cat2prods SET _name_fr = 'Maïs' WHERE _id = 2;
+ALTER TABLE store3cat3prods ADD COLUMN _name_fr TEXT;
+ALTER TABLE store3cat3prods ADD COLUMN description__fr TEXT;
+UPDATE store3cat3prods SET _name_fr = _name, description__fr = description_;
+UPDATE store3cat3prods SET _name_fr = 'Pomme' WHERE _id = 1;
+ALTER TABLE store3cat4prods ADD COLUMN _name_fr TEXT;
+ALTER TABLE store3cat4prods ADD COLUMN description__fr TEXT;
+UPDATE store3cat4prods SET _name_fr = _name, description__fr = description_;
+UPDATE store3cat4prods SET _name_fr = 'Lait' WHERE _id = 1;
+UPDATE store3cat4prods SET _name_fr = 'Œuf' WHERE _id = 2;
+ALTER TABLE store3cat5prods ADD COLUMN _name_fr TEXT;
+ALTER TABLE store3cat5prods ADD COLUMN description__fr TEXT;
+UPDATE store3cat5prods SET _name_fr = _name, description__fr = description_;
+UPDATE store3cat5prods SET _name_fr = 'Dynamite' WHERE _id = 1;
+UPDATE store3cat5prods SET _name_fr = 'Hache' WHERE _id = 2;
+UPDATE store3cat5prods SET _name_fr = 'Boulon' WHERE _id = 3;
+UPDATE store3cat5prods SET _name_fr = 'Planche' WHERE _id = 4;
+UPDATE store3cat5prods SET _name_fr = 'Ruban adhésif' WHERE _id = 5;
+UPDATE store3cat5prods SET _name_fr = 'Clou' WHERE _id = 6;
+UPDATE store3cat5prods SET _name_fr = 'Vis' WHERE _id = 7;
+UPDATE store3cat5prods SET _name_fr = 'Panneau de bois' WHERE _id = 8;
+UPDATE store3cat5prods SET _name_fr = 'Titre de propriété' WHERE _id = 9;
+UPDATE store3cat5prods SET _name_fr = 'Maillet' WHERE _id = 10;
+UPDATE store3cat5prods SET _name_fr = 'Piquet' WHERE _id = 11;
+
 COMMIT;

@@ -31,8 +31,8 @@ public static class Scenes
 		GameObject languagePopup = new GameObject("SelectLanguagePopup");
 		languagePopup.SetActive(false);
 		SelectLanguagePopup language = PlayerLoopStandIn.AddSceneComponent<SelectLanguagePopup>(languagePopup);
-		language.languages = new string[] { "English" };
-		language.languageCodes = new string[] { "en" };
+		language.languages = new string[] { "English", "Français" };
+		language.languageCodes = new string[] { "en", "fr" };
 
 		LoadingHandler loading = Root<LoadingHandler>();
 		loading.languageSelectPopup = languagePopup;
