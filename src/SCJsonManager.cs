@@ -89,7 +89,7 @@ public class SCJsonManager : SCDownloadHelperDelegate
 		// The stored value is read as DateTime ticks; fileDownloadSuccess stores server time here,
 		// so both must use the same unit.
 		long savedTime = long.Parse(ELUserDefaults.sharedInstance ().getStringVale (Constants.G_KEY_FIRSTLAUNCH_TIME, "0"));
-		DateTime savedTimeSpan = new DateTime (savedTime);
+		DateTime savedTimeSpan = new DateTime (savedTime * TimeSpan.TicksPerSecond);
 		DateTime currentTime = DateTime.Now;
 
 		int hours = currentTime.Subtract (savedTimeSpan).Hours;

@@ -121,4 +121,81 @@ public class MiscTests : System.IDisposable
 		settings.changeLanguageButtonPressed();
 		Assert.Equal(kVGLangugaeCode.kVGLangugaeCode_fr, VGGameLoader.sharedInstance().getLangugeCodeNum());
 	}
+
+	// A8: the update feed, where the player points the config's json_link (a file in the persistent folder).
+	const string Feed = @"{""version"": 2.0, ""news_ver"": 1, ""offer_ver"": 1, ""news"": {},
+		""offers"": [{""gems"": 50, ""coins"": 100, ""price"": 1.99, ""original_price"": 3.99, ""offer_type"": 1, ""description"": {""description_en"": ""Big pack""}, ""bundle_id"": ""com.farm.pack1""}],
+		""rewards"": [{""code"": ""WELCOME"", ""2_1_1"": 5, ""des"": {""des_en"": ""Welcome gift""}}]}";
+
+	static string FolderWithFeed(string feed)
+	{
+		string persistent = Play.NewPersistentFolder();
+		Directory.CreateDirectory(Path.Combine(persistent, "updates"));
+		File.WriteAllText(Path.Combine(persistent, "updates", "gameUpdates.json"), feed);
+		return persistent;
+	}
+
+	// The HUD's first use runs the update check (SCMainController.loadObjects ends with it).
+	static string StartWithHud(string persistent)
+	{
+		persistent = Play.StartGame(persistent);
+		SCControlLayer.sharedControlLayer();
+		UnityPlayer.RunFrames(10);
+		return persistent;
+	}
+
+	[Fact]
+	public void TheUpdateFeedBringsOffersAndRewardsAndAsksForANewerVersion()
+	{
+		string persistent = StartWithHud(FolderWithFeed(Feed));
+
+		Assert.True(File.Exists(Path.Combine(persistent, "gameUpdates.json")));
+		Assert.Equal(1, SCGameState.sharedGameState().getCustomOfferManager().getOffersData().count());
+		Assert.True(SCControlLayer.sharedControlLayer().isUpdateRequired());
+		Assert.True(SCGameState.sharedGameState().getPopUpManager().isShowingPopup());
+
+		StringWriter printed = new StringWriter();
+		TextWriter console = System.Console.Out;
+		System.Console.SetOut(printed);
+		PlayerLoopStandIn.Platform = RuntimePlatform.Android;
+		try
+		{
+			SCUpdateGamePopup.instance_.UpdateGame();
+		}
+		finally
+		{
+			PlayerLoopStandIn.Platform = RuntimePlatform.LinuxPlayer;
+			System.Console.SetOut(console);
+		}
+		Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=", printed.ToString());
+
+		// The feed's reward code, entered in the reward popup.
+		SCJsonManager.sharedSCJsonManager().loadDataFromJson();
+		long gems = SCGameState.sharedGameState().getUser().getBucks();
+		SCRewardCodePopup popup = SCRewardCodePopup.getInstance();
+		((UnityEngine.UI.InputField)typeof(SCRewardCodePopup).GetField("InputField", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(popup)).text = "WELCOME";
+		popup.EnterCodeClicked();
+		Assert.Equal(gems + 5, SCGameState.sharedGameState().getUser().getBucks());
+	}
+
+	[Fact]
+	public void NoFeedOrAFeedAtTheGameVersionAsksForNoUpdate()
+	{
+		// No feed: the download fails and the game goes on.
+		string persistent = StartWithHud(null);
+		Assert.False(File.Exists(Path.Combine(persistent, "gameUpdates.json")));
+		Assert.False(SCControlLayer.sharedControlLayer().isUpdateRequired());
+		Assert.NotEmpty(UnityPlayer.FarmObjects());
+
+		persistent = StartWithHud(FolderWithFeed(Feed.Replace("2.0", "1.0")));
+		Assert.True(File.Exists(Path.Combine(persistent, "gameUpdates.json")));
+		Assert.False(SCControlLayer.sharedControlLayer().isUpdateRequired());
+		Assert.False(SCGameState.sharedGameState().getPopUpManager().isShowingPopup());
+
+		// The feed is fetched once a day: a newer feed is not fetched at the next start.
+		UnityPlayer.Quit();
+		File.WriteAllText(Path.Combine(persistent, "updates", "gameUpdates.json"), Feed);
+		StartWithHud(persistent);
+		Assert.False(SCControlLayer.sharedControlLayer().isUpdateRequired());
+	}
 }

@@ -103,6 +103,13 @@ public static class Scenes
 		}
 		UnityEngine.Object.FindObjectOfType<SC_EventInAppPopup>().jsonUrl = feed;
 
+		// The config's download addresses (json_link, recovery_json_url) are the publisher's; runs point them at this
+		// machine: the settings FARM_UPDATES_URL / FARM_RECOVERY_URL, else files in the persistent folder (absent unless
+		// a test writes them).
+		const System.Reflection.BindingFlags configField = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+		typeof(VGGameConfig).GetField("jsonLink_", configField).SetValue(VGGameConfig.sharedInstance(), Setting("FARM_UPDATES_URL", "file://" + Application.persistentDataPath + "/updates/gameUpdates.json"));
+		typeof(VGGameConfig).GetField("recoveryURL", configField).SetValue(VGGameConfig.sharedInstance(), Setting("FARM_RECOVERY_URL", "file://" + Application.persistentDataPath + "/recovery/"));
+
 		// Runtime state that the scene holds empty.
 		SCMainController main = UnityEngine.Object.FindObjectOfType<SCMainController>();
 		main.selectedObject_ = null;
@@ -110,6 +117,12 @@ public static class Scenes
 		main.selectedOperation_ = null;
 
 		BuildOrderCells(UnityEngine.Object.FindObjectOfType<SCOrdersPopup>(), main.ordersBoardPrefab);
+	}
+
+	static string Setting(string name, string otherwise)
+	{
+		string value = Environment.GetEnvironmentVariable(name);
+		return string.IsNullOrEmpty(value) ? otherwise : value;
 	}
 
 	// The orders popup's six order cells and six item cells, and the orders board prefab's six pages (the most orders
