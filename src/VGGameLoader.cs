@@ -75,6 +75,13 @@ public class VGGameLoader : VGConfigHandlerDelegate, VGRequestHandlerDelegate, V
         if (stores == 2)
         {
             string aFileName = ELFileUtil.getDocumentDirectoryPath()+"/SampleGameState.txt";
+            // A recovered game (SCJsonManager.gameStateJsonDownloadSuccess) replaces the save at this start.
+            string recoveredFileName = ELFileUtil.getDocumentDirectoryPath() + "SampleGameState.json";
+            if (ELFileUtil.doFileExist(recoveredFileName))
+            {
+                File.Copy(recoveredFileName, aFileName, true);
+                File.Delete(recoveredFileName);
+            }
             // On first run the saved state is seeded from the bundled SampleGameState asset. Later
             // starts read this copy instead, so changes written to it persist.
             if (!ELFileUtil.doFileExist(aFileName))

@@ -173,7 +173,7 @@ public class MiscTests : System.IDisposable
 		SCJsonManager.sharedSCJsonManager().loadDataFromJson();
 		long gems = SCGameState.sharedGameState().getUser().getBucks();
 		SCRewardCodePopup popup = SCRewardCodePopup.getInstance();
-		((UnityEngine.UI.InputField)typeof(SCRewardCodePopup).GetField("InputField", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(popup)).text = "WELCOME";
+		Typed(popup, "WELCOME");
 		popup.EnterCodeClicked();
 		Assert.Equal(gems + 5, SCGameState.sharedGameState().getUser().getBucks());
 	}
@@ -197,5 +197,59 @@ public class MiscTests : System.IDisposable
 		File.WriteAllText(Path.Combine(persistent, "updates", "gameUpdates.json"), Feed);
 		StartWithHud(persistent);
 		Assert.False(SCControlLayer.sharedControlLayer().isUpdateRequired());
+	}
+
+	// What the player types into a popup's code field.
+	static void Typed(Component popup, string text)
+	{
+		((UnityEngine.UI.InputField)popup.GetType().GetField("InputField", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(popup)).text = text;
+	}
+
+	// A9: the recovery files, where the player points the config's recovery_json_url (a folder in the persistent folder).
+	static void WriteRecovery(string persistent, string code, long coins)
+	{
+		string state = File.ReadAllText(Path.Combine(UnityPlayer.FindAssetsFolder(), "Resources", "SampleGameState.json")).Replace("\"coins\": 500", "\"coins\": " + coins);
+		Directory.CreateDirectory(Path.Combine(persistent, "recovery"));
+		File.WriteAllText(Path.Combine(persistent, "recovery", code + ".txt"), System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(state)));
+	}
+
+	static void Recover(string code)
+	{
+		SCRecoverGamePopUp popup = SCRecoverGamePopUp.getInstance();
+		Typed(popup, code);
+		popup.changeButtonClicked();
+		UnityPlayer.RunFrames(5 * 30);
+		UnityPlayer.Quit();
+	}
+
+	[Fact]
+	public void ARecoveryCodeBringsBackTheLostFarmAtTheNextStart()
+	{
+		string persistent = Play.StartGame();
+		WriteRecovery(persistent, "FARM42", 4242);
+
+		Recover("FARM42");
+
+		Assert.True(SCRecoverGamePopUp.isFileDownloaded_);
+		Play.StartGame(persistent);
+		Assert.Equal(4242, SCGameState.sharedGameState().getUser().getCoins());
+		Assert.Contains(UnityPlayer.FarmObjects(), o => o.modelObject_.getStoreKey() == "1_11_1");
+	}
+
+	[Fact]
+	public void AWrongOrEmptyRecoveryCodeLeavesTheFarmAsItIs()
+	{
+		string persistent = Play.StartGame();
+		WriteRecovery(persistent, "FARM42", 4242);
+
+		Recover("FARM41");
+		Assert.False(SCRecoverGamePopUp.isFileDownloaded_);
+		Play.StartGame(persistent);
+		Assert.Equal(500, SCGameState.sharedGameState().getUser().getCoins());
+
+		Recover("");
+		Assert.False(SCRecoverGamePopUp.isFileDownloaded_);
+		Play.StartGame(persistent);
+		Assert.Equal(500, SCGameState.sharedGameState().getUser().getCoins());
 	}
 }
