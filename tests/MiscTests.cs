@@ -252,4 +252,28 @@ public class MiscTests : System.IDisposable
 		Play.StartGame(persistent);
 		Assert.Equal(500, SCGameState.sharedGameState().getUser().getCoins());
 	}
+
+	// A7
+	[Fact]
+	public void RemindersAreScheduledWhenThePlayerLeavesAndClearedOnReturn()
+	{
+		Play.StartGame();
+		Assert.Empty(SCLocalNotification.getScheduledNotifications());
+		// The bakery starts bread, as in ProductionTests.
+		SCUIMaker bakery = Object.FindObjectsOfType<SCUIMaker>().First(m => m.getobjectModel().getClientId() == "m1");
+		SCMakerOperation operation = new GameObject("3_1_3").AddComponent<SCMakerOperation>();
+		operation.setKey("3_1_3");
+		SCMainController.sharedMainController().selectedObject_ = bakery;
+		operation.collidedObject = bakery;
+		operation.handleTouchEnd(bakery.transform.position);
+
+		PlayerLoopStandIn.SendApplicationPause(true);
+
+		var reminders = SCLocalNotification.getScheduledNotifications();
+		Assert.Contains(reminders, n => n.id == 7777 && n.delaySeconds == 7 * 24 * 60 * 60 && n.message == "Notification come back and play");
+		Assert.Contains(reminders, n => n.id == 1111 && n.message == "Bread Notification is ready" && n.delaySeconds > 0);
+
+		PlayerLoopStandIn.SendApplicationPause(false);
+		Assert.Empty(SCLocalNotification.getScheduledNotifications());
+	}
 }
