@@ -276,4 +276,31 @@ public class MiscTests : System.IDisposable
 		PlayerLoopStandIn.SendApplicationPause(false);
 		Assert.Empty(SCLocalNotification.getScheduledNotifications());
 	}
+
+	// The scenes' scenery components run their frames without error.
+	[Fact]
+	public void TheSceneryRunsItsFramesWithoutError()
+	{
+		StringWriter printed = new StringWriter();
+		TextWriter console = System.Console.Out;
+		System.Console.SetOut(printed);
+		try
+		{
+			Play.StartGame();
+			UnityPlayer.RunFrames(25 * 30);
+		}
+		finally
+		{
+			System.Console.SetOut(console);
+		}
+		string[] scenery = { "SCUISea", "WaterBoat", "Env_", "BgScaleToScreenSize", "ScaleWidthToScreenWidth", "SpriteOrder", "BorderScript",
+			"MeshRendererSortingLayer", "RotateFlareHolder", "CFX_AutoStopLoopedEffect", "LoadingCloud_Manager", "Fade" };
+		foreach (string name in scenery)
+		{
+			Assert.DoesNotContain("at " + name, printed.ToString());
+		}
+		Assert.False(Object.FindObjectOfType<CFX_AutoStopLoopedEffect>().GetComponent<ParticleSystem>().isPlaying);
+		Assert.NotEqual(Quaternion.identity, Object.FindObjectOfType<RotateFlareHolder>().transform.rotation);
+		Assert.Equal("Tile Map", Object.FindObjectOfType<MeshRendererSortingLayer>().GetComponent<MeshRenderer>().sortingLayerName);
+	}
 }

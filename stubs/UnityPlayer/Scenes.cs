@@ -37,6 +37,9 @@ public static class Scenes
 		LoadingHandler loading = Root<LoadingHandler>();
 		loading.languageSelectPopup = languagePopup;
 		Root<LoadingCloud_Manager>();
+		GameObject clouds = new GameObject("LoadingClouds");
+		PlayerLoopStandIn.AddSceneComponent<UnityEngine.UI.Image>(clouds);
+		PlayerLoopStandIn.AddSceneComponent<Env_LoadingClouds>(clouds);
 		GameObject fade = new GameObject("Fade");
 		PlayerLoopStandIn.AddSceneComponent<UnityEngine.UI.Image>(fade);
 		PlayerLoopStandIn.AddSceneComponent<Fade>(fade);
@@ -117,6 +120,55 @@ public static class Scenes
 		main.selectedOperation_ = null;
 
 		BuildOrderCells(UnityEngine.Object.FindObjectOfType<SCOrdersPopup>(), main.ordersBoardPrefab);
+
+		BuildScenery();
+	}
+
+	// The farm's scenery: the sea that SCMainController asks about taps (SCUISea.instance) with its boat, ripples,
+	// crabs, fish, waves, birds and butterflies; the screen-sized backgrounds, a depth-sorted sprite, a border tile,
+	// a sorted mesh, a rotating flare, an effect that stops itself, and the fade that the story popup runs.
+	static void BuildScenery()
+	{
+		GameObject sea = new GameObject("Sea");
+		PlayerLoopStandIn.AddSceneComponent<SpriteRenderer>(sea);
+		PlayerLoopStandIn.AddSceneComponent<SCUISea>(sea).contentNode_ = new SpriteRenderer[] { sea.GetComponent<SpriteRenderer>() };
+		PlayerLoopStandIn.AddSceneComponent<WaterBoat>(new GameObject("WaterBoat"));
+
+		GameObject crab = new GameObject("Crab");
+		new GameObject("CrabBody").transform.SetParent(crab.transform, false);
+		PlayerLoopStandIn.AddSceneComponent<SpriteRenderer>(crab);
+		PlayerLoopStandIn.AddSceneComponent<Animator>(crab);
+		PlayerLoopStandIn.AddSceneComponent<Env_CrabAnimation>(crab);
+		PlayerLoopStandIn.AddSceneComponent<Env_CrabManager>(new GameObject("Crabs")).allCrabs = new SpriteRenderer[] { crab.GetComponent<SpriteRenderer>() };
+
+		GameObject fish = new GameObject("Fish");
+		PlayerLoopStandIn.AddSceneComponent<Animation>(fish);
+		PlayerLoopStandIn.AddSceneComponent<Env_Fish>(fish);
+		GameObject wave = new GameObject("Wave");
+		PlayerLoopStandIn.AddSceneComponent<Animation>(wave);
+		PlayerLoopStandIn.AddSceneComponent<Env_WaveAnimation>(wave);
+		Root<Env_Bird>().birdFlyTime = 3f;
+		Root<Env_Butterfly>();
+
+		GameObject background = new GameObject("Background");
+		PlayerLoopStandIn.AddSceneComponent<SpriteRenderer>(background).sprite = Resources.Load<Sprite>("Background");
+		PlayerLoopStandIn.AddSceneComponent<BgScaleToScreenSize>(background);
+		GameObject ground = new GameObject("Ground");
+		PlayerLoopStandIn.AddSceneComponent<SpriteRenderer>(ground).sprite = Resources.Load<Sprite>("Ground");
+		PlayerLoopStandIn.AddSceneComponent<ScaleWidthToScreenWidth>(ground);
+		Root<SpriteOrder>();
+		Root<BorderScript>();
+		GameObject mesh = new GameObject("TileMapMesh");
+		PlayerLoopStandIn.AddSceneComponent<MeshRenderer>(mesh);
+		PlayerLoopStandIn.AddSceneComponent<MeshRendererSortingLayer>(mesh);
+		Root<RotateFlareHolder>();
+		GameObject effect = new GameObject("Effect");
+		PlayerLoopStandIn.AddSceneComponent<ParticleSystem>(effect);
+		PlayerLoopStandIn.AddSceneComponent<CFX_AutoStopLoopedEffect>(effect);
+
+		GameObject fade = new GameObject("Fade");
+		PlayerLoopStandIn.AddSceneComponent<UnityEngine.UI.Image>(fade);
+		PlayerLoopStandIn.AddSceneComponent<Fade>(fade);
 	}
 
 	static string Setting(string name, string otherwise)
