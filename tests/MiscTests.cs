@@ -303,4 +303,36 @@ public class MiscTests : System.IDisposable
 		Assert.NotEqual(Quaternion.identity, Object.FindObjectOfType<RotateFlareHolder>().transform.rotation);
 		Assert.Equal("Tile Map", Object.FindObjectOfType<MeshRendererSortingLayer>().GetComponent<MeshRenderer>().sortingLayerName);
 	}
+
+	// J2
+	[Fact]
+	public void RatingTheGameStopsTheRateUsQuestionEvenAfterARestart()
+	{
+		string persistent = Play.StartGame();
+		SCPopUpManager popups = SCGameState.sharedGameState().getPopUpManager();
+		SCControlLayer.sharedControlLayer().showRateUsPopup();
+		Assert.True(popups.isShowingPopup());
+		SC_RateUsPopup.getInstance().laterButtonPressed();
+		Assert.False(popups.isShowingPopup());
+
+		SCControlLayer.sharedControlLayer().showRateUsPopup();
+		SC_RateUsPopup.getInstance().rateButtonPressed();
+		Assert.Equal(1, SCGameState.sharedGameState().getUserStats().getHasUserRated());
+		UnityPlayer.RunFrames(5 * 30);
+		UnityPlayer.Quit();
+
+		Play.StartGame(persistent);
+		SCControlLayer.sharedControlLayer().showRateUsPopup();
+		Assert.False(SCGameState.sharedGameState().getPopUpManager().isShowingPopup());
+	}
+
+	[Fact]
+	public void AnIssueReportCarriesTheSavedGameEncoded()
+	{
+		string persistent = Play.StartGame();
+		UnityPlayer.RunFrames(5 * 30);
+		SCGameState.sharedGameState().getRateUsManager().sendReportIssueEmail(null);
+		string encoded = File.ReadAllText(Path.Combine(persistent, "EncodedGameState.txt"));
+		Assert.Equal(File.ReadAllText(Path.Combine(persistent, "SampleGameState.txt")), System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(encoded)));
+	}
 }
