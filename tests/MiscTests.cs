@@ -335,4 +335,31 @@ public class MiscTests : System.IDisposable
 		string encoded = File.ReadAllText(Path.Combine(persistent, "EncodedGameState.txt"));
 		Assert.Equal(File.ReadAllText(Path.Combine(persistent, "SampleGameState.txt")), System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(encoded)));
 	}
+
+	// J3
+	[Fact]
+	public void CrossPromotionOpensAndCloses()
+	{
+		Play.StartGame();
+		SCControlLayer.sharedControlLayer().openCrossPromotionPopup();
+		Assert.True(SCGameState.sharedGameState().getPopUpManager().isShowingPopup());
+		SC_CrossPromotionPopup.getInstance().playButtonPressed();
+		Assert.False(SCGameState.sharedGameState().getPopUpManager().isShowingPopup());
+	}
+
+	[Fact]
+	public void TheEventBundleButtonShowsThePictureFromThisMachine()
+	{
+		string persistent = Play.NewPersistentFolder();
+		File.WriteAllText(Path.Combine(persistent, "EventBundles.json"), "{\"World1\": {\"Kitchen2\": {\"ShowPack\": \"true\"}}}");
+		byte[] png = new byte[33];
+		new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0, 0, 0, 13, 0x49, 0x48, 0x44, 0x52, 0, 0, 0, 64, 0, 0, 0, 32 }.CopyTo(png, 0);
+		File.WriteAllBytes(Path.Combine(persistent, "button.png"), png);
+
+		Play.StartGame(persistent);
+
+		Sprite picture = Object.FindObjectOfType<EventBundleDownloader>().GetComponent<SpriteRenderer>().sprite;
+		Assert.Equal(64, picture.texture.width);
+		Assert.Equal(32, picture.texture.height);
+	}
 }

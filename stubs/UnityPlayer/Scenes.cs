@@ -105,6 +105,13 @@ public static class Scenes
 			feed = "file://" + Application.persistentDataPath + "/EventBundles.json";
 		}
 		UnityEngine.Object.FindObjectOfType<SC_EventInAppPopup>().jsonUrl = feed;
+		// The event bundle button reads the same feed and its picture (the setting FARM_EVENT_IMAGE_URL, else
+		// button.png in the persistent folder).
+		GameObject eventBundle = new GameObject("EventBundleDownloader");
+		PlayerLoopStandIn.AddSceneComponent<SpriteRenderer>(eventBundle);
+		EventBundleDownloader bundle = PlayerLoopStandIn.AddSceneComponent<EventBundleDownloader>(eventBundle);
+		bundle.jsonUrl = feed;
+		bundle.url = Setting("FARM_EVENT_IMAGE_URL", "file://" + Application.persistentDataPath + "/button.png");
 
 		// The config's download addresses (json_link, recovery_json_url) are the publisher's; runs point them at this
 		// machine: the settings FARM_UPDATES_URL / FARM_RECOVERY_URL, else files in the persistent folder (absent unless
