@@ -3,13 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class MiscTests : System.IDisposable
+public class MiscTests
 {
-	public void Dispose()
-	{
-		PlayerLoopStandIn.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-	}
-
 	// K2
 	[Fact]
 	public void MusicAndSoundSwitchedOffStayOffAfterARestart()
