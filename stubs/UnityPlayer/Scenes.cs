@@ -33,12 +33,15 @@ public static class Scenes
 		GameObject languagePopup = new GameObject("SelectLanguagePopup");
 		languagePopup.SetActive(false);
 		SelectLanguagePopup language = PlayerLoopStandIn.AddSceneComponent<SelectLanguagePopup>(languagePopup);
-		language.languages = new string[] { "English" };
-		language.languageCodes = new string[] { "en" };
+		language.languages = new string[] { "English", "Français" };
+		language.languageCodes = new string[] { "en", "fr" };
 
 		LoadingHandler loading = Root<LoadingHandler>();
 		loading.languageSelectPopup = languagePopup;
 		Root<LoadingCloud_Manager>();
+		GameObject clouds = new GameObject("LoadingClouds");
+		PlayerLoopStandIn.AddSceneComponent<UnityEngine.UI.Image>(clouds);
+		PlayerLoopStandIn.AddSceneComponent<Env_LoadingClouds>(clouds);
 		GameObject fade = new GameObject("Fade");
 		PlayerLoopStandIn.AddSceneComponent<UnityEngine.UI.Image>(fade);
 		PlayerLoopStandIn.AddSceneComponent<Fade>(fade);
@@ -104,6 +107,20 @@ public static class Scenes
 			feed = "file://" + Application.persistentDataPath + "/EventBundles.json";
 		}
 		UnityEngine.Object.FindObjectOfType<SC_EventInAppPopup>().jsonUrl = feed;
+		// The event bundle button reads the same feed and its picture (the setting FARM_EVENT_IMAGE_URL, else
+		// button.png in the persistent folder).
+		GameObject eventBundle = new GameObject("EventBundleDownloader");
+		PlayerLoopStandIn.AddSceneComponent<SpriteRenderer>(eventBundle);
+		EventBundleDownloader bundle = PlayerLoopStandIn.AddSceneComponent<EventBundleDownloader>(eventBundle);
+		bundle.jsonUrl = feed;
+		bundle.url = Setting("FARM_EVENT_IMAGE_URL", "file://" + Application.persistentDataPath + "/button.png");
+
+		// The config's download addresses (json_link, recovery_json_url) are the publisher's; runs point them at this
+		// machine: the settings FARM_UPDATES_URL / FARM_RECOVERY_URL, else files in the persistent folder (absent unless
+		// a test writes them).
+		const System.Reflection.BindingFlags configField = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+		typeof(VGGameConfig).GetField("jsonLink_", configField).SetValue(VGGameConfig.sharedInstance(), Setting("FARM_UPDATES_URL", "file://" + Application.persistentDataPath + "/updates/gameUpdates.json"));
+		typeof(VGGameConfig).GetField("recoveryURL", configField).SetValue(VGGameConfig.sharedInstance(), Setting("FARM_RECOVERY_URL", "file://" + Application.persistentDataPath + "/recovery/"));
 
 		// Runtime state that the scene holds empty.
 		SCMainController main = UnityEngine.Object.FindObjectOfType<SCMainController>();
@@ -118,6 +135,61 @@ public static class Scenes
 		UseSceneObject(camera.GetComponent<BitBenderGames.TouchInputController>());
 		UseSceneObject(camera.GetComponent<BitBenderGames.FocusCameraOnItem>());
 		BuildAttributeWindowCells(window, GameObject.Find("SCOperationFactory").GetComponent<SCOperationFactory>());
+
+		BuildScenery();
+	}
+
+	// The farm's scenery: the sea that SCMainController asks about taps (SCUISea.instance) with its boat, ripples,
+	// crabs, fish, waves, birds and butterflies; the screen-sized backgrounds, a depth-sorted sprite, a border tile,
+	// a sorted mesh, a rotating flare, an effect that stops itself, and the fade that the story popup runs.
+	static void BuildScenery()
+	{
+		GameObject sea = new GameObject("Sea");
+		PlayerLoopStandIn.AddSceneComponent<SpriteRenderer>(sea);
+		PlayerLoopStandIn.AddSceneComponent<SCUISea>(sea).contentNode_ = new SpriteRenderer[] { sea.GetComponent<SpriteRenderer>() };
+		PlayerLoopStandIn.AddSceneComponent<WaterBoat>(new GameObject("WaterBoat"));
+
+		GameObject crab = new GameObject("Crab");
+		new GameObject("CrabBody").transform.SetParent(crab.transform, false);
+		PlayerLoopStandIn.AddSceneComponent<SpriteRenderer>(crab);
+		PlayerLoopStandIn.AddSceneComponent<Animator>(crab);
+		PlayerLoopStandIn.AddSceneComponent<Env_CrabAnimation>(crab);
+		PlayerLoopStandIn.AddSceneComponent<Env_CrabManager>(new GameObject("Crabs")).allCrabs = new SpriteRenderer[] { crab.GetComponent<SpriteRenderer>() };
+
+		GameObject fish = new GameObject("Fish");
+		PlayerLoopStandIn.AddSceneComponent<Animation>(fish);
+		PlayerLoopStandIn.AddSceneComponent<Env_Fish>(fish);
+		GameObject wave = new GameObject("Wave");
+		PlayerLoopStandIn.AddSceneComponent<Animation>(wave);
+		PlayerLoopStandIn.AddSceneComponent<Env_WaveAnimation>(wave);
+		Root<Env_Bird>().birdFlyTime = 3f;
+		Root<Env_Butterfly>();
+
+		GameObject background = new GameObject("Background");
+		PlayerLoopStandIn.AddSceneComponent<SpriteRenderer>(background).sprite = Resources.Load<Sprite>("Background");
+		PlayerLoopStandIn.AddSceneComponent<BgScaleToScreenSize>(background);
+		GameObject ground = new GameObject("Ground");
+		PlayerLoopStandIn.AddSceneComponent<SpriteRenderer>(ground).sprite = Resources.Load<Sprite>("Ground");
+		PlayerLoopStandIn.AddSceneComponent<ScaleWidthToScreenWidth>(ground);
+		Root<SpriteOrder>();
+		Root<BorderScript>();
+		GameObject mesh = new GameObject("TileMapMesh");
+		PlayerLoopStandIn.AddSceneComponent<MeshRenderer>(mesh);
+		PlayerLoopStandIn.AddSceneComponent<MeshRendererSortingLayer>(mesh);
+		Root<RotateFlareHolder>();
+		GameObject effect = new GameObject("Effect");
+		PlayerLoopStandIn.AddSceneComponent<ParticleSystem>(effect);
+		PlayerLoopStandIn.AddSceneComponent<CFX_AutoStopLoopedEffect>(effect);
+
+		GameObject fade = new GameObject("Fade");
+		PlayerLoopStandIn.AddSceneComponent<UnityEngine.UI.Image>(fade);
+		PlayerLoopStandIn.AddSceneComponent<Fade>(fade);
+	}
+
+	static string Setting(string name, string otherwise)
+	{
+		string value = Environment.GetEnvironmentVariable(name);
+		return string.IsNullOrEmpty(value) ? otherwise : value;
 	}
 
 	// The orders popup's six order cells and six item cells, and the orders board prefab's six pages (the most orders
