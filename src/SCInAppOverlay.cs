@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using MEC;
 
 public class SCInAppOverlay : SCAlertLayerDelegate, ELInAppCWrapperDelegate, SCGameStateDelegate, ELDialogDelegate
 {
@@ -641,7 +642,12 @@ public class SCInAppOverlay : SCAlertLayerDelegate, ELInAppCWrapperDelegate, SCG
 	private void secondRootForForcePostGameState()
 	{
 		Debug.Log("  secondRootForForcePostGameState()");
-		this.secondRootForForcePostGameState();
+		Timing.RunCoroutine(this.retryForcePostGameState());
+	}
+
+	private IEnumerator<float> retryForcePostGameState()
+	{
+		yield return Timing.WaitForSeconds(1f);
 		this.forcePostGameState();
 	}
 
