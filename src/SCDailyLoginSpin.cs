@@ -708,12 +708,12 @@ public class SCDailyLoginSpin : SCBasePopUp, SCInAppOverlayDelegate,SCCustomOffe
 	{
 		if (rewardMetaKey_ == "2_1_1")
 		{
-			SCBezierEffectControlLayer bzLayer = new SCBezierEffectControlLayer();
+			SCBezierEffectControlLayer bzLayer = new GameObject().AddComponent<SCBezierEffectControlLayer>();
 			bzLayer.createBezierStars(position, rewardItemCount_, kBezierEffectType.kBezierEffectTypeBuck, "Common/gem_icon", 0.2f);
 		}
 		else if (rewardMetaKey_ == "2_2_1")
 		{
-			SCBezierEffectControlLayer bzLayer = new SCBezierEffectControlLayer();
+			SCBezierEffectControlLayer bzLayer = new GameObject().AddComponent<SCBezierEffectControlLayer>();
 			bzLayer.createBezierStars(position, rewardItemCount_, kBezierEffectType.kBezierEffectTypeCoin, "Common/coin_icon", 0.2f);
 		}
 		else

@@ -57,4 +57,63 @@ public class MoneyTests
 		Assert.Equal(gems, user.getBucks());
 		Assert.Equal(coins, user.getCoins());
 	}
+
+	static T privateField<T>(object owner, string name)
+	{
+		return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
+	}
+
+	// How much of a wheel reward the user holds: gems, coins or the item in storage.
+	static long holding(string metaKey)
+	{
+		SCUser user = SCGameState.sharedGameState().getUser();
+		if (metaKey == "2_1_1")
+		{
+			return user.getBucks();
+		}
+		if (metaKey == "2_2_1")
+		{
+			return user.getCoins();
+		}
+		return SCCentralStorageWrapper.sharedStorageWrapper().getCountForKey(metaKey);
+	}
+
+	// Taps the raccoon, as the player does, which opens the daily spin wheel.
+	static SCDailyLoginSpin tapRacoon()
+	{
+		SCRacoon racoon = Object.FindObjectOfType<SCRacoon>();
+		Vector2 pixel = Camera.main.WorldToScreenPoint(racoon.thisCollider.bounds.center);
+		SCMainController.sharedMainController().singleTouchEventAtModelPoint(new GridPoint(65, 30), pixel);
+		return Object.FindObjectOfType<SCDailyLoginSpin>();
+	}
+
+	[Fact]
+	public void SpinTheDailyWheelOnceADay()
+	{
+		Play.StartGame();
+		SCDailyLoginSpin wheel = tapRacoon();
+		Assert.True(wheel.gameObject.activeInHierarchy);
+
+		ELArray slots = privateField<ELArray>(wheel, "itemsForGrid_");
+		var before = Enumerable.Range(0, slots.count()).Select(i => slots.getStringValueAtIndex(i, string.Empty))
+			.Select(k => k.Substring(0, k.LastIndexOf('_'))).Distinct().ToDictionary(k => k, k => holding(k));
+
+		// The wheel spins for about fifteen seconds, then awards the slot it stops on.
+		wheel.startAction();
+		UnityPlayer.RunFrames(600);
+		string won = privateField<string>(wheel, "rewardMetaKey_");
+		Assert.Equal(before[won] + privateField<int>(wheel, "rewardItemCount_"), holding(won));
+		wheel.CollectReward();
+		UnityPlayer.RunFrames(30);
+		Assert.NotEqual(0UL, SCGameState.sharedGameState().getUserStats().getDailyLoginUseTime());
+
+		// A second spin the same day is a purchase, which the unpaid store refuses.
+		long gems = SCGameState.sharedGameState().getUser().getBucks();
+		long coins = SCGameState.sharedGameState().getUser().getCoins();
+		wheel.startAction();
+		UnityPlayer.RunFrames(600);
+		Assert.Equal(won, privateField<string>(wheel, "rewardMetaKey_"));
+		Assert.Equal(gems, SCGameState.sharedGameState().getUser().getBucks());
+		Assert.Equal(coins, SCGameState.sharedGameState().getUser().getCoins());
+	}
 }
