@@ -116,4 +116,57 @@ public class MoneyTests
 		Assert.Equal(gems, SCGameState.sharedGameState().getUser().getBucks());
 		Assert.Equal(coins, SCGameState.sharedGameState().getUser().getCoins());
 	}
+
+	// The settings layer loads the update file (written here as the download would) with its reward codes;
+	// then the player types a code into the redeem popup and presses enter.
+	static void redeem(string persistent, string code)
+	{
+		File.WriteAllText(Path.Combine(persistent, "gameUpdates.json"),
+			"{\"version\":1,\"rewards\":[{\"code\":\"FARM20\",\"2_1_1\":20,\"2_2_1\":100,\"des\":{\"des_en\":\"Twenty gems\"}}]}");
+		SCControlLayer.sharedControlLayer().openSettingsLayer();
+		SCGameState.sharedGameState().getPopUpManager().removeCurrentPopUp(false);
+		SCRewardCodePopup popup = SCRewardCodePopup.getInstance();
+		SCGameState.sharedGameState().getPopUpManager().addAndShowPopUp(popup);
+		privateField<UnityEngine.UI.InputField>(popup, "InputField").text = code;
+		popup.EnterCodeClicked();
+		UnityPlayer.RunFrames(70);
+	}
+
+	static string toastTitle()
+	{
+		return privateField<UnityEngine.UI.Text>(Object.FindObjectOfType<MessageBox>(), "TitleText").text;
+	}
+
+	[Fact]
+	public void RedeemARewardCode()
+	{
+		string persistent = Play.StartGame();
+		SCUser user = SCGameState.sharedGameState().getUser();
+		long gems = user.getBucks();
+		long coins = user.getCoins();
+
+		redeem(persistent, "FARM20");
+
+		Assert.Equal("Success", toastTitle());
+		Assert.Equal(gems + 20, user.getBucks());
+		Assert.Equal(coins + 100, user.getCoins());
+		Assert.True(SCGameState.sharedGameState().getUserStats().isRewardedAlready("FARM20"));
+	}
+
+	[Fact]
+	public void ARewardCodeIsGivenOnceAndUnknownOrEmptyCodesAreRefused()
+	{
+		string persistent = Play.StartGame();
+		SCUser user = SCGameState.sharedGameState().getUser();
+		redeem(persistent, "FARM20");
+		long gems = user.getBucks();
+
+		foreach (string code in new[] { "FARM20", "NOSUCHCODE", string.Empty })
+		{
+			privateField<UnityEngine.UI.Text>(Object.FindObjectOfType<MessageBox>(), "TitleText").text = string.Empty;
+			redeem(persistent, code);
+			Assert.Equal("Failure", toastTitle());
+			Assert.Equal(gems, user.getBucks());
+		}
+	}
 }
