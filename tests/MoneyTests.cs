@@ -169,4 +169,52 @@ public class MoneyTests
 			Assert.Equal(gems, user.getBucks());
 		}
 	}
+
+	// Order 2 of the start farm asks for one bread (3_1_3), which the barn does not hold: shipping it lists the bread
+	// as short.
+	static SCResourceNeedPopUpLayer shipOrderShortOfBread()
+	{
+		SCUIObject board = Object.FindObjectsOfType<SCUIFeaturedItem>().First(o => o.modelObject_ != null && o.getObjectType() == sc_kObjectType.sc_kObjectTypeOrdersBoard);
+		SCMainController.sharedMainController().handelClickOnObjects(board);
+		SCOrdersPopup.sharedOrderPopup().refreshViews(2);
+		SCOrdersPopup.sharedOrderPopup().shipOrderClicked();
+		SCResourceNeedPopUpLayer shortList = Object.FindObjectOfType<SCResourceNeedPopUpLayer>();
+		Assert.True(shortList.gameObject.activeInHierarchy);
+		return shortList;
+	}
+
+	[Fact]
+	public void ShortItemsAreBoughtWithGems()
+	{
+		Play.StartGame();
+		SCUser user = SCGameState.sharedGameState().getUser();
+		long gems = user.getBucks();
+		int bread = SCCentralStorageWrapper.sharedStorageWrapper().getCountForKey("3_1_3");
+
+		SCResourceNeedPopUpLayer shortList = shipOrderShortOfBread();
+		int cost = int.Parse(privateField<UnityEngine.UI.Text>(shortList, "gemsCostLabel").text);
+		Assert.True(cost > 0);
+		shortList.buyButtonPressed();
+		UnityPlayer.RunFrames(10);
+
+		// The bread bought goes into the barn, and the order then ships with it.
+		Assert.Equal(gems - cost, user.getBucks());
+		Assert.Equal(bread, SCCentralStorageWrapper.sharedStorageWrapper().getCountForKey("3_1_3"));
+		Assert.False(SCOrderTruck.sharedInstance().getIsTruckAvailable());
+	}
+
+	[Fact]
+	public void ShortOfGemsTheGemStoreOpens()
+	{
+		Play.StartGame();
+		SCUser user = SCGameState.sharedGameState().getUser();
+		user.updateBucks(kGArithmaticOperationType.kGArithmaticSubtract, (int)user.getBucks());
+
+		shipOrderShortOfBread().buyButtonPressed();
+		UnityPlayer.RunFrames(10);
+
+		Assert.Equal(0, user.getBucks());
+		Assert.Equal(0, SCCentralStorageWrapper.sharedStorageWrapper().getCountForKey("3_1_3"));
+		Assert.True(SCInAppPopUp.instance_.gameObject.activeInHierarchy);
+	}
 }
