@@ -217,4 +217,19 @@ public class MoneyTests
 		Assert.Equal(0, SCCentralStorageWrapper.sharedStorageWrapper().getCountForKey("3_1_3"));
 		Assert.True(SCInAppPopUp.instance_.gameObject.activeInHierarchy);
 	}
+
+	[Fact]
+	public void WatchAVideoForFreeGems()
+	{
+		Play.StartGame();
+		SCUser user = SCGameState.sharedGameState().getUser();
+		long gems = user.getBucks();
+
+		// The player taps the free-gems man; the video is watched to its end and two gems come a second later.
+		Vector3 man = FreeGems_Character.instance.freeGemsCharacter.GetComponent<SpriteRenderer>().bounds.center;
+		SCMainController.sharedMainController().singleTouchEventAtModelPoint(SCSettings.getPointAt(man), Camera.main.WorldToScreenPoint(man));
+		UnityPlayer.RunFrames(45);
+
+		Assert.Equal(gems + 2, user.getBucks());
+	}
 }

@@ -110,6 +110,11 @@ public static class Scenes
 		main.selectedOperation_ = null;
 
 		BuildOrderCells(UnityEngine.Object.FindObjectOfType<SCOrdersPopup>(), main.ordersBoardPrefab);
+
+		// The free-gems man: the main controller's freeGemsMan, whose sprite (the tap area) and FreeGems (which gets the tap's message) are on its own object.
+		freeGems.GetComponent<FreeGems_Character>().freeGemsCharacter = freeGems;
+		PlayerLoopStandIn.AddSceneComponent<SpriteRenderer>(freeGems).sprite = Sprite.Create(new Texture2D(64, 96), new Rect(0f, 0f, 64f, 96f), new Vector2(0.5f, 0f));
+		main.freeGemsMan = freeGems;
 	}
 
 	// The orders popup's six order cells and six item cells, and the orders board prefab's six pages (the most orders
