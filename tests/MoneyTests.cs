@@ -232,4 +232,19 @@ public class MoneyTests
 
 		Assert.Equal(gems + 2, user.getBucks());
 	}
+
+	[Fact]
+	public void WatchAVideoFromTheEarnPopup()
+	{
+		Play.StartGame();
+		SCUser user = SCGameState.sharedGameState().getUser();
+		long gems = user.getBucks();
+
+		SCControlLayer.sharedControlLayer().openGemInAppPopup();
+		SCInAppPopUp.instance_.showOfferWallPressed();
+		SCEarnCurrencyPopUp.instance_.showRewardedVideo((int)VideoRewards.GEMS);
+		UnityPlayer.RunFrames(5);
+
+		Assert.Equal(gems + Constants.REWARDED_VIDEO_GEMS, user.getBucks());
+	}
 }

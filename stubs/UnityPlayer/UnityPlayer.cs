@@ -3,6 +3,7 @@
 // Like a new process, each Boot starts the game's static state afresh. What Unity would do on its own
 // (the splash animation's event) the player does here; what a person would do (a tap) is left to the caller.
 using System;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -129,10 +130,10 @@ public static class UnityPlayer
 		PlayerLoopStandIn.SendApplicationQuit();
 	}
 
-	// A new process starts with every static of the game at its initial value.
+	// A new process starts with every static of the game and of its plugins (e.g. the SDKs' event hubs) at its initial value.
 	static void ResetGameStatics()
 	{
-		foreach (Type type in typeof(SCMainController).Assembly.GetTypes())
+		foreach (Type type in typeof(SCMainController).Assembly.GetTypes().Concat(typeof(IronSourceEvents).Assembly.GetTypes()))
 		{
 			if (type.IsGenericTypeDefinition)
 			{
