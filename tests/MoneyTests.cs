@@ -247,4 +247,41 @@ public class MoneyTests
 
 		Assert.Equal(gems + Constants.REWARDED_VIDEO_GEMS, user.getBucks());
 	}
+
+	[Fact]
+	public void BuyTheStarterPack()
+	{
+		// A saved game whose starter pack offer (20 gems, 500 coins, 2 axes) started now and runs a day.
+		string persistent = Play.NewPersistentFolder();
+		long now = System.DateTime.Now.Ticks / 10000000;
+		string pack = "\"starter_pack_model\": {\"title\": \"Starter Pack\", \"cid\": \"starter_pack_1\", \"price\": 1.99, \"bundle_id\": \"com.farm.starterpack\", "
+			+ "\"discount_rate\": 50, \"discounted_price\": 0.99, \"start_at\": " + now + ", \"expire_after\": 86400, "
+			+ "\"item_keys\": [\"2_1_1\", \"2_2_1\", \"3_5_1\"], \"item_count\": [20, 500, 2]},";
+		string seed = File.ReadAllText(Path.Combine(UnityPlayer.FindAssetsFolder(), "Resources", "SampleGameState.json"));
+		File.WriteAllText(Path.Combine(persistent, "SampleGameState.txt"), seed.Replace("\"data\": {", "\"data\": {" + pack));
+		Play.StartGame(persistent);
+		SCUser user = SCGameState.sharedGameState().getUser();
+		long gems = user.getBucks();
+		long coins = user.getCoins();
+		int axes = SCCentralStorageWrapper.sharedStorageWrapper().getCountForKey("3_5_1");
+
+		// Unpaid, the pack gives nothing; paid, its contents come in.
+		SCControlLayer.sharedControlLayer().showStarterPackOfferPopup();
+		SCOfferPopup.instance.buyOffer();
+		Assert.Equal(gems, user.getBucks());
+		BillingStandIn.SetPaysForTest(true);
+		try
+		{
+			SCOfferPopup.instance.buyOffer();
+		}
+		finally
+		{
+			BillingStandIn.SetPaysForTest(false);
+		}
+		UnityPlayer.RunFrames(30);
+
+		Assert.Equal(gems + 20, user.getBucks());
+		Assert.Equal(coins + 500, user.getCoins());
+		Assert.Equal(axes + 2, SCCentralStorageWrapper.sharedStorageWrapper().getCountForKey("3_5_1"));
+	}
 }
