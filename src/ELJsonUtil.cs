@@ -148,6 +148,8 @@ public class ELJsonUtil
 		// 51 is a map and 50 an array; each becomes a JSON object or array.
 		case 51:
 			JsonData cJsonObj = new JsonData();
+			// Set explicitly so that an empty map still serializes as {} (e.g. the train's empty cars map).
+			cJsonObj.SetJsonType(JsonType.Object);
 			populateJsonObjWithELMap((ELMap)anElObj , cJsonObj);
 			return cJsonObj;
 		case 50:
