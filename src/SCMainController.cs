@@ -816,6 +816,8 @@ public class SCMainController : MonoBehaviour
         SCGameState scGameState = SCGameState.sharedGameState();
         if (scGameState.getGameMode() != sc_kGameMode.sc_kGameModeVisitingNeighbor)
             scGameState.getNPCVisitorManager().loadNPCs();
+        if (scGameState.getGameMode() != sc_kGameMode.sc_kGameModeVisitingNeighbor)
+            SCPeddlerManager.getInstance().loadPeddler();
         ELArray all1 = farmManager.getCurrentFarm().getObstacles();
         if (all1 != null)
         {

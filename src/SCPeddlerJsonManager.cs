@@ -43,7 +43,7 @@ public class SCPeddlerJsonManager : ELObject
         string resourceDirPath = SCUtil.getResourceFolderPath(jsonObj, kGResourceType.kGResourceTypeZip);
         string resDir = resourceDirPath + Constants.STRING_LEVEL_PEDDLER_COINS_JSON;
 
-        string json = ELFileUtil.getStringFromFile(resDir);
+        string json = ELFileUtil.getStringFromFile(Application.dataPath + "/Resources/" + resDir);
         // When the file is missing or empty, built-in level ranges are used.
         if (json == string.Empty)
         {

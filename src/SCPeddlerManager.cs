@@ -80,6 +80,7 @@ public class SCPeddlerManager : MonoBehaviour
 					updatePeddlerWithItemId(true);
 				}
 			}
+			displayPeddler(false);
 		}
 		else
 		{
@@ -183,6 +184,7 @@ public class SCPeddlerManager : MonoBehaviour
 			// cut short by the walk animation.
 			model_.setArrivalTime(model_.getArrivalTime() + (long)totalPeddlerTime);
 		}
+		peddler_.schedulePeddlerArrival();
 	}
 	public int getUnitPriceForItem(string itemKey, bool isSpecialOrder)
 	{

@@ -293,7 +293,7 @@ public class SCPeddlerSpecialOrderPopUp : SCBasePopUp , IEnhancedScrollerDelegat
 
 	public void createTableView ()
 	{
-		
+		scroller.ReloadData();
 	}
 		/// <summary>
 		/// An empty path clears the bubble and hides purchase but keeps the previous metaId_.

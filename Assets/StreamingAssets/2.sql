@@ -50,8 +50,8 @@ INSERT INTO store2cat7items (_id,_name,_resource_info,xp_multiplier,coin_multipl
 INSERT INTO store2cat7items (_id,_name,_resource_info,xp_multiplier,coin_multiplier) VALUES (2,'Granny May','',1.2,1.1);
 
 CREATE TABLE store2cat8items (_id INTEGER, _name TEXT, _resource_info TEXT, dialog_text TEXT, walking_speed REAL, idle_interval REAL, success_rate INTEGER, coin_multiplier REAL);
-INSERT INTO store2cat8items (_id,_name,_resource_info,dialog_text,walking_speed,idle_interval,success_rate,coin_multiplier) VALUES (1,'Visitor Tom','','Hello! May I buy this?',1.0,3.0,100,1.2);
-INSERT INTO store2cat8items (_id,_name,_resource_info,dialog_text,walking_speed,idle_interval,success_rate,coin_multiplier) VALUES (2,'Visitor Ann','','What a lovely farm!',1.2,2.0,100,1.5);
+INSERT INTO store2cat8items (_id,_name,_resource_info,dialog_text,walking_speed,idle_interval,success_rate,coin_multiplier) VALUES (1,'Visitor Tom','','Hello! May I buy this?',300.0,3.0,100,1.2);
+INSERT INTO store2cat8items (_id,_name,_resource_info,dialog_text,walking_speed,idle_interval,success_rate,coin_multiplier) VALUES (2,'Visitor Ann','','What a lovely farm!',360.0,2.0,100,1.5);
 
 CREATE TABLE store2cat10items (_id INTEGER, _name TEXT, _resource_info TEXT, premium_plays_day INTEGER, number_of_goods_items INTEGER, number_of_tools_items INTEGER, number_of_expansion_items INTEGER, number_of_gems_items INTEGER, number_of_coins_items INTEGER, prob_goods INTEGER, prob_tools INTEGER, prob_expansions INTEGER, prob_gems INTEGER, prob_coins INTEGER, coin_base_amount INTEGER, coin_rand_min REAL, coin_rand_max REAL, gems_amount TEXT, premium_cost_list TEXT);
 INSERT INTO store2cat10items (_id,_name,_resource_info,premium_plays_day,number_of_goods_items,number_of_tools_items,number_of_expansion_items,number_of_gems_items,number_of_coins_items,prob_goods,prob_tools,prob_expansions,prob_gems,prob_coins,coin_base_amount,coin_rand_min,coin_rand_max,gems_amount,premium_cost_list) VALUES (1,'Daily Spin','',2,2,2,1,1,2,30,20,10,10,30,20,1.0,3.0,'[1,2,3]','[2,4]');

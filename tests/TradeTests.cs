@@ -1,0 +1,103 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class TradeTests : System.IDisposable
+{
+	// Offline, so the HUD's offer-feed download does not go out to the network.
+	static string Start(string persistent = null)
+	{
+		PlayerLoopStandIn.InternetReachability = NetworkReachability.NotReachable;
+		return Play.StartGame(persistent);
+	}
+
+	public void Dispose()
+	{
+		PlayerLoopStandIn.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+	}
+
+	static SCUser User()
+	{
+		return SCGameState.sharedGameState().getUser();
+	}
+
+	static int Count(string key)
+	{
+		return SCCentralStorageWrapper.sharedStorageWrapper().getCountForKey(key);
+	}
+
+	static ELMap Saved(string persistent)
+	{
+		UnityPlayer.RunFrames(5 * 30);
+		return (ELMap)ELJsonUtil.createELMapFromString(File.ReadAllText(Path.Combine(persistent, "SampleGameState.txt"))).getValueForKey("data");
+	}
+
+	[Fact]
+	public void PeddlerSellsItsItemForCoins()
+	{
+		string persistent = Start();
+		// The peddler is brought on the farm's load and rolls its order when it stands at its stall.
+		SCPeddlerManager peddlers = SCPeddlerManager.getInstance();
+		SCPeddlerModel order = peddlers.getPeddlerModel();
+		string item = order.getItemId();
+		int quantity = order.getQuantity();
+		int price = order.getPrice();
+		Assert.InRange(quantity, 1, 5);
+		int stored = Count(item);
+		long coins = User().getCoins();
+
+		peddlers.getPeddler().handleTouch();
+		SCPeddlerPopUp popup = Object.FindObjectOfType<SCPeddlerPopUp>();
+		popup.buyButtonPressed();
+
+		Assert.Equal(coins - price, User().getCoins());
+		Assert.Equal(stored + quantity, Count(item));
+		Assert.NotEqual(item, order.getItemId());
+		ELMap saved = Saved(persistent);
+		Assert.Equal(coins - price, ((ELMap)saved.getValueForKey("user")).getIntValueForKey("coins", 0));
+		Assert.Equal(order.getItemId(), ((ELMap)saved.getValueForKey("peddler")).getStringValueForKey("item_meta_id", ""));
+	}
+
+	[Fact]
+	public void SpecialOrderBringsTheChosenItem()
+	{
+		Start();
+		SCPeddlerManager peddlers = SCPeddlerManager.getInstance();
+		peddlers.getPeddler().handleTouch();
+		Object.FindObjectOfType<SCPeddlerPopUp>().specialOrderButtonPressed();
+		SCPeddlerSpecialOrderPopUp special = SCPeddlerSpecialOrderPopUp.getInstance();
+		SCPeddlerSpecialOrderCell first = Object.FindObjectsOfType<SCPeddlerSpecialOrderCell>().First(c => c.GetComponentInParent<EnhancedUI.EnhancedScroller.EnhancedScroller>() != null);
+		first.leftItemPressed();
+		long gems = User().getBucks();
+
+		special.purchaseButtonPressed();
+		special.removePopUp();
+
+		// The first special order is free (free_special_order_count 1); the peddler goes to fetch the barn's first item, wheat.
+		SCPeddlerModel order = peddlers.getPeddlerModel();
+		Assert.True(order.getIsSpecialOrder());
+		Assert.Equal("3_1_1", order.getItemId());
+		Assert.Equal(0, peddlers.getFreeSpecialOrderAvailable());
+		Assert.Equal(gems, User().getBucks());
+	}
+
+	[Fact]
+	public void PeddlerItemIsNotBoughtWithoutEnoughCoins()
+	{
+		Start();
+		SCPeddlerManager peddlers = SCPeddlerManager.getInstance();
+		SCPeddlerModel order = peddlers.getPeddlerModel();
+		string item = order.getItemId();
+		int stored = Count(item);
+		User().updateCoins(kGArithmaticOperationType.kGArithmaticSubtract, (int)User().getCoins() - order.getPrice() + 1);
+
+		peddlers.getPeddler().handleTouch();
+		Object.FindObjectOfType<SCPeddlerPopUp>().buyButtonPressed();
+
+		Assert.Equal(order.getPrice() - 1, User().getCoins());
+		Assert.Equal(stored, Count(item));
+		Assert.Equal(item, order.getItemId());
+	}
+
+}
