@@ -100,4 +100,64 @@ public class TradeTests : System.IDisposable
 		Assert.Equal(item, order.getItemId());
 	}
 
+	// Runs until an NPC visitor (other than the one given) has walked to the storage and asked for an item.
+	static SCNpcVisitorUI ArrivedVisitor(SCNpcVisitorUI other = null)
+	{
+		SCNpcVisitorUI visitor = null;
+		Assert.True(UnityPlayer.RunUntil(() => (visitor = Object.FindObjectsOfType<SCNpcVisitorUI>().FirstOrDefault(v => v != other && ((SCNpcVisitorModel)v.modelObject_).getItemId() != string.Empty)) != null, 1500), "no visitor came");
+		return visitor;
+	}
+
+	[Fact]
+	public void VisitorBuysTheItemItAsksFor()
+	{
+		string persistent = Start();
+		// Visitors come 5-10 s apart (npc_constants) and walk in; each asks for a stocked item worth 5-20 coins.
+		SCNpcVisitorUI visitor = ArrivedVisitor();
+		SCNpcVisitorModel order = (SCNpcVisitorModel)visitor.modelObject_;
+		string item = order.getItemId();
+		int stored = Count(item);
+		long coins = User().getCoins();
+		long xp = User().getExperience();
+
+		visitor.handleTouch();
+		Object.FindObjectOfType<SCVisitorLayer>().yesButtonPressed();
+
+		Assert.Equal(stored - order.getQuantity(), Count(item));
+		Assert.Equal(coins + order.getcoinRewarded(), User().getCoins());
+		Assert.Equal(xp + 2, User().getExperience());
+		ELMap saved = Saved(persistent);
+		Assert.Equal(coins + order.getcoinRewarded(), ((ELMap)saved.getValueForKey("user")).getIntValueForKey("coins", 0));
+	}
+
+	[Fact]
+	public void DeclinedOrUnservedVisitorPaysNothing()
+	{
+		Start();
+		long coins = User().getCoins();
+
+		// No sends the visitor away unpaid; a new visitor is scheduled in its place.
+		SCNpcVisitorUI declined = ArrivedVisitor();
+		SCNpcVisitorModel order = (SCNpcVisitorModel)declined.modelObject_;
+		int stored = Count(order.getItemId());
+		declined.handleTouch();
+		Object.FindObjectOfType<SCVisitorLayer>().noButtonPressed();
+		Assert.Equal(stored, Count(order.getItemId()));
+		Assert.Equal(coins, User().getCoins());
+		ELArray visitors = SCGameState.sharedGameState().getNPCVisitorManager().getNPCVisitors();
+		SCNpcVisitorModel next = Enumerable.Range(0, visitors.count()).Select(i => (SCNpcVisitorModel)visitors.getValueAtIndex(i)).First(v => v.getClientId() == order.getClientId());
+		Assert.NotSame(order, next);
+		Assert.Equal(string.Empty, next.getItemId());
+
+		// Without enough of the item, yes leaves the visitor waiting and asks for the missing items.
+		SCNpcVisitorUI visitor = ArrivedVisitor(declined);
+		order = (SCNpcVisitorModel)visitor.modelObject_;
+		SCCentralStorageWrapper.sharedStorageWrapper().consumeItemForKey(order.getItemId(), Count(order.getItemId()) - order.getQuantity() + 1);
+		stored = Count(order.getItemId());
+		visitor.handleTouch();
+		Object.FindObjectOfType<SCVisitorLayer>().yesButtonPressed();
+		Assert.Equal(stored, Count(order.getItemId()));
+		Assert.Equal(coins, User().getCoins());
+		Assert.True(Object.FindObjectOfType<SCResourceNeedPopUpLayer>().gameObject.activeInHierarchy);
+	}
 }
