@@ -369,7 +369,7 @@ public class SCMoleMineManager   {
 				rewardedOneRes = true;
 				SoundManager.sharedSoundManager().playCoinsCollectEffect();
 				
-				SCBezierEffectControlLayer effectLayer = new SCBezierEffectControlLayer();
+				SCBezierEffectControlLayer effectLayer = (SCBezierEffectControlLayer) new GameObject().AddComponent(typeof(SCBezierEffectControlLayer));
 				effectLayer.createBezierStars(mineWorkerPos, mineOutPutCount, kBezierEffectType.kBezierEffectTypeBuck, "Common/gem_icon", 1.2f);
 				SCMainController.sharedMainController().updateAndLogCurrency(mineOutPutCount, kGArithmaticOperationType.kGArithmaticAdd, kGPremiumItemType.kItemGem, "MINEREWARD");
 
@@ -379,7 +379,7 @@ public class SCMoleMineManager   {
                 rewardedOneRes = true;
                 SoundManager.sharedSoundManager().playCoinsCollectEffect();
 				
-                SCBezierEffectControlLayer effectLayer = new SCBezierEffectControlLayer();
+                SCBezierEffectControlLayer effectLayer = (SCBezierEffectControlLayer) new GameObject().AddComponent(typeof(SCBezierEffectControlLayer));
 				effectLayer.createBezierStars(mineWorkerPos, mineOutPutCount, kBezierEffectType.kBezierEffectTypeCoin, "Common/coin_icon", 1.2f);
                 SCMainController.sharedMainController().updateAndLogCurrency(mineOutPutCount, kGArithmaticOperationType.kGArithmaticAdd, kGPremiumItemType.kItemCoin, "MINEREWARD");
             }

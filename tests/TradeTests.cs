@@ -160,4 +160,83 @@ public class TradeTests : System.IDisposable
 		Assert.Equal(coins, User().getCoins());
 		Assert.True(Object.FindObjectOfType<SCResourceNeedPopUpLayer>().gameObject.activeInHierarchy);
 	}
+
+	// The mine pays a gem reward (2_1_1) in gems, a coin reward (2_2_1) in coins and any other in storage.
+	static long Owned(string item)
+	{
+		return item == "2_1_1" ? User().getBucks() : item == "2_2_1" ? User().getCoins() : Count(item);
+	}
+
+	static void TapMine()
+	{
+		SCGameState.sharedGameState().getMoleMineManager().handleTouchOnMoleMine(SCMainController.sharedMainController().sCUIMoleMine.transform.position);
+	}
+
+	[Fact]
+	public void MineDigsWithDynamiteAndPaysAfterTheWait()
+	{
+		string persistent = Start();
+		SCMoleMineModel mine = SCGameState.sharedGameState().getMoleMineManager().getMineModelObject();
+		Assert.Equal(2, Count("3_5_1"));
+
+		TapMine();
+		SCMoleMinePopUp popup = Object.FindObjectOfType<SCMoleMinePopUp>();
+		popup.plusButtonPressed();
+		popup.minusButtonPressed();
+		popup.confirmButtonPressed();
+
+		// One dynamite: one reward from items_prob_map after 5 s (dynamite_and_cost_info).
+		Assert.Equal(1, Count("3_5_1"));
+		Assert.Equal(kMoleMineState.kMoleMineStateProcessing, mine.getMineState());
+		string reward = mine.getRewardMeta().getAllKeysN().getStringValueAtIndex(0, "");
+		string item = reward.Substring(0, reward.LastIndexOf('-'));
+		int amount = mine.getRewardMeta().getIntValueForKey(reward, 0);
+		long owned = Owned(item);
+
+		System.Threading.Thread.Sleep(5200);
+		TapMine();
+		Assert.Equal(kMoleMineState.kMoleMineStateCompleted, mine.getMineState());
+		TapMine();
+
+		Assert.Equal(owned + amount, Owned(item));
+		Assert.Equal(kMoleMineState.kMoleMineStateFree, mine.getMineState());
+		ELMap saved = (ELMap)((ELMap)Saved(persistent).getValueForKey("grid_objs")).getValueForKey("mole_mine");
+		Assert.Equal((int)kMoleMineState.kMoleMineStateFree, saved.getIntValueForKey("mine_state", 0));
+	}
+
+	[Fact]
+	public void MineDoesNotStartWithTooLittleDynamite()
+	{
+		Start();
+		SCMoleMineModel mine = SCGameState.sharedGameState().getMoleMineManager().getMineModelObject();
+
+		TapMine();
+		SCMoleMinePopUp popup = Object.FindObjectOfType<SCMoleMinePopUp>();
+		popup.plusButtonPressed();
+		popup.plusButtonPressed();
+		popup.confirmButtonPressed();
+
+		// Three asked for, two in the barn.
+		Assert.Equal(2, Count("3_5_1"));
+		Assert.Equal(kMoleMineState.kMoleMineStateFree, mine.getMineState());
+		Assert.True(Object.FindObjectOfType<SCResourceNeedPopUpLayer>().gameObject.activeInHierarchy);
+	}
+
+	[Fact]
+	public void MineIsLockedBelowItsUnlockLevel()
+	{
+		// The start farm saved at level 2; the mine opens at level 3 (mine_constants unlock_level).
+		string persistent = Play.NewPersistentFolder();
+		string state = File.ReadAllText(Path.Combine(UnityPlayer.FindAssetsFolder(), "Resources", "SampleGameState.json"));
+		File.WriteAllText(Path.Combine(persistent, "SampleGameState.txt"), state.Replace("\"level\": 3,", "\"level\": 2,"));
+		Start(persistent);
+		Assert.Equal(2, User().getLevel());
+
+		TapMine();
+
+		Assert.Equal(kMoleMineState.kMoleMineStateNone, SCGameState.sharedGameState().getMoleMineManager().getMineModelObject().getMineState());
+		Assert.True(SCGameState.sharedGameState().getPopUpManager().canAdd());
+		Assert.Contains(Object.FindObjectsOfType<UnityEngine.UI.Text>(), t => t.text == "Unlocks at level 3");
+	}
+
 }
