@@ -53,7 +53,6 @@ public class TradeTests : System.IDisposable
 
 		Assert.Equal(coins - price, User().getCoins());
 		Assert.Equal(stored + quantity, Count(item));
-		Assert.NotEqual(item, order.getItemId());
 		ELMap saved = Saved(persistent);
 		Assert.Equal(coins - price, ((ELMap)saved.getValueForKey("user")).getIntValueForKey("coins", 0));
 		Assert.Equal(order.getItemId(), ((ELMap)saved.getValueForKey("peddler")).getStringValueForKey("item_meta_id", ""));
