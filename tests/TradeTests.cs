@@ -1,0 +1,241 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class TradeTests : System.IDisposable
+{
+	// Offline, so the HUD's offer-feed download does not go out to the network.
+	static string Start(string persistent = null)
+	{
+		PlayerLoopStandIn.InternetReachability = NetworkReachability.NotReachable;
+		return Play.StartGame(persistent);
+	}
+
+	public void Dispose()
+	{
+		PlayerLoopStandIn.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+	}
+
+	static SCUser User()
+	{
+		return SCGameState.sharedGameState().getUser();
+	}
+
+	static int Count(string key)
+	{
+		return SCCentralStorageWrapper.sharedStorageWrapper().getCountForKey(key);
+	}
+
+	static ELMap Saved(string persistent)
+	{
+		UnityPlayer.RunFrames(5 * 30);
+		return (ELMap)ELJsonUtil.createELMapFromString(File.ReadAllText(Path.Combine(persistent, "SampleGameState.txt"))).getValueForKey("data");
+	}
+
+	[Fact]
+	public void PeddlerSellsItsItemForCoins()
+	{
+		string persistent = Start();
+		// The peddler is brought on the farm's load and rolls its order when it stands at its stall.
+		SCPeddlerManager peddlers = SCPeddlerManager.getInstance();
+		SCPeddlerModel order = peddlers.getPeddlerModel();
+		string item = order.getItemId();
+		int quantity = order.getQuantity();
+		int price = order.getPrice();
+		Assert.InRange(quantity, 1, 5);
+		int stored = Count(item);
+		long coins = User().getCoins();
+
+		peddlers.getPeddler().handleTouch();
+		SCPeddlerPopUp popup = Object.FindObjectOfType<SCPeddlerPopUp>();
+		popup.buyButtonPressed();
+
+		Assert.Equal(coins - price, User().getCoins());
+		Assert.Equal(stored + quantity, Count(item));
+		ELMap saved = Saved(persistent);
+		Assert.Equal(coins - price, ((ELMap)saved.getValueForKey("user")).getIntValueForKey("coins", 0));
+		Assert.Equal(order.getItemId(), ((ELMap)saved.getValueForKey("peddler")).getStringValueForKey("item_meta_id", ""));
+	}
+
+	[Fact]
+	public void SpecialOrderBringsTheChosenItem()
+	{
+		Start();
+		SCPeddlerManager peddlers = SCPeddlerManager.getInstance();
+		peddlers.getPeddler().handleTouch();
+		Object.FindObjectOfType<SCPeddlerPopUp>().specialOrderButtonPressed();
+		SCPeddlerSpecialOrderPopUp special = SCPeddlerSpecialOrderPopUp.getInstance();
+		SCPeddlerSpecialOrderCell first = Object.FindObjectsOfType<SCPeddlerSpecialOrderCell>().First(c => c.GetComponentInParent<EnhancedUI.EnhancedScroller.EnhancedScroller>() != null);
+		first.leftItemPressed();
+		long gems = User().getBucks();
+
+		special.purchaseButtonPressed();
+		special.removePopUp();
+
+		// The first special order is free (free_special_order_count 1); the peddler goes to fetch the barn's first item, wheat.
+		SCPeddlerModel order = peddlers.getPeddlerModel();
+		Assert.True(order.getIsSpecialOrder());
+		Assert.Equal("3_1_1", order.getItemId());
+		Assert.Equal(0, peddlers.getFreeSpecialOrderAvailable());
+		Assert.Equal(gems, User().getBucks());
+	}
+
+	[Fact]
+	public void PeddlerItemIsNotBoughtWithoutEnoughCoins()
+	{
+		Start();
+		SCPeddlerManager peddlers = SCPeddlerManager.getInstance();
+		SCPeddlerModel order = peddlers.getPeddlerModel();
+		string item = order.getItemId();
+		int stored = Count(item);
+		User().updateCoins(kGArithmaticOperationType.kGArithmaticSubtract, (int)User().getCoins() - order.getPrice() + 1);
+
+		peddlers.getPeddler().handleTouch();
+		Object.FindObjectOfType<SCPeddlerPopUp>().buyButtonPressed();
+
+		Assert.Equal(order.getPrice() - 1, User().getCoins());
+		Assert.Equal(stored, Count(item));
+		Assert.Equal(item, order.getItemId());
+	}
+
+	// Runs until an NPC visitor (other than the one given) has walked to the storage and asked for an item.
+	static SCNpcVisitorUI ArrivedVisitor(SCNpcVisitorUI other = null)
+	{
+		SCNpcVisitorUI visitor = null;
+		Assert.True(UnityPlayer.RunUntil(() => (visitor = Object.FindObjectsOfType<SCNpcVisitorUI>().FirstOrDefault(v => v != other && ((SCNpcVisitorModel)v.modelObject_).getItemId() != string.Empty)) != null, 1500), "no visitor came");
+		return visitor;
+	}
+
+	[Fact]
+	public void VisitorBuysTheItemItAsksFor()
+	{
+		string persistent = Start();
+		// Visitors come 5-10 s apart (npc_constants) and walk in; each asks for a stocked item worth 5-20 coins.
+		SCNpcVisitorUI visitor = ArrivedVisitor();
+		SCNpcVisitorModel order = (SCNpcVisitorModel)visitor.modelObject_;
+		string item = order.getItemId();
+		int stored = Count(item);
+		long coins = User().getCoins();
+		long xp = User().getExperience();
+
+		visitor.handleTouch();
+		Object.FindObjectOfType<SCVisitorLayer>().yesButtonPressed();
+
+		Assert.Equal(stored - order.getQuantity(), Count(item));
+		Assert.Equal(coins + order.getcoinRewarded(), User().getCoins());
+		Assert.Equal(xp + 2, User().getExperience());
+		ELMap saved = Saved(persistent);
+		Assert.Equal(coins + order.getcoinRewarded(), ((ELMap)saved.getValueForKey("user")).getIntValueForKey("coins", 0));
+	}
+
+	[Fact]
+	public void DeclinedOrUnservedVisitorPaysNothing()
+	{
+		Start();
+		long coins = User().getCoins();
+
+		// No sends the visitor away unpaid; a new visitor is scheduled in its place.
+		SCNpcVisitorUI declined = ArrivedVisitor();
+		SCNpcVisitorModel order = (SCNpcVisitorModel)declined.modelObject_;
+		int stored = Count(order.getItemId());
+		declined.handleTouch();
+		Object.FindObjectOfType<SCVisitorLayer>().noButtonPressed();
+		Assert.Equal(stored, Count(order.getItemId()));
+		Assert.Equal(coins, User().getCoins());
+		ELArray visitors = SCGameState.sharedGameState().getNPCVisitorManager().getNPCVisitors();
+		SCNpcVisitorModel next = Enumerable.Range(0, visitors.count()).Select(i => (SCNpcVisitorModel)visitors.getValueAtIndex(i)).First(v => v.getClientId() == order.getClientId());
+		Assert.NotSame(order, next);
+		Assert.Equal(string.Empty, next.getItemId());
+
+		// Without enough of the item, yes leaves the visitor waiting and asks for the missing items.
+		SCNpcVisitorUI visitor = ArrivedVisitor(declined);
+		order = (SCNpcVisitorModel)visitor.modelObject_;
+		SCCentralStorageWrapper.sharedStorageWrapper().consumeItemForKey(order.getItemId(), Count(order.getItemId()) - order.getQuantity() + 1);
+		stored = Count(order.getItemId());
+		visitor.handleTouch();
+		Object.FindObjectOfType<SCVisitorLayer>().yesButtonPressed();
+		Assert.Equal(stored, Count(order.getItemId()));
+		Assert.Equal(coins, User().getCoins());
+		Assert.True(Object.FindObjectOfType<SCResourceNeedPopUpLayer>().gameObject.activeInHierarchy);
+	}
+
+	// The mine pays a gem reward (2_1_1) in gems, a coin reward (2_2_1) in coins and any other in storage.
+	static long Owned(string item)
+	{
+		return item == "2_1_1" ? User().getBucks() : item == "2_2_1" ? User().getCoins() : Count(item);
+	}
+
+	static void TapMine()
+	{
+		SCGameState.sharedGameState().getMoleMineManager().handleTouchOnMoleMine(SCMainController.sharedMainController().sCUIMoleMine.transform.position);
+	}
+
+	[Fact]
+	public void MineDigsWithDynamiteAndPaysAfterTheWait()
+	{
+		string persistent = Start();
+		SCMoleMineModel mine = SCGameState.sharedGameState().getMoleMineManager().getMineModelObject();
+		Assert.Equal(2, Count("3_5_1"));
+
+		TapMine();
+		SCMoleMinePopUp popup = Object.FindObjectOfType<SCMoleMinePopUp>();
+		popup.plusButtonPressed();
+		popup.minusButtonPressed();
+		popup.confirmButtonPressed();
+
+		// One dynamite: one reward from items_prob_map after 5 s (dynamite_and_cost_info).
+		Assert.Equal(1, Count("3_5_1"));
+		Assert.Equal(kMoleMineState.kMoleMineStateProcessing, mine.getMineState());
+		string reward = mine.getRewardMeta().getAllKeysN().getStringValueAtIndex(0, "");
+		string item = reward.Substring(0, reward.LastIndexOf('-'));
+		int amount = mine.getRewardMeta().getIntValueForKey(reward, 0);
+		long owned = Owned(item);
+
+		System.Threading.Thread.Sleep(5200);
+		TapMine();
+		Assert.Equal(kMoleMineState.kMoleMineStateCompleted, mine.getMineState());
+		TapMine();
+
+		Assert.Equal(owned + amount, Owned(item));
+		Assert.Equal(kMoleMineState.kMoleMineStateFree, mine.getMineState());
+		ELMap saved = (ELMap)((ELMap)Saved(persistent).getValueForKey("grid_objs")).getValueForKey("mole_mine");
+		Assert.Equal((int)kMoleMineState.kMoleMineStateFree, saved.getIntValueForKey("mine_state", 0));
+	}
+
+	[Fact]
+	public void MineDoesNotStartWithTooLittleDynamite()
+	{
+		Start();
+		SCMoleMineModel mine = SCGameState.sharedGameState().getMoleMineManager().getMineModelObject();
+
+		TapMine();
+		SCMoleMinePopUp popup = Object.FindObjectOfType<SCMoleMinePopUp>();
+		popup.plusButtonPressed();
+		popup.plusButtonPressed();
+		popup.confirmButtonPressed();
+
+		// Three asked for, two in the barn.
+		Assert.Equal(2, Count("3_5_1"));
+		Assert.Equal(kMoleMineState.kMoleMineStateFree, mine.getMineState());
+		Assert.True(Object.FindObjectOfType<SCResourceNeedPopUpLayer>().gameObject.activeInHierarchy);
+	}
+
+	[Fact]
+	public void MineIsLockedBelowItsUnlockLevel()
+	{
+		// The start farm saved at level 2; the mine opens at level 3 (mine_constants unlock_level).
+		string persistent = Play.NewPersistentFolder();
+		string state = File.ReadAllText(Path.Combine(UnityPlayer.FindAssetsFolder(), "Resources", "SampleGameState.json"));
+		File.WriteAllText(Path.Combine(persistent, "SampleGameState.txt"), state.Replace("\"level\": 3,", "\"level\": 2,"));
+		Start(persistent);
+		Assert.Equal(2, User().getLevel());
+
+		TapMine();
+
+		Assert.Equal(kMoleMineState.kMoleMineStateNone, SCGameState.sharedGameState().getMoleMineManager().getMineModelObject().getMineState());
+		Assert.True(SCGameState.sharedGameState().getPopUpManager().canAdd());
+		Assert.Contains(Object.FindObjectsOfType<UnityEngine.UI.Text>(), t => t.text == "Unlocks at level 3");
+	}
+
+}
