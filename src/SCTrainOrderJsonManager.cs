@@ -48,7 +48,7 @@ public class SCTrainOrderJsonManager
 		SCVGMetaJson contentJson = (SCVGMetaJson)VGObject.getObjectForKey("2_4_7");
 		string resFolderPath = SCUtil.getResourceFolderPath(contentJson, kGResourceType.kGResourceTypeZip);
 		string jsonPath = resFolderPath + Constants.STRING_LEVEL_TRAIN_ORDERS_COINS_JSON;
-		string trainOrdersString = ELFileUtil.getStringFromFile(jsonPath);
+		string trainOrdersString = ELFileUtil.getStringFromFile(UnityEngine.Application.dataPath + "/Resources/" + jsonPath);
 
 		// An empty read, whether from a missing or blank file, falls back to the built-in table
 		// below, so the map is only null if the parser itself returns null.

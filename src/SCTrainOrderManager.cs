@@ -1986,11 +1986,11 @@ public class SCTrainOrderManager : SCTrainOrdersHandlerDelegate
 										
 					string ticketPath = SCUtil.getThumnailImagePath(ticketMetaId);
 
-					SCBezierEffectControlLayer bezLayer = new SCBezierEffectControlLayer();
+					SCBezierEffectControlLayer bezLayer = (SCBezierEffectControlLayer)new GameObject().AddComponent(typeof(SCBezierEffectControlLayer));
 				    bezLayer.createBezierStars(trainVouchPos, orderVouchers, kBezierEffectType.kBezierEffectTypeTrainTicket, ticketPath, 1.5f);
 				}
 				
-				SCBezierEffectControlLayer bezLayer2 = new SCBezierEffectControlLayer();
+				SCBezierEffectControlLayer bezLayer2 = (SCBezierEffectControlLayer)new GameObject().AddComponent(typeof(SCBezierEffectControlLayer));
 					bezLayer2.createBezierStars(trainPointsPos, totalPoints, kBezierEffectType.kBezierEffectTypeTrainPoint, "train_icon.png");
 			} 
 			else

@@ -366,11 +366,13 @@ public class SCUserState
 	}
 
     /// <summary>
-    /// Only logs the call; trainPoints_ is not changed here.
+    /// Adds or subtracts the amount and marks the stats changed, so the points are saved with user_info.
     /// </summary>
     public void addAndUpdateTrainPoints(int amount, kGArithmaticOperationType opType)
     {
         SC.Log("Cynenex++++++ addAndUpdateTrainPoints , amount and optype" + amount + "optype" + opType);
+        trainPoints_ = (opType == kGArithmaticOperationType.kGArithmaticAdd) ? trainPoints_ + amount : trainPoints_ - amount;
+        isUserStatsChanged = true;
     }
 
 	public long getTrainPoints() {

@@ -47,5 +47,15 @@ public class SCVGOutputProducts : SCVGStorageOperationProduct
     {
         return this.orderRewardCoins_;
     }
+
+    public override int getTrainOrderCarType()
+    {
+        return this.trainOrderCarType_;
+    }
+
+    public override string getTrainOrderGroup()
+    {
+        return this.trainOrderGroup_;
+    }
     #endregion
 }

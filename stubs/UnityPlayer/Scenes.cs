@@ -110,6 +110,32 @@ public static class Scenes
 		main.selectedOperation_ = null;
 
 		BuildOrderCells(UnityEngine.Object.FindObjectOfType<SCOrdersPopup>(), main.ordersBoardPrefab);
+
+		// The train's move animation flag, its three cars and the train orders popup's nine order cells (three orders for each of three cars).
+		// (Awake runs after the scene is built, so each SCUITrain gets them; the first one to wake is kept.)
+		foreach (SCUITrain train in UnityEngine.Object.FindObjectsOfType<SCUITrain>())
+		{
+			train.animCondition = "isMoving";
+			train.trainCarArray = new SpriteRenderer[3];
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject car = new GameObject("TrainCar" + i);
+				car.transform.SetParent(train.transform, false);
+				train.trainCarArray[i] = car.AddComponent<SpriteRenderer>();
+				PlayerLoopStandIn.AddSceneComponent<SCTrainCar>(car);
+			}
+		}
+		SCTrainOrdersPopUp trainOrders = UnityEngine.Object.FindObjectOfType<SCTrainOrdersPopUp>();
+		trainOrders.ordersMenuArray_ = new SCTrainOrderItemMenuCell[9];
+		GameObject trainOrderCells = new GameObject("TrainOrderCells");
+		trainOrderCells.transform.SetParent(trainOrders.transform, false);
+		for (int i = 0; i < 9; i++)
+		{
+			GameObject cell = new GameObject("TrainOrderCell" + i);
+			cell.transform.SetParent(trainOrderCells.transform, false);
+			trainOrders.ordersMenuArray_[i] = PlayerLoopStandIn.AddSceneComponent<SCTrainOrderItemMenuCell>(cell);
+			trainOrders.ordersMenuArray_[i].popupRef = trainOrders;
+		}
 	}
 
 	// The orders popup's six order cells and six item cells, and the orders board prefab's six pages (the most orders
