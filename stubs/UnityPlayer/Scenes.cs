@@ -136,6 +136,11 @@ public static class Scenes
 			trainOrders.ordersMenuArray_[i] = PlayerLoopStandIn.AddSceneComponent<SCTrainOrderItemMenuCell>(cell);
 			trainOrders.ordersMenuArray_[i].popupRef = trainOrders;
 		}
+		// The train popups' panels are hidden until SCPopUpManager shows them.
+		foreach (SCBasePopUp trainPopUp in new SCBasePopUp[] { trainOrders, UnityEngine.Object.FindObjectOfType<SCTrainNextOrdersPopUp>(), UnityEngine.Object.FindObjectOfType<SCTrainRepairPopUp>(), UnityEngine.Object.FindObjectOfType<SCTrainCastConfirmPopUp>() })
+		{
+			trainPopUp.PopupGUI.SetActive(false);
+		}
 	}
 
 	// The orders popup's six order cells and six item cells, and the orders board prefab's six pages (the most orders
