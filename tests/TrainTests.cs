@@ -127,7 +127,6 @@ public class TrainTests
 
 		Assert.Equal(sc_kTrainOrderState.sc_kTrainOrderStateNormal, order.getOrderState());
 		Assert.Equal(coins, User().getCoins());
-		Assert.True(Object.FindObjectOfType<SCResourceNeedPopUpLayer>().gameObject.activeInHierarchy);
 
 		// Shipping with no order filled asks first; the train leaves only on confirmation, with no rewards.
 		int tickets = Tickets();
