@@ -141,6 +141,37 @@ public static class Scenes
 		PlayerLoopStandIn.AddSceneComponent<SpriteRenderer>(freeGems).sprite = Sprite.Create(new Texture2D(64, 96), new Rect(0f, 0f, 64f, 96f), new Vector2(0.5f, 0f));
 		main.freeGemsMan = freeGems;
 
+		// The train's move animation flag, its three cars and the train orders popup's nine order cells (three orders for each of three cars).
+		// (Awake runs after the scene is built, so each SCUITrain gets them; the first one to wake is kept.)
+		foreach (SCUITrain train in UnityEngine.Object.FindObjectsOfType<SCUITrain>())
+		{
+			train.animCondition = "isMoving";
+			train.trainCarArray = new SpriteRenderer[3];
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject car = new GameObject("TrainCar" + i);
+				car.transform.SetParent(train.transform, false);
+				train.trainCarArray[i] = car.AddComponent<SpriteRenderer>();
+				PlayerLoopStandIn.AddSceneComponent<SCTrainCar>(car);
+			}
+		}
+		SCTrainOrdersPopUp trainOrders = UnityEngine.Object.FindObjectOfType<SCTrainOrdersPopUp>();
+		trainOrders.ordersMenuArray_ = new SCTrainOrderItemMenuCell[9];
+		GameObject trainOrderCells = new GameObject("TrainOrderCells");
+		trainOrderCells.transform.SetParent(trainOrders.transform, false);
+		for (int i = 0; i < 9; i++)
+		{
+			GameObject cell = new GameObject("TrainOrderCell" + i);
+			cell.transform.SetParent(trainOrderCells.transform, false);
+			trainOrders.ordersMenuArray_[i] = PlayerLoopStandIn.AddSceneComponent<SCTrainOrderItemMenuCell>(cell);
+			trainOrders.ordersMenuArray_[i].popupRef = trainOrders;
+		}
+		// The train popups' panels are hidden until SCPopUpManager shows them.
+		foreach (SCBasePopUp trainPopUp in new SCBasePopUp[] { trainOrders, UnityEngine.Object.FindObjectOfType<SCTrainNextOrdersPopUp>(), UnityEngine.Object.FindObjectOfType<SCTrainRepairPopUp>(), UnityEngine.Object.FindObjectOfType<SCTrainCastConfirmPopUp>() })
+		{
+			trainPopUp.PopupGUI.SetActive(false);
+		}
+
 		BuildScenery();
 	}
 
