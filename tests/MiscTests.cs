@@ -351,7 +351,15 @@ public class MiscTests
 		new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0, 0, 0, 13, 0x49, 0x48, 0x44, 0x52, 0, 0, 0, 64, 0, 0, 0, 32 }.CopyTo(png, 0);
 		File.WriteAllBytes(Path.Combine(persistent, "button.png"), png);
 
-		Play.StartGame(persistent);
+		System.Environment.SetEnvironmentVariable("FARM_EVENT_FEED_URL", "file://" + Path.Combine(persistent, "EventBundles.json"));
+		try
+		{
+			Play.StartGame(persistent);
+		}
+		finally
+		{
+			System.Environment.SetEnvironmentVariable("FARM_EVENT_FEED_URL", null);
+		}
 
 		Sprite picture = Object.FindObjectOfType<EventBundleDownloader>().GetComponent<SpriteRenderer>().sprite;
 		Assert.Equal(64, picture.texture.width);

@@ -100,12 +100,8 @@ public static class Scenes
 		PlayerLoopStandIn.AddSceneComponent<FreeGems_Character>(freeGems);
 
 		// The event feed's address is a scene value; runs point it at this machine (the setting FARM_EVENT_FEED_URL,
-		// else a file in the persistent folder, absent unless a test writes it).
-		string feed = Environment.GetEnvironmentVariable("FARM_EVENT_FEED_URL");
-		if (string.IsNullOrEmpty(feed))
-		{
-			feed = "file://" + Application.persistentDataPath + "/EventBundles.json";
-		}
+		// else the plain feed shipped in StreamingAssets, which offers no pack).
+		string feed = Setting("FARM_EVENT_FEED_URL", "file://" + Application.streamingAssetsPath + "/EventBundles.json");
 		UnityEngine.Object.FindObjectOfType<SC_EventInAppPopup>().jsonUrl = feed;
 		// The event bundle button reads the same feed and its picture (the setting FARM_EVENT_IMAGE_URL, else
 		// button.png in the persistent folder).
