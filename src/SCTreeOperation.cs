@@ -44,8 +44,8 @@ public class SCTreeOperation : SCOperation {
 
             bool isRemoveTree = false;
 
-            // A seed-state tree is handled as a removal rather than a harvest.
-            if (placeTreeModel.getState() == sc_kTreeState.sc_kTreeStateSeed && collidedObject == SCMainController.sharedMainController(true).selectedObject_)
+            // A withered tree is handled as a removal rather than a harvest.
+            if (placeTreeModel.getState() == sc_kTreeState.sc_kTreeStateWithered && collidedObject == SCMainController.sharedMainController(true).selectedObject_)
             {
 
                 isRemoveTree = true;

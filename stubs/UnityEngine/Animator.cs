@@ -1,4 +1,6 @@
 // Stand-in for UnityEngine.Animator: holds its controller, parameters and the state last asked to play; animates nothing.
+// The clips' animation events (clip assets are not here) are named by the player (PlayerLoopStandIn.RegisterClipEvent):
+// a clip started by a bool parameter set true, or by a state played, calls its function on the Animator's object at its end.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -13,6 +15,60 @@ namespace UnityEngine
 
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
+		sealed class ClipEvent
+		{
+			internal float seconds;
+			internal string function;
+			internal bool stateNameArgument;
+		}
+
+		sealed class PendingEvent
+		{
+			internal Animator animator;
+			internal float due;
+			internal string function;
+			internal object argument;
+		}
+
+		static readonly Dictionary<string, ClipEvent> clipEvents_ = new Dictionary<string, ClipEvent>();
+		static readonly List<PendingEvent> pending_ = new List<PendingEvent>();
+
+		internal static void RegisterClipEvent(string boolOrState, float seconds, string function, bool stateNameArgument)
+		{
+			clipEvents_[boolOrState] = new ClipEvent { seconds = seconds, function = function, stateNameArgument = stateNameArgument };
+		}
+
+		internal static void ResetClipEvents()
+		{
+			clipEvents_.Clear();
+			pending_.Clear();
+		}
+
+		void startClip(string boolOrState)
+		{
+			ClipEvent e;
+			if (clipEvents_.TryGetValue(boolOrState, out e))
+			{
+				pending_.Add(new PendingEvent { animator = this, due = Time.time + e.seconds, function = e.function, argument = e.stateNameArgument ? boolOrState : null });
+			}
+		}
+
+		// Called once per frame: the events of the clips that have ended.
+		internal static void RunClipEvents()
+		{
+			foreach (PendingEvent p in pending_.ToArray())
+			{
+				if (Time.time >= p.due)
+				{
+					pending_.Remove(p);
+					if (p.animator != null)
+					{
+						p.animator.gameObject.SendMessage(p.function, p.argument, SendMessageOptions.DontRequireReceiver);
+					}
+				}
+			}
+		}
+
 		public void Play(string stateName)
 		{
 			Play(stateName, -1, 0f);
@@ -22,6 +78,7 @@ namespace UnityEngine
 		{
 			state_ = stateName;
 			normalizedTime_ = normalizedTime;
+			startClip(stateName);
 		}
 
 		public void StopPlayback()
@@ -31,6 +88,10 @@ namespace UnityEngine
 		public void SetBool(string name, bool value)
 		{
 			bools_[name] = value;
+			if (value)
+			{
+				startClip(name);
+			}
 		}
 
 		public void SetInteger(string name, int value)

@@ -13,6 +13,8 @@
 //   AddSceneComponent(go, type)   adds a component the way a scene holds it: serialized fields filled (stand-in
 //                                 behaviour, see SerializedFields) before Awake.
 //   FillSerializedFields(c)       fills the null serialized fields of a component already added.
+//   RegisterClipEvent(b, s, f, a) an animation clip's event: a clip started by bool parameter / state b calls f (with the
+//                                 state's name when a) on the Animator's object s seconds later.
 //   FrameStep, SystemLanguage, InternetReachability, Platform   settings of the simulated device.
 using System;
 
@@ -65,6 +67,7 @@ namespace UnityEngine
 			SceneManagement.SceneManager.Reset();
 			Time.Reset();
 			PlayerPrefs.ResetCache();
+			Animator.ResetClipEvents();
 			quitRequested_ = false;
 		}
 
@@ -86,6 +89,7 @@ namespace UnityEngine
 			Lifecycle.RunStarts();
 			Lifecycle.RunMessage("Update");
 			Invokes.Run();
+			Animator.RunClipEvents();
 			Coroutines.Resume(false);
 			Lifecycle.RunMessage("LateUpdate");
 			Coroutines.Resume(true);
@@ -111,6 +115,11 @@ namespace UnityEngine
 		public static Component AddSceneComponent(GameObject go, Type type)
 		{
 			return Lifecycle.AddComponent(go, type, c => SerializedFields.Fill(c, SerializedFields.DefaultDepth));
+		}
+
+		public static void RegisterClipEvent(string boolOrState, float seconds, string function, bool stateNameArgument)
+		{
+			Animator.RegisterClipEvent(boolOrState, seconds, function, stateNameArgument);
 		}
 
 		public static void FillSerializedFields(Component c)

@@ -11,6 +11,10 @@ public static class Scenes
 		PlayerLoopStandIn.RegisterScene(0, "Splash", BuildSplash);
 		PlayerLoopStandIn.RegisterScene(1, "Loading", BuildLoading);
 		PlayerLoopStandIn.RegisterScene(2, "Game", BuildGame);
+
+		// The farm's animation clips whose end events the code waits for: an obstacle's removal, a withered tree's chop.
+		PlayerLoopStandIn.RegisterClipEvent("isRemoving", 1f, "removeObstacleFromGrid", false);
+		PlayerLoopStandIn.RegisterClipEvent(Constants.REMOVE_WITHERED_TREE_TAG, 1f, "completedAnimationSequenceNamed", true);
 	}
 
 	static T Root<T>() where T : Component
@@ -110,6 +114,67 @@ public static class Scenes
 		main.selectedOperation_ = null;
 
 		BuildOrderCells(UnityEngine.Object.FindObjectOfType<SCOrdersPopup>(), main.ordersBoardPrefab);
+
+		// The attribute window: the controller's window is the scene's one (not a blank of its own), with its combs.
+		BuildAttributeWindow(main);
+
+		// The obstacle prefabs: the animation wrapper drives the Animator on the obstacle itself.
+		foreach (GameObject obstacle in new GameObject[] { main.obsStoneOnePrefab, main.obsStoneTwoPrefab, main.obsTreeOnePrefab, main.obsTreeTwoPrefab })
+		{
+			obstacle.GetComponent<SCObstacleUI>().anim = obstacle.GetComponent<Animator>();
+		}
+	}
+
+	// Three combs of five operation cells (each cell in its background cell), a toggle per comb, the maker's extra
+	// output slots (its slots but the main one), and the long-tap progress sprite on the canvas.
+	static void BuildAttributeWindow(SCMainController main)
+	{
+		SCAttributeWindow window = System.Array.Find(UnityEngine.Object.FindObjectsOfType<SCAttributeWindow>(), w => w != main.attributeWindow_);
+		main.attributeWindow_.gameObject.SetActive(false);
+		main.attributeWindow_ = window;
+		window.gameObject.AddComponent<Animation>();
+		window.mobileTouchCamera.gameObject.SetActive(false);
+		window.mobileTouchCamera = UnityEngine.Object.FindObjectOfType<BitBenderGames.MobileTouchCamera>();
+		window.touchInputController.gameObject.SetActive(false);
+		window.touchInputController = window.mobileTouchCamera.GetComponent<BitBenderGames.TouchInputController>();
+		const System.Reflection.BindingFlags field = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+		GameObject[] combs = new GameObject[3];
+		GameObject[] toggles = new GameObject[3];
+		for (int i = 0; i < 3; i++)
+		{
+			combs[i] = new GameObject("Comb" + i);
+			combs[i].transform.SetParent(window.transform, false);
+			toggles[i] = new GameObject("CombToggle" + i);
+			toggles[i].AddComponent<UnityEngine.UI.Image>();
+			toggles[i].transform.SetParent(window.transform, false);
+			new GameObject("Selected").transform.SetParent(toggles[i].transform, false);
+		}
+		typeof(SCAttributeWindow).GetField("COMBS", field).SetValue(window, combs);
+		typeof(SCAttributeWindow).GetField("COMBS_TOGGLES", field).SetValue(window, toggles);
+		System.Collections.Generic.List<SCOutputSprite> outputs = new System.Collections.Generic.List<SCOutputSprite>();
+		for (int i = 0; i < 5; i++)
+		{
+			outputs.Add(PlayerLoopStandIn.AddSceneComponent<SCOutputSprite>(new GameObject("OutputSlot" + i)));
+		}
+		typeof(SCAttributeWindow).GetField("outputSpriesList", field).SetValue(window, outputs);
+		SCOperationFactory factory = UnityEngine.Object.FindObjectOfType<SCOperationFactory>();
+		factory.BigWindowImages = new System.Collections.Generic.List<GameObject>();
+		for (int i = 0; i < 15; i++)
+		{
+			GameObject background = new GameObject("CellBG" + i);
+			background.transform.SetParent(combs[i / 5].transform, false);
+			GameObject cell = new GameObject("Cell" + i);
+			cell.transform.SetParent(background.transform, false);
+			cell.AddComponent<RectTransform>();
+			SCOperationsReff reff = cell.AddComponent<SCOperationsReff>();
+			reff.BGCell = background.AddComponent<UnityEngine.UI.Image>();
+			PlayerLoopStandIn.FillSerializedFields(reff);
+			factory.BigWindowImages.Add(cell);
+		}
+		GameObject selection = new GameObject("SelectionSprite");
+		selection.AddComponent<RectTransform>();
+		selection.SetActive(false);
+		typeof(SCMainController).GetField("selectionSprite_", field).SetValue(main, selection);
 	}
 
 	// The orders popup's six order cells and six item cells, and the orders board prefab's six pages (the most orders

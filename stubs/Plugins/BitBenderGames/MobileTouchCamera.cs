@@ -23,7 +23,7 @@ namespace BitBenderGames
 			main = GetComponent<Camera>();
 			// The scene's touch camera sits on the main camera; a placeholder made for a field
 			// (SCAttributeWindow, SCOperation) does not take its place.
-			if (Instance == null || main != null)
+			if (Instance == null || gameObject.tag == "MainCamera")
 				Instance = this;
 			touchInput = GetComponent<TouchInputController>();
 			if (touchInput == null)
