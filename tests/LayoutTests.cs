@@ -126,4 +126,57 @@ public class LayoutTests : System.IDisposable
 		Assert.Null(At(45, 45));
 		Assert.DoesNotContain("\"t2\"", Saved(persistent));
 	}
+
+	static SCUIExpansion Expansion()
+	{
+		return Object.FindObjectsOfType<SCUIExpansion>().FirstOrDefault(e => e.modelObject_ != null && e.modelObject_.getStoreKey() == "1_12_1");
+	}
+
+	// The player taps the expansion, and later the popup's confirm button.
+	static SCStorageUpgradePopUp TapExpansion()
+	{
+		SCMainController.sharedMainController().singleTouchEventAtModelPoint(new GridPoint(4, 28), OnScreen(Expansion()));
+		UnityPlayer.RunFrames(10);
+		return SCStorageUpgradePopUp.instance;
+	}
+
+	static void Confirm(SCStorageUpgradePopUp popup)
+	{
+		popup.GetComponentsInChildren<UnityEngine.UI.Button>(true).First(b => b.name == "confirmButton").OnPointerClick(new PointerEventData(null));
+		UnityPlayer.RunFrames(10);
+	}
+
+	[Fact]
+	public void DeedsExpandTheFarm()
+	{
+		string persistent = Start();
+		SCUser user = SCGameState.sharedGameState().getUser();
+		user.setLevel(2);
+		SCCentralStorageWrapper.sharedStorageWrapper(true).consumeItemForKey("3_5_10", 1);
+		long gems = user.getBucks();
+		SCStorageUpgradePopUp popup = TapExpansion();
+
+		// A missing deed keeps the expansion locked until it is bought with gems (2 each).
+		Confirm(popup);
+		Assert.NotNull(Expansion());
+		popup.increasePriceButton1pressed();
+		Assert.Equal(gems - 2, user.getBucks());
+		Confirm(popup);
+
+		Assert.Null(Expansion());
+		Assert.Equal(0, Count("3_5_9") + Count("3_5_10") + Count("3_5_11"));
+		Assert.DoesNotContain("\"e1\"", Saved(persistent));
+	}
+
+	[Fact]
+	public void TheExpansionIsLockedBelowItsLevel()
+	{
+		Start();
+		SCGameState.sharedGameState().getUser().setLevel(1);
+
+		TapExpansion();
+
+		Assert.False(SCGameState.sharedGameState().getPopUpManager().isShowingPopup());
+		Assert.NotNull(Expansion());
+	}
 }

@@ -118,6 +118,10 @@ public static class Scenes
 		// The attribute window: the controller's window is the scene's one (not a blank of its own), with its combs.
 		BuildAttributeWindow(main);
 
+		// The expansion/upgrade popup's confirm button.
+		SCStorageUpgradePopUp upgrade = UnityEngine.Object.FindObjectOfType<SCStorageUpgradePopUp>();
+		((UnityEngine.UI.Button)typeof(SCStorageUpgradePopUp).GetField("confirmButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(upgrade)).onClick.AddListener(upgrade.confirmButtonPressed);
+
 		// The obstacle prefabs: the animation wrapper drives the Animator on the obstacle itself.
 		foreach (GameObject obstacle in new GameObject[] { main.obsStoneOnePrefab, main.obsStoneTwoPrefab, main.obsTreeOnePrefab, main.obsTreeTwoPrefab })
 		{
