@@ -387,7 +387,8 @@ public class SCUIObject : SCLayer {
     }
 
     public bool getIsInventoryMovable() {
-        return false;
+        SCVGDecorationProduct decoration = modelObject_.getVGObject() as SCVGDecorationProduct;
+        return decoration != null && decoration.getMovableToInventory();
     }
 
     public void rotateClockWise() {

@@ -179,4 +179,172 @@ public class LayoutTests : System.IDisposable
 		Assert.False(SCGameState.sharedGameState().getPopUpManager().isShowingPopup());
 		Assert.NotNull(Expansion());
 	}
+
+	static Vector3 ScreenAtCell(int x, int y)
+	{
+		return BitBenderGames.MobileTouchCamera.Instance.main.WorldToScreenPoint(SCSettings.GetPositionAtGridPoint(new GridPoint(x, y)));
+	}
+
+	static BitBenderGames.TouchInputController Touch()
+	{
+		return BitBenderGames.MobileTouchCamera.Instance.GetComponent<BitBenderGames.TouchInputController>();
+	}
+
+	// The player presses on the object until it lifts; its manipulation window opens.
+	static void LongPress(SCUIObject target)
+	{
+		Touch().RaiseFingerDown(OnScreen(target));
+		Touch().RaiseLongTapProgress(1f);
+		UnityPlayer.RunFrames(10);
+	}
+
+	// Drags the lifted object so that it lands on cell (x, y) and lets go.
+	static void DragTo(SCUIObject target, int x, int y)
+	{
+		Touch().RaiseDragUpdate(OnScreen(target), ScreenAtCell(x, y), Vector3.zero);
+		Touch().RaiseDragStop(ScreenAtCell(x, y), Vector3.zero);
+		UnityPlayer.RunFrames(10);
+	}
+
+	// A tap on open ground confirms the object where it stands.
+	static void TapGround()
+	{
+		Touch().RaiseFingerDown(ScreenAtCell(20, 20));
+		Touch().RaiseInputClick(ScreenAtCell(20, 20), false, false);
+		Touch().RaiseFingerUp();
+		UnityPlayer.RunFrames(10);
+	}
+
+	// Taps one of the manipulation window's cells.
+	static void PressCell(sc_kManipulationType type)
+	{
+		SCManipulationOperation cell = Object.FindObjectsOfType<SCManipulationOperation>().First(c => c.gameObject.activeInHierarchy && (sc_kManipulationType)typeof(SCManipulationOperation).GetField("operationType_", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(c) == type);
+		cell.OnPointerDown(new PointerEventData(null) { position = cell.transform.position });
+		cell.OnPointerUp(new PointerEventData(null) { position = cell.transform.position });
+		UnityPlayer.RunFrames(10);
+	}
+
+	// The player drags the item's shop cell onto cell (x, y) of the farm (as in ShopTests).
+	static void TakeFromShop(string key, int x, int y)
+	{
+		SCControlLayer.sharedControlLayer().openShop(kGShopsCategoryType.kGDecorationsShop, string.Empty);
+		SCShopCell cell = SCShopScene.Instance.GetComponentsInChildren<SCShopCell>().First(c => c.currentItem != null && c.currentItem.getKey() == key);
+		cell.gameObject.AddComponent<ShopCellItemSelect>().shopcell = cell;
+		cell.GetComponent<ShopCellItemSelect>().OnPointerDown(new PointerEventData(null));
+		ShopCellItemDrag drag = cell.gameObject.AddComponent<ShopCellItemDrag>();
+		Vector2 over = cell.itemImage.transform.position;
+		drag.OnBeginDrag(new PointerEventData(null) { position = over });
+		drag.OnDrag(new PointerEventData(null) { position = over, delta = new Vector2(10f, 0f) });
+		Vector3 world = new Vector3(((x + 0.5f) - (y + 0.5f)) * 64f, -((x + 0.5f) + (y + 0.5f)) * 32f, 0f);
+		drag.OnEndDrag(new PointerEventData(null) { position = BitBenderGames.MobileTouchCamera.Instance.main.WorldToScreenPoint(world) });
+		UnityPlayer.RunFrames(45);
+	}
+
+	static ELMap SavedObject(string persistent, string kind, string cid)
+	{
+		ELMap saved = ELJsonUtil.createELMapFromString(Saved(persistent));
+		ELArray objects = (ELArray)((ELMap)((ELMap)saved.getValueForKey("data")).getValueForKey("grid_objs")).getValueForKey(kind);
+		return Enumerable.Range(0, objects.count()).Select(i => (ELMap)objects.getValueAtIndex(i)).FirstOrDefault(o => o.getStringValueForKey("cid", "") == cid);
+	}
+
+	[Fact]
+	public void LongPressMovesTheFlowerPot()
+	{
+		string persistent = Start();
+		SCUIObject pot = At(43, 35);
+
+		LongPress(pot);
+		Assert.Same(pot, SCMainController.sharedMainController().proposedObject_);
+		DragTo(pot, 48, 36);
+		TapGround();
+
+		Assert.Null(SCMainController.sharedMainController().proposedObject_);
+		Assert.Null(At(43, 35));
+		Assert.Same(pot, At(48, 36));
+		ELMap saved = SavedObject(persistent, "decorations", "d1");
+		Assert.Equal(48, saved.getIntValueForKey("pos_x", 0));
+		Assert.Equal(36, saved.getIntValueForKey("pos_y", 0));
+	}
+
+	[Fact]
+	public void AMoveOntoAnotherObjectIsRefused()
+	{
+		Start();
+		SCUIObject pot = At(43, 35);
+
+		LongPress(pot);
+		DragTo(pot, 39, 35);
+		TapGround();
+
+		Assert.Same(pot, At(43, 35));
+		Assert.IsType<SCUITree>(At(39, 35));
+		Assert.Equal(43, pot.getObjectLocation().x);
+	}
+
+	[Fact]
+	public void TheBenchTurnsClockwise()
+	{
+		string persistent = Start();
+		SCUIObject bench = At(47, 30);
+
+		LongPress(bench);
+		PressCell(sc_kManipulationType.sc_rotate);
+		TapGround();
+
+		Assert.Equal(sc_kObjectOrientation.sc_kObjectOrientationRearLeft, bench.modelObject_.getOrientation());
+		Assert.Equal((int)sc_kObjectOrientation.sc_kObjectOrientationRearLeft, SavedObject(persistent, "decorations", "d2").getIntValueForKey("orientation", -1));
+	}
+
+	[Fact]
+	public void ThePotGoesIntoTheInventoryAndBackOut()
+	{
+		string persistent = Start();
+		SCUser user = SCGameState.sharedGameState().getUser();
+		SCUIObject pot = At(43, 35);
+
+		LongPress(pot);
+		PressCell(sc_kManipulationType.sc_move);
+
+		Assert.Null(At(43, 35));
+		Assert.Equal(1, SCGameState.sharedGameState().getInventoryManager().getInventoryCountForItem("1_2_1"));
+		Assert.Null(SavedObject(persistent, "decorations", "d1"));
+
+		long coins = user.getCoins();
+		TakeFromShop("1_2_1", 50, 50);
+
+		Assert.Equal(coins, user.getCoins());
+		Assert.Equal(0, SCGameState.sharedGameState().getInventoryManager().getInventoryCountForItem("1_2_1"));
+		Assert.IsType<SCUIDecoration>(At(50, 50));
+	}
+
+	[Fact]
+	public void AFullInventoryTakesNoMore()
+	{
+		Start();
+		SCInventoryManager inventory = SCGameState.sharedGameState().getInventoryManager();
+		inventory.addItemForKey("1_2_3", 99, Vector2.zero);
+		SCUIObject pot = At(43, 35);
+
+		LongPress(pot);
+		PressCell(sc_kManipulationType.sc_move);
+
+		Assert.Same(pot, At(43, 35));
+		Assert.Equal(0, inventory.getInventoryCountForItem("1_2_1"));
+	}
+
+	[Fact]
+	public void ThePotIsDeleted()
+	{
+		string persistent = Start();
+		SCUIObject pot = At(43, 35);
+
+		LongPress(pot);
+		PressCell(sc_kManipulationType.sc_delete);
+		SCDeleteObjectConfirm.instance.confirmButtonPressed();
+		UnityPlayer.RunFrames(10);
+
+		Assert.Null(At(43, 35));
+		Assert.Equal(0, SCGameState.sharedGameState().getInventoryManager().getInventoryCountForItem("1_2_1"));
+		Assert.Null(SavedObject(persistent, "decorations", "d1"));
+	}
 }

@@ -129,7 +129,7 @@ public static class Scenes
 		}
 	}
 
-	// Three combs of five operation cells (each cell in its background cell), a toggle per comb, the maker's extra
+	// Three combs of five operation cells (each cell in its background cell, with its count badge), a toggle per comb, the maker's extra
 	// output slots (its slots but the main one), and the long-tap progress sprite on the canvas.
 	static void BuildAttributeWindow(SCMainController main)
 	{
@@ -172,6 +172,11 @@ public static class Scenes
 			cell.AddComponent<RectTransform>();
 			SCOperationsReff reff = cell.AddComponent<SCOperationsReff>();
 			reff.BGCell = background.AddComponent<UnityEngine.UI.Image>();
+			GameObject badge = new GameObject("Count");
+			badge.transform.SetParent(cell.transform, false);
+			GameObject label = new GameObject("CountLabel");
+			label.transform.SetParent(badge.transform, false);
+			reff.countLabel = label.AddComponent<UnityEngine.UI.Text>();
 			PlayerLoopStandIn.FillSerializedFields(reff);
 			factory.BigWindowImages.Add(cell);
 		}
