@@ -42,7 +42,13 @@ public class LayoutTests : System.IDisposable
 	// The player taps a farm object; its attribute window shows the tool for it.
 	static SCOperation Tap(int x, int y)
 	{
-		SCMainController.sharedMainController().singleTouchEventAtModelPoint(new GridPoint(x, y), OnScreen(At(x, y)));
+		return Tap(At(x, y), new GridPoint(x, y));
+	}
+
+	// The touched cell decides which objects are near enough to take the tap (the placeholder art is opaque everywhere).
+	static SCOperation Tap(SCUIObject target, GridPoint touched)
+	{
+		SCMainController.sharedMainController().singleTouchEventAtModelPoint(touched, OnScreen(target));
 		UnityPlayer.RunFrames(10);
 		return Object.FindObjectsOfType<SCOperation>().FirstOrDefault(o => o.getKey() != string.Empty && o.gameObject.activeInHierarchy);
 	}
@@ -346,5 +352,54 @@ public class LayoutTests : System.IDisposable
 		Assert.Null(At(43, 35));
 		Assert.Equal(0, SCGameState.sharedGameState().getInventoryManager().getInventoryCountForItem("1_2_1"));
 		Assert.Null(SavedObject(persistent, "decorations", "d1"));
+	}
+
+	// Every tool the drops can give: dynamite, axe, the storage upgrade parts and the deeds.
+	static int Tools()
+	{
+		return Enumerable.Range(1, 11).Sum(i => Count("3_5_" + i));
+	}
+
+	// The player harvests the ripe apple tree with the collect tool of its window.
+	static void HarvestTheAppleTree()
+	{
+		// Touched above the tree, clear of the feed mill behind it.
+		SCUIObject tree = At(39, 35);
+		SCOperation collect = Tap(tree, new GridPoint(38, 33));
+		Assert.Equal(Constants.KEY_COLLECT_ACTION, collect.getKey());
+		DragOnto(collect, tree);
+		UnityPlayer.RunFrames(60);
+	}
+
+	[Fact]
+	public void TheLastStepOfTheCountdownDropsATool()
+	{
+		Start();
+		SCUser user = SCGameState.sharedGameState().getUser();
+		user.updateToolGenerationCount(1);
+		int tools = Tools();
+		int apples = Count("3_3_1");
+
+		HarvestTheAppleTree();
+
+		Assert.Equal(apples + 2, Count("3_3_1"));
+		Assert.Equal(tools + 1, Tools());
+		// A new countdown: tg_sub_count + [0, tg_z_range) + level * tg_level_multiplier.
+		int level = user.getLevel();
+		Assert.InRange(user.getToolGenerationCount(), 50 + level * 2, 50 + 19 + level * 2);
+	}
+
+	[Fact]
+	public void BeforeTheLastStepNoToolDrops()
+	{
+		Start();
+		SCUser user = SCGameState.sharedGameState().getUser();
+		user.updateToolGenerationCount(5);
+		int tools = Tools();
+
+		HarvestTheAppleTree();
+
+		Assert.Equal(tools, Tools());
+		Assert.Equal(4, user.getToolGenerationCount());
 	}
 }
