@@ -114,7 +114,7 @@ public class LayoutTests : System.IDisposable
 
 		Assert.Equal(sc_kObstacleState.sc_kObstacleStateNormal, ((SCUIObstacle)stone).getCurrentState());
 		Assert.Same(stone, At(30, 45));
-		Assert.True(SCResourceNeedPopUpLayer.Instance.gameObject.activeSelf);
+		Assert.True(SCGameState.sharedGameState().getPopUpManager().isShowingPopup());
 	}
 
 	[Fact]
