@@ -13,6 +13,10 @@ public static class Scenes
 		PlayerLoopStandIn.RegisterScene(0, "Splash", BuildSplash);
 		PlayerLoopStandIn.RegisterScene(1, "Loading", BuildLoading);
 		PlayerLoopStandIn.RegisterScene(2, "Game", BuildGame);
+
+		// The farm's animation clips whose end events the code waits for: an obstacle's removal, a withered tree's chop.
+		PlayerLoopStandIn.RegisterClipEvent("isRemoving", 1f, "removeObstacleFromGrid", false);
+		PlayerLoopStandIn.RegisterClipEvent(Constants.REMOVE_WITHERED_TREE_TAG, 1f, "completedAnimationSequenceNamed", true);
 	}
 
 	static T Root<T>() where T : Component
@@ -167,6 +171,28 @@ public static class Scenes
 		{
 			trainPopUp.PopupGUI.SetActive(false);
 		}
+
+		// The expansion/upgrade popup's confirm button.
+		SCStorageUpgradePopUp upgrade = UnityEngine.Object.FindObjectOfType<SCStorageUpgradePopUp>();
+		((UnityEngine.UI.Button)typeof(SCStorageUpgradePopUp).GetField("confirmButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(upgrade)).onClick.AddListener(upgrade.confirmButtonPressed);
+
+		// The obstacle prefabs: the animation wrapper drives the Animator on the obstacle itself.
+		foreach (GameObject obstacle in new GameObject[] { main.obsStoneOnePrefab, main.obsStoneTwoPrefab, main.obsTreeOnePrefab, main.obsTreeTwoPrefab })
+		{
+			obstacle.GetComponent<SCObstacleUI>().anim = obstacle.GetComponent<Animator>();
+		}
+
+		// The attribute window's output slots (a maker's slots but the main one), and the long-tap progress sprite.
+		List<SCOutputSprite> outputs = new List<SCOutputSprite>();
+		for (int i = 0; i < 5; i++)
+		{
+			outputs.Add(PlayerLoopStandIn.AddSceneComponent<SCOutputSprite>(Child("OutputSlot" + i, window.transform)));
+		}
+		typeof(SCAttributeWindow).GetField("outputSpriesList", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(window, outputs);
+		GameObject selection = new GameObject("SelectionSprite");
+		selection.AddComponent<RectTransform>();
+		selection.SetActive(false);
+		typeof(SCMainController).GetField("selectionSprite_", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, selection);
 
 		BuildScenery();
 	}
