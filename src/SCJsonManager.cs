@@ -86,8 +86,7 @@ public class SCJsonManager : SCDownloadHelperDelegate
 	
 	private bool getIsNeedDownloading()
 	{
-		// The stored value is read as DateTime ticks; fileDownloadSuccess stores server time here,
-		// so both must use the same unit.
+		// fileDownloadSuccess stores server time here in seconds, so it is turned into ticks.
 		long savedTime = long.Parse(ELUserDefaults.sharedInstance ().getStringVale (Constants.G_KEY_FIRSTLAUNCH_TIME, "0"));
 		DateTime savedTimeSpan = new DateTime (savedTime * TimeSpan.TicksPerSecond);
 		DateTime currentTime = DateTime.Now;
