@@ -249,6 +249,28 @@ public class MoneyTests
 	}
 
 	[Fact]
+	public void WatchAVideoToSpeedUpTheBakery()
+	{
+		Play.StartGame();
+		SCUIMaker bakery = Object.FindObjectsOfType<SCUIMaker>().First(m => m.getobjectModel().getClientId() == "m1");
+		SCMakerOperation bread = new GameObject("3_1_3").AddComponent<SCMakerOperation>();
+		bread.setKey("3_1_3");
+		SCMainController main = SCMainController.sharedMainController();
+		main.selectedObject_ = bakery;
+		bread.collidedObject = bakery;
+		bread.handleTouchEnd(bakery.transform.position);
+
+		// The player taps the baking bakery, which opens its window, and presses the video button there.
+		bakery.setObjectTouchState(sc_kObjectTouchState.sc_kObjectTouchStateShowAttribute);
+		main.focusCameraOnTarget();
+		SCAttributeWindow.Instance.RewardedVideoButtonPressed();
+		UnityPlayer.RunFrames(45);
+
+		Assert.Equal(0, bakery.getMakerOperations().count());
+		Assert.Equal(1, bakery.getMakerOutPuts().count());
+	}
+
+	[Fact]
 	public void BuyTheStarterPack()
 	{
 		// A saved game whose starter pack offer (20 gems, 500 coins, 2 axes) started now and runs a day.
