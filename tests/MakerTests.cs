@@ -1,0 +1,86 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MakerTests : System.IDisposable
+{
+	// Offline, so the HUD's offer-feed download does not go out to the network on every call.
+	static string Start()
+	{
+		PlayerLoopStandIn.InternetReachability = NetworkReachability.NotReachable;
+		return Play.StartGame();
+	}
+
+	public void Dispose()
+	{
+		PlayerLoopStandIn.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+	}
+
+	static SCUIMaker Bakery()
+	{
+		return Object.FindObjectsOfType<SCUIMaker>().First(m => m.getobjectModel().getClientId() == "m1");
+	}
+
+	static SCUser User()
+	{
+		return SCGameState.sharedGameState().getUser();
+	}
+
+	static string Saved(string persistent)
+	{
+		UnityPlayer.RunFrames(5 * 30);
+		return File.ReadAllText(Path.Combine(persistent, "SampleGameState.txt"));
+	}
+
+	// A tap on the object: it is selected and its attribute window opens (as in CropTests).
+	static SCAttributeWindow Select(SCUIObject obj)
+	{
+		UnityPlayer.RunUntil(() => !BitBenderGames.FocusCameraOnItem.Instance.isCamTransitioning(), 300);
+		SCMainController main = SCMainController.sharedMainController();
+		obj.setObjectTouchState(sc_kObjectTouchState.sc_kObjectTouchStateShowAttribute);
+		main.selectedObject_ = obj;
+		main.focusCameraOnTarget();
+		main.handelClickOnObjects(obj);
+		UnityPlayer.RunFrames(2);
+		return SCAttributeWindow.Instance;
+	}
+
+	// The bakery starts bread: the bread icon dropped on it (as in ProductionTests).
+	static void StartBread(SCUIMaker bakery)
+	{
+		SCMakerOperation operation = new GameObject("3_1_3").AddComponent<SCMakerOperation>();
+		operation.setKey("3_1_3");
+		SCMainController.sharedMainController().selectedObject_ = bakery;
+		operation.collidedObject = bakery;
+		operation.handleTouchEnd(bakery.transform.position);
+	}
+
+	// E3
+	[Fact]
+	public void AThirdSlotIsBoughtWithGems()
+	{
+		string persistent = Start();
+		SCUIMaker bakery = Bakery();
+		long gems = User().getBucks();
+
+		Select(bakery).outputSlotBuyPressed();
+
+		Assert.Equal(3, bakery.getAvailableSlots());
+		Assert.Equal(gems - 5, User().getBucks());
+		Assert.Contains("\"available_slots\":3", Saved(persistent));
+	}
+
+	[Fact]
+	public void NoSlotWithoutTheGems()
+	{
+		Start();
+		SCUIMaker bakery = Bakery();
+		User().updateBucks(kGArithmaticOperationType.kGArithmaticSubtract, (int)User().getBucks() - 4);
+
+		Select(bakery).outputSlotBuyPressed();
+
+		Assert.Equal(2, bakery.getAvailableSlots());
+		Assert.Equal(4, User().getBucks());
+	}
+}
