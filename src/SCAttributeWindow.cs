@@ -983,6 +983,7 @@ public class SCAttributeWindow : MonoBehaviour {
 						resourceChecker.performPurchaseActionWithPrice(boostPrice, kGPremiumItemType.kItemGem, "BOOST_UP_MAKER", false);
 						long timeNow = VGGameLoader.sharedInstance().getServerTime();
 						
+						scmaker.setIsBoostUpOn (true);
 						maker.setBoostUpStartUpTime (timeNow);
 						
 						updateBoostUpWindow();

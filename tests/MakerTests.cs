@@ -83,4 +83,38 @@ public class MakerTests : System.IDisposable
 		Assert.Equal(2, bakery.getAvailableSlots());
 		Assert.Equal(4, User().getBucks());
 	}
+
+	static bool Shown(SCAttributeWindow window, string part)
+	{
+		return window.GetComponentsInChildren<Transform>(true).First(t => t.name == part).gameObject.activeSelf;
+	}
+
+	[Fact]
+	public void ABoostedBakeryQueuesBreadAtTheBoostFactor()
+	{
+		string persistent = Start();
+		SCUIMaker bakery = Bakery();
+		SCMaker model = bakery.getMakerModel();
+		long gems = User().getBucks();
+		SCAttributeWindow window = Select(bakery);
+		Assert.True(Shown(window, "boostUpButton"));
+
+		window.boostUpButtonPressed();
+
+		Assert.Equal(gems - 2, User().getBucks());
+		Assert.True(model.isMakerBoosting());
+		Assert.True(model.isBoostUpOn());
+		StartBread(bakery);
+		Assert.Equal(2, ((SCMakerOperationModel)bakery.getMakerOperations().getValueAtIndex(0)).getBoostUpFactor());
+		Assert.Contains("\"isBoostUpON\":true", Saved(persistent));
+	}
+
+	[Fact]
+	public void NoBoostBelowItsLevel()
+	{
+		Start();
+		User().setLevel(2);
+
+		Assert.False(Shown(Select(Bakery()), "boostUpWindow"));
+	}
 }
