@@ -117,4 +117,51 @@ public class MakerTests : System.IDisposable
 
 		Assert.False(Shown(Select(Bakery()), "boostUpWindow"));
 	}
+
+	// E4
+	[Fact]
+	public void BreadIsFinishedWithAGem()
+	{
+		string persistent = Start();
+		SCUIMaker bakery = Bakery();
+		StartBread(bakery);
+		long gems = User().getBucks();
+
+		Select(bakery).speedUpButtonPressed();
+
+		Assert.Equal(gems - 1, User().getBucks());
+		Assert.Equal(0, bakery.getMakerOperations().count());
+		Assert.Equal(1, bakery.getMakerOutPuts().count());
+		Assert.Contains("\"bucks\":" + (gems - 1), Saved(persistent));
+	}
+
+	[Fact]
+	public void WheatIsGrownWithAGem()
+	{
+		Start();
+		SCUIPllowPatch p3 = (SCUIPllowPatch)SCMainController.sharedMainController().getGridController().getUIObjectAtModelPoint(new GridPoint(34, 35));
+		p3.handleCollisionOnObject(sc_kPllowOperationType.sc_crop, null, "3_2_1");
+		SCPllowPatch plot = (SCPllowPatch)p3.modelObject_;
+		Assert.False(plot.isFullyGrown());
+		long gems = User().getBucks();
+
+		Select(p3).speedUpButtonPressed();
+
+		Assert.Equal(gems - 1, User().getBucks());
+		Assert.True(plot.isFullyGrown());
+	}
+
+	[Fact]
+	public void NothingIsFinishedWithoutTheGems()
+	{
+		Start();
+		SCUIMaker bakery = Bakery();
+		StartBread(bakery);
+		User().updateBucks(kGArithmaticOperationType.kGArithmaticSubtract, (int)User().getBucks());
+
+		Select(bakery).speedUpButtonPressed();
+
+		Assert.Equal(1, bakery.getMakerOperations().count());
+		Assert.Null(bakery.getMakerOutPuts());
+	}
 }

@@ -126,5 +126,11 @@ namespace UnityEngine
 		{
 			SerializedFields.Fill(c, SerializedFields.DefaultDepth);
 		}
+
+		// The scene leaves this field of the type empty in every object and prefab: Fill gives it no placeholder.
+		public static void LeaveEmpty(Type type, string field)
+		{
+			SerializedFields.LeftEmpty.Add(type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic));
+		}
 	}
 }

@@ -14,6 +14,9 @@ namespace UnityEngine
 	{
 		internal const int DefaultDepth = 2;
 
+		// Fields that the scene and its prefabs leave empty (the code fills them itself): they get no placeholder.
+		internal static readonly HashSet<FieldInfo> LeftEmpty = new HashSet<FieldInfo>();
+
 		internal static bool IsSerialized(FieldInfo f)
 		{
 			if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized)
@@ -42,7 +45,7 @@ namespace UnityEngine
 				}
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!IsSerialized(f) || !IsNull(f.GetValue(target)))
+					if (!IsSerialized(f) || !IsNull(f.GetValue(target)) || LeftEmpty.Contains(f))
 					{
 						continue;
 					}

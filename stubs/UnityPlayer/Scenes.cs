@@ -194,6 +194,9 @@ public static class Scenes
 		selection.SetActive(false);
 		typeof(SCMainController).GetField("selectionSprite_", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, selection);
 
+		// The field patch prefab holds no crop: SCUIPllowPatch makes its crop object on the first planting.
+		PlayerLoopStandIn.LeaveEmpty(typeof(SCUIPllowPatch), "_crop");
+
 		BuildScenery();
 	}
 
