@@ -164,4 +164,22 @@ public class MakerTests : System.IDisposable
 		Assert.Equal(1, bakery.getMakerOperations().count());
 		Assert.Null(bakery.getMakerOutPuts());
 	}
+
+	// E2's other entry: a tap on a queued slot shows what it makes.
+	[Fact]
+	public void AQueuedSlotShowsItsItem()
+	{
+		Start();
+		SCUIMaker bakery = Bakery();
+		StartBread(bakery);
+		StartBread(bakery);
+
+		SCAttributeWindow window = Select(bakery);
+		UnityEngine.UI.Text name = SCInformationBox.Instance.GetComponentsInChildren<UnityEngine.UI.Text>(true).First(t => t.name == "ingrediantItemNameLabel");
+		Assert.NotEqual("Bread", name.text);
+
+		window.outputSlotTouched(0);
+
+		Assert.Equal("Bread", name.text);
+	}
 }
