@@ -182,4 +182,25 @@ public class MakerTests : System.IDisposable
 
 		Assert.Equal("Bread", name.text);
 	}
+
+	// The timer window: the station's repair (as in TrainTests) finished with gems.
+	[Fact]
+	public void TheStationRepairIsFinishedWithGems()
+	{
+		Start();
+		SCTrainOrderManager train = SCGameState.sharedGameState().getTrainOrdersManager();
+		train.setTrainRepairStatus(kGTrainRepairModeType.kgTrainReadyToRepair, false, 0);
+		train.showTrainOrders(new GridPoint(-5, -5));
+		SCTrainRepairPopUp.getInstance().repairButtonPressed();
+		long gems = User().getBucks();
+		int cost = (int)train.getTrainRepairTimeBasedSpeedUpCost();
+		Assert.True(cost > 0);
+		train.showTrainOrders(new GridPoint(-5, -5));
+
+		SCMainController.sharedMainController().timerWindow_.speedUpButtonPressed();
+		UnityPlayer.RunFrames(2);
+
+		Assert.Equal(gems - cost, User().getBucks());
+		Assert.Equal(kGTrainRepairModeType.kgTrainRepaired, train.getTrainRepairStatus());
+	}
 }
