@@ -736,6 +736,15 @@ public class SCMainController : MonoBehaviour
                 }
             }
         }
+        ELArray petHousesR = farmManager.getCurrentFarm().getPetHousesR();
+        for (int index = 0; petHousesR != null && index < petHousesR.count(); ++index)
+        {
+            SCUIPetHouse petHouse = (SCUIPetHouse) SCUIObjectFactory.createUIObjectFromModelR((SCObject) petHousesR.getValueAtIndex(index));
+            petHouse.reOrder(5041);
+            this.gridController_.updateObjectAreaGrid(petHouse, petHouse.getObjectLocation(), petHouse.getObjectSize());
+            petHouse.populatePetBowls();
+            petHouse.populatePetsFromServer();
+        }
         ELArray makersR = farmManager.getCurrentFarm().getMakersR();
         if (makersR != null)
         {

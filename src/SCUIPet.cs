@@ -909,7 +909,7 @@ public class SCUIPet : SCUIAnimal {
             meshRenderer.sortingOrder = petHouseRefObj_.zIndex_ + 500 - (int)this.transform.localPosition.y;
         }
         animalAnimationNode_ = GetComponentInChildren<SCAnimalAnimationUI>();
-        		
+        animalAnimationNode_.setStoreKey(vgProduct.getKey());
 		animalAnimationNode_.setParentRef(this);
         animationLoop_ = 0;
         currentAnimCount_ = 0;
