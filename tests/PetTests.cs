@@ -147,4 +147,41 @@ public class PetTests
 		Drag(Tool("3_1_1"), 26, 40, 26, 40);
 		Assert.Null(SCGameState.sharedGameState().getPetBowlManager().getPetBowlWithFoodAvaibleForPetHouse("ph1"));
 	}
+
+	[Fact]
+	public void TheAppleTreeWithersAfterItsLastHarvest()
+	{
+		string persistent = Play.StartGame();
+		SCUITree tree = (SCUITree)At(39, 35);
+		SCTrees model = (SCTrees)tree.modelObject_;
+		// Two of its three harvests (harvest_frequency) already taken.
+		model.current_harvest_count_ = 2;
+		int apples = Count("3_3_1");
+
+		Select(tree);
+		Drag(Tool(Constants.KEY_COLLECT_ACTION), 39, 35, 39, 35);
+
+		Assert.Equal(apples + 2, Count("3_3_1"));
+		Assert.Equal(sc_kTreeState.sc_kTreeStateWithered, model.getState());
+		Assert.NotNull(Tool("3_5_2"));
+		Assert.Null(Tool(Constants.KEY_COLLECT_ACTION));
+		Assert.Matches("\"cid\":\"t1\",\"harvest_count\":3", Saved(persistent));
+	}
+
+	[Fact]
+	public void ADeadTreeGivesNoFruitAndItsRevivalRequestStaysOnTheDevice()
+	{
+		Play.StartGame();
+		SCUITree dead = (SCUITree)At(45, 45);
+		int apples = Count("3_3_1");
+		int axes = Count("3_5_2");
+
+		Assert.Equal(kGOperationCollisionResult.kCollisionFail, dead.handleCollisionOnObject(Constants.KEY_COLLECT_ACTION));
+		Assert.Equal(kGOperationCollisionResult.kCollisionDone, dead.handleCollisionOnObject("revival_request"));
+
+		Assert.Equal(apples, Count("3_3_1"));
+		Assert.Equal(axes, Count("3_5_2"));
+		Assert.Equal(sc_kTreeState.sc_kTreeStateWithered, ((SCTrees)dead.modelObject_).getState());
+		Assert.Same(dead, At(45, 45));
+	}
 }
