@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
+using static Farm;
 
 public class LayoutTests : System.IDisposable
 {
@@ -16,11 +17,6 @@ public class LayoutTests : System.IDisposable
 	public void Dispose()
 	{
 		PlayerLoopStandIn.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-	}
-
-	static SCUIObject At(int x, int y)
-	{
-		return SCMainController.sharedMainController().getGridController().getUIObjectAtModelPoint(new GridPoint(x, y));
 	}
 
 	static Vector2 OnScreen(SCUIObject target)

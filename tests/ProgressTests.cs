@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
+using static Farm;
 
 public class ProgressTests : System.IDisposable
 {
@@ -28,32 +29,6 @@ public class ProgressTests : System.IDisposable
 		UnityPlayer.RunFrames(5 * 30);
 		ELMap saved = ELJsonUtil.createELMapFromString(File.ReadAllText(Path.Combine(persistent, "SampleGameState.txt")));
 		return (ELMap)saved.getValueForKey("data");
-	}
-
-	static SCUIObject At(int x, int y)
-	{
-		return SCMainController.sharedMainController().getGridController().getUIObjectAtModelPoint(new GridPoint(x, y));
-	}
-
-	// The screen point over the middle of grid cell (x, y), as the touch camera sees it.
-	static Vector2 ScreenPointOf(int x, int y)
-	{
-		float mx = x - 0.5f, my = y - 0.5f;
-		GridManager grid = GridManager.instance;
-		Vector3 world = new Vector3((mx - my) * grid.gridCellWidth / 2f, -(mx + my) * grid.gridCellHeight / 2f, 0f);
-		return BitBenderGames.MobileTouchCamera.Instance.main.WorldToScreenPoint(world);
-	}
-
-	// What a tap on a plot does: select it and open its attribute window (as in CropTests).
-	static void Select(SCUIObject obj)
-	{
-		UnityPlayer.RunUntil(() => !BitBenderGames.FocusCameraOnItem.Instance.isCamTransitioning(), 300);
-		SCMainController main = SCMainController.sharedMainController();
-		obj.setObjectTouchState(sc_kObjectTouchState.sc_kObjectTouchStateShowAttribute);
-		main.selectedObject_ = obj;
-		main.focusCameraOnTarget();
-		main.handelClickOnObjects(obj);
-		UnityPlayer.RunFrames(2);
 	}
 
 	// Drags the tool of the given key from the open attribute window over the plots in the row y = 35 at the given x.

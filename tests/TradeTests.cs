@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Farm;
 
 public class TradeTests : System.IDisposable
 {
@@ -20,11 +21,6 @@ public class TradeTests : System.IDisposable
 	static SCUser User()
 	{
 		return SCGameState.sharedGameState().getUser();
-	}
-
-	static int Count(string key)
-	{
-		return SCCentralStorageWrapper.sharedStorageWrapper().getCountForKey(key);
 	}
 
 	static ELMap Saved(string persistent)
