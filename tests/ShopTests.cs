@@ -79,6 +79,22 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void BuyAMakerAndPlaceIt()
+	{
+		string persistent = Play.StartGame();
+		SCUser user = SCGameState.sharedGameState().getUser();
+		long coins = user.getCoins();
+
+		dragOntoFarm(openShopCell(kGShopsCategoryType.kGMakersShop, "1_6_2"), 52, 50);
+
+		Assert.Equal(coins - 20, user.getCoins());
+		Assert.IsType<SCUIMaker>(SCMainController.sharedMainController().getGridController().getUIObjectAtModelPoint(new GridPoint(52, 50)));
+		ELArray makers = savedGridObjects(persistent, "makers");
+		Assert.Contains(Enumerable.Range(0, makers.count()).Select(i => (ELMap)makers.getValueAtIndex(i)),
+			m => m.getStringValueForKey("meta_id", "") == "1_6_2" && m.getIntValueForKey("pos_x", 0) == 52);
+	}
+
+	[Fact]
 	public void BuyAHenIntoItsCoop()
 	{
 		string persistent = Play.StartGame();
