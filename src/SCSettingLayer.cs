@@ -179,36 +179,16 @@ public class SCSettingLayer : SCBasePopUp
 		}
 		string languageString = VGUtil.getLanguageStringFromCode(languageCode);
 
-		PlayerPrefs.SetInt("currentLangCode", (int)languageCode);
 		PlayerPrefs.SetString("USER_SELECTED_LANGUAGE", languageString);
 		SCGameState.sharedGameState().getUser().setLanguageCode(languageString);
-
-		VGGameLoader.sharedInstance().changeLanguage(languageCode);
-		loadLocalizationFileForLanguageCode(languageString);
-		VGGameLoader.sharedInstance().startStoresParsingForLanguage();
+		// Saves the code, loads the language's texts and re-reads the stores' names.
+		SCUtil.changeCurrentLanguageWith(languageCode);
 
 		SCControlLayer.sharedControlLayer().performLanguageChangeTasks();
 		SCDownloadHelper.sharedSCDownloadHelper().performLanguageChangeTasks();
 		SCGameState.sharedGameState().getTutorialManager().performLanguageChangedTasks();
 
 		initView();
-	}
-
-	/// <summary>
-	/// Loads the language's text file the way the game loader does at start.
-	/// </summary>
-	void loadLocalizationFileForLanguageCode(string languageCode)
-	{
-		int charIndx = languageCode.IndexOf("_");
-		string localeFilePrefixStr = charIndx == 0 ? "el_local" : "el_local_";
-		string localeFileBaseName = localeFilePrefixStr + languageCode;
-
-		string bundledPath = SCUtil.getResourcePath("2/4/9/2",
-													"/" + localeFileBaseName,
-													"Localizable/" + localeFileBaseName,
-													false,
-													"Localizable");
-		ELLocaleManager.sharedInstance().configure(bundledPath);
 	}
 
 	public void closeButtonPressed()
