@@ -5,18 +5,11 @@ using UnityEngine.EventSystems;
 using Xunit;
 using static Farm;
 
-public class LayoutTests : System.IDisposable
+public class LayoutTests
 {
-	// Offline, so the HUD's offer-feed download does not go out to the network.
 	static string Start()
 	{
-		PlayerLoopStandIn.InternetReachability = NetworkReachability.NotReachable;
-		return Play.StartGame();
-	}
-
-	public void Dispose()
-	{
-		PlayerLoopStandIn.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		return Play.StartGame(offline: true);
 	}
 
 	static Vector2 OnScreen(SCUIObject target)

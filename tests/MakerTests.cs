@@ -3,18 +3,12 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class MakerTests : System.IDisposable
+public class MakerTests
 {
 	// Offline, so the HUD's offer-feed download does not go out to the network on every call.
 	static string Start()
 	{
-		PlayerLoopStandIn.InternetReachability = NetworkReachability.NotReachable;
-		return Play.StartGame();
-	}
-
-	public void Dispose()
-	{
-		PlayerLoopStandIn.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		return Play.StartGame(offline: true);
 	}
 
 	static SCUIMaker Bakery()

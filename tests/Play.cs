@@ -15,10 +15,12 @@ public static class Play
 		return dir;
 	}
 
-	// Boots into the Game scene and runs until the saved farm is on the grid.
-	public static string StartGame(string persistent = null)
+	// Boots into the Game scene and runs until the saved farm is on the grid. Offline, the HUD's offer-feed download
+	// does not go out to the network.
+	public static string StartGame(string persistent = null, bool offline = false)
 	{
 		persistent = persistent ?? NewPersistentFolder();
+		PlayerLoopStandIn.InternetReachability = offline ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 		UnityPlayer.Boot(persistent);
 		bool inGame = UnityPlayer.RunUntil(() =>
 		{

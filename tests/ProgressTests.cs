@@ -5,18 +5,11 @@ using UnityEngine.EventSystems;
 using Xunit;
 using static Farm;
 
-public class ProgressTests : System.IDisposable
+public class ProgressTests
 {
-	// Offline, so the HUD's offer-feed download does not go out to the network.
 	static string Start(string persistent = null)
 	{
-		PlayerLoopStandIn.InternetReachability = NetworkReachability.NotReachable;
-		return Play.StartGame(persistent);
-	}
-
-	public void Dispose()
-	{
-		PlayerLoopStandIn.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		return Play.StartGame(persistent, offline: true);
 	}
 
 	static SCUser User()

@@ -4,18 +4,11 @@ using UnityEngine;
 using Xunit;
 using static Farm;
 
-public class TradeTests : System.IDisposable
+public class TradeTests
 {
-	// Offline, so the HUD's offer-feed download does not go out to the network.
 	static string Start(string persistent = null)
 	{
-		PlayerLoopStandIn.InternetReachability = NetworkReachability.NotReachable;
-		return Play.StartGame(persistent);
-	}
-
-	public void Dispose()
-	{
-		PlayerLoopStandIn.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		return Play.StartGame(persistent, offline: true);
 	}
 
 	static SCUser User()
@@ -111,6 +104,8 @@ public class TradeTests : System.IDisposable
 		SCNpcVisitorUI visitor = ArrivedVisitor();
 		SCNpcVisitorModel order = (SCNpcVisitorModel)visitor.modelObject_;
 		string item = order.getItemId();
+		// A visitor may ask for more than the farm holds (see DeclinedOrUnservedVisitorPaysNothing): here it has it.
+		SCCentralStorageWrapper.sharedStorageWrapper().addItem(item, order.getQuantity());
 		int stored = Count(item);
 		long coins = User().getCoins();
 		long xp = User().getExperience();
