@@ -58,6 +58,14 @@ public static class Farm
 		UnityPlayer.RunFrames(2);
 	}
 
+	// The popup that SCPopUpManager shows on top, or null: what the player sees.
+	public static SCBasePopUp ShownPopUp()
+	{
+		SCPopUpManager manager = SCGameState.sharedGameState().getPopUpManager();
+		SCPopUpContainer stack = (SCPopUpContainer)typeof(SCPopUpManager).GetField("popUpStack", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(manager);
+		return stack.getCount() > 0 ? stack.getHead() : null;
+	}
+
 	public static int Count(string key)
 	{
 		return SCCentralStorageWrapper.sharedStorageWrapper().getCountForKey(key);
