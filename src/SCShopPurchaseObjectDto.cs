@@ -15,4 +15,24 @@ public class SCShopPurchaseObjectDto : SCLayer
 		objectType_ = objectType;
 		location_ = location;
 	}
+
+	/// <summary>
+	/// When the shortfall was bought, the proposed object is placed on the drop point as paid for;
+	/// otherwise it is dropped with this record.
+	/// </summary>
+	public override void resourceNeededCallback(bool result, int gemUsed)
+	{
+		SCMainController mc = SCMainController.sharedMainController();
+		if (result)
+		{
+			mc.applyCurrentActionOnTouchesEndAfterMoveAtModelPoint(location_, true);
+			return;
+		}
+		mc.proposedObject_.removeBorders();
+		mc.removeObjectHighlightOnConfirmPosition();
+		Destroy(mc.proposedObject_.gameObject);
+		mc.proposedObject_ = null;
+		mc.setPurchaseObjInfo(null);
+		Destroy(gameObject);
+	}
 }

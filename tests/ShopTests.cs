@@ -116,11 +116,51 @@ public class ShopTests
 		Play.StartGame();
 		SCUser user = SCGameState.sharedGameState().getUser();
 		user.updateCoins(kGArithmaticOperationType.kGArithmaticSubtract, (int)user.getCoins() - 5);
+		long gems = user.getBucks();
+		int decorations = Object.FindObjectsOfType<SCUIDecoration>().Length;
 
+		// The player closes the shortfall popup; then, the gems gone meanwhile, presses its buy button.
 		dragOntoFarm(openShopCell(kGShopsCategoryType.kGDecorationsShop, "1_2_1"), 50, 50);
+		((SCResourceNeedPopUpLayer)Farm.ShownPopUp()).closeButtonPressed();
+		UnityPlayer.RunFrames(5);
+		Assert.Null(Farm.ShownPopUp());
+		Assert.Equal(gems, user.getBucks());
+		Assert.Null(SCMainController.sharedMainController().proposedObject_);
+		dragOntoFarm(openShopCell(kGShopsCategoryType.kGDecorationsShop, "1_2_1"), 50, 50);
+		user.updateBucks(kGArithmaticOperationType.kGArithmaticSubtract, (int)gems);
+		((SCResourceNeedPopUpLayer)Farm.ShownPopUp()).buyButtonPressed();
+		UnityPlayer.RunFrames(5);
+		Assert.IsType<SCInAppPopUp>(Farm.ShownPopUp());
 
 		Assert.Equal(5, user.getCoins());
+		Assert.Equal(0, user.getBucks());
 		Assert.Null(SCMainController.sharedMainController().getGridController().getUIObjectAtModelPoint(new GridPoint(50, 50)));
+		Assert.Null(SCMainController.sharedMainController().proposedObject_);
+		Assert.Equal(decorations, Object.FindObjectsOfType<SCUIDecoration>().Length);
+	}
+
+	[Fact]
+	public void ShortOfCoinsBuyTheRestWithGemsAndPlaceIt()
+	{
+		string persistent = Play.StartGame();
+		SCUser user = SCGameState.sharedGameState().getUser();
+		user.updateCoins(kGArithmaticOperationType.kGArithmaticSubtract, (int)user.getCoins() - 30);
+		long gems = user.getBucks();
+		long xp = user.getExperience();
+
+		// The bench costs 50 coins: the 20 missing cost one gem.
+		dragOntoFarm(openShopCell(kGShopsCategoryType.kGDecorationsShop, "1_2_2"), 60, 50);
+		((SCResourceNeedPopUpLayer)Farm.ShownPopUp()).buyButtonPressed();
+		UnityPlayer.RunFrames(45);
+
+		Assert.Equal(0, user.getCoins());
+		Assert.Equal(gems - 1, user.getBucks());
+		Assert.Equal(xp + 2, user.getExperience());
+		Assert.Equal("1_2_2", SCMainController.sharedMainController().getGridController().getUIObjectAtModelPoint(new GridPoint(60, 50)).modelObject_.getStoreKey());
+		Assert.Null(SCMainController.sharedMainController().proposedObject_);
+		ELArray saved = savedGridObjects(persistent, "decorations");
+		Assert.Contains(Enumerable.Range(0, saved.count()).Select(i => (ELMap)saved.getValueAtIndex(i)),
+			d => d.getStringValueForKey("meta_id", "") == "1_2_2" && d.getIntValueForKey("pos_x", 0) == 60 && d.getIntValueForKey("pos_y", 0) == 50);
 	}
 
 	[Fact]
