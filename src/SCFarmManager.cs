@@ -215,6 +215,10 @@ public class SCFarmManager : ELObject {
 				}
 		
 				currentFarm_.addObject(patchObj, sc_kObjectType.sc_kObjectTypePatch);
+				// A plot loaded growing counts its crop as seeded, as planting does.
+				if (patchObj.getCurrentstate() == sc_kPatchState.sc_kPatchStateFilled) {
+					currentFarm_.updateseedCountForCrop(patchObj.getCropKey(), 1);
+				}
 			}
 		}
 		

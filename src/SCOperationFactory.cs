@@ -60,8 +60,9 @@ public class SCOperationFactory : MonoBehaviour
 		}
 
 		GameObject cell = BigWindowImages[itemIndex];
-		SCOperation previous = cell.GetComponent<SCOperation>();
-		if (previous != null)
+		// Every operation on the cell goes: Destroy waits for the end of the frame, so one destroyed
+		// by an earlier build in this frame is still there.
+		foreach (SCOperation previous in cell.GetComponents<SCOperation>())
 		{
 			Destroy(previous);
 		}

@@ -395,7 +395,10 @@ public class SCUIObject : SCLayer {
         // Clockwise cycle: FrontLeft, RearLeft, RearRight, FrontRight, back to FrontLeft; an
         // unknown orientation goes to RearLeft.
         sc_kObjectOrientation updatedOrientation = getNextOrientationForRotation();
+        // The grid cells follow the turned footprint: the old ones are cleared, the new ones taken.
+        SCGridController.sharedSCGridController().updateObjectAreaGrid(null, getObjectLocation(), getObjectSize());
         updateOrientationOnLoad(updatedOrientation);
+        SCGridController.sharedSCGridController().updateObjectAreaGrid(this, getObjectLocation(), getObjectSize());
         // Marks the object changed so confirm saves the rotation even if it was not moved.
         isChanged_ = true;
     }

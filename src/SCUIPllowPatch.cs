@@ -515,6 +515,8 @@ public class SCUIPllowPatch : SCUIObject
 
 
         setCropKey(itemkey);
+        // Counted as seeded until harvestCrop lowers it again.
+        SCGameState.sharedGameState(true).getFarmManager().getCurrentFarm().updateseedCountForCrop(itemkey, 1);
         long serverTime = VGGameLoader.sharedInstance().getServerTime();
 
         // The growth clock starts at server time, not device time.

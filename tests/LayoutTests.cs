@@ -290,6 +290,43 @@ public class LayoutTests
 		Assert.Equal((int)sc_kObjectOrientation.sc_kObjectOrientationRearLeft, SavedObject(persistent, "decorations", "d2").getIntValueForKey("orientation", -1));
 	}
 
+	// The cells of the grid that hold the object, as "x,y".
+	static string[] CellsOf(SCUIObject obj)
+	{
+		return Enumerable.Range(0, 71).SelectMany(x => Enumerable.Range(0, 71).Where(y => At(x, y) == obj).Select(y => x + "," + y)).ToArray();
+	}
+
+	[Fact]
+	public void TheTurnedBenchHoldsItsTurnedCellsAlsoAfterAMove()
+	{
+		Start();
+		SCUIObject bench = At(47, 30);
+
+		LongPress(bench);
+		PressCell(sc_kManipulationType.sc_rotate);
+		TapGround();
+		Assert.Equal(new[] { "47,29", "47,30" }, CellsOf(bench));
+
+		LongPress(bench);
+		DragTo(bench, 52, 33);
+		TapGround();
+		Assert.Equal(new[] { "52,32", "52,33" }, CellsOf(bench));
+	}
+
+	[Fact]
+	public void APlotOffersNoDelete()
+	{
+		Start();
+
+		// Pressed on the plots' back row, clear of the makers in front of them.
+		Touch().RaiseFingerDown(ScreenPointOf(33, 34));
+		Touch().RaiseLongTapProgress(1f);
+		UnityPlayer.RunFrames(10);
+
+		Assert.IsType<SCUIPllowPatch>(SCMainController.sharedMainController().proposedObject_);
+		Assert.DoesNotContain(Object.FindObjectsOfType<SCManipulationOperation>(), c => c.gameObject.activeInHierarchy && (sc_kManipulationType)typeof(SCManipulationOperation).GetField("operationType_", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(c) == sc_kManipulationType.sc_delete);
+	}
+
 	[Fact]
 	public void ThePotGoesIntoTheInventoryAndBackOut()
 	{

@@ -52,6 +52,21 @@ public class PetTests
 	}
 
 	[Fact]
+	public void AfterARefillTheWindowHoldsOneToolACell()
+	{
+		Play.StartGame();
+		int feed = Count("3_1_1");
+
+		Select(DogHouse());
+		Drag(Tool("3_1_1"), 26, 40, 26, 40);
+		UnityPlayer.RunFrames(2);
+
+		Assert.Equal(feed - 1, Count("3_1_1"));
+		// The refreshed window offers the whistle; its cell holds it once, so a drag on it whistles once.
+		Assert.Single(Tool("pets_fetch_key").GetComponents<SCOperation>());
+	}
+
+	[Fact]
 	public void PetThePuppyForXp()
 	{
 		Play.StartGame();

@@ -83,6 +83,37 @@ public class ProductionTests
 	}
 
 	[Fact]
+	public void TheLastWheatGoesIntoBreadUnaskedWhileWheatGrows()
+	{
+		Start();
+		SCUIMaker bakery = Maker("m1");
+		SCCentralStorageWrapper storage = SCCentralStorageWrapper.sharedStorageWrapper();
+
+		// Wheat grows on the two plots loaded with it.
+		storage.consumeItemForKey("3_2_1", Count("3_2_1") - 3);
+		DropOn(bakery, "3_1_3");
+		Assert.Null(Farm.ShownPopUp());
+		Assert.Equal(0, Count("3_2_1"));
+
+		// Both harvested (the harvest completes an achievement), and wheat planted on a third plot.
+		Farm.Select(Farm.At(30, 35));
+		Farm.Drag(Farm.Tool(Constants.KEY_COLLECT_ACTION), 30, 35, 32, 35);
+		SCAchievementCompletePopUp.instance.Close();
+		Farm.Select(Farm.At(34, 35));
+		Farm.Drag(Farm.Tool("3_2_1"), 34, 35);
+		Assert.Equal(3, Count("3_2_1"));
+		DropOn(bakery, "3_1_3");
+		Assert.Null(Farm.ShownPopUp());
+		Assert.Equal(0, Count("3_2_1"));
+
+		// No corn grows: using the last corn asks first.
+		storage.consumeItemForKey("3_2_2", Count("3_2_2") - 2);
+		DropOn(Maker("m2"), "3_1_2");
+		Assert.IsType<SCUseLastCrop>(Farm.ShownPopUp());
+		Assert.Equal(2, Count("3_2_2"));
+	}
+
+	[Fact]
 	public void ChickenFeedIsSoldFromTheBarn()
 	{
 		string persistent = Start();
