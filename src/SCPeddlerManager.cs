@@ -332,8 +332,8 @@ public class SCPeddlerManager : MonoBehaviour
 		ELMap probabilityMap = new ELMap();
 		probabilityMap.setKeyValue("trainOrderItems", new ELDouble(15));
 		probabilityMap.setKeyValue("unlockedItems", new ELDouble(85));
-		// Total here is the key count (2) while the weights add to 100. How the pick behaves with
-		// that pairing depends on getByProbability.
+		// Total here is the key count (2) while the weights add to 100. getByProbability draws over
+		// the sum of the weights, so this is a 15/85 pick.
 		double total = probabilityMap.count();
 		string selected = SCUtil.getByProbability(probabilityMap, total);
 		if(selected == "trainOrderItems")

@@ -49,11 +49,12 @@ public class SCPeddlerUI : SCWalkCharacterUI
 	{
 		return walkAnimation;
 	}
-	public void goingPathCallback()
+	public override void goingPathCallback()
 	{
 	}
-	public void comingPathCallback()
+	public override IEnumerator comingPathCallback()
 	{
+		yield return null;
 	}
 	void OnMouseDown ()
 	{
@@ -395,7 +396,7 @@ public class SCPeddlerUI : SCWalkCharacterUI
 		walkingSpeed_ = 100;
 	}
 	//characterGoing
-	public void characterGoing()
+	public override void characterGoing()
 	{
 		StopCoroutine(peddlerTimeEndCallback(false, 0.5f));
 		bool isSpecialOrder = ((SCPeddlerModel)modelObject_).getIsSpecialOrder();
@@ -413,7 +414,7 @@ public class SCPeddlerUI : SCWalkCharacterUI
 		moveOnGoingPath();
 	}
 	//characterComing
-	public void characterComing(float dt)
+	public override void characterComing(float dt)
 	{
 		bool isSpecialOrder = ((SCPeddlerModel)modelObject_).getIsSpecialOrder();
 		if(isSpecialOrder)
@@ -424,9 +425,9 @@ public class SCPeddlerUI : SCWalkCharacterUI
 		{
 			walkBack();
 		}
-		moveOnComingPath();
+		StartCoroutine(moveOnComingPath());
 	}
-	public void leavingFarmCallback()
+	public override void leavingFarmCallback()
 	{
 		isGoing_ = false;
 		long serverTime = VGGameLoader.sharedInstance().getServerTime();

@@ -420,14 +420,14 @@ public class SCUtil
 	}
 
 	/// <summary>
-	/// Draws a number below aTotalProbability and returns the key whose value range (values added
-	/// up in key order) holds it, e.g. {a:20, b:80} with total 100 gives a for draws below 20. A
-	/// draw past the sum of the values, or an empty map, gives an empty string. aShouldLog prints
-	/// the draw.
+	/// Draws a number below the sum of the values and returns the key whose value range (values
+	/// added up in key order) holds it, e.g. {a:20, b:80} gives a for draws below 20. An empty map
+	/// gives an empty string. aTotalProbability, the total as the caller counts it (the key count,
+	/// 100 or the sum), is only printed; aShouldLog prints the draw.
 	/// </summary>
 	public static string getByProbability(ELMap aProbabilityMap, double aTotalProbability, bool aShouldLog = true)
 	{
-		double draw = UnityEngine.Random.value * aTotalProbability;
+		double draw = UnityEngine.Random.value * aProbabilityMap.getDictionary().Keys.Sum(key => aProbabilityMap.getDoubleValueForKey(key, 0));
 		double cumulative = 0;
 		string selectedKey = string.Empty;
 

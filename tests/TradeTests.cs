@@ -68,6 +68,53 @@ public class TradeTests
 		Assert.Equal("3_1_1", order.getItemId());
 		Assert.Equal(0, peddlers.getFreeSpecialOrderAvailable());
 		Assert.Equal(gems, User().getBucks());
+
+		// The happy clip's end sends it off (the stand-in plays no clips); it runs out, is back 5 s later with the wheat and sells it.
+		SCPeddlerUI peddler = peddlers.getPeddler();
+		int quantity = order.getQuantity();
+		int wheat = Count("3_1_1");
+		peddler.characterGoing();
+		Assert.True(UnityPlayer.RunUntil(() => peddler != null && peddler.getNpcVisitorState() == sc_kNPCVisitorsState.sc_kNPCVisitorsStateIdle, 1500), "the peddler did not come back");
+		peddler.handleTouch();
+		((SCPeddlerPopUp)ShownPopUp()).buyButtonPressed();
+		Assert.Equal(wheat + quantity, Count("3_1_1"));
+	}
+
+	[Fact]
+	public void PeddlerWalksOffAtTheEndOfItsStayAndComesBack()
+	{
+		Start();
+		SCPeddlerManager peddlers = SCPeddlerManager.getInstance();
+		SCPeddlerUI peddler = peddlers.getPeddler();
+		// It stays 30 s (peddler_stay_time), then walks off with its next order, due 5-10 s after its walk out
+		// (the device's clock, which runs slower than the tests' frames).
+		Assert.True(UnityPlayer.RunUntil(() => peddler.getNpcVisitorState() == sc_kNPCVisitorsState.sc_kNPCVisitorsStateWalking, 1500), "the peddler did not leave");
+		SCPeddlerModel order = peddlers.getPeddlerModel();
+		float due = Time.time + (order.getArrivalTime() - VGGameLoader.sharedInstance().getServerTime());
+
+		Assert.True(UnityPlayer.RunUntil(() => peddler != null && peddler.getNpcVisitorState() == sc_kNPCVisitorsState.sc_kNPCVisitorsStateIdle, 4000), "the peddler did not come back");
+		Assert.True(Time.time >= due, "the peddler came back before its arrival");
+		peddler.handleTouch();
+		Assert.IsType<SCPeddlerPopUp>(ShownPopUp());
+	}
+
+	[Fact]
+	public void PeddlerOffersTrainOrderAndUnlockedItemsAbout15To85()
+	{
+		Start();
+		SCPeddlerManager peddlers = SCPeddlerManager.getInstance();
+		ELMap trainOrders = SCGameState.sharedGameState().getTrainOrdersManager().getOrdersMap();
+		// A regular offer is one of the train's order items (weight 15) or one of the unlocked items but the last two
+		// offered (85); only the latter can be off the train's orders, as often as such items are among them.
+		double offTrain = 0, offTrainIfUnlocked = 0;
+		for (int i = 0; i < 1000; i++)
+		{
+			ELArray unlocked = peddlers.getUnlockedItemsProbabilityMapR(User().getLevel(), new SCPeddlerJsonManager()).getAllKeysN();
+			offTrainIfUnlocked += Enumerable.Range(0, unlocked.count()).Count(k => trainOrders.getValueForKey(unlocked.getStringValueAtIndex(k)) == null) / (double)unlocked.count();
+			peddlers.getPeddler().updatePeddler();
+			offTrain += trainOrders.getValueForKey(peddlers.getPeddlerModel().getItemId()) == null ? 1 : 0;
+		}
+		Assert.InRange(offTrain / offTrainIfUnlocked, 0.75, 0.95);
 	}
 
 	[Fact]
