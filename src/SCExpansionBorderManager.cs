@@ -105,9 +105,8 @@ public class SCExpansionBorderManager : ELObject
 			borders.Add (uiBorder);
 		}
 		string clientId = uiObject.getobjectModel ().getClientId ();
-		// Dictionary.Add throws if this client id already has borders, so drawing twice for one
-		// area without removing first fails here.
-		bordersMap_.Add (clientId, borders);
+		// Drawing again (the farm loaded anew after a reload) replaces the area's earlier borders.
+		bordersMap_[clientId] = borders;
 	}
 
 	public bool removeBordeFromObject (SCUIObject uiObject)

@@ -32,6 +32,8 @@ public class SCGameLoader : VGGameLoaderDelegate
 		if(initSCGameLoader())
 		{
 			// VG GameLoader should be loaded only on complete download of Level 1
+			// Shared first, so that what the load builds finds this loader and does not create another.
+			sharedSCGameLoader_ = this;
 			VGGameLoader.sharedInstance().startLoading(this);	
 		}
 	}

@@ -305,7 +305,7 @@ public class SCNpcVisitorUI : SCWalkCharacterUI
         {
             // The delay is passed straight from the server time difference, so its unit follows
             // the server clock's.
-            LeanTween.delayedCall(diff, () =>
+            LeanTween.delayedCall(gameObject, diff, () =>
             {
                 displayNPCVisitor(0.0f);
             });

@@ -104,8 +104,8 @@ public class VGGameLoader : VGConfigHandlerDelegate, VGRequestHandlerDelegate, V
                 if (connectObj_.populate (gameStateData_))
                 {
                     isgameload = true;
-                    // State becomes Completed before the callbacks, so a startLoading call made
-                    // from inside them returns at once.
+                    // State becomes Completed before the callbacks; a later startLoading call (a
+                    // new SCGameLoader after a reload) is sent the success at once.
                     loaderState_ = kVGGameLoaderState.kVGGameLoaderState_Completed;
                     delegate_.gameLoaderProgress (this, kVGGameLoaderState.kVGGameLoaderState_Completed);
                     // Marked as sent before the success callback, so handleFailed cannot report a
@@ -243,7 +243,8 @@ public class VGGameLoader : VGConfigHandlerDelegate, VGRequestHandlerDelegate, V
 		//and return
 		if (loaderState_ == kVGGameLoaderState.kVGGameLoaderState_Completed)
 		{
-			// Once completed, further calls do nothing and the new delegate is not stored.
+			delegate_ = aDelegate;
+			delegate_.gameLoaderSuccess(this);
 			return;
 		}
 		

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class MiscTests
@@ -26,25 +27,49 @@ public class MiscTests
 		Assert.True(SoundManager.sharedSoundManager().isBackgroundMusicOn());
 	}
 
-	// A10
+	// A10: the intro replayed from the story popup, then a reload, each go through the Loading scene back to the same farm.
 	[Fact]
-	public void ReplayTheIntroGoesBackToTheLoadingSceneAndIntoTheGame()
+	public void ReplayingTheIntroOrReloadingBringsBackTheFarm()
 	{
 		Play.StartGame();
-		SCGameStoryPopup.getInstance().YesPressed();
-		Assert.True(UnityPlayer.RunUntil(() => UnityPlayer.ActiveScene == "Loading", 60));
-		Assert.Equal(0, PlayerPrefs.GetInt("Story"));
-		Assert.True(UnityPlayer.RunUntil(() => UnityPlayer.ActiveScene == "Game" && SCGameState.sharedGameState().getUser() != null, 600));
+		string farm = UnityPlayer.FarmSummary();
+		int wheat = Farm.Count("3_2_1");
+		StringWriter printed = new StringWriter();
+		TextWriter console = System.Console.Out;
+		System.Console.SetOut(printed);
+		try
+		{
+			SCGameStoryPopup.getInstance().YesPressed();
+			Assert.True(UnityPlayer.RunUntil(() => UnityPlayer.ActiveScene == "Loading", 60));
+			Assert.Equal(0, PlayerPrefs.GetInt("Story"));
+			BackOnTheFarm(farm, wheat);
+
+			SCMainController.sharedMainController().Reload();
+			UnityPlayer.RunFrames(1);
+			Assert.Equal("Loading", UnityPlayer.ActiveScene);
+			BackOnTheFarm(farm, wheat);
+		}
+		finally
+		{
+			System.Console.SetOut(console);
+		}
+		Assert.DoesNotContain("EXCEPTION", printed.ToString());
+
+		// Taps on the farm work: wheat is planted on the empty plot.
+		Farm.Select(Farm.At(34, 35));
+		Farm.Drag(Farm.Tool("3_2_1"), 34, 35);
+		Assert.Equal("3_2_1", ((SCPllowPatch)Farm.At(34, 35).modelObject_).getCropKey());
+		Assert.Equal(wheat - 1, Farm.Count("3_2_1"));
 	}
 
-	[Fact]
-	public void ReloadRestartsFromTheLoadingScene()
+	static void BackOnTheFarm(string farm, int wheat)
 	{
-		Play.StartGame();
-		SCMainController.sharedMainController().Reload();
-		UnityPlayer.RunFrames(1);
-		Assert.Equal("Loading", UnityPlayer.ActiveScene);
 		Assert.True(UnityPlayer.RunUntil(() => UnityPlayer.ActiveScene == "Game", 600));
+		UnityPlayer.RunFrames(30 * 30);
+		Assert.Equal(farm, UnityPlayer.FarmSummary());
+		Assert.Equal(wheat, Farm.Count("3_2_1"));
+		Text coins = (Text)typeof(SCControlLayer).GetField("coinsCountLabel", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(SCControlLayer.sharedControlLayer());
+		Assert.Equal("500", coins.text);
 	}
 
 	[Fact]

@@ -75,6 +75,16 @@ public static class LeanTween
 		return tween;
 	}
 
+	/// <summary>
+	/// A delayed call of the object: it is dropped when the object is gone before the delay ends.
+	/// </summary>
+	public static LTDescr delayedCall(GameObject gameObject, float delayTime, Action callback)
+	{
+		LTDescr tween = add(gameObject, delayTime);
+		tween.setOnComplete(callback);
+		return tween;
+	}
+
 	public static LTDescr move(GameObject gameObject, Vector3 to, float time)
 	{
 		LTDescr tween = add(gameObject, time);
