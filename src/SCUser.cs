@@ -663,9 +663,9 @@ public class SCUser
 			languageCode_ = userInfoMap.getStringValueForKey(GConstants.kG_KEY_USER_LANGUAGE_CODE, GConstants.kG_DEFAULT_STRING_VAL);
             languageCode_ = PlayerPrefs.GetString("USER_SELECTED_LANGUAGE");
 			Debug.Log("Lang code " + languageCode_);
-			// In play mode the language branch returns early with the result of the language
-			// change. When it is taken, the version, JSON version, invite rewards and tickets
-			// below are not loaded.
+			// In play mode a saved language that differs from the game's becomes the game's; with
+			// none saved the user takes the game's. The version, JSON version, invite rewards and
+			// tickets below are loaded either way.
 			if (SCGameState.sharedGameState().getGameMode() == sc_kGameMode.kSCGameModePlay)
  			{
 				kVGLangugaeCode LanguageCodeFromServer = VGUtil.getLanguageCodeFromString(languageCode_);
@@ -680,7 +680,6 @@ public class SCUser
  						{
 							SCGameState.sharedGameState().getTutorialManager().performLanguageChangedTasks();
 						}
-						return changed;
 					}
 					else
  					{
@@ -689,7 +688,6 @@ public class SCUser
  						{
 							SCGameState.sharedGameState().getTutorialManager().performLanguageChangedTasks();
 						}
-						return changed;
 					}
 				}
 			}

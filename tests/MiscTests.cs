@@ -104,10 +104,12 @@ public class MiscTests
 		Assert.Equal("Musique", ELLocaleManager.EL_LOCAL_VALUE_CHAR("MUSIC_LABEL"));
 	}
 
+	// A2/K1: the farm keeps its tickets and versions too, in the save and after a restart.
 	[Fact]
 	public void FrenchChosenOnTheFirstRunIsTheGameLanguage()
 	{
-		UnityPlayer.Boot(Play.NewPersistentFolder());
+		string persistent = Play.NewPersistentFolder();
+		UnityPlayer.Boot(persistent);
 		Assert.True(UnityPlayer.RunUntil(() => UnityPlayer.ActiveScene == "Loading", 200));
 		UnityPlayer.RunFrames(2);
 		SelectLanguagePopup language = Object.FindObjectOfType<SelectLanguagePopup>();
@@ -118,6 +120,23 @@ public class MiscTests
 		UnityPlayer.RunFrames(5);
 		Assert.Equal(kVGLangugaeCode.kVGLangugaeCode_fr, VGGameLoader.sharedInstance().getLangugeCodeNum());
 		Assert.Equal("Pomme", VGObject.getObjectForKey("3_3_1").getName());
+		Assert.Equal(5, SCGameState.sharedGameState().getUser().getTicketsCountForMetaId("2_11_1"));
+		UnityPlayer.Quit();
+		ELMap user = (ELMap)((ELMap)ELJsonUtil.createELMapFromString(File.ReadAllText(Path.Combine(persistent, "SampleGameState.txt"))).getValueForKey("data")).getValueForKey("user");
+		Assert.Equal(5, ((ELMap)user.getValueForKey("tickets")).getIntValueForKey("2_11_1", 0));
+		Assert.Equal(1, user.getIntValueForKey("jsonV", 0));
+		Assert.Equal(1f, user.getFloatValueForKey("game_version", 0f));
+
+		Play.StartGame(persistent);
+		Assert.Equal("Pomme", VGObject.getObjectForKey("3_3_1").getName());
+		Assert.Equal(5, SCGameState.sharedGameState().getUser().getTicketsCountForMetaId("2_11_1"));
+
+		// A farm written over the save, with no language stored or picked, keeps its tickets.
+		persistent = Play.NewPersistentFolder();
+		string farm = File.ReadAllText(Path.Combine(UnityPlayer.FindAssetsFolder(), "Resources", "SampleGameState.json"));
+		File.WriteAllText(Path.Combine(persistent, "SampleGameState.txt"), farm.Replace("\"language\": \"en\",", ""));
+		Play.StartGame(persistent);
+		Assert.Equal(5, SCGameState.sharedGameState().getUser().getTicketsCountForMetaId("2_11_1"));
 	}
 
 	[Fact]
