@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class MiscTests
@@ -26,25 +27,49 @@ public class MiscTests
 		Assert.True(SoundManager.sharedSoundManager().isBackgroundMusicOn());
 	}
 
-	// A10
+	// A10: the intro replayed from the story popup, then a reload, each go through the Loading scene back to the same farm.
 	[Fact]
-	public void ReplayTheIntroGoesBackToTheLoadingSceneAndIntoTheGame()
+	public void ReplayingTheIntroOrReloadingBringsBackTheFarm()
 	{
 		Play.StartGame();
-		SCGameStoryPopup.getInstance().YesPressed();
-		Assert.True(UnityPlayer.RunUntil(() => UnityPlayer.ActiveScene == "Loading", 60));
-		Assert.Equal(0, PlayerPrefs.GetInt("Story"));
-		Assert.True(UnityPlayer.RunUntil(() => UnityPlayer.ActiveScene == "Game" && SCGameState.sharedGameState().getUser() != null, 600));
+		string farm = UnityPlayer.FarmSummary();
+		int wheat = Farm.Count("3_2_1");
+		StringWriter printed = new StringWriter();
+		TextWriter console = System.Console.Out;
+		System.Console.SetOut(printed);
+		try
+		{
+			SCGameStoryPopup.getInstance().YesPressed();
+			Assert.True(UnityPlayer.RunUntil(() => UnityPlayer.ActiveScene == "Loading", 60));
+			Assert.Equal(0, PlayerPrefs.GetInt("Story"));
+			BackOnTheFarm(farm, wheat);
+
+			SCMainController.sharedMainController().Reload();
+			UnityPlayer.RunFrames(1);
+			Assert.Equal("Loading", UnityPlayer.ActiveScene);
+			BackOnTheFarm(farm, wheat);
+		}
+		finally
+		{
+			System.Console.SetOut(console);
+		}
+		Assert.DoesNotContain("EXCEPTION", printed.ToString());
+
+		// Taps on the farm work: wheat is planted on the empty plot.
+		Farm.Select(Farm.At(34, 35));
+		Farm.Drag(Farm.Tool("3_2_1"), 34, 35);
+		Assert.Equal("3_2_1", ((SCPllowPatch)Farm.At(34, 35).modelObject_).getCropKey());
+		Assert.Equal(wheat - 1, Farm.Count("3_2_1"));
 	}
 
-	[Fact]
-	public void ReloadRestartsFromTheLoadingScene()
+	static void BackOnTheFarm(string farm, int wheat)
 	{
-		Play.StartGame();
-		SCMainController.sharedMainController().Reload();
-		UnityPlayer.RunFrames(1);
-		Assert.Equal("Loading", UnityPlayer.ActiveScene);
 		Assert.True(UnityPlayer.RunUntil(() => UnityPlayer.ActiveScene == "Game", 600));
+		UnityPlayer.RunFrames(30 * 30);
+		Assert.Equal(farm, UnityPlayer.FarmSummary());
+		Assert.Equal(wheat, Farm.Count("3_2_1"));
+		Text coins = (Text)typeof(SCControlLayer).GetField("coinsCountLabel", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(SCControlLayer.sharedControlLayer());
+		Assert.Equal("500", coins.text);
 	}
 
 	[Fact]
@@ -79,10 +104,12 @@ public class MiscTests
 		Assert.Equal("Musique", ELLocaleManager.EL_LOCAL_VALUE_CHAR("MUSIC_LABEL"));
 	}
 
+	// A2/K1: the farm keeps its tickets and versions too, in the save and after a restart.
 	[Fact]
 	public void FrenchChosenOnTheFirstRunIsTheGameLanguage()
 	{
-		UnityPlayer.Boot(Play.NewPersistentFolder());
+		string persistent = Play.NewPersistentFolder();
+		UnityPlayer.Boot(persistent);
 		Assert.True(UnityPlayer.RunUntil(() => UnityPlayer.ActiveScene == "Loading", 200));
 		UnityPlayer.RunFrames(2);
 		SelectLanguagePopup language = Object.FindObjectOfType<SelectLanguagePopup>();
@@ -93,6 +120,23 @@ public class MiscTests
 		UnityPlayer.RunFrames(5);
 		Assert.Equal(kVGLangugaeCode.kVGLangugaeCode_fr, VGGameLoader.sharedInstance().getLangugeCodeNum());
 		Assert.Equal("Pomme", VGObject.getObjectForKey("3_3_1").getName());
+		Assert.Equal(5, SCGameState.sharedGameState().getUser().getTicketsCountForMetaId("2_11_1"));
+		UnityPlayer.Quit();
+		ELMap user = (ELMap)((ELMap)ELJsonUtil.createELMapFromString(File.ReadAllText(Path.Combine(persistent, "SampleGameState.txt"))).getValueForKey("data")).getValueForKey("user");
+		Assert.Equal(5, ((ELMap)user.getValueForKey("tickets")).getIntValueForKey("2_11_1", 0));
+		Assert.Equal(1, user.getIntValueForKey("jsonV", 0));
+		Assert.Equal(1f, user.getFloatValueForKey("game_version", 0f));
+
+		Play.StartGame(persistent);
+		Assert.Equal("Pomme", VGObject.getObjectForKey("3_3_1").getName());
+		Assert.Equal(5, SCGameState.sharedGameState().getUser().getTicketsCountForMetaId("2_11_1"));
+
+		// A farm written over the save, with no language stored or picked, keeps its tickets.
+		persistent = Play.NewPersistentFolder();
+		string farm = File.ReadAllText(Path.Combine(UnityPlayer.FindAssetsFolder(), "Resources", "SampleGameState.json"));
+		File.WriteAllText(Path.Combine(persistent, "SampleGameState.txt"), farm.Replace("\"language\": \"en\",", ""));
+		Play.StartGame(persistent);
+		Assert.Equal(5, SCGameState.sharedGameState().getUser().getTicketsCountForMetaId("2_11_1"));
 	}
 
 	[Fact]
