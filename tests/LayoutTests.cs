@@ -224,9 +224,8 @@ public class LayoutTests
 	{
 		SCControlLayer.sharedControlLayer().openShop(kGShopsCategoryType.kGDecorationsShop, string.Empty);
 		SCShopCell cell = SCShopScene.Instance.GetComponentsInChildren<SCShopCell>().First(c => c.currentItem != null && c.currentItem.getKey() == key);
-		cell.gameObject.AddComponent<ShopCellItemSelect>().shopcell = cell;
 		cell.GetComponent<ShopCellItemSelect>().OnPointerDown(new PointerEventData(null));
-		ShopCellItemDrag drag = cell.gameObject.AddComponent<ShopCellItemDrag>();
+		ShopCellItemDrag drag = cell.GetComponent<ShopCellItemDrag>();
 		Vector2 over = cell.itemImage.transform.position;
 		drag.OnBeginDrag(new PointerEventData(null) { position = over });
 		drag.OnDrag(new PointerEventData(null) { position = over, delta = new Vector2(10f, 0f) });

@@ -27,7 +27,7 @@ public class LevelTests
 		Assert.Equal(coins + 80, user.getCoins());
 		Assert.Equal(gems + 1, user.getBucks());
 		SCLevelUpPopup popup = SCLevelUpPopup.instance;
-		Assert.True(popup.gameObject.activeInHierarchy);
+		Assert.Same(popup, Farm.ShownPopUp());
 		string[] cells = System.Array.ConvertAll(popup.scroller.GetComponentsInChildren<UnityEngine.UI.Text>(), t => t.text);
 		Assert.Contains("Flower Pot x 1", cells);
 		Assert.Contains("Wooden Fence x 10", cells);

@@ -92,7 +92,7 @@ public class MoneyTests
 	{
 		Play.StartGame();
 		SCDailyLoginSpin wheel = tapRacoon();
-		Assert.True(wheel.gameObject.activeInHierarchy);
+		Assert.Same(wheel, Farm.ShownPopUp());
 
 		ELArray slots = privateField<ELArray>(wheel, "itemsForGrid_");
 		var before = Enumerable.Range(0, slots.count()).Select(i => slots.getStringValueAtIndex(i, string.Empty))
@@ -179,7 +179,8 @@ public class MoneyTests
 		SCOrdersPopup.sharedOrderPopup().refreshViews(2);
 		SCOrdersPopup.sharedOrderPopup().shipOrderClicked();
 		SCResourceNeedPopUpLayer shortList = Object.FindObjectOfType<SCResourceNeedPopUpLayer>();
-		Assert.True(shortList.gameObject.activeInHierarchy);
+		// The list is filled but not shown over the orders board: SCResourceChecker shows it only when no popup is shown.
+		Assert.IsType<SCOrdersPopup>(Farm.ShownPopUp());
 		return shortList;
 	}
 
@@ -215,7 +216,7 @@ public class MoneyTests
 
 		Assert.Equal(0, user.getBucks());
 		Assert.Equal(0, SCCentralStorageWrapper.sharedStorageWrapper().getCountForKey("3_1_3"));
-		Assert.True(SCInAppPopUp.instance_.gameObject.activeInHierarchy);
+		Assert.Same(SCInAppPopUp.instance_, Farm.ShownPopUp());
 	}
 
 	[Fact]

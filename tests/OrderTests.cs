@@ -69,7 +69,8 @@ public class OrderTests
 		Assert.Same(order, orders.getOrdersMap().getValueForKey("2"));
 		Assert.True(SCOrderTruck.sharedInstance().getIsTruckAvailable());
 		Assert.Null(orders.getTruckOrder());
-		Assert.True(Object.FindObjectOfType<SCResourceNeedPopUpLayer>().gameObject.activeInHierarchy);
+		// No list of the missing items over the orders board: SCResourceChecker shows it only when no popup is shown.
+		Assert.IsType<SCOrdersPopup>(Farm.ShownPopUp());
 	}
 
 	[Fact]

@@ -80,7 +80,7 @@ public class ProgressTests
 		UnityPlayer.RunFrames(10);
 
 		SCQuestsPopUp popup = OpenQuests();
-		Assert.True(popup.gameObject.activeInHierarchy);
+		Assert.Same(popup, ShownPopUp());
 		SCQuestsCell cell = Cell(popup, "Wheat Farmer");
 		Assert.Contains(cell.GetComponentsInChildren<UnityEngine.UI.Button>(), b => b.gameObject.activeSelf);
 		cell.claimButtonPressed();
@@ -174,7 +174,7 @@ public class ProgressTests
 	{
 		string persistent = StartNewGame();
 		Assert.Equal(kTutorialStep.kTutorialWelcomeNote, Step());
-		Assert.True(SCTutorialMessageLayer.instance.gameObject.activeInHierarchy);
+		Assert.Same(SCTutorialMessageLayer.instance, ShownPopUp());
 		SCTutorialMessageLayer.instance.okButtonPressed();
 		Next();
 
@@ -200,14 +200,14 @@ public class ProgressTests
 		Assert.Equal(12 - 6, SCCentralStorageWrapper.sharedStorageWrapper().getCountForKey("3_2_1"));
 
 		Assert.Equal(kTutorialStep.kTutorialCropsTakeTimeNote, Step());
-		Assert.True(SCTutorialMessageLayer.instance.gameObject.activeInHierarchy);
+		Assert.Same(SCTutorialMessageLayer.instance, ShownPopUp());
 		UnityPlayer.RunFrames(5 * 30);
 		UnityPlayer.Quit();
 
 		StartNewGame(persistent);
 		Assert.Equal(kTutorialStep.kTutorialCropsTakeTimeNote, Step());
 		Assert.True(SCGameState.sharedGameState().getTutorialManager().isDone(kTutorialStep.kTutorialCropsSeedingAction));
-		Assert.True(SCTutorialMessageLayer.instance.gameObject.activeInHierarchy);
+		Assert.Same(SCTutorialMessageLayer.instance, ShownPopUp());
 		SCTutorialMessageLayer.instance.okButtonPressed();
 		Next();
 		Assert.Equal(kTutorialStep.kTutorialCropsMultiplyVisual, Step());
@@ -239,9 +239,8 @@ public class ProgressTests
 	{
 		SCControlLayer.sharedControlLayer().openShop(kGShopsCategoryType.kGAnimalShop, string.Empty);
 		SCShopCell cell = SCShopScene.Instance.GetComponentsInChildren<SCShopCell>().First(c => c.currentItem != null && c.currentItem.getKey() == "1_4_1");
-		cell.gameObject.AddComponent<ShopCellItemSelect>().shopcell = cell;
 		cell.GetComponent<ShopCellItemSelect>().OnPointerDown(new PointerEventData(null));
-		ShopCellItemDrag drag = cell.gameObject.AddComponent<ShopCellItemDrag>();
+		ShopCellItemDrag drag = cell.GetComponent<ShopCellItemDrag>();
 		Vector2 over = cell.itemImage.transform.position;
 		drag.OnBeginDrag(new PointerEventData(null) { position = over });
 		drag.OnDrag(new PointerEventData(null) { position = over, delta = new Vector2(10f, 0f) });

@@ -25,9 +25,8 @@ public class ShopTests
 	// Presses the cell and drags its picture out onto a cell of the farm, as the player does.
 	static void dragOntoFarm(SCShopCell cell, int x, int y)
 	{
-		cell.gameObject.AddComponent<ShopCellItemSelect>().shopcell = cell;
 		cell.GetComponent<ShopCellItemSelect>().OnPointerDown(new PointerEventData(null));
-		ShopCellItemDrag drag = cell.gameObject.AddComponent<ShopCellItemDrag>();
+		ShopCellItemDrag drag = cell.GetComponent<ShopCellItemDrag>();
 		Vector2 over = cell.itemImage.transform.position;
 		drag.OnBeginDrag(new PointerEventData(null) { position = over });
 		drag.OnDrag(new PointerEventData(null) { position = over, delta = new Vector2(10f, 0f) });

@@ -139,16 +139,16 @@ public class TradeTests
 		Assert.NotSame(order, next);
 		Assert.Equal(string.Empty, next.getItemId());
 
-		// Without enough of the item, yes leaves the visitor waiting and asks for the missing items.
+		// Without the item, yes leaves the visitor waiting; no list of the missing items is shown over its popup.
 		SCNpcVisitorUI visitor = ArrivedVisitor(declined);
 		order = (SCNpcVisitorModel)visitor.modelObject_;
-		SCCentralStorageWrapper.sharedStorageWrapper().consumeItemForKey(order.getItemId(), Count(order.getItemId()) - order.getQuantity() + 1);
+		SCCentralStorageWrapper.sharedStorageWrapper().consumeItemForKey(order.getItemId(), Count(order.getItemId()));
 		stored = Count(order.getItemId());
 		visitor.handleTouch();
 		Object.FindObjectOfType<SCVisitorLayer>().yesButtonPressed();
 		Assert.Equal(stored, Count(order.getItemId()));
 		Assert.Equal(coins, User().getCoins());
-		Assert.True(Object.FindObjectOfType<SCResourceNeedPopUpLayer>().gameObject.activeInHierarchy);
+		Assert.IsType<SCVisitorLayer>(ShownPopUp());
 	}
 
 	// The mine pays a gem reward (2_1_1) in gems, a coin reward (2_2_1) in coins and any other in storage.
@@ -209,7 +209,7 @@ public class TradeTests
 		// Three asked for, two in the barn.
 		Assert.Equal(2, Count("3_5_1"));
 		Assert.Equal(kMoleMineState.kMoleMineStateFree, mine.getMineState());
-		Assert.True(Object.FindObjectOfType<SCResourceNeedPopUpLayer>().gameObject.activeInHierarchy);
+		Assert.Same(popup, ShownPopUp());
 	}
 
 	[Fact]

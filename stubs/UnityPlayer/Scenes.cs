@@ -166,11 +166,19 @@ public static class Scenes
 			trainOrders.ordersMenuArray_[i] = PlayerLoopStandIn.AddSceneComponent<SCTrainOrderItemMenuCell>(cell);
 			trainOrders.ordersMenuArray_[i].popupRef = trainOrders;
 		}
-		// The train popups' panels are hidden until SCPopUpManager shows them.
-		foreach (SCBasePopUp trainPopUp in new SCBasePopUp[] { trainOrders, UnityEngine.Object.FindObjectOfType<SCTrainNextOrdersPopUp>(), UnityEngine.Object.FindObjectOfType<SCTrainRepairPopUp>(), UnityEngine.Object.FindObjectOfType<SCTrainCastConfirmPopUp>() })
+		// The popups' panels are hidden until SCPopUpManager shows them (the blank placeholders below the fill depth have none).
+		foreach (SCBasePopUp popUp in UnityEngine.Object.FindObjectsOfType<SCBasePopUp>())
 		{
-			trainPopUp.PopupGUI.SetActive(false);
+			if (popUp.PopupGUI != null)
+			{
+				popUp.PopupGUI.SetActive(false);
+			}
 		}
+
+		// The shop's cell prefab takes the press on a cell and its drag onto the farm.
+		SCShopCell shopCell = UnityEngine.Object.FindObjectOfType<SCShopScene>().cellViewPrefab;
+		shopCell.gameObject.AddComponent<ShopCellItemSelect>().shopcell = shopCell;
+		shopCell.gameObject.AddComponent<ShopCellItemDrag>().shopcell = shopCell;
 
 		// The expansion/upgrade popup's confirm button.
 		SCStorageUpgradePopUp upgrade = UnityEngine.Object.FindObjectOfType<SCStorageUpgradePopUp>();
