@@ -170,18 +170,15 @@ public class MoneyTests
 		}
 	}
 
-	// Order 2 of the start farm asks for one bread (3_1_3), which the barn does not hold: shipping it lists the bread
-	// as short.
-	static SCResourceNeedPopUpLayer shipOrderShortOfBread()
+	// The feed mill's chicken feed (3_1_1) needs corn, which the barn no longer holds: dropping it from the mill's window
+	// onto the mill shows the list of what is short.
+	static SCResourceNeedPopUpLayer millShortOfCorn(out SCUIMaker mill)
 	{
-		SCUIObject board = Object.FindObjectsOfType<SCUIFeaturedItem>().First(o => o.modelObject_ != null && o.getObjectType() == sc_kObjectType.sc_kObjectTypeOrdersBoard);
-		SCMainController.sharedMainController().handelClickOnObjects(board);
-		SCOrdersPopup.sharedOrderPopup().refreshViews(2);
-		SCOrdersPopup.sharedOrderPopup().shipOrderClicked();
-		SCResourceNeedPopUpLayer shortList = Object.FindObjectOfType<SCResourceNeedPopUpLayer>();
-		// The list is filled but not shown over the orders board: SCResourceChecker shows it only when no popup is shown.
-		Assert.IsType<SCOrdersPopup>(Farm.ShownPopUp());
-		return shortList;
+		mill = Object.FindObjectsOfType<SCUIMaker>().First(m => m.getobjectModel().getClientId() == "m2");
+		SCCentralStorageWrapper.sharedStorageWrapper().consumeItemForKey("3_2_2", Farm.Count("3_2_2"));
+		Farm.Select(mill);
+		ProductionTests.DropOn(mill, "3_1_1");
+		return Assert.IsType<SCResourceNeedPopUpLayer>(Farm.ShownPopUp());
 	}
 
 	[Fact]
@@ -190,18 +187,18 @@ public class MoneyTests
 		Play.StartGame();
 		SCUser user = SCGameState.sharedGameState().getUser();
 		long gems = user.getBucks();
-		int bread = SCCentralStorageWrapper.sharedStorageWrapper().getCountForKey("3_1_3");
 
-		SCResourceNeedPopUpLayer shortList = shipOrderShortOfBread();
+		SCUIMaker mill;
+		SCResourceNeedPopUpLayer shortList = millShortOfCorn(out mill);
 		int cost = int.Parse(privateField<UnityEngine.UI.Text>(shortList, "gemsCostLabel").text);
 		Assert.True(cost > 0);
 		shortList.buyButtonPressed();
 		UnityPlayer.RunFrames(10);
 
-		// The bread bought goes into the barn, and the order then ships with it.
+		// The corn bought goes into the feed, which the mill then makes.
 		Assert.Equal(gems - cost, user.getBucks());
-		Assert.Equal(bread, SCCentralStorageWrapper.sharedStorageWrapper().getCountForKey("3_1_3"));
-		Assert.False(SCOrderTruck.sharedInstance().getIsTruckAvailable());
+		Assert.Equal(0, Farm.Count("3_2_2"));
+		Assert.Equal(1, mill.getMakerOperations().count());
 	}
 
 	[Fact]
@@ -211,11 +208,12 @@ public class MoneyTests
 		SCUser user = SCGameState.sharedGameState().getUser();
 		user.updateBucks(kGArithmaticOperationType.kGArithmaticSubtract, (int)user.getBucks());
 
-		shipOrderShortOfBread().buyButtonPressed();
+		SCUIMaker mill;
+		millShortOfCorn(out mill).buyButtonPressed();
 		UnityPlayer.RunFrames(10);
 
 		Assert.Equal(0, user.getBucks());
-		Assert.Equal(0, SCCentralStorageWrapper.sharedStorageWrapper().getCountForKey("3_1_3"));
+		Assert.Null(mill.getMakerOperations());
 		Assert.Same(SCInAppPopUp.instance_, Farm.ShownPopUp());
 	}
 

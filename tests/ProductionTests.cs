@@ -29,7 +29,7 @@ public class ProductionTests
 	}
 
 	// The player drags the product's icon from the maker's window and drops it on the maker.
-	static void DropOn(SCUIMaker maker, string productKey)
+	internal static void DropOn(SCUIMaker maker, string productKey)
 	{
 		SCMakerOperation operation = new GameObject(productKey).AddComponent<SCMakerOperation>();
 		operation.setKey(productKey);
@@ -91,6 +91,7 @@ public class ProductionTests
 
 		// Wheat grows on the two plots loaded with it.
 		storage.consumeItemForKey("3_2_1", Count("3_2_1") - 3);
+		Farm.Select(bakery);
 		DropOn(bakery, "3_1_3");
 		Assert.Null(Farm.ShownPopUp());
 		Assert.Equal(0, Count("3_2_1"));
