@@ -37,9 +37,8 @@ public class CropTests
 
 		Select(p1);
 		Drag(Tool(Constants.KEY_COLLECT_ACTION), 30, 35);
-		// The end of the crop's harvest animation (its animation event SCCropCCB.harvestCropComplete).
-		p1.OnApplicationEnd(4);
-		UnityPlayer.RunFrames(2);
+		// The harvest XP comes at the end of the crop's harvest animation.
+		UnityPlayer.RunFrames(40);
 
 		Assert.Equal(wheat + 2, Count(Wheat));
 		Assert.True(SCGameState.sharedGameState().getUser().getExperience() > xp);

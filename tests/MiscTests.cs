@@ -194,6 +194,20 @@ public class MiscTests
 		Assert.False(SCControlLayer.sharedControlLayer().isUpdateRequired());
 	}
 
+	// The news panel lists the feed's offers.
+	[Fact]
+	public void TheNewsPanelListsTheFeedsOffers()
+	{
+		StartWithHud(FolderWithFeed(Feed.Replace("2.0", "1.0").Replace(@"""offer_type""", @"""item_keys"": [""2_2_1""], ""offer_type""")
+			.Replace(@"""offers"": [", @"""offers"": [{""gems"": 10, ""price"": 0.99, ""item_keys"": [""2_1_1""], ""bundle_id"": ""com.farm.pack2""}, ")));
+
+		SCControlLayer.sharedControlLayer().newsPanelBtnClicked();
+		UnityPlayer.RunFrames(2);
+
+		SCCustomOfferLayer panel = Assert.IsType<SCCustomOfferLayer>(Farm.ShownPopUp());
+		Assert.Equal(2, panel.scroller.GetComponentsInChildren<SCCustomOfferCell>().Length);
+	}
+
 	// What the player types into a popup's code field.
 	static void Typed(Component popup, string text)
 	{

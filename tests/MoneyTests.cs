@@ -78,11 +78,11 @@ public class MoneyTests
 		return SCCentralStorageWrapper.sharedStorageWrapper().getCountForKey(metaKey);
 	}
 
-	// Taps the raccoon, as the player does, which opens the daily spin wheel.
+	// Taps the raccoon (its tap area), as the player does, which opens the daily spin wheel.
 	static SCDailyLoginSpin tapRacoon()
 	{
 		SCRacoon racoon = Object.FindObjectOfType<SCRacoon>();
-		Vector2 pixel = Camera.main.WorldToScreenPoint(racoon.thisCollider.bounds.center);
+		Vector2 pixel = Camera.main.WorldToScreenPoint(racoon.thisCollider.transform.position);
 		SCMainController.sharedMainController().singleTouchEventAtModelPoint(new GridPoint(65, 30), pixel);
 		return Object.FindObjectOfType<SCDailyLoginSpin>();
 	}
@@ -90,7 +90,7 @@ public class MoneyTests
 	[Fact]
 	public void SpinTheDailyWheelOnceADay()
 	{
-		Play.StartGame();
+		string persistent = Play.StartGame();
 		SCDailyLoginSpin wheel = tapRacoon();
 		Assert.True(wheel.gameObject.activeInHierarchy);
 
@@ -115,6 +115,15 @@ public class MoneyTests
 		Assert.Equal(won, privateField<string>(wheel, "rewardMetaKey_"));
 		Assert.Equal(gems, SCGameState.sharedGameState().getUser().getBucks());
 		Assert.Equal(coins, SCGameState.sharedGameState().getUser().getCoins());
+
+		// Closed after the day's spin, the wheel hides the raccoon: it takes no tap, and it stays hidden after a restart.
+		SCGameState.sharedGameState().getPopUpManager().removeCurrentPopUp(true);
+		UnityPlayer.RunFrames(15);
+		tapRacoon();
+		Assert.Null(Farm.ShownPopUp());
+		UnityPlayer.Quit();
+		Play.StartGame(persistent);
+		Assert.False(Object.FindObjectOfType<SCRacoon>().dailyBonusCharParent.gameObject.activeInHierarchy);
 	}
 
 	// The settings layer loads the update file (written here as the download would) with its reward codes;

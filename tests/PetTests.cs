@@ -41,10 +41,8 @@ public class PetTests
 		Assert.Equal(feed - 1, Count("3_1_1"));
 		Assert.NotNull(bowls.getPetBowlWithFoodAvaibleForPetHouse("ph1"));
 
-		// The ends of the puppy's standing animation (its animation events): it picks its next action and eats.
-		SCAnimalAnimationUI animation = puppy.GetComponentInChildren<SCAnimalAnimationUI>();
-		animation.completedAnimationSequenceNamed("Standing");
-		animation.completedAnimationSequenceNamed("Standing");
+		// At the ends of its standing animation the puppy picks its next action and eats.
+		UnityPlayer.RunFrames(90);
 
 		Assert.Equal(100, ((SCPet)puppy.modelObject_).getEnergy());
 		Assert.Null(bowls.getPetBowlWithFoodAvaibleForPetHouse("ph1"));

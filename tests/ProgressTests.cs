@@ -67,7 +67,6 @@ public class ProgressTests
 	{
 		string persistent = Start();
 		long gems = User().getBucks();
-		long xp = User().getExperience();
 
 		// "Wheat Farmer" stage 1: harvest 2 wheat (5 XP, 2 gems); the start farm has two grown wheat fields.
 		Harvest(30, 32);
@@ -83,6 +82,7 @@ public class ProgressTests
 		Assert.True(popup.gameObject.activeInHierarchy);
 		SCQuestsCell cell = Cell(popup, "Wheat Farmer");
 		Assert.Contains(cell.GetComponentsInChildren<UnityEngine.UI.Button>(), b => b.gameObject.activeSelf);
+		long xp = User().getExperience();
 		cell.claimButtonPressed();
 		UnityPlayer.RunFrames(30);
 
@@ -101,7 +101,6 @@ public class ProgressTests
 	{
 		Start();
 		long gems = User().getBucks();
-		long xp = User().getExperience();
 
 		Harvest(30);
 		SCQuestModel quest = SCGameState.sharedGameState().getQuestManager().getModelForKey("2_3_1");
@@ -110,6 +109,7 @@ public class ProgressTests
 		SCQuestsCell cell = Cell(OpenQuests(), "Wheat Farmer");
 		Assert.Contains(cell.GetComponentsInChildren<UnityEngine.UI.Text>(), t => t.text == "1/2");
 		Assert.DoesNotContain(cell.GetComponentsInChildren<UnityEngine.UI.Button>(), b => b.gameObject.activeSelf);
+		long xp = User().getExperience();
 		cell.claimButtonPressed();
 		UnityPlayer.RunFrames(30);
 

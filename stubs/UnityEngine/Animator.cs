@@ -1,6 +1,9 @@
 // Stand-in for UnityEngine.Animator: holds its controller, parameters and the state last asked to play; animates nothing.
 // The clips' animation events (clip assets are not here) are named by the player (PlayerLoopStandIn.RegisterClipEvent):
-// a clip started by a bool parameter set true, or by a state played, calls its function on the Animator's object at its end.
+// a clip started by a bool parameter set true, by an int parameter set to a value, or by a state played (also the
+// default state that an animator enters on its first frame, PlayerLoopStandIn.RegisterDefaultState, whose clip loops)
+// calls its function on the Animator's object at its end.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -19,43 +22,80 @@ namespace UnityEngine
 		{
 			internal float seconds;
 			internal string function;
-			internal bool stateNameArgument;
+			internal object argument;
 		}
 
 		sealed class PendingEvent
 		{
 			internal Animator animator;
 			internal float due;
-			internal string function;
-			internal object argument;
+			internal string clip;
+			internal ClipEvent clipEvent;
+			internal bool loops;
 		}
 
 		static readonly Dictionary<string, ClipEvent> clipEvents_ = new Dictionary<string, ClipEvent>();
 		static readonly List<PendingEvent> pending_ = new List<PendingEvent>();
+		static readonly List<KeyValuePair<Type, string>> defaultStates_ = new List<KeyValuePair<Type, string>>();
+		static readonly List<Animator> entering_ = new List<Animator>();
 
-		internal static void RegisterClipEvent(string boolOrState, float seconds, string function, bool stateNameArgument)
+		public Animator()
 		{
-			clipEvents_[boolOrState] = new ClipEvent { seconds = seconds, function = function, stateNameArgument = stateNameArgument };
+			entering_.Add(this);
+		}
+
+		// The clip started by boolOrState (a bool parameter, "int parameter=value" or a state) calls function with argument.
+		internal static void RegisterClipEvent(string boolOrState, float seconds, string function, object argument)
+		{
+			clipEvents_[boolOrState] = new ClipEvent { seconds = seconds, function = function, argument = argument };
+		}
+
+		// The animators inside an object that carries a component of the type enter this state on their first frame.
+		internal static void RegisterDefaultState(Type owner, string state)
+		{
+			defaultStates_.Add(new KeyValuePair<Type, string>(owner, state));
 		}
 
 		internal static void ResetClipEvents()
 		{
 			clipEvents_.Clear();
 			pending_.Clear();
+			defaultStates_.Clear();
+			entering_.Clear();
 		}
 
-		void startClip(string boolOrState)
+		void startClip(string boolOrState, bool loops = false)
 		{
 			ClipEvent e;
 			if (clipEvents_.TryGetValue(boolOrState, out e))
 			{
-				pending_.Add(new PendingEvent { animator = this, due = Time.time + e.seconds, function = e.function, argument = e.stateNameArgument ? boolOrState : null });
+				pending_.Add(new PendingEvent { animator = this, due = Time.time + e.seconds, clip = boolOrState, clipEvent = e, loops = loops });
 			}
 		}
 
-		// Called once per frame: the events of the clips that have ended.
+		// Called once per frame: the animators new in the scene enter their default state, then the events of the clips
+		// that have ended; a looping clip that still plays starts its next loop.
 		internal static void RunClipEvents()
 		{
+			foreach (Animator a in entering_.ToArray())
+			{
+				if (a == null || a.gameObject_ == null || a.gameObject_.isAsset_)
+				{
+					entering_.Remove(a);
+				}
+				else if (a.isActiveAndEnabled)
+				{
+					entering_.Remove(a);
+					foreach (KeyValuePair<Type, string> d in defaultStates_)
+					{
+						if (a.state_ == "" && a.GetComponentInParent(d.Key) != null)
+						{
+							a.state_ = d.Value;
+							a.startClip(d.Value, true);
+						}
+					}
+				}
+			}
 			foreach (PendingEvent p in pending_.ToArray())
 			{
 				if (Time.time >= p.due)
@@ -63,7 +103,11 @@ namespace UnityEngine
 					pending_.Remove(p);
 					if (p.animator != null)
 					{
-						p.animator.gameObject.SendMessage(p.function, p.argument, SendMessageOptions.DontRequireReceiver);
+						if (p.loops && p.animator.state_ == p.clip)
+						{
+							pending_.Add(new PendingEvent { animator = p.animator, due = p.due + p.clipEvent.seconds, clip = p.clip, clipEvent = p.clipEvent, loops = true });
+						}
+						p.animator.gameObject.SendMessage(p.clipEvent.function, p.clipEvent.argument, SendMessageOptions.DontRequireReceiver);
 					}
 				}
 			}
@@ -94,9 +138,16 @@ namespace UnityEngine
 			}
 		}
 
+		// A value that starts a clip moves the animator into that clip's state; set again there, it restarts nothing.
 		public void SetInteger(string name, int value)
 		{
 			ints_[name] = value;
+			string clip = name + "=" + value;
+			if (clipEvents_.ContainsKey(clip) && state_ != clip)
+			{
+				state_ = clip;
+				startClip(clip);
+			}
 		}
 
 		public void SetTrigger(string name)

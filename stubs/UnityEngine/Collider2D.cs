@@ -1,11 +1,12 @@
-// Stand-in for UnityEngine.Collider2D and BoxCollider2D: a box around the object; no physics runs.
+// Stand-in for UnityEngine.Collider2D and BoxCollider2D: a box around the object; no physics runs. As in Unity, a
+// collider that is disabled or on an inactive object is out of the world: its bounds are empty.
 namespace UnityEngine
 {
 	public abstract class Collider2D : Behaviour
 	{
 		public virtual Bounds bounds
 		{
-			get { return new Bounds(transform.position, Vector3.zero); }
+			get { return isActiveAndEnabled ? new Bounds(transform.position, Vector3.zero) : new Bounds(); }
 		}
 	}
 
@@ -19,6 +20,10 @@ namespace UnityEngine
 		{
 			get
 			{
+				if (!isActiveAndEnabled)
+				{
+					return new Bounds();
+				}
 				Vector3 scale = transform.lossyScale;
 				return new Bounds(transform.TransformPoint(offset), new Vector3(Mathf.Abs(size.x * scale.x), Mathf.Abs(size.y * scale.y), 0f));
 			}

@@ -14,9 +14,13 @@ public static class Scenes
 		PlayerLoopStandIn.RegisterScene(1, "Loading", BuildLoading);
 		PlayerLoopStandIn.RegisterScene(2, "Game", BuildGame);
 
-		// The farm's animation clips whose end events the code waits for: an obstacle's removal, a withered tree's chop.
+		// The farm's animation clips whose end events the code waits for: an obstacle's removal, a withered tree's chop,
+		// a crop's harvest (its stage 4), and a pet's standing, the default state its animator loops.
 		PlayerLoopStandIn.RegisterClipEvent("isRemoving", 1f, "removeObstacleFromGrid", false);
 		PlayerLoopStandIn.RegisterClipEvent(Constants.REMOVE_WITHERED_TREE_TAG, 1f, "completedAnimationSequenceNamed", true);
+		PlayerLoopStandIn.RegisterClipEvent("stage", 4, 1f, "harvestCropComplete");
+		PlayerLoopStandIn.RegisterDefaultState(typeof(SCUIPet), "Standing");
+		PlayerLoopStandIn.RegisterClipEvent("Standing", 1f, "completedAnimationSequenceNamed", true);
 	}
 
 	static T Root<T>() where T : Component
@@ -141,6 +145,13 @@ public static class Scenes
 		PlayerLoopStandIn.AddSceneComponent<SpriteRenderer>(freeGems).sprite = Sprite.Create(new Texture2D(64, 96), new Rect(0f, 0f, 64f, 96f), new Vector2(0.5f, 0f));
 		main.freeGemsMan = freeGems;
 
+		// The daily bonus raccoon: its tap area is on the character that walks (dailyBonusCharParent), which is hidden
+		// until the main controller finds the day's bonus, and is the object the main controller hides after the spin.
+		SCRacoon racoon = UnityEngine.Object.FindObjectOfType<SCRacoon>();
+		racoon.thisCollider.transform.SetParent(racoon.dailyBonusCharParent, false);
+		racoon.dailyBonusCharParent.gameObject.SetActive(false);
+		main.dailyLoginBonusRacoonPrefeb = racoon.dailyBonusCharParent.gameObject;
+
 		// The train's move animation flag, its three cars and the train orders popup's nine order cells (three orders for each of three cars).
 		// (Awake runs after the scene is built, so each SCUITrain gets them; the first one to wake is kept.)
 		foreach (SCUITrain train in UnityEngine.Object.FindObjectsOfType<SCUITrain>())
@@ -175,6 +186,14 @@ public static class Scenes
 		// The expansion/upgrade popup's confirm button.
 		SCStorageUpgradePopUp upgrade = UnityEngine.Object.FindObjectOfType<SCStorageUpgradePopUp>();
 		((UnityEngine.UI.Button)typeof(SCStorageUpgradePopUp).GetField("confirmButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(upgrade)).onClick.AddListener(upgrade.confirmButtonPressed);
+
+		// The lists that the news panel, the quests and the two offer popups give their scroller at Start lie in their
+		// panels, which are hidden until SCPopUpManager shows them.
+		foreach (SCBasePopUp listPopUp in new SCBasePopUp[] { UnityEngine.Object.FindObjectOfType<SCCustomOfferLayer>(), UnityEngine.Object.FindObjectOfType<SCQuestsPopUp>(), UnityEngine.Object.FindObjectOfType<SCOfferPopup>(), UnityEngine.Object.FindObjectOfType<SCCustomOfferPopUp>() })
+		{
+			((Component)listPopUp.GetType().GetField("scroller").GetValue(listPopUp)).transform.SetParent(listPopUp.PopupGUI.transform, false);
+			listPopUp.PopupGUI.SetActive(false);
+		}
 
 		// The obstacle prefabs: the animation wrapper drives the Animator on the obstacle itself.
 		foreach (GameObject obstacle in new GameObject[] { main.obsStoneOnePrefab, main.obsStoneTwoPrefab, main.obsTreeOnePrefab, main.obsTreeTwoPrefab })

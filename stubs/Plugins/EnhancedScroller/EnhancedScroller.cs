@@ -12,7 +12,21 @@ namespace EnhancedUI.EnhancedScroller
 			immediate
 		}
 
-		public IEnhancedScrollerDelegate Delegate;
+		/// <summary>
+		/// Gives the scroller its cells; setting it has the scroller reload at its next frame.
+		/// </summary>
+		public IEnhancedScrollerDelegate Delegate
+		{
+			get { return _delegate; }
+			set
+			{
+				_delegate = value;
+				reloadData = true;
+			}
+		}
+
+		private IEnhancedScrollerDelegate _delegate;
+		private bool reloadData;
 
 		/// <summary>
 		/// Holds the cells; moving it up scrolls the list.
@@ -25,6 +39,12 @@ namespace EnhancedUI.EnhancedScroller
 		void Awake()
 		{
 			EnsureContainer();
+		}
+
+		void Update()
+		{
+			if (reloadData)
+				ReloadData();
 		}
 
 		private void EnsureContainer()
@@ -42,6 +62,7 @@ namespace EnhancedUI.EnhancedScroller
 		/// </summary>
 		public void ReloadData()
 		{
+			reloadData = false;
 			EnsureContainer();
 			foreach (EnhancedScrollerCellView old in cells)
 			{

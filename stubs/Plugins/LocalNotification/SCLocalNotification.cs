@@ -1,11 +1,9 @@
+// Stand-in for the device's local notification service, which the game (SCNotificationManager) hands its reminders to:
+// scheduled notifications are kept in a static in-memory list and printed with Debug.Log, and cancelling or clearing
+// removes them from that list.
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Hands local notifications to the device's notification service. For now no device service is
-/// wired in: scheduled notifications are kept in a static in-memory list and printed with
-/// Debug.Log, and cancelling or clearing removes them from that list.
-/// </summary>
 public class SCLocalNotification
 {
 	/// <summary>
