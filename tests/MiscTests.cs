@@ -32,7 +32,7 @@ public class MiscTests
 	public void ReplayingTheIntroOrReloadingBringsBackTheFarm()
 	{
 		Play.StartGame();
-		string farm = UnityPlayer.FarmSummary();
+		string farm = FarmWithoutPetPlaces();
 		int wheat = Farm.Count("3_2_1");
 		StringWriter printed = new StringWriter();
 		TextWriter console = System.Console.Out;
@@ -62,11 +62,17 @@ public class MiscTests
 		Assert.Equal(wheat - 1, Farm.Count("3_2_1"));
 	}
 
+	// The farm's objects and places; the pets walk about.
+	static string FarmWithoutPetPlaces()
+	{
+		return System.Text.RegularExpressions.Regex.Replace(UnityPlayer.FarmSummary(), @"(Pets \S+) at \(\d+,\d+\)", "$1");
+	}
+
 	static void BackOnTheFarm(string farm, int wheat)
 	{
 		Assert.True(UnityPlayer.RunUntil(() => UnityPlayer.ActiveScene == "Game", 600));
 		UnityPlayer.RunFrames(30 * 30);
-		Assert.Equal(farm, UnityPlayer.FarmSummary());
+		Assert.Equal(farm, FarmWithoutPetPlaces());
 		Assert.Equal(wheat, Farm.Count("3_2_1"));
 		Text coins = (Text)typeof(SCControlLayer).GetField("coinsCountLabel", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(SCControlLayer.sharedControlLayer());
 		Assert.Equal("500", coins.text);

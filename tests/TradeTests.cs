@@ -69,11 +69,11 @@ public class TradeTests
 		Assert.Equal(0, peddlers.getFreeSpecialOrderAvailable());
 		Assert.Equal(gems, User().getBucks());
 
-		// The happy clip's end sends it off (the stand-in plays no clips); it runs out, is back 5 s later with the wheat and sells it.
+		// The happy clip's end sends it off; it runs out, is back 5 s later with the wheat and sells it.
 		SCPeddlerUI peddler = peddlers.getPeddler();
 		int quantity = order.getQuantity();
 		int wheat = Count("3_1_1");
-		peddler.characterGoing();
+		Assert.True(UnityPlayer.RunUntil(() => peddler.getNpcVisitorState() == sc_kNPCVisitorsState.sc_kNPCVisitorsStateWalking, 60), "the peddler did not leave");
 		Assert.True(UnityPlayer.RunUntil(() => peddler != null && peddler.getNpcVisitorState() == sc_kNPCVisitorsState.sc_kNPCVisitorsStateIdle, 1500), "the peddler did not come back");
 		peddler.handleTouch();
 		((SCPeddlerPopUp)ShownPopUp()).buyButtonPressed();

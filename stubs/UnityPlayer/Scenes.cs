@@ -15,12 +15,15 @@ public static class Scenes
 		PlayerLoopStandIn.RegisterScene(2, "Game", BuildGame);
 
 		// The farm's animation clips whose end events the code waits for: an obstacle's removal, a withered tree's chop,
-		// a crop's harvest (its stage 4), and a pet's standing, the default state its animator loops.
+		// a crop's harvest (its stage 4), a pet's standing, the default state its animator loops, and the peddler's
+		// happy or sad clip after a trade, which sends it off.
 		PlayerLoopStandIn.RegisterClipEvent("isRemoving", 1f, "removeObstacleFromGrid", false);
 		PlayerLoopStandIn.RegisterClipEvent(Constants.REMOVE_WITHERED_TREE_TAG, 1f, "completedAnimationSequenceNamed", true);
 		PlayerLoopStandIn.RegisterClipEvent("stage", 4, 1f, "harvestCropComplete");
 		PlayerLoopStandIn.RegisterDefaultState(typeof(SCUIPet), "Standing");
 		PlayerLoopStandIn.RegisterClipEvent("Standing", 1f, "completedAnimationSequenceNamed", true);
+		PlayerLoopStandIn.RegisterClipEvent(SCPeddlerUI.HAPPY, 1f, "characterGoing", false);
+		PlayerLoopStandIn.RegisterClipEvent(SCPeddlerUI.SAD, 1f, "characterGoing", false);
 	}
 
 	static T Root<T>() where T : Component
@@ -145,6 +148,10 @@ public static class Scenes
 		PlayerLoopStandIn.AddSceneComponent<SpriteRenderer>(freeGems).sprite = Sprite.Create(new Texture2D(64, 96), new Rect(0f, 0f, 64f, 96f), new Vector2(0.5f, 0f));
 		main.freeGemsMan = freeGems;
 
+		// The peddler's animator is on the peddler itself, which its clips' events reach.
+		SCPeddlerUI peddler = UnityEngine.Object.FindObjectOfType<SCPeddlerManager>().peddler_;
+		peddler.GetComponent<SCWalkAnimationUI>().anim = peddler.gameObject.AddComponent<Animator>();
+
 		// The daily bonus raccoon: its tap area is on the character that walks (dailyBonusCharParent), which is hidden
 		// until the main controller finds the day's bonus, and is the object the main controller hides after the spin.
 		SCRacoon racoon = UnityEngine.Object.FindObjectOfType<SCRacoon>();
@@ -196,11 +203,10 @@ public static class Scenes
 		((UnityEngine.UI.Button)typeof(SCStorageUpgradePopUp).GetField("confirmButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(upgrade)).onClick.AddListener(upgrade.confirmButtonPressed);
 
 		// The lists that the news panel, the quests and the two offer popups give their scroller at Start lie in their
-		// panels, which are hidden until SCPopUpManager shows them.
+		// (hidden) panels.
 		foreach (SCBasePopUp listPopUp in new SCBasePopUp[] { UnityEngine.Object.FindObjectOfType<SCCustomOfferLayer>(), UnityEngine.Object.FindObjectOfType<SCQuestsPopUp>(), UnityEngine.Object.FindObjectOfType<SCOfferPopup>(), UnityEngine.Object.FindObjectOfType<SCCustomOfferPopUp>() })
 		{
 			((Component)listPopUp.GetType().GetField("scroller").GetValue(listPopUp)).transform.SetParent(listPopUp.PopupGUI.transform, false);
-			listPopUp.PopupGUI.SetActive(false);
 		}
 
 		// The obstacle prefabs: the animation wrapper drives the Animator on the obstacle itself.
