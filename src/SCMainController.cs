@@ -1725,7 +1725,7 @@ public class SCMainController : MonoBehaviour
         UnityEngine.Object.Destroy((UnityEngine.Object) gameobj);
     }
 
-    private void removeProposedObject()
+    public void removeProposedObject()
     {
         Debug.Log((object) "removing proposed obj");
         UnityEngine.Object.Destroy((UnityEngine.Object) this.proposedObject_.gameObject);

@@ -30,7 +30,7 @@ public class SCShopPurchaseObjectDto : SCLayer
 		}
 		mc.proposedObject_.removeBorders();
 		mc.removeObjectHighlightOnConfirmPosition();
-		Destroy(mc.proposedObject_.gameObject);
+		mc.removeProposedObject();
 		mc.proposedObject_ = null;
 		mc.setPurchaseObjInfo(null);
 		Destroy(gameObject);

@@ -183,7 +183,7 @@ public class MoneyTests
 	// onto the mill shows the list of what is short.
 	static SCResourceNeedPopUpLayer millShortOfCorn(out SCUIMaker mill)
 	{
-		mill = Object.FindObjectsOfType<SCUIMaker>().First(m => m.getobjectModel().getClientId() == "m2");
+		mill = ProductionTests.Maker("m2");
 		SCCentralStorageWrapper.sharedStorageWrapper().consumeItemForKey("3_2_2", Farm.Count("3_2_2"));
 		Farm.Select(mill);
 		ProductionTests.DropOn(mill, "3_1_1");

@@ -11,7 +11,7 @@ public class ProductionTests
 		return Play.StartGame(offline: true);
 	}
 
-	static SCUIMaker Maker(string clientId)
+	internal static SCUIMaker Maker(string clientId)
 	{
 		return Object.FindObjectsOfType<SCUIMaker>().First(m => m.getobjectModel().getClientId() == clientId);
 	}
