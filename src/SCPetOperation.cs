@@ -107,7 +107,7 @@ public class SCPetOperation : SCOperation
     }
   }
 
-  public void handleTouchMovedOutsideCollision() 
+  public override void handleTouchMovedOutsideCollision() 
   {
     collisionResult_ = kGOperationCollisionResult.kCollisionFail;
   }

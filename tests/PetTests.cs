@@ -49,6 +49,45 @@ public class PetTests
 		Assert.Matches("\"pet\":\\[\\{\"cid\":\"pt1\",\"habitat_id\":\"ph1\",\"last_feed_time\":[1-9]", Saved(persistent));
 	}
 
+	// The end of its eating sequence gives the bowl back and lets the puppy be petted: the house offers feed again.
+	[Fact]
+	public void AfterThePuppyHasEatenTheHouseOffersFeedAgain()
+	{
+		Play.StartGame();
+		SCUIPetHouse house = DogHouse();
+		SCUIPet puppy = house.getPetsArray().Single();
+		int feed = Count("3_1_1");
+		Select(house);
+		Drag(Tool("3_1_1"), 26, 40, 26, 40);
+		UnityPlayer.RunFrames(900);
+
+		long xp = Xp();
+		for (int i = 0; i < 10 && Xp() == xp; i++)
+		{
+			TapPet(puppy);
+			UnityPlayer.RunFrames(60);
+		}
+		Assert.Equal(xp + 2, Xp());
+
+		Select(house);
+		Assert.NotNull(Tool("3_1_1"));
+		Drag(Tool("3_1_1"), 26, 40, 26, 40);
+		Assert.Equal(feed - 2, Count("3_1_1"));
+	}
+
+	// Feed dragged over the house and on, let go on the grass, is kept, and the bowl stays empty.
+	[Fact]
+	public void FeedLetGoOnTheGrassAfterPassingOverTheHouseIsKept()
+	{
+		Play.StartGame();
+		int feed = Count("3_1_1");
+		Select(DogHouse());
+		Drag(Tool("3_1_1"), 26, 40, 22, 48);
+		Assert.Null(At(22, 48));
+		Assert.Equal(feed, Count("3_1_1"));
+		Assert.Null(SCGameState.sharedGameState().getPetBowlManager().getPetBowlWithFoodAvaibleForPetHouse("ph1"));
+	}
+
 	[Fact]
 	public void AfterARefillTheWindowHoldsOneToolACell()
 	{

@@ -2,7 +2,7 @@
 // The clips' animation events (clip assets are not here) are named by the player (PlayerLoopStandIn.RegisterClipEvent):
 // a clip started by a bool parameter set true, by an int parameter set to a value, or by a state played (also the
 // default state that an animator enters on its first frame, PlayerLoopStandIn.RegisterDefaultState, whose clip loops)
-// calls its function on the Animator's object at its end.
+// calls its function on the Animator's object at its end, with a fixed argument or one read off that object then.
 using System;
 using System.Collections.Generic;
 
@@ -23,6 +23,7 @@ namespace UnityEngine
 			internal float seconds;
 			internal string function;
 			internal object argument;
+			internal Func<GameObject, object> argumentOf;
 		}
 
 		sealed class PendingEvent
@@ -48,6 +49,12 @@ namespace UnityEngine
 		internal static void RegisterClipEvent(string boolOrState, float seconds, string function, object argument)
 		{
 			clipEvents_[boolOrState] = new ClipEvent { seconds = seconds, function = function, argument = argument };
+		}
+
+		// The clip of state calls function with what argumentOf reads off the Animator's object at the clip's end.
+		internal static void RegisterClipEvent(string state, float seconds, string function, Func<GameObject, object> argumentOf)
+		{
+			clipEvents_[state] = new ClipEvent { seconds = seconds, function = function, argumentOf = argumentOf };
 		}
 
 		// The animators inside an object that carries a component of the type enter this state on their first frame.
@@ -107,7 +114,8 @@ namespace UnityEngine
 						{
 							pending_.Add(new PendingEvent { animator = p.animator, due = p.due + p.clipEvent.seconds, clip = p.clip, clipEvent = p.clipEvent, loops = true });
 						}
-						p.animator.gameObject.SendMessage(p.clipEvent.function, p.clipEvent.argument, SendMessageOptions.DontRequireReceiver);
+						object argument = p.clipEvent.argumentOf == null ? p.clipEvent.argument : p.clipEvent.argumentOf(p.animator.gameObject);
+						p.animator.gameObject.SendMessage(p.clipEvent.function, argument, SendMessageOptions.DontRequireReceiver);
 					}
 				}
 			}

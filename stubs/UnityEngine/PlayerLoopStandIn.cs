@@ -15,6 +15,7 @@
 //   FillSerializedFields(c)       fills the null serialized fields of a component already added.
 //   RegisterClipEvent(b, s, f, a) an animation clip's event: a clip started by bool parameter / state b calls f (with the
 //                                 state's name when a) on the Animator's object s seconds later.
+//   RegisterClipEvent(b, s, f, r) the same, f getting what r reads off the Animator's object then.
 //   RegisterClipEvent(p, v, s, f) the same for the clip started by int parameter p set to v: f gets v.
 //   RegisterDefaultState(t, b)    the animators inside an object carrying component t enter state b on their first frame
 //                                 (their controller's default state); its clip loops, its event coming at each loop's end.
@@ -123,6 +124,11 @@ namespace UnityEngine
 		public static void RegisterClipEvent(string boolOrState, float seconds, string function, bool stateNameArgument)
 		{
 			Animator.RegisterClipEvent(boolOrState, seconds, function, stateNameArgument ? boolOrState : null);
+		}
+
+		public static void RegisterClipEvent(string state, float seconds, string function, Func<GameObject, object> argumentOf)
+		{
+			Animator.RegisterClipEvent(state, seconds, function, argumentOf);
 		}
 
 		public static void RegisterClipEvent(string intParameter, int value, float seconds, string function)

@@ -15,13 +15,18 @@ public static class Scenes
 		PlayerLoopStandIn.RegisterScene(2, "Game", BuildGame);
 
 		// The farm's animation clips whose end events the code waits for: an obstacle's removal, a withered tree's chop,
-		// a crop's harvest (its stage 4), a pet's standing, the default state its animator loops, and the peddler's
-		// happy or sad clip after a trade, which sends it off.
+		// a crop's harvest (its stage 4), a pet's sequence, and the peddler's happy or sad clip after a trade, which
+		// sends it off. A pet's animator loops its default state, Standing, and each loop's end ends the sequence that the
+		// pet's animation node names (SCAnimalAnimationUI.changeState: "Eating", "Sitting", ...), Standing while it names none.
 		PlayerLoopStandIn.RegisterClipEvent("isRemoving", 1f, "removeObstacleFromGrid", false);
 		PlayerLoopStandIn.RegisterClipEvent(Constants.REMOVE_WITHERED_TREE_TAG, 1f, "completedAnimationSequenceNamed", true);
 		PlayerLoopStandIn.RegisterClipEvent("stage", 4, 1f, "harvestCropComplete");
 		PlayerLoopStandIn.RegisterDefaultState(typeof(SCUIPet), "Standing");
-		PlayerLoopStandIn.RegisterClipEvent("Standing", 1f, "completedAnimationSequenceNamed", true);
+		PlayerLoopStandIn.RegisterClipEvent("Standing", 1f, "completedAnimationSequenceNamed", pet =>
+		{
+			string sequence = pet.GetComponent<SCAnimalAnimationUI>().getCurrentState();
+			return sequence == string.Empty ? "Standing" : sequence;
+		});
 		PlayerLoopStandIn.RegisterClipEvent(SCPeddlerUI.HAPPY, 1f, "characterGoing", false);
 		PlayerLoopStandIn.RegisterClipEvent(SCPeddlerUI.SAD, 1f, "characterGoing", false);
 	}
