@@ -22,8 +22,7 @@ namespace UnityEngine
 		{
 			internal float seconds;
 			internal string function;
-			internal object argument;
-			internal Func<GameObject, object> argumentOf;
+			internal Func<GameObject, object> argument;
 		}
 
 		sealed class PendingEvent
@@ -45,16 +44,11 @@ namespace UnityEngine
 			entering_.Add(this);
 		}
 
-		// The clip started by boolOrState (a bool parameter, "int parameter=value" or a state) calls function with argument.
-		internal static void RegisterClipEvent(string boolOrState, float seconds, string function, object argument)
+		// The clip started by boolOrState (a bool parameter, "int parameter=value" or a state) calls function with what
+		// argument reads off the Animator's object at the clip's end.
+		internal static void RegisterClipEvent(string boolOrState, float seconds, string function, Func<GameObject, object> argument)
 		{
 			clipEvents_[boolOrState] = new ClipEvent { seconds = seconds, function = function, argument = argument };
-		}
-
-		// The clip of state calls function with what argumentOf reads off the Animator's object at the clip's end.
-		internal static void RegisterClipEvent(string state, float seconds, string function, Func<GameObject, object> argumentOf)
-		{
-			clipEvents_[state] = new ClipEvent { seconds = seconds, function = function, argumentOf = argumentOf };
 		}
 
 		// The animators inside an object that carries a component of the type enter this state on their first frame.
@@ -114,8 +108,7 @@ namespace UnityEngine
 						{
 							pending_.Add(new PendingEvent { animator = p.animator, due = p.due + p.clipEvent.seconds, clip = p.clip, clipEvent = p.clipEvent, loops = true });
 						}
-						object argument = p.clipEvent.argumentOf == null ? p.clipEvent.argument : p.clipEvent.argumentOf(p.animator.gameObject);
-						p.animator.gameObject.SendMessage(p.clipEvent.function, argument, SendMessageOptions.DontRequireReceiver);
+						p.animator.gameObject.SendMessage(p.clipEvent.function, p.clipEvent.argument(p.animator.gameObject), SendMessageOptions.DontRequireReceiver);
 					}
 				}
 			}

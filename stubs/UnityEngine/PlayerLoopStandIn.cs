@@ -123,7 +123,7 @@ namespace UnityEngine
 
 		public static void RegisterClipEvent(string boolOrState, float seconds, string function, bool stateNameArgument)
 		{
-			Animator.RegisterClipEvent(boolOrState, seconds, function, stateNameArgument ? boolOrState : null);
+			Animator.RegisterClipEvent(boolOrState, seconds, function, animated => stateNameArgument ? boolOrState : null);
 		}
 
 		public static void RegisterClipEvent(string state, float seconds, string function, Func<GameObject, object> argumentOf)
@@ -133,7 +133,7 @@ namespace UnityEngine
 
 		public static void RegisterClipEvent(string intParameter, int value, float seconds, string function)
 		{
-			Animator.RegisterClipEvent(intParameter + "=" + value, seconds, function, value);
+			Animator.RegisterClipEvent(intParameter + "=" + value, seconds, function, animated => value);
 		}
 
 		public static void RegisterDefaultState(Type owner, string state)
