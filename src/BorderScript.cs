@@ -1,12 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Placement border: it has space until another 2D trigger enters and again after one exits.
+/// Placement border: it has space until another 2D trigger enters and again after all have exited.
 /// </summary>
 public class BorderScript : MonoBehaviour {
 
     public SpriteRenderer BaseTile;
     public bool haveEnoughSpace;
+    private int overlapCount;
 
 	// Use this for initialization
 	void Start () {
@@ -21,13 +22,19 @@ public class BorderScript : MonoBehaviour {
 
     void OnTriggerEnter2D(Collider2D other)
     {
+        overlapCount++;
         this.haveEnoughSpace = false;
     }
 
     private void OnTriggerExit2D(Collider2D other)
     {
-        // One exit clears the flag even if other colliders still overlap.
-        haveEnoughSpace = true;
+        // The flag is cleared only once no other colliders overlap.
+        overlapCount--;
+        if (overlapCount <= 0)
+        {
+            overlapCount = 0;
+            haveEnoughSpace = true;
+        }
 
     }
 }
