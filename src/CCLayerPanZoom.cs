@@ -275,9 +275,8 @@ public class CCLayerPanZoom : MonoBehaviour
                 CheckInSpriteRenderer(LeftBoundery, dragPosCurrent) ||
                 CheckInSpriteRenderer(RightBoundery, dragPosCurrent))
             {
-                // The tween check and cancel use this object, but the moving object is the focus
-                // target.
-                if (!LeanTween.isTweening(gameObject))
+                // The tween check and cancel use the focus target, which is the moving object.
+                if (!LeanTween.isTweening(FocusCameraOnItem.Instance.gameObject))
                 {
                     LeanTween.move(FocusCameraOnItem.Instance.gameObject,
                                    Camera.main.ScreenToWorldPoint(dragPosCurrent),
@@ -286,7 +285,7 @@ public class CCLayerPanZoom : MonoBehaviour
             }
             else
             {
-                LeanTween.cancel(gameObject);
+                LeanTween.cancel(FocusCameraOnItem.Instance.gameObject);
             }                
         }
     }
