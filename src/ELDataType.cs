@@ -250,13 +250,14 @@ public class ELMapI : ELCollection
 		ELObject _value = getValueForKey(aKey);
 		if (_value == null) return aDefVal;
 		
-		// Unlike ELMap, ids 17 and 11 have no case of their own; an ELLong is read by the default
+		// Unlike ELMap, id 17 has no case of its own; an ELLong is read by the default
 		// branch.
 		switch(_value.getCID())
 		{	
 			case 15:		return (long)(float)_value.getDynValue();
 			case 16:		return (long)(double)_value.getDynValue();
 			case 13:		return (int)_value.getDynValue();
+			case 11:		return (bool)_value.getDynValue()?1:0;
 			//undefined will handle here
 			default:				return (long)_value.getDynValue();
 		}
