@@ -32,7 +32,17 @@ public class ELSqliteDbManager : ELObject
 	{		
 		string connection = "URI=file:" + dbFilePath_.ToString();
 		sqliteDB_  = (IDbConnection) new SqliteConnection(connection);
-		sqliteDB_.Open();
+		try
+		{
+			sqliteDB_.Open();
+		}
+		catch (Exception openEx)
+		{
+			sqliteStatus_.statusCode = kELSqliteDbstatusCode.kELSqliteDbstatusCodeOpenDbFail;
+			sqliteStatus_.statusDescription_ = openEx.Message;
+			SC.Log(openEx.Message);
+			return;
+		}
 		
 		if(sqliteDB_.State != ConnectionState.Open)
 		{
@@ -252,6 +262,13 @@ public class ELSqliteDbManager : ELObject
 			}
 			SC.Log("Exception is  " + sqlEX.Message);
 			return;
+		}
+		finally
+		{
+			if(dataReader != null)
+			{
+				dataReader.Dispose();
+			}
 		}
 		  
 		 
