@@ -6,11 +6,11 @@ public struct ELSqliteStatus
 	public kELSqliteDbstatusCode statusCode;
 	public string statusDescription_;
 	/// <summary>
-	/// The argument is ignored; every instance starts with code None.
+	/// Every instance starts with the given code, None by default.
 	/// </summary>
 	public ELSqliteStatus (kELSqliteDbstatusCode dbSatusCode = kELSqliteDbstatusCode.kELSqliteDbstatusCodeNone)
 	{
-		statusCode = kELSqliteDbstatusCode.kELSqliteDbstatusCodeNone;
+		statusCode = dbSatusCode;
 		statusDescription_ = string.Empty;
 	}
 	string getStatusDescriptoin ()
