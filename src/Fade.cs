@@ -33,7 +33,7 @@ public class Fade : MonoBehaviour {
 	{
 		// Matches the 2-second fade in ScreenLoad so the image is disabled only once fully
 		// transparent.
-		yield return new WaitForSeconds(2f);
+		yield return new WaitForSecondsRealtime(2f);
 		imgOfFade.enabled=false;
 	}
 	

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.CustomYieldInstruction and WaitUntil/WaitWhile: the coroutine waits while keepWaiting is true.
+// Stand-in for UnityEngine.CustomYieldInstruction, WaitUntil/WaitWhile and WaitForSecondsRealtime (unscaled Time): the coroutine waits while keepWaiting is true.
 using System;
 using System.Collections;
 
@@ -50,6 +50,21 @@ namespace UnityEngine
 		public override bool keepWaiting
 		{
 			get { return predicate_(); }
+		}
+	}
+
+	public sealed class WaitForSecondsRealtime : CustomYieldInstruction
+	{
+		readonly float waitUntil_;
+
+		public WaitForSecondsRealtime(float time)
+		{
+			waitUntil_ = Time.realtimeSinceStartup + time;
+		}
+
+		public override bool keepWaiting
+		{
+			get { return Time.realtimeSinceStartup < waitUntil_; }
 		}
 	}
 }
