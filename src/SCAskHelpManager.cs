@@ -46,6 +46,12 @@ public class SCAskHelpManager : MonoBehaviour {
 
             SCHelpModel helpModelObject = (SCHelpModel)helpsArray_.getValueAtIndex(i);
 
+            if (helpModelObject == helpModel)
+            {
+                deleteIndex = i;
+                break;
+            }
+
         }
 
         // Only deletes when a matching index was found; -1 means no match.
