@@ -1175,8 +1175,8 @@ public class SCAttributeWindow : MonoBehaviour {
 	private void ccTouchBegan (Vector3 touchPoint)
 	{
 		// A touch outside the first comb and the bottom input area closes the window, unless the
-		// camera is still focusing on the item. The comb area only counts while comb 0 is visible.
-		isLeftHoneyComb = RectTransformUtility.RectangleContainsScreenPoint(MainComb.GetComponent<RectTransform>(), touchPoint, mainCamera) && COMBS[0].activeSelf;
+		// camera is still focusing on the item. The comb area only counts while the selected comb is visible.
+		isLeftHoneyComb = RectTransformUtility.RectangleContainsScreenPoint(MainComb.GetComponent<RectTransform>(), touchPoint, mainCamera) && COMBS[currentSelectedComb].activeSelf;
 		isBottomInputArea = RectTransformUtility.RectangleContainsScreenPoint(BottomInputArea, touchPoint, mainCamera);
 		
 		// Without the camera-focus check, the touch that opened the window could close it again
@@ -1198,10 +1198,11 @@ public class SCAttributeWindow : MonoBehaviour {
 			{
 				int boostFactor = op.getBoostUpFactor();
 				touchedSlot.showOutputSlotItemInfo(boostFactor);
+				return;
 			}
 		}
-		// This always runs after the boost-aware call above, so a boosted slot is shown once with
-		// its boost factor and then again with factor 1.
+		// This runs only when no operation was shown above, so such a slot is shown with
+		// factor 1.
 		touchedSlot.showOutputSlotItemInfo (1);
 	}
 
