@@ -365,7 +365,7 @@ public class SCControlLayer : MonoBehaviour
 	void bubbleEffectForItem(GameObject pItem, bool isNotGeneric, bool isBarn = false)
     {
 		LeanTween.scale (pItem, transform.localScale + new Vector3 (0.1f, 0.1f, 0.1f), 0.1f).setOnComplete (() => {
-			LeanTween.scale (pItem, transform.localScale - new Vector3 (0.1f, 0.1f, 0.1f), 0.1f).setOnComplete (() => {
+			LeanTween.scale (pItem, transform.localScale, 0.1f).setOnComplete (() => {
 				if(isNotGeneric)
 				{
 					if(isBarn){
@@ -579,13 +579,13 @@ public class SCControlLayer : MonoBehaviour
 	
 	public void updateCoinsBarWithEffect(long userCoins)
 	{
-        bubbleEffectForItem(coinImage_, true);
+        bubbleEffectForItem(coinImage_, false);
         coinsCountLabel.text = userCoins.ToString();
 	}
 
 	public void updateBucksBarWithEffect(long userBucks)
 	{
-        bubbleEffectForItem(gemImage_, true);
+        bubbleEffectForItem(gemImage_, false);
         gemsCountLabel.text = userBucks.ToString();
     }
 
