@@ -60,6 +60,7 @@ public class SCCropOperationController : MonoBehaviour {
                 break;
 
             default:
+                Initialize();
                 break;
         }
 
