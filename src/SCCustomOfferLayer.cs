@@ -74,8 +74,9 @@ public class SCCustomOfferLayer : SCBasePopUp, IEnhancedScrollerDelegate {
 		
 		noDataLbl_.enabled = false;
 		
-		// No reload is asked of the scroller here; the cell count is read from the newly assigned
+		// The scroller is reloaded here so the cell count is read from the newly assigned
 		// array.
+		scroller.ReloadData();
 		if (newsArray_.count() <= 0)
         {
 			noDataLbl_.enabled = true;
