@@ -99,7 +99,7 @@ public class SCCustomOfferPopUp : SCBasePopUp, IEnhancedScrollerDelegate {
 		// A sprite that fails to load leaves the image already in the prefab.
 		if( background ) {
 			
-			spSale_.sprite = background;
+			spBackground_.sprite = background;
 		}
 		
 		if( character ) {
@@ -163,7 +163,7 @@ public class SCCustomOfferPopUp : SCBasePopUp, IEnhancedScrollerDelegate {
 	public int GetNumberOfCells(EnhancedScroller scroller) 
 	{
 		// Two items per row, rounded up: 5 keys give 3 rows.
-		return Mathf.CeilToInt( offerModel_.getGetItemKeys().count() / 2f);
+		return offerModel_.getGetItemKeys() == null ? 0 : Mathf.CeilToInt( offerModel_.getGetItemKeys().count() / 2f);
 	}
 	
 	public float GetCellViewSize(EnhancedScroller scroller, int dataIndex) {
