@@ -120,7 +120,7 @@ public class SCCustomProbabilyManager : ELObject
                 // gives 3. The default of -0.5 makes a missing value give 0 copies.
                 double capacity =0.5 + inputProbMap.getDoubleValueForKey(itemKey, -0.5);
             
-                for (int j =0; j<capacity;j++) 
+                for (int j =0; j<(int)capacity;j++) 
                 {
                     // Copies are named key_0, key_1 and so on.
                     string newKey = itemKey + "_" + j; 
