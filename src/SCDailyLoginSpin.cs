@@ -63,9 +63,9 @@ public class SCDailyLoginSpin : SCBasePopUp, SCInAppOverlayDelegate,SCCustomOffe
 
 	// Use this for initialization
 	void Awake () {
-		// The persisted daily spin counter is reset to 0 every time this object wakes, so the
-		// count lasts only as long as this load.
-		UnityEngine.PlayerPrefs.SetInt ("DAILY_SPIN_COUNT", 0);
+		// The persisted daily spin counter is read back every time this object wakes, so the
+		// count outlasts this load.
+		spinCountForTheDay = UnityEngine.PlayerPrefs.GetInt ("DAILY_SPIN_COUNT", 0);
 		instance = this;
 	}
 
