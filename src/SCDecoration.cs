@@ -89,8 +89,8 @@ public class SCDecoration : SCObject
 		public string getAsJSON ()
 		{
 				// Appends the closing brace that the base JSON leaves open; orientation is written
-				// as the enum name, not its number.
-				string retVal = base.getAsJSON () + ",\"orientation\":" + orientation_ + "}";
+				// as its number, as getMapR stores it.
+				string retVal = base.getAsJSON () + ",\"orientation\":" + (int)orientation_ + "}";
 		
 				return retVal;
 		}
