@@ -479,11 +479,12 @@ public class SCDeltaManager
 			ELArray makerOutputs = null;
 			if (removeObject)
 			{
-				makerOutputs = (ELArray)putDataMap_.getValueForKey(GConstants.kG_KEY_MAKER_OUTPUTS);
+				ELMap map = getCurrentCounterMapForMap(deleteDataMap_);
+				makerOutputs = (ELArray)map.getValueForKey(GConstants.kG_KEY_MAKER_OUTPUTS);
 				if (makerOutputs == null)
 				{
 					makerOutputs = new ELArray();
-					putDataMap_.setKeyValue(GConstants.kG_KEY_MAKER_OUTPUTS,makerOutputs);
+					map.setKeyValue(GConstants.kG_KEY_MAKER_OUTPUTS,makerOutputs);
 				}
 				string clientId = outputModel.getStringValueForKey(GConstants.kG_KEY_CLIENT_ID,GConstants.kG_DEFAULT_STRING_VAL);
 				string makerId = outputModel.getStringValueForKey(GConstants.kG_KEY_MAKER_ID,GConstants.kG_DEFAULT_STRING_VAL);	
@@ -851,7 +852,7 @@ public class SCDeltaManager
 				string clientId =expansionModel.getStringValueForKey("cid",string.Empty);
 				ELMap deleteMap = new ELMap();
 				deleteMap.setKeyValue("cid",new ELString(clientId));
-				if(expansion.count()==0)
+				if(getArrayIndexOfObject(expansion, clientId) < 0)
 					deleteObject(expansion, deleteMap, clientId, GConstants.kG_KEY_EXPANSION);	
 			}
 		}
