@@ -398,8 +398,7 @@ public class SCFarm : ELObject {
 	}
 
 	/// <summary>
-	/// Trees and obstacles are removed through getObjectsFromMap, which builds a new array, so the
-	/// lists held in the maps are not changed.
+	/// Trees and obstacles are removed from the list held in their map under the object's store key.
 	/// </summary>
 	public void removeObject (SCObject obj, sc_kObjectType type) {
 		switch (type) {
@@ -413,7 +412,7 @@ public class SCFarm : ELObject {
 		
 		case sc_kObjectType.sc_kObjectTypeTree:
 
-			ELArray items = getTreesR();
+			ELArray items = getListFromMap(treesMap_,obj);
 			int itemIndex = getIndexForValue(items,obj);
 			if (itemIndex > -1) {
 				items.deleteValueAtIndex(itemIndex);
@@ -421,7 +420,7 @@ public class SCFarm : ELObject {
 			break;
 		
 		case sc_kObjectType.sc_kObjectTypeObstacle:
-			ELArray oItems = getObstacles();
+			ELArray oItems = getListFromMap(obstaclesMap_,obj);
 			int oItemIndex = getIndexForValue(oItems,obj);
 			if (oItemIndex > -1) {
                  Debug.Log("removing " + oItems.getCID());
@@ -437,6 +436,11 @@ public class SCFarm : ELObject {
 
 	public ELArray getDecorations () {
 		return decorationsArray_;
+	}
+
+	private ELArray getListFromMap (ELMap map, SCObject obj) {
+		ELArray valArray = (map == null) ? null : (ELArray)map.getValueForKey(obj.getStoreKey());
+		return valArray != null ? valArray : new ELArray();
 	}
 
 	/// <summary>

@@ -69,6 +69,13 @@ public class LayoutTests
 		Assert.Equal(1, Count("3_5_1"));
 		Assert.Null(At(30, 45));
 		Assert.DoesNotContain("\"o1\"", Saved(persistent));
+
+		// A reload of the farm leaves it cleared.
+		SCMainController.sharedMainController().Reload();
+		UnityPlayer.RunFrames(1);
+		Assert.True(UnityPlayer.RunUntil(() => UnityPlayer.ActiveScene == "Game", 600));
+		UnityPlayer.RunFrames(30);
+		Assert.Null(At(30, 45));
 	}
 
 	[Fact]
