@@ -205,7 +205,7 @@ public class SCGameConstants
                 gemsLevelMap_ = probabilityMap;
             }
 
-            decorationSaleMap_ = (ELMap)aMap.getValueForKey("decoration_items_sale");
+            decorationSaleMap_ = (ELMap)aCustomConfigMap.getValueForKey("decoration_items_sale");
         }
     }
     /// <summary>
