@@ -34,10 +34,8 @@ public class SCGameStateHandler : MonoBehaviour
 
 	void Awake ()
 	{		
-        // The game state is pointed at this handler before the duplicate check, so even an
-        // instance that is about to be destroyed is stored there.
-        SCGameState.sharedGameState().gameStateHanlder_ = this;
-
+        // The game state is pointed at the live handler after the duplicate check, so an
+        // instance that is about to be destroyed is never stored there.
 		if(gameStateHanlder_ == null)
 		{
 			gameStateHanlder_ = this;
@@ -46,6 +44,7 @@ public class SCGameStateHandler : MonoBehaviour
 		{
 			Destroy(gameObject);
 		}
+        SCGameState.sharedGameState().gameStateHanlder_ = gameStateHanlder_;
 		
 		DontDestroyOnLoad(gameObject);
 		
