@@ -431,7 +431,7 @@ public class SCGridController : ELObject
 		// For the building types listed, only the tiles on the object's outline are refused. Tiles
 		// inside it count as empty.
 		if (checkObjectTypeForBoundaryCheck (uiObject)) {
-			return checkBoundaryWithObject (uiObject, point);
+			return !checkBoundaryWithObject (uiObject, point);
 		
 		} else if (!ignoreGridObjects) {
 		
@@ -467,19 +467,19 @@ public class SCGridController : ELObject
 		GridSize size = obj.getObjectSize ();
 		bool invalid = false;
 	
-		// The outline spans location down to location minus size on each axis, which is one tile
-		// beyond the footprint on the low side. For location (10,10) sized 2x2, the edges are x or
-		// y equal to 10 or 8.
-		if (x == location.x && y <= location.y && y >= location.y - size.height) {
+		// The outline spans location down to location minus size plus one on each axis, matching
+		// the footprint. For location (10,10) sized 2x2, the edges are x or
+		// y equal to 10 or 9.
+		if (x == location.x && y <= location.y && y >= location.y - size.height + 1) {
 			invalid = true;
 		
-		} else if (y == location.y && x <= location.x && x >= location.x - size.width) {
+		} else if (y == location.y && x <= location.x && x >= location.x - size.width + 1) {
 			invalid = true;
 		
-		} else if (x == location.x - size.width && y <= location.y && y >= location.y - size.height) {
+		} else if (x == location.x - size.width + 1 && y <= location.y && y >= location.y - size.height + 1) {
 			invalid = true;
 		
-		} else if (y == location.y - size.height && x <= location.x && x >= location.x - size.width) {
+		} else if (y == location.y - size.height + 1 && x <= location.x && x >= location.x - size.width + 1) {
 			invalid = true;
 		
 		}
