@@ -93,7 +93,10 @@ public class SCHabitant : SCObject
 		{
 				
 				if (folderPath_.Equals (string.Empty)) {
-						folderPath_ = VGLoadUtil.getResourcePath (getVGObject (), getVGObject ().getResourceCheckPath (1));
+						VGObject obj = getVGObject ();
+						if (obj != null) {
+								folderPath_ = VGLoadUtil.getResourcePath (obj, obj.getResourceCheckPath (1));
+						}
 				}
 				
 				return folderPath_;
