@@ -24,6 +24,8 @@ public class SCHand_TutorialActions : MonoBehaviour
 
 	private int currentPatch;
 
+	private int harvestRun;
+
 	private bool canPlay =true;
 
 	private void Awake()
@@ -41,6 +43,7 @@ public class SCHand_TutorialActions : MonoBehaviour
 		if (!this.isPlayingAnimation)
 		{
 			this.isPlayingAnimation = true;
+			canPlay = true;
 			// StopAllCoroutines only reaches Unity coroutines. The MEC loops below end when a step
 			// check fails, when canPlay is false, or through CancelWith on this object.
 			base.StopAllCoroutines();
@@ -73,13 +76,22 @@ public class SCHand_TutorialActions : MonoBehaviour
 
 	private System.Collections.Generic.IEnumerator<float> playHarvest()
 	{
+		int run = this.harvestRun;
 		yield return MEC.Timing.WaitForSeconds(0.2f);
+		if (!this.canPlay || run != this.harvestRun)
+		{
+			yield break;
+		}
 		// setSpeed overrides the 0.2 s duration, so travel time depends on distance: a patch 200
 		// units away takes 0.5 s at 400 units/s. patchObjects must hold at least one patch.
 		LeanTween.move(gameObject, this.patchObjects[this.currentPatch].transform.position, 0.2f).setSpeed(400f).setOnComplete(delegate()
 		{
 			// Each tween completion advances to the next patch and starts a fresh pass, so patches
 			// are visited in list order.
+			if (!this.canPlay || run != this.harvestRun)
+			{
+				return;
+			}
 			this.currentPatch++;
 			if (this.currentPatch < this.patchObjects.Count)
 			{
@@ -224,6 +236,7 @@ public class SCHand_TutorialActions : MonoBehaviour
 		base.CancelInvoke();
 		base.StopAllCoroutines();
 		this.isPlayingAnimation = false;
+		this.harvestRun++;
 		// isPlayingAnimation is the only thing that lets a play action start again, and it is
 		// reset only here.
 		canPlay = false;
