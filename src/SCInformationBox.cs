@@ -295,7 +295,7 @@ public class SCInformationBox : MonoBehaviour
 			text = key.Split(new char[]
 			{
 				'_'
-			})[0];
+			})[1];
 			int num3 = int.Parse(text);
 			SCVGInAppItem sCVGInAppItem = (SCVGInAppItem)VGObject.getObjectForKey(key);
 			if (sCVGInAppItem != null)
@@ -306,7 +306,7 @@ public class SCInformationBox : MonoBehaviour
 			{
 				text2 = string.Empty;
 			}
-			// For in-app items, prefix 2 shows the coin icon and 1 the gem icon; these items skip
+			// For in-app items, a second segment of 2 shows the coin icon and 1 the gem icon; these items skip
 			// the name, level and resource-path handling below.
 			if (num3 == 2)
 			{
