@@ -122,7 +122,7 @@ public class SCItemSaleLayer : SCLayer
 		isTouchDownOnMenuItem = true;
 		// Only an enabled button reacts; any other touch clears the touch-down flag and plays no
 		// sound.
-		if (selectedItem == btnIncreaseCount_ && btnIncreaseCount_.enabled)
+		if (selectedItem == btnIncreaseCount_ && btnIncreaseCount_.interactable)
 		{
 			increaseItemCountPressed();
 		}
@@ -211,6 +211,10 @@ public class SCItemSaleLayer : SCLayer
 	
 	public void proceedToSaleAction()
 	{
+		if (currentCount_ > SCCentralStorageWrapper.sharedStorageWrapper(true).getCountForKey(itemKey_))
+		{
+			return;
+		}
 		GameObject node =  new GameObject();
 		
 		SCBezierEffectControlLayer bezierMoveLayer = (SCBezierEffectControlLayer)node.AddComponent(typeof(SCBezierEffectControlLayer));

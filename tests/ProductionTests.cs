@@ -136,6 +136,7 @@ public class ProductionTests
 	public void TheSaleCountStopsAtWhatTheBarnHolds()
 	{
 		Start();
+		long coins = SCGameState.sharedGameState().getUser().getCoins();
 		SCItemSaleLayer sale = SCItemSaleLayer.getInstance(SCStoragePopUp.Instance, "3_4_2");
 		UnityEngine.UI.Button more = sale.GetComponentsInChildren<UnityEngine.UI.Button>(true).First(b => b.name == "btnIncreaseCount_");
 		Assert.True(more.interactable);
@@ -143,8 +144,11 @@ public class ProductionTests
 		sale.increaseItemCountPressed();
 
 		Assert.False(more.interactable);
+		// A press on the greyed button adds none.
+		sale.menuTouchBegan(more);
 		sale.confirmSalePressed();
 		Assert.Equal(0, Count("3_4_2"));
+		Assert.Equal(coins + 2 * ((SCVGStorageOperationProduct)VGObject.getObjectForKey("3_4_2")).getDefaultSellPrice(), SCGameState.sharedGameState().getUser().getCoins());
 	}
 
 	static SCStorage Barn(string persistent)
