@@ -233,7 +233,7 @@ public class SCLevelController
 		
 		// For decoration -2 is the flag which tells that if a decoration 
 		// is unlocked on a specific level
-		if(innerCount < 0)
+		if(innerCount > 0)
 		{
 			countFlag = true;
 			isDecorationUpdated = true;
