@@ -497,7 +497,7 @@ public class SCLevelManager
 						int tabCount = SCLevelController.sharedSCLevelController().bubbleCountMap_.getIntValueForKey(tabKey, 0);
 						inCount += tabCount;
 						
-						totalCount += inCount;
+						totalCount += count;
 						
 						SCLevelController.sharedSCLevelController().bubbleCountMap_.setKeyValue(tabKey, new ELInt(inCount));
 					}	
