@@ -83,7 +83,7 @@ public class SCMaker:SCObject
 				getMakerOperations(this.getClientId());
 			// With no saved start, a maker that has queued operations is treated as having started
 			// now. One with none gets 0.
-			slotOpStartTime_=(operationManager.count()>0)? now_:0;
+			slotOpStartTime_=(operationManager!=null && operationManager.count()>0)? now_:0;
 		}
 
 		createdAt_=aMap.getLongValueForKey("created_at",-1);
@@ -345,11 +345,11 @@ public class SCMaker:SCObject
 		string strBoostTime=boostUpStartTime_.ToString();
 
 		string tempCreatedStr=createdAt_.ToString();
-		// Orientation is written by its enum name and the boost flag as True or False, not as JSON
-		// numbers or booleans, unlike the values stored in getMapR.
+		// Orientation is written as its number and the boost flag as a JSON boolean, matching the
+		// values stored in getMapR.
 		string json=base.getAsJSON()+",\"available_slots\":"+
-			available_slots_+",\"orientation\":"+orientation_+
-				",\"started_at\":"+str+",\"created_at\":"+tempCreatedStr+",\"state\":"+state_+",\"isBoostUpON\":"+isBoostUpOn()+",\"boostUpStartTime\":"+strBoostTime
+			available_slots_+",\"orientation\":"+(int)orientation_+
+				",\"started_at\":"+str+",\"created_at\":"+tempCreatedStr+",\"state\":"+state_+",\"isBoostUpON\":"+(isBoostUpOn()?"true":"false")+",\"boostUpStartTime\":"+strBoostTime
 				+"}";
 		return json;
 	}
