@@ -53,17 +53,16 @@ public class SCMegaSaleMeta : ELObject
 			levelRequired_ = pMap.getIntValueForKey(Constants.OFFER_PACK_KEY_LEVEL_REQUIRED, 4);
 			keyItemOne_ = pMap.getStringValueForKey(Constants.ITEM_KEY1, System.String.Empty);
 			keyItemTwo_ = pMap.getStringValueForKey(Constants.ITEM_KEY2, System.String.Empty);
-			// Field names do not match key numbers: ITEM_KEY3 fills keyItemTen_, ITEM_KEY10 fills
-			// keyItemThree_, and so on; the getters return fields by name, so getItem3key returns
-			// the ITEM_KEY10 value.
-			keyItemTen_ = pMap.getStringValueForKey(Constants.ITEM_KEY3, System.String.Empty);
-			keyItemSix_ = pMap.getStringValueForKey(Constants.ITEM_KEY4, System.String.Empty);
-			keyItemNine_ = pMap.getStringValueForKey(Constants.ITEM_KEY5, System.String.Empty);
-			keyItemFour_ = pMap.getStringValueForKey(Constants.ITEM_KEY6, System.String.Empty);
-			keyItemFive_ = pMap.getStringValueForKey(Constants.ITEM_KEY7, System.String.Empty);
-			keyItemSeven_ = pMap.getStringValueForKey(Constants.ITEM_KEY8, System.String.Empty);
-			keyItemEight_ = pMap.getStringValueForKey(Constants.ITEM_KEY9, System.String.Empty);
-			keyItemThree_ = pMap.getStringValueForKey(Constants.ITEM_KEY10, System.String.Empty);
+			// Each ITEM_KEYn fills the field with the matching number, so getItemNkey returns
+			// the ITEM_KEYn value.
+			keyItemThree_ = pMap.getStringValueForKey(Constants.ITEM_KEY3, System.String.Empty);
+			keyItemFour_ = pMap.getStringValueForKey(Constants.ITEM_KEY4, System.String.Empty);
+			keyItemFive_ = pMap.getStringValueForKey(Constants.ITEM_KEY5, System.String.Empty);
+			keyItemSix_ = pMap.getStringValueForKey(Constants.ITEM_KEY6, System.String.Empty);
+			keyItemSeven_ = pMap.getStringValueForKey(Constants.ITEM_KEY7, System.String.Empty);
+			keyItemEight_ = pMap.getStringValueForKey(Constants.ITEM_KEY8, System.String.Empty);
+			keyItemNine_ = pMap.getStringValueForKey(Constants.ITEM_KEY9, System.String.Empty);
+			keyItemTen_ = pMap.getStringValueForKey(Constants.ITEM_KEY10, System.String.Empty);
 			keyItemEleven_ = pMap.getStringValueForKey(Constants.ITEM_KEY11, System.String.Empty);
 			packageBundleId_ = pMap.getStringValueForKey(Constants.BUNDLE_ID, System.String.Empty);
 			packageExpireAfter_ = pMap.getLongValueForKey(Constants.OFFER_DURATION, -1L);
