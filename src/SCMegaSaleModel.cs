@@ -62,16 +62,16 @@ public class SCMegaSaleModel : ELObject
 			levelRequired_ = pMap.getIntValueForKey(Constants.OFFER_PACK_KEY_LEVEL_REQUIRED, 4);
 			keyItemOne_ = pMap.getStringValueForKey(Constants.ITEM_KEY1, System.String.Empty);
 			keyItemTwo_ = pMap.getStringValueForKey(Constants.ITEM_KEY2, System.String.Empty);
-			// As in SCMegaSaleMeta, numbered keys land in differently named fields, e.g. ITEM_KEY3
-			// into keyItemTen_.
-			keyItemTen_ = pMap.getStringValueForKey(Constants.ITEM_KEY3, System.String.Empty);
-			keyItemSix_ = pMap.getStringValueForKey(Constants.ITEM_KEY4, System.String.Empty);
-			keyItemNine_ = pMap.getStringValueForKey(Constants.ITEM_KEY5, System.String.Empty);
-			keyItemFour_ = pMap.getStringValueForKey(Constants.ITEM_KEY6, System.String.Empty);
-			keyItemFive_ = pMap.getStringValueForKey(Constants.ITEM_KEY7, System.String.Empty);
-			keyItemSeven_ = pMap.getStringValueForKey(Constants.ITEM_KEY8, System.String.Empty);
-			keyItemEight_ = pMap.getStringValueForKey(Constants.ITEM_KEY9, System.String.Empty);
-			keyItemThree_ = pMap.getStringValueForKey(Constants.ITEM_KEY10, System.String.Empty);
+			// Each numbered key lands in the field of the same number, e.g. ITEM_KEY3
+			// into keyItemThree_.
+			keyItemThree_ = pMap.getStringValueForKey(Constants.ITEM_KEY3, System.String.Empty);
+			keyItemFour_ = pMap.getStringValueForKey(Constants.ITEM_KEY4, System.String.Empty);
+			keyItemFive_ = pMap.getStringValueForKey(Constants.ITEM_KEY5, System.String.Empty);
+			keyItemSix_ = pMap.getStringValueForKey(Constants.ITEM_KEY6, System.String.Empty);
+			keyItemSeven_ = pMap.getStringValueForKey(Constants.ITEM_KEY7, System.String.Empty);
+			keyItemEight_ = pMap.getStringValueForKey(Constants.ITEM_KEY8, System.String.Empty);
+			keyItemNine_ = pMap.getStringValueForKey(Constants.ITEM_KEY9, System.String.Empty);
+			keyItemTen_ = pMap.getStringValueForKey(Constants.ITEM_KEY10, System.String.Empty);
 			keyItemEleven_ = pMap.getStringValueForKey(Constants.ITEM_KEY11, System.String.Empty);
 			packageBundleId_ = pMap.getStringValueForKey(Constants.BUNDLE_ID, System.String.Empty);
 			// Fields read before a failed check keep their new values; a false return leaves the
@@ -99,13 +99,14 @@ public class SCMegaSaleModel : ELObject
 		ELMap result = new ELMap();
 		result.setKeyValue(Constants.KEY_OFFER_STARTS, new ELLong(packageStartsAt_));
 		result.setKeyValue(Constants.KEY_GEMS, new ELInt(numberOfGems_));
-		// ITEM_KEY6 is written from keyItemSix_, which populate filled from ITEM_KEY4, so read and
-		// write key pairs differ; populate then getMapR does not give back the same map.
+		// ITEM_KEY6 is written from keyItemSix_, which populate filled from ITEM_KEY6, so read and
+		// write key pairs match.
 		result.setKeyValue(Constants.ITEM_KEY6, new ELString(keyItemSix_));
 		result.setKeyValue(Constants.KEY_COINS, new ELInt(numberOfCoins_));
 		result.setKeyValue(Constants.ITEM_KEY1, new ELString(keyItemOne_));
 		result.setKeyValue(Constants.ITEM_KEY2, new ELString(keyItemTwo_));
 		result.setKeyValue(Constants.KEY_OFFER_TYPE, new ELInt(offerType_));
+		result.setKeyValue(Constants.OFFER_PACK_KEY_LEVEL_REQUIRED, new ELInt(levelRequired_));
 		result.setKeyValue(Constants.ITEM_KEY4, new ELString(keyItemFour_));
 		result.setKeyValue(Constants.ITEM_KEY5, new ELString(keyItemFive_));
 		result.setKeyValue(Constants.ITEM_KEY9, new ELString(keyItemNine_));
