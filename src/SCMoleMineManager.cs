@@ -217,10 +217,9 @@ public class SCMoleMineManager   {
 		}
 
 		SCCustomProbabilyManager probabilyManager 	= new SCCustomProbabilyManager();
-		// Doubles are passed by value, so this stays 0 whatever getOutPutItemsProbMapR adds up
-		// inside.
+		// getOutPutItemsProbMapR adds the probabilities up into this through its ref argument.
 		double					 sumProbRef			= 0;
-		ELMap					 globalProbMapOrig  = getOutPutItemsProbMapR(sumProbRef);
+		ELMap					 globalProbMapOrig  = getOutPutItemsProbMapR(ref sumProbRef);
 		long 					 serverTimeNow 		= VGGameLoader.sharedInstance().getServerTime();
 
 		SCGameState.sharedGameState().stopPosting();
@@ -582,7 +581,7 @@ public class SCMoleMineManager   {
 	/// Copies each probability into a new map so the constants are not modified. Keys that are
 	/// empty are skipped.
 	/// </summary>
-	public ELMap getOutPutItemsProbMapR(double sumProbRef)
+	public ELMap getOutPutItemsProbMapR(ref double sumProbRef)
 	{
 
 		ELMap		itemsProbMap			= getOutPutItemsProbMap();
