@@ -73,10 +73,10 @@ public class SCMoleMinePopUp : SCLayer
                 itemIcon_.sprite = SCUtil.LoadSprite(thumnailKey);
             }
         }
-        updatePopUpValues();
-        // The minus button starts disabled, but updatePopUpValues above sets it from the current
-        // count, so this line takes precedence.
+        // The minus button starts disabled, and updatePopUpValues below then sets it from the
+        // current count.
         minusButton_.interactable = false;
+        updatePopUpValues();
     }
 
     public void updateTextLabels()
@@ -144,14 +144,14 @@ public class SCMoleMinePopUp : SCLayer
             itemCount_.color = SCMainController.sharedMainController(true).itemCountLowTextColor;
         }
 
-        // When the count is above 1 but not below maxCount_, neither branch runs, so the buttons
-        // keep their previous states. The check below then disables plus at the maximum.
+        // When the count is above 1, both buttons are enabled. The check below then disables plus
+        // at the maximum.
         if (currentCount_ <= 1)
         {
             plusButton_.interactable = true;
             minusButton_.interactable = false;
         }
-        else if (currentCount_ < maxCount_ && currentCount_ > 1)
+        else
         {
             plusButton_.interactable = true;
             minusButton_.interactable = true;
