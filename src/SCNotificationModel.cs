@@ -176,10 +176,10 @@ public class SCNotificationModel : SCSqliteDbObject
 
     public string getAsJSON ()
     {
-	string retVal = "{\"mo_id\":" + id_ + "\",\"waiting_time\":" + waitingTime_
+	string retVal = "{\"mo_id\":\"" + id_ + "\",\"waiting_time\":" + waitingTime_
 		    + ",\"current_time\":" + currentTime_ + ",\"operation_time\":" + operationTime_
 		    + ",\"cid\":" + notificationId_ + ",\"operation_type\":" + (int)operationType_
-		    + ",\"night_time\":" + isNightTimeIncrement_;
+		    + ",\"night_time\":" + isNightTimeIncrement_ + "}";
 		
 	return retVal;
     }
