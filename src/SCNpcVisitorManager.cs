@@ -637,6 +637,9 @@ public  class SCNpcVisitorManager
 		int delay = SCUtil.getRandomNumberInRange(minTimeInterval, maxTimeInterval/timeReducingFactor, 123);
 
 		delay += (int)goingTime;
+		int prevPosition = visitor.getCurrentStandingPointIndex();
+		if(prevPosition < totalStandingPoints)
+			AVAILABLE_STANDING_POINTS.setKeyValue(prevPosition.ToString(), new ELBool(false));
 		// The replacement reuses the leaving visitor's client id, so addObject replaces that model
 		// instead of adding a new one.
 		generateNpc(visitor.getClientId(), delay, visitor.getStoreKey());
@@ -989,7 +992,8 @@ public  class SCNpcVisitorManager
 		
 		Vector2 visitorPos = SCSettings.GetPositionAtGridPoint(location);
 		
-		SCBezierEffectControlLayer bezierEffect = new SCBezierEffectControlLayer();
+		GameObject go = new GameObject();
+		SCBezierEffectControlLayer bezierEffect = (SCBezierEffectControlLayer) go.AddComponent(typeof(SCBezierEffectControlLayer));
 		
 		bezierEffect.createBezierStars( visitorPos, eventPoints, kBezierEffectType.kBezierEffectTypeEventPoint, "npc_event", 0.0f);
 	}
