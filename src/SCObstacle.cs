@@ -52,7 +52,7 @@ public class SCObstacle : SCObject
     public override string getAsJSON()
     {
         Debug.Log("obs getting as json");
-        string str = (base.getAsJSON() + ",\"size\":" + this.size_) + "}";
+        string str = (base.getAsJSON() + ",\"size\":" + this.size_.ToString(System.Globalization.CultureInfo.InvariantCulture)) + "}";
         return str;
     }
 
