@@ -146,6 +146,7 @@ public class SCOrderItemMenuCell : MonoBehaviour,IPointerDownHandler,IPointerUpH
     public void deleteOrder()
     {
         orderItemDisabledSprite_.transform.gameObject.SetActive(true);
+        orderItemDisabledSprite_.enabled = true;
         page_.GetComponent<Image>().enabled = false;
 
         timeLeftLabel_.transform.gameObject.SetActive(true);
@@ -205,6 +206,7 @@ public class SCOrderItemMenuCell : MonoBehaviour,IPointerDownHandler,IPointerUpH
             timeLeftLabel_.text = remainingTimeString;
             if (remainingTime <= 0)
             {
+                shouldSchedule = false;
                 startOrder();
                 SCOrdersPopup.sharedOrderPopup().refreshViews(cellTag);
             }

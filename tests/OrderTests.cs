@@ -92,6 +92,11 @@ public class OrderTests
 		popup.speedUpButtonPressed();
 		Assert.False(next.getIsOrderDeleted());
 		Assert.Equal(gems - 2, User().getBucks());
+
+		// Deleted in its turn, that order's cell is greyed again while the next one waits.
+		popup.deleteOrderCliked();
+		Assert.True(Object.FindObjectsOfType<SCOrderItemMenuCell>().First(c => c.cellTag == 2)
+			.GetComponentsInChildren<UnityEngine.UI.Image>(true).First(i => i.name == "orderItemDisabledSprite_").enabled);
 	}
 
 	[Fact]
