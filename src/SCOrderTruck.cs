@@ -383,7 +383,7 @@ public class SCOrderTruck : SCLayer
 														tutorialManager.embedTutorialBit (kTutorialStep.kTutorialOrderShipNote);
 												}
 												bool tutorialBitDone4 = tutorialManager.isDone (kTutorialStep.kTutorialTruckReturnWaitAction);
-												if (tutorialBitDone4) {
+												if (!tutorialBitDone4) {
 														tutorialManager.setDone (kTutorialStep.kTutorialTruckReturnWaitAction, 2f);
 												}
 										}
