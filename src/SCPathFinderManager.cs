@@ -192,6 +192,7 @@ public class SCPathFinderManager : ELObject
                     if(currentPoint.getGScore() + costToMove < childPoint.getGScore())
                     {
                         childPoint.setGScore(currentPoint.getGScore() + costToMove);
+                        childPoint.setParentPoint(currentPoint);
                         // remove and reinsert it in proper place
                         openPathPointsArray_.deleteValueAtIndex(indexInOpenSteps);
                         this.insertInOpenSteps(childPoint);
