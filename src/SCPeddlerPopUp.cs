@@ -16,6 +16,8 @@ public class SCPeddlerPopUp : SCLayer
 
 		private int offerRemainingTime;
 
+		private Coroutine offerTimer_ = null;
+
 		bool dontNeedConfirmation_ = false;
 
 		[SerializeField]
@@ -88,6 +90,7 @@ public class SCPeddlerPopUp : SCLayer
 				instance.buyButtonlbl_.text = ELLocaleManager.EL_LOCAL_VALUE_CHAR("ITEM_SALE_BUY_BUTTON_TEXT");
 				instance.waitButtonlbl_.text = ELLocaleManager.EL_LOCAL_VALUE_CHAR("RATE_LATER");
 				instance.dialoglbl_.text = ELLocaleManager.EL_LOCAL_VALUE_CHAR(Constants.LOCALIZE_KEY_PEDLER_DAILOG_TEXT);
+				instance.dontNeedConfirmation_ = false;
 				instance.tutorialDialoglbl_.text = ELLocaleManager.EL_LOCAL_VALUE_CHAR(Constants.LOCALIZE_KEY_PEDDLER_INTRO_TEXT);
 
 				// The reskin swaps only the intro text; the other labels keep their defaults.
@@ -124,8 +127,11 @@ public class SCPeddlerPopUp : SCLayer
 				noNeedButton_.enabled = false;
 				specialButtonlbl_.text = ELLocaleManager.EL_LOCAL_VALUE_CHAR (Constants.LOCALIZE_KEY_PEDLER_SPECIAL_ORDER);
 
-				// This builds a new enumerator rather than naming a running one.
-				StopCoroutine (offerTimeUpdate (1, false));
+				// Stops the countdown left running from an earlier opening.
+				if (offerTimer_ != null) {
+						StopCoroutine (offerTimer_);
+						offerTimer_ = null;
+				}
 				ELMap gameConstants = SCUtil.getGameConstants ().getPeddlerConstants ();
 				// A missing stay time reads as -1, which shortens the end time by one second.
 				int offerStayTime = gameConstants.getIntValueForKey (Constants.STRING_KEY_PEDDLER_STAY_TIME, -1);
@@ -137,7 +143,7 @@ public class SCPeddlerPopUp : SCLayer
 				long current = VGGameLoader.sharedInstance ().getServerTime ();
 				offerRemainingTime = (int)(end - current);
 				if (offerRemainingTime > 0) {
-						StartCoroutine (offerTimeUpdate (1, true));
+						offerTimer_ = StartCoroutine (offerTimeUpdate (1, true));
 						timerLbl_.text = string.Format (ELLocaleManager.EL_LOCAL_VALUE_CHAR (Constants.LOCALIZE_KEY_PEDLER_TIMER_TEXT), SCUtil.getDigitalFormattedTime (offerRemainingTime));
 						timerLbl_.enabled = true;
 				} else {
