@@ -140,10 +140,9 @@ public class SCPllowPatchOperation : SCOperation
 				patches = SCGameState.sharedGameState(true).getFarmManager().getPlowPatchesByStateR(sc_kPatchState.sc_kPatchStateFullyGrown);
 			}
 
-			if (patches != null)
+			if (patches != null && patches.Count > 0)
 			{
-				// Takes the first matching patch; an empty list would throw here since only null
-				// is checked.
+				// Takes the first matching patch.
 				SCUIObject uiPatch = patches[0];
 				if (uiPatch != null)
 				{
