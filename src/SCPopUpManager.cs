@@ -209,7 +209,7 @@ public class SCPopUpManager
 			isShowingStartUpPopUp = true;
 			currentStartUpPopUp = popUpQueue.deQueueObjectR();
 			
-			setShowingStatusFlag();
+			addAndShowPopUp(currentStartUpPopUp);
 			
 			SCMainController.sharedMainController(true).hideAttributeWindow();
 		}
