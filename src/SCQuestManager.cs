@@ -352,10 +352,10 @@ public class SCQuestManager  {
 	private void appendQuestItemsUptoCurrentLevel()
 	{
 		int 	count = sortedQuestVGItems_.count();
-		// Returns early once the index is at or past the last item. lastAppendedIndex is set to
-		// the last item that unlocked, and scanning restarts there, so that item can be added to
-		// its type list again.
-		if(lastAppendedIndex >= count - 1)
+		// The type lists are rebuilt from the first item on each call, so every unlocked item
+		// appears once. lastAppendedIndex is set to the last item that unlocked.
+		typeBasedUnlockedVGItems_ = new ELMapI();
+		if(count == 0)
 		{
 			return;
 		}
@@ -363,7 +363,7 @@ public class SCQuestManager  {
 		SCUser user = SCGameState.sharedGameState().getUser();
 		int     level = user.getLevel();
 
-		for(int i = lastAppendedIndex; i < count; i++)
+		for(int i = 0; i < count; i++)
 		{	
 			SCVGQuestItem result  = (SCVGQuestItem)sortedQuestVGItems_.getValueAtIndex(i);
 			int		unlockedLevel = result.getUnlockLevel();
