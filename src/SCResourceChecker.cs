@@ -301,9 +301,9 @@ public class SCResourceChecker:ELObject
 				else if(currencyType == kGPremiumItemType.kItemVoucher)
 				{
 					balance = user.getVouchers();
-					// For vouchers the full price counts as the gap and is multiplied by the rate,
-					// e.g. 3 vouchers at 2.5 gems each costs 8 gems.
-					short1 = itemPrice;
+					// For vouchers the gap is multiplied by the rate, e.g. 3 vouchers short at
+					// 2.5 gems each costs 8 gems.
+					short1 = itemPrice - balance;
 					coinsToGemConversion = SCGameConstants.sharedGameConstants().getVoucherToGemsConversion();
 					gemsCost = (int)Mathf.CeilToInt(short1 * coinsToGemConversion);
 				}
