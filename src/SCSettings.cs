@@ -107,12 +107,12 @@ public class SCSettings
 
 		var rt = sp.sprite.texture; // the texture used by the sprite
 		//this gives us width-height in  size in world space
-		var sz = sp.sprite.bounds.max - sp.sprite.bounds.min;
+		var sz = sp.rectTransform.TransformPoint(sp.rectTransform.rect.max) - sp.rectTransform.TransformPoint(sp.rectTransform.rect.min);
 		//project the sprite size from world to screen space
-		sz = Camera.main.WorldToScreenPoint(sp.sprite.bounds.max) - Camera.main.WorldToScreenPoint(sp.sprite.bounds.min);
+		sz = Camera.main.WorldToScreenPoint(sp.rectTransform.TransformPoint(sp.rectTransform.rect.max)) - Camera.main.WorldToScreenPoint(sp.rectTransform.TransformPoint(sp.rectTransform.rect.min));
 
 		//tap point - botleft which is min, min of bounds
-		var m = pos - Camera.main.WorldToScreenPoint(sp.sprite.bounds.min);
+		var m = pos - Camera.main.WorldToScreenPoint(sp.rectTransform.TransformPoint(sp.rectTransform.rect.min));
 		//so remaining point has to converted to image pixels.in image space
 		Color	colorOfPixel =  rt.GetPixel((int)((m.x/sz.x)*rt.width),(int)((m.y/sz.y)*rt.height));
 		if(Mathf.Approximately (colorOfPixel.a, 0))

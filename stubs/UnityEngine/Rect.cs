@@ -24,6 +24,8 @@ namespace UnityEngine
 		public float yMin { get { return y_; } }
 		public float xMax { get { return x_ + width_; } }
 		public float yMax { get { return y_ + height_; } }
+		public Vector2 min { get { return new Vector2(xMin, yMin); } }
+		public Vector2 max { get { return new Vector2(xMax, yMax); } }
 
 		public Vector2 position
 		{
