@@ -143,8 +143,8 @@ public class SCStorage : SCObject
 
     public override string getAsJSON()
     {
-        // The orientation is concatenated as its enum name, not its number.
-        string json = (string.Concat(new object[] { base.getAsJSON(), ",\"orientation\":", this.orientation_, ",\"last_img_replaced_level\":", this.lastImgReplacedLevel_, ",\"curr_stage\":", this.currentLevel_, ",\"capacity\":", this.currentCapacity_, ",\"upgraded_at\":", this.upgradeTimeStart_, "}" }));
+        // The orientation is concatenated as its number.
+        string json = (string.Concat(new object[] { base.getAsJSON(), ",\"orientation\":", (int) this.orientation_, ",\"last_img_replaced_level\":", this.lastImgReplacedLevel_, ",\"curr_stage\":", this.currentLevel_, ",\"capacity\":", this.currentCapacity_, ",\"upgraded_at\":", this.upgradeTimeStart_, "}" }));
         return json;
     }
 
