@@ -89,7 +89,10 @@ public class SCStorageFullPopUpLayer : SCBasePopUp
 			{
 				silos = SCGameState.sharedGameState(true).getFarmManager().getCurrentFarm().getSilos();
 			}
-			uiObj = SCUIObjectFactory.createUIObjectFromModelR((SCStorage)silos.getValueAtIndex(0));
+			if(silos != null)
+			{
+				uiObj = SCUIObjectFactory.createUIObjectFromModelR((SCStorage)silos.getValueAtIndex(0));
+			}
 		}
 		
 		// No storage object means the image is left as it was. The title and description were
