@@ -217,12 +217,17 @@ public class SCStoragePopUp : SCBasePopUp, IEnhancedScrollerDelegate, SCItemSale
 		updateProgressBar(cap, totalCap);
         updateProgressBarText(cap, totalCap);
 
-			// The upgrade controls are only hidden here, never shown again, so after a store with
-			// no next level they stay hidden when switching back to the other type.
+			// The upgrade controls are hidden when there is no next level and shown again otherwise.
 			if(!nextExist)
 			{
 				showNoUpgradeAvailable();
                 hideUpgradeButton();
+			}
+			else
+			{
+				upgradeButton.enabled = true;
+				upgradeLabel.enabled = true;
+				noUpgradeLabel.enabled = false;
 			}
 	}
 
