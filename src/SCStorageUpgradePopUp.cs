@@ -123,9 +123,11 @@ public class SCStorageUpgradePopUp : SCBasePopUp
 		sc_kObjectType type = uiObj_.getObjectType();
 		
 		// Expansions have no capacity, so the bar and the upgrade value are hidden for them.
-		// Nothing in this class re-enables them on a later storage use.
+		// They are shown again on a later storage use.
 		if(uiObj_.getObjectType() != sc_kObjectType.sc_kObjectTypeExpansion)
 		{
+			upgradeVal.enabled = true;
+			statusBar.gameObject.SetActive(true);
 			SCStorageController storageController = SCStorageController.sharedSCStorageController(true);
 			SCStoragePopUpInfo storageInfo = new SCStoragePopUpInfo();
 			storageController.populateStorageInfo(storageInfo, uiObj_, true);
