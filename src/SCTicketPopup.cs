@@ -66,8 +66,8 @@ public class SCTicketPopup : SCLayer
 
 	void initView()
 	{
-		UpdateAvailableTicketCount();
 		AdjustLabels();
+		UpdateAvailableTicketCount();
 	}
     public void UpdateAvailableTicketCount()
     {
@@ -83,7 +83,7 @@ public class SCTicketPopup : SCLayer
             return;
         }
         int count = ticketKeys.count();
-        // Key order sets which label is updated; entries past the fourth or with empty keys are
+        // Each key updates the label of the slot holding the same meta id; unmatched or empty keys are
         // ignored.
         for (int i = 0; i < count; i++)
         {
@@ -91,22 +91,21 @@ public class SCTicketPopup : SCLayer
             if(metaKey != string.Empty)
             {
                 int tickets = tckts.getIntValueForKey(metaKey, 0);
-                switch (i)
+                if (metaKey == ticket1MetaId_)
                 {
-                    case 0:
-                        ticket1Count_.text = tickets.ToString();
-                        break;
-                    case 1:
-                        ticket2Count_.text = tickets.ToString();
-                        break;
-                    case 2:
-                        ticket3Count_.text = tickets.ToString();
-                        break;
-                    case 3:
-                        ticket4Count_.text = tickets.ToString();
-                        break;
-                    default:
-                        break;
+                    ticket1Count_.text = tickets.ToString();
+                }
+                else if (metaKey == ticket2MetaId_)
+                {
+                    ticket2Count_.text = tickets.ToString();
+                }
+                else if (metaKey == ticket3MetaId_)
+                {
+                    ticket3Count_.text = tickets.ToString();
+                }
+                else if (metaKey == ticket4MetaId_)
+                {
+                    ticket4Count_.text = tickets.ToString();
                 }
             }
         }

@@ -117,6 +117,13 @@ public class OrderTests
 		ELMap user = (ELMap)((ELMap)saved.getValueForKey("data")).getValueForKey("user");
 		Assert.Equal(6, ((ELMap)user.getValueForKey("tickets")).getIntValueForKey("2_11_1", 0));
 		Assert.Equal(48, user.getIntValueForKey("bucks", 0));
+
+		// Holding no other ticket, the fourth one's count shows in its own slot.
+		foreach (string held in new[] { "2_11_1", "2_11_2", "2_11_3" })
+			User().getTicketsMap().deleteValueForKey(held);
+		popup.buyTicket4Pressed();
+		Assert.Equal("1", popup.ticket4Count_.text);
+		Assert.Equal("6", popup.ticket1Count_.text);
 	}
 
 	[Fact]
