@@ -65,8 +65,8 @@ public class SCTicketsPopUp:SCLayer {
 	/// have run or this throws.
 	/// </summary>
 	public static SCTicketsPopUp getInstance(){
-		instance.updateAvailableTicketsCount();
 		instance.adjustLabels();
+		instance.updateAvailableTicketsCount();
 		SoundManager.sharedSoundManager(true).playButtonTapMusic();
 
 		return instance;
@@ -134,8 +134,8 @@ public class SCTicketsPopUp:SCLayer {
 		ELMap ticketMap = user.getTicketsMap();
 		if(ticketMap == null)
 			return;
-		// Counts are matched to slots by key order in the map, not by the slot's ticket key, so
-		// both orders must agree.
+		// Counts are matched to slots by the slot's ticket key, so the map's key order does not
+		// matter.
 		ELArray keys = ticketMap.getAllKeysN();
 		if(keys == null)
 			return;
@@ -145,7 +145,8 @@ public class SCTicketsPopUp:SCLayer {
 			// Empty keys are skipped, and their slot keeps whatever count it showed before.
 			if(key != string.Empty){
 				int value = ticketMap.getIntValueForKey(key, 0);
-				switch (i) {
+				int slot = key == ticket1MetaId_ ? 0 : key == ticket2MetaId_ ? 1 : key == ticket3MetaId_ ? 2 : key == ticket4MetaId_ ? 3 : -1;
+				switch (slot) {
 				case 0:
 					ticket1Count_.text = value.ToString();
 					break;
