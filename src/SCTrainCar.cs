@@ -109,6 +109,9 @@ public class SCTrainCar : MonoBehaviour
 	public bool isMyTouch(Vector2 pixelPoint) {
 		Vector3 wp = Camera.main.ScreenToWorldPoint(pixelPoint);
 		Vector2 touchPos = new Vector2(wp.x, wp.y);
+		if (carSp_ == null) {
+			carSp_ = GetComponent<SpriteRenderer> ();
+		}
 		// Compares on x and y only, so the sprite's depth does not matter.
 		bool touchStatus = carSp_.bounds.Contains(touchPos);
 
