@@ -45,9 +45,10 @@ public class SCTrainOrdersHelpManager : SKAskHelpManager
 					ELArray orders = (ELArray)trainOdersMap.getValueForKey(indexKey);					
 					if (orders != null)
 					{
-						// The bound is re-read each pass, so appended help models are also
-						// visited; the cast on line 132 assumes every element is an order model.
-						for (int t = 0; t< orders.count(); t++)
+						// The bound is taken before the loop, so appended help models are not
+						// visited; the cast below assumes every visited element is an order model.
+						int orderCountBeforeAppend = orders.count();
+						for (int t = 0; t< orderCountBeforeAppend; t++)
 						{
 							SCTrainOrderModel model = (SCTrainOrderModel)orders.getValueAtIndex(t);
 
