@@ -691,9 +691,14 @@ public class SCTrainOrdersPopUp : SCLayer
     public void updateImageTextureForId(string uid, string tag, SpriteRenderer texture)
     {
         // A missing picture falls back to the default image resource.
+        Sprite sprite;
         if (texture == null)
         {
-            texture = (SpriteRenderer) Resources.Load("userDefaultDP.png");
+            sprite = Resources.Load<Sprite>("userDefaultDP");
+        }
+        else
+        {
+            sprite = texture.sprite;
         }
 
         var trainOrderForId = SCGameState.sharedGameState(true).getTrainOrdersManager().getTrainOrderForId(tag);
@@ -707,7 +712,7 @@ public class SCTrainOrdersPopUp : SCLayer
             var sCTrainOrderItemMenuCell = ordersMenuArray_[Convert.ToInt32(trainOrderForId.getOrderId())];
             if (sCTrainOrderItemMenuCell)
             {
-                sCTrainOrderItemMenuCell.updateItemTexture(texture.sprite, false);
+                sCTrainOrderItemMenuCell.updateItemTexture(sprite, false);
             }
         }
     }
