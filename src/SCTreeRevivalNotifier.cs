@@ -17,8 +17,8 @@ public class SCTreeRevivalNotifier : MonoBehaviour
 	
 	SCTreeRevivalNotifier getInstance(string helperName, string fbId, string treeId, sc_kHelpType helpType)
 	{	
-		// ret stays null, so every branch below dereferences null and throws.
-		SCTreeRevivalNotifier ret = null;
+		// ret refers to this notifier, which every branch below configures.
+		SCTreeRevivalNotifier ret = this;
 		if(helpType == sc_kHelpType.sc_kHelpTypeHelpRequired)
 		{
 			ret.helperNode_.gameObject.SetActive(false);
