@@ -412,6 +412,10 @@ public class SCTruckOrderManager : ELObject
 							num2 = this.getAvailablePosition(fillPosMap, ordersCountForLevel);
 						}
 						string text = num2.ToString();
+						if (fillPosMap != null)
+						{
+							fillPosMap.setKeyValue(text, new ELInt(num2));
+						}
 						scordersModel.setClientId(text);
 						scordersModel.setPosition(num2);
 						scordersModel.setTemplateNumber(text);
