@@ -740,6 +740,7 @@ public class SCUIAnimal : SCUIObject
 			string value = ELLocaleManager.EL_LOCAL_VALUE_CHAR("MESSAGE_NOT_ENOUGH_FEED");
 			string toastMsg = value + name;
 			sCResourceChecker.checkResourcesAvailablity(feedItemKey_, 1, toastMsg);
+			SCGameState.sharedGameState(true).resumePosting();
 			collidedSprite.hideOperationSprite();
 			return kGOperationCollisionResult.kCollisionResourceLow;
 		}
@@ -752,6 +753,11 @@ public class SCUIAnimal : SCUIObject
 			if (itemKey.Equals(Constants.KEY_COLLECT_ACTION))
 			{
 				flag2 = collectOutputProduct(itemKey2);
+			}
+			else
+			{
+				SCGameState.sharedGameState(true).resumePosting();
+				return kGOperationCollisionResult.kCollisionFail;
 			}
 			SCGameState.sharedGameState(true).resumePosting();
 			if (flag2)
