@@ -40,6 +40,7 @@ public class SCUIMaker : SCUIObject
 		this.maker = null;
 		this.makerModel = model;
 		this.isScheduleRunning = false;
+		this.outputItems = new List<string>();
 		// A value of zero or less means the construction timer has run out. State 3 is the
 		// finished building; any other state drops into the state-2 view.
 		int constructionTime = SCUtil.getRemainingTime(this.getCreationTime(), this.getConstructionTime());
@@ -401,13 +402,27 @@ public class SCUIMaker : SCUIObject
 	}
 
 	/// <summary>
-	/// Starts the timer for the head order. The product's processing time is used without the boost
-	/// factor.
+	/// Starts the timer for the head order. The product's processing time is divided by the head
+	/// order's boost factor, or the current boost when the queue is still empty.
 	/// </summary>
 	private void runScheduler(string operationKey, long time = 0L)
 	{
 		SCVGBarnProduct operationProduct = (SCVGBarnProduct)VGObject.getObjectForKey(operationKey);
-		int processingTime = operationProduct.getProcessingTime();
+		long boostUpFactor = 1L;
+		ELArray queuedOperations = this.getMakerOperations();
+		if (queuedOperations != null && queuedOperations.count() > 0)
+		{
+			boostUpFactor = (long)((SCMakerOperationModel)queuedOperations.getValueAtIndex(0)).getBoostUpFactor();
+		}
+		else if (this.isMakerBoosting())
+		{
+			SCVGMakerProduct makerProduct = (SCVGMakerProduct)this.modelObject_.getVGObject();
+			if (makerProduct != null)
+			{
+				boostUpFactor = (long)makerProduct.getBoostUpFactor();
+			}
+		}
+		int processingTime = (int)((long)operationProduct.getProcessingTime() / boostUpFactor);
 		// A nonzero time back-dates the start, as populateSlotsFromServer does to resume an order
 		// part-way through.
 		long startTime = ((time > 0L ? time : VGGameLoader.sharedInstance().getServerTime()));
@@ -440,6 +455,7 @@ public class SCUIMaker : SCUIObject
 			if (previousMakerOperations != null && previousMakerOperations.count() > 0)
 			{
 				SCMakerOperationModel makerOperationModel = (SCMakerOperationModel)previousMakerOperations.getValueAtIndex(0);
+				this.isScheduleRunning = true;
 				this.runScheduler(makerOperationModel.getMetaId(), 0L);
 				SC.Log("run schedule on next operation");
 			}
