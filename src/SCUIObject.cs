@@ -159,6 +159,10 @@ public class SCUIObject : SCLayer {
         SCMainController.sharedMainController().bbc.transform.SetParent(transform);
         SCMainController.sharedMainController().brc.transform.SetParent(transform);
         SCMainController.sharedMainController().blc.transform.SetParent(transform);
+        SCMainController.sharedMainController().btl.transform.SetParent(transform);
+        SCMainController.sharedMainController().bbl.transform.SetParent(transform);
+        SCMainController.sharedMainController().brl.transform.SetParent(transform);
+        SCMainController.sharedMainController().bll.transform.SetParent(transform);
 
         // Square footprints use the four corner pieces; other shapes use the line pieces, with
         // only top and bottom shown.
