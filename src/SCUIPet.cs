@@ -127,6 +127,7 @@ public class SCUIPet : SCUIAnimal {
 			paths_ = pathFinder_.getPathR(startPoint_, endPoint_, ignoreGridObjects_);
 		}
 		
+		LeanTween.cancel(this.gameObject);
 		popStepAndAnimate();
 	}
 	
