@@ -248,9 +248,9 @@ public class SCUIPllowPatch : SCUIObject
     			{
     				StopCoroutine(secondRootForCropTimer_Coroutine);
     			}
-    			// The handle is not saved in secondRootForCropTimer_Coroutine, so the stop calls
-    			// that use it never reach this coroutine.
-    			StartCoroutine (secondRootForCropTimer(timePartialState));
+    			// The handle is saved in secondRootForCropTimer_Coroutine so the stop calls that
+    			// use it reach this coroutine.
+    			secondRootForCropTimer_Coroutine = StartCoroutine (secondRootForCropTimer(timePartialState));
     		}
 		}
     }
