@@ -115,7 +115,10 @@ public class SCUITree : SCUIObject
 		{
 			path = SCUtil.getResourceFolderPath(((SCTrees)modelObject_).getVGObject(), kGResourceType.kGResourceTypeZip);
 		}
-		createTreeAnimation();
+		if(animatedTree_ == null)
+		{
+			createTreeAnimation();
+		}
 		displayTree(true);
 		updateOrientationOnLoad (modelObject_.getOrientation ());
 	}
@@ -496,7 +499,11 @@ public class SCUITree : SCUIObject
 		}
 		updateRevivalStatusOnClick();
 		string animName = getAnimationState();
-		// getAnimationState can return null, and then CompareTo throws here.
+		if (animName == null)
+		{
+			return true;
+		}
+		// getAnimationState can return null, which is handled above.
 		if (animName.CompareTo(Constants.WITHERED_ANIMATION) == 0)
 		{
 			applyBubbleEffect(false);
