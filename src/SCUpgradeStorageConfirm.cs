@@ -66,8 +66,8 @@ public class SCUpgradeStorageConfirm : SCBasePopUp
 		SCStorageController storageController = SCStorageController.sharedSCStorageController(true);
 		SCUIObject storageObject = storageController.getStorageUIObject(storageType_);
 		// When visiting a neighbour, the controller's storage is not the one shown, so a view is
-		// built from the visited farm's first silo. For a barn, storages stays null and the
-		// indexing throws.
+		// built from the visited farm's first silo. For a barn, storages stays null and no view
+		// is built.
 		bool isVisiting = (SCGameState.sharedGameState(true).getGameMode() == sc_kGameMode.sc_kGameModeVisitingNeighbor) ? true : false;
 		if (isVisiting)
 		{
@@ -79,7 +79,7 @@ public class SCUpgradeStorageConfirm : SCBasePopUp
 			{
 				storages = SCGameState.sharedGameState(true).getFarmManager().getCurrentFarm().getSilos();
 			}
-			storageObject = SCUIObjectFactory.createUIObjectFromModelR((SCStorage)storages.getValueAtIndex(0));
+			storageObject = (storages != null) ? SCUIObjectFactory.createUIObjectFromModelR((SCStorage)storages.getValueAtIndex(0)) : null;
 		}
 
 		// Without a storage view there is no capacity to show, and the upgrade value label keeps
