@@ -617,12 +617,12 @@ public class SCUser
 			}
 
 			platform_ = userInfoMap.getIntValueForKey(GConstants.kG_KEY_USER_PLATFORM, GConstants.kG_DEFAULT_INT_VAL);
-			if (platform_ == GConstants.kG_DEFAULT_INT_VAL)
+			if (platform_ != GConstants.kG_DEFAULT_INT_VAL)
  			{
-				if (platform_ != GConstants.kG_DEFAULT_INT_VAL)
- 				{
-					previousPlatform_ = (kELDevicePlatform)platform_;
-				}
+				previousPlatform_ = (kELDevicePlatform)platform_;
+			}
+			else
+ 			{
 				isUserChanged_ = true;
 			}
 
@@ -661,7 +661,7 @@ public class SCUser
 			isFacebookConnected_ = userInfoMap.getBoolValueForKey(GConstants.kG_KEY_IS_FACEBOOK_CONNECTED, 0);
 
 			languageCode_ = userInfoMap.getStringValueForKey(GConstants.kG_KEY_USER_LANGUAGE_CODE, GConstants.kG_DEFAULT_STRING_VAL);
-            languageCode_ = PlayerPrefs.GetString("USER_SELECTED_LANGUAGE");
+            languageCode_ = PlayerPrefs.GetString("USER_SELECTED_LANGUAGE", languageCode_);
 			Debug.Log("Lang code " + languageCode_);
 			// In play mode a saved language that differs from the game's becomes the game's; with
 			// none saved the user takes the game's. The version, JSON version, invite rewards and
