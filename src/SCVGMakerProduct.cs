@@ -45,7 +45,7 @@ public class SCVGMakerProduct : SCVGGridProduct
     
     public static new int getQueryColCount()
     {
-        return SCVGGridProduct.getQueryColCount() + 9;
+        return SCVGGridProduct.getQueryColCount() + 12;
     }
 
     
