@@ -54,12 +54,12 @@ public class SCVGOutputInfo : ELObject
 
         if (category_id_ > 0)
         {
-            id_ = id_ + "_" + category_id_.ToString();
+            id_ = (id_.Length > 0 ? id_ + "_" : id_) + category_id_.ToString();
         }
 
         if (product_id_ > 0)
         {
-            id_ = id_ + "_" + product_id_.ToString();
+            id_ = (id_.Length > 0 ? id_ + "_" : id_) + product_id_.ToString();
         }
 
         return id_;
