@@ -90,7 +90,7 @@ public class SCVGTreeProduct : SCVGGridProduct
         if (false == string.IsNullOrEmpty(output))
         {
             // output_ stays null when the column is empty, and getOutputString and getOutputCount
-            // then dereference null.
+            // then treat it as having no entries.
             output_ = new ELArray();
             string[] outputRecords = output.Split(new char[] { VGConstants.VG_PARSE_RECORD_SAPERTOR }, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < outputRecords.Length; i++)
@@ -191,7 +191,7 @@ public class SCVGTreeProduct : SCVGGridProduct
     /// </summary>
     public string getOutputString()
     {
-        int count = output_.count();
+        int count = output_ != null ? output_.count() : 0;
         string outputString = string.Empty;
         for (int i = 0; i < count; i++)
         {
@@ -205,7 +205,7 @@ public class SCVGTreeProduct : SCVGGridProduct
 	/// </summary>
 	public int getOutputCount()
 	{
-        int count = output_.count();
+        int count = output_ != null ? output_.count() : 0;
         int outputCount = 0; 
         for (int i = 0; i < count; i++)
         {
