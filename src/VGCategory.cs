@@ -136,8 +136,8 @@ public class VGCategory : VGObject
 				int fLvl = product.getVisibleFromLevel ();
 				if (product != null)
 				{
-					// A product passes only when fromLevel >= its level >= toLevel.
-					if (product.isActive () && (fromLevel >= fLvl) && (toLevel <= fLvl)) 
+					// A product passes only when fromLevel <= its level <= toLevel.
+					if (product.isActive () && (fromLevel <= fLvl) && (toLevel >= fLvl)) 
 					{
 						ret.setKeyValue(i, product);
 					}
