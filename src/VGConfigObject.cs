@@ -77,6 +77,7 @@ public class VGConfigObject : ELObject
 			if (stMap != null)
 			{
 				this.storesMap_ = stMap;
+				this.loaded_ = true;
 			}
 			else
 			{
