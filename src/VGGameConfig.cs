@@ -266,7 +266,7 @@ public class VGGameConfig : ELObject
 			{
 				localizedGameName = supportedLangMap.getStringValueForKey (
 											"game_name", gameName_);
-				if (localizedGameName.Equals (string.Empty)) 
+				if (string.IsNullOrEmpty (localizedGameName)) 
 				{
 					localizedGameName = gameName_;
 				}
