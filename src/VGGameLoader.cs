@@ -386,12 +386,17 @@ public class VGGameLoader : VGConfigHandlerDelegate, VGRequestHandlerDelegate, V
 		//Parse all the stores, populate the local map and notify the app.
 		string cc = VGLoadUtil.getStorePathForId(1);
 		// Parsing runs synchronously. On any status other than Ok the chain stops here and the
-		// delegate gets no further progress.
+		// delegate is told through handleFailed; a later startLoading resumes from the download step.
 		kELSqliteDbstatusCode dbStatCoade = startStoresParsing ();
 		if (dbStatCoade == kELSqliteDbstatusCode.kELSqliteDbstatusCodeOk)
 		{
 			//start the port request
 			startAmazonUserPortRequest ();	
+		}
+		else
+		{
+			loaderState_ = kVGGameLoaderState.kVGGameLoaderState_DownloadStores;
+			handleFailed(ELLocaleManager.EL_LOCAL_VALUE_CHAR(GConstants.KG_L_CRITICAL), (int)dbStatCoade);
 		}
 	}
 	
