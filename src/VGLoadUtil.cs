@@ -52,7 +52,14 @@ public class VGLoadUtil : ELObject {
 			while (!loadDb.isDone)
 			{
 			}
-			File.WriteAllBytes(filepath, loadDb.bytes);
+			if (string.IsNullOrEmpty(loadDb.error) && loadDb.bytes != null && loadDb.bytes.Length > 0)
+			{
+				File.WriteAllBytes(filepath, loadDb.bytes);
+			}
+			else
+			{
+				SC.Log ("Could not load \"" + databasePath + "\": " + loadDb.error);
+			}
 		}
 		// The path is returned whether or not a copy was made.
 		return filepath;
