@@ -79,12 +79,13 @@ public class VGObject : ELSqliteDbObject
 		resourceInfo_   = new ELMapI();
 		id_ 			= aRowResult.GetInt32(index++);
 
-		// index only advances when the value is not null, so a null name shifts the resource info
-		// read onto the name column, and later columns no longer line up.
+		// index advances whether or not the name is null, so the resource info read stays on its
+		// own column and later columns line up.
 		if(!aRowResult.IsDBNull(index))
 		{
-			name_   = aRowResult.GetString(index++);
+			name_   = aRowResult.GetString(index);
 		}
+		index++;
 
 		string resInfo;
 		if (!aRowResult.IsDBNull(index)) 
