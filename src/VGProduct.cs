@@ -53,7 +53,8 @@ public class VGProduct : VGItem
 		// is active, and is new.
 		int aStartCol = VGObject.getQueryColCount();
 
-		string strBuyBuckets = (string)aRowResult.GetString(aStartCol++);
+		string strBuyBuckets = aRowResult.IsDBNull(aStartCol) ? null : aRowResult.GetString(aStartCol);
+		aStartCol++;
 		if (strBuyBuckets != null)
 		{
 			this.buyBuckets_ = new ELMapI();
@@ -74,7 +75,8 @@ public class VGProduct : VGItem
 			}
 		}
 		
-		string strSellBuckets = (string)aRowResult.GetString(aStartCol++);
+		string strSellBuckets = aRowResult.IsDBNull(aStartCol) ? null : aRowResult.GetString(aStartCol);
+		aStartCol++;
 		if (strSellBuckets != null)
 		{
 			this.sellBuckets_ = new ELMapI();
@@ -134,7 +136,7 @@ public class VGProduct : VGItem
 				else
 				{
 					this.visibleTo_ = new ELMapI();
-					for(int i=1; i < vToArr.Length; i++)
+					for(int i=0; i < vToArr.Length; i++)
 					{
 						iVisibleTo = int.Parse(vToArr[i]);
 						ELNull value = new ELNull();
