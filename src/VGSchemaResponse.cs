@@ -61,7 +61,7 @@ public class SCVGDailyLoginBonus : VGItem
     // To be updated if new field is added
     public static new int getQueryColCount()
     {
-        return VGObject.getQueryColCount() + 3;
+        return VGObject.getQueryColCount() + 16;
     }
 
     //To be updated if new field is added
@@ -898,7 +898,7 @@ public class SCVGInAppItem : VGItem
 
     public new static int getQueryColCount()
     {
-        return VGObject.getQueryColCount() + 11;
+        return VGObject.getQueryColCount() + 12;
     }
 
     public override void populate(ELSqliteDbManager aDbManager, IDataReader aRowResult, ELSqliteStatus pSqliteStatus, object aParentRef, object aCustomObj)
