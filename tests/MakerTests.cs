@@ -50,7 +50,6 @@ public class MakerTests
 		operation.handleTouchEnd(bakery.transform.position);
 	}
 
-	// E3
 	[Fact]
 	public void AThirdSlotIsBoughtWithGems()
 	{
@@ -112,7 +111,6 @@ public class MakerTests
 		Assert.False(Shown(Select(Bakery()), "boostUpWindow"));
 	}
 
-	// E4
 	[Fact]
 	public void BreadIsFinishedWithAGem()
 	{
@@ -159,7 +157,7 @@ public class MakerTests
 		Assert.Null(bakery.getMakerOutPuts());
 	}
 
-	// E2's other entry: a tap on a queued slot shows what it makes.
+	// A tap on a queued slot shows what it makes.
 	[Fact]
 	public void AQueuedSlotShowsItsItem()
 	{

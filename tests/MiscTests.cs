@@ -6,7 +6,6 @@ using Xunit;
 
 public class MiscTests
 {
-	// K2
 	[Fact]
 	public void MusicAndSoundSwitchedOffStayOffAfterARestart()
 	{
@@ -27,7 +26,7 @@ public class MiscTests
 		Assert.True(SoundManager.sharedSoundManager().isBackgroundMusicOn());
 	}
 
-	// A10: the intro replayed from the story popup, then a reload, each go through the Loading scene back to the same farm.
+	// The intro replayed from the story popup, then a reload, each go through the Loading scene back to the same farm.
 	[Fact]
 	public void ReplayingTheIntroOrReloadingBringsBackTheFarm()
 	{
@@ -89,7 +88,6 @@ public class MiscTests
 		Assert.True(PlayerLoopStandIn.QuitRequested);
 	}
 
-	// K1
 	[Fact]
 	public void ChangeLanguageInTheSettingsRenamesTheGoodsAndTheTexts()
 	{
@@ -110,7 +108,7 @@ public class MiscTests
 		Assert.Equal("Musique", ELLocaleManager.EL_LOCAL_VALUE_CHAR("MUSIC_LABEL"));
 	}
 
-	// A2/K1: the farm keeps its tickets and versions too, in the save and after a restart.
+	// The farm keeps its tickets and versions too, in the save and after a restart.
 	[Fact]
 	public void FrenchChosenOnTheFirstRunIsTheGameLanguage()
 	{
@@ -167,7 +165,7 @@ public class MiscTests
 		Assert.Equal(kVGLangugaeCode.kVGLangugaeCode_fr, VGGameLoader.sharedInstance().getLangugeCodeNum());
 	}
 
-	// A8: the update feed, where the player points the config's json_link (a file in the persistent folder).
+	// The update feed, where the player points the config's json_link (a file in the persistent folder).
 	const string Feed = @"{""version"": 2.0, ""news_ver"": 1, ""offer_ver"": 1, ""news"": {},
 		""offers"": [{""gems"": 50, ""coins"": 100, ""price"": 1.99, ""original_price"": 3.99, ""offer_type"": 1, ""description"": {""description_en"": ""Big pack""}, ""bundle_id"": ""com.farm.pack1""}],
 		""rewards"": [{""code"": ""WELCOME"", ""2_1_1"": 5, ""des"": {""des_en"": ""Welcome gift""}}]}";
@@ -264,7 +262,7 @@ public class MiscTests
 		((UnityEngine.UI.InputField)popup.GetType().GetField("InputField", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(popup)).text = text;
 	}
 
-	// A9: the recovery files, where the player points the config's recovery_json_url (a folder in the persistent folder).
+	// The recovery files, where the player points the config's recovery_json_url (a folder in the persistent folder).
 	static void WriteRecovery(string persistent, string code, long coins)
 	{
 		string state = File.ReadAllText(Path.Combine(UnityPlayer.FindAssetsFolder(), "Resources", "SampleGameState.json")).Replace("\"coins\": 500", "\"coins\": " + coins);
@@ -312,7 +310,6 @@ public class MiscTests
 		Assert.Equal(500, SCGameState.sharedGameState().getUser().getCoins());
 	}
 
-	// A7
 	[Fact]
 	public void RemindersAreScheduledWhenThePlayerLeavesAndClearedOnReturn()
 	{
@@ -363,7 +360,6 @@ public class MiscTests
 		Assert.Equal("Tile Map", Object.FindObjectOfType<MeshRendererSortingLayer>().GetComponent<MeshRenderer>().sortingLayerName);
 	}
 
-	// J2
 	[Fact]
 	public void RatingTheGameStopsTheRateUsQuestionEvenAfterARestart()
 	{
@@ -395,7 +391,6 @@ public class MiscTests
 		Assert.Equal(File.ReadAllText(Path.Combine(persistent, "SampleGameState.txt")), System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(encoded)));
 	}
 
-	// J3
 	[Fact]
 	public void CrossPromotionOpensAndCloses()
 	{

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using Xunit;
 using static Farm;
 
-// D2 (the puppy in the dog house), with the rules left from D1 (hens) and C3 (a fruit tree withers, a dead tree's revival request).
+// The puppy in the dog house, with the rules left from the hens and from a fruit tree (it withers; a dead tree's revival request).
 public class PetTests
 {
 
