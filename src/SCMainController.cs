@@ -124,7 +124,7 @@ public class SCMainController : MonoBehaviour
 
     public static SCMainController sharedMainController(bool createInstanceIfNull = true)
     {
-        if (createInstanceIfNull && (UnityEngine.Object) SCMainController.shared_instance == (UnityEngine.Object) null)
+        if (createInstanceIfNull && SCMainController.shared_instance == null)
             SCMainController.shared_instance = new SCMainController();
         return SCMainController.shared_instance;
     }
@@ -152,16 +152,16 @@ public class SCMainController : MonoBehaviour
         animal.removeBorders();
         // The pet manager's result is not used, and this always returns false, so the shop is
         // never reopened for pets.
-        if ((bool) (UnityEngine.Object) this.purchaseObjInfo_)
+        if (this.purchaseObjInfo_)
             this.purchaseObjInfo_ = (SCShopPurchaseObjectDto) null;
-        Debug.Log((object) "null");
+        Debug.Log("null");
         this.proposedObject_ = (SCUIObject) null;
         return flag;
     }
 
     public void confirmAnimalAddition(GridPoint modelPoint)
     {
-        if ((bool) (UnityEngine.Object) this.proposedObject_ && this.proposedObject_ is SCUIAnimal)
+        if (this.proposedObject_ && this.proposedObject_ is SCUIAnimal)
         {
             bool flag = false;
             if (this.proposedObject_.getObjectType() == sc_kObjectType.sc_kObjectTypePets)
@@ -189,7 +189,7 @@ public class SCMainController : MonoBehaviour
     public void refreshAttributeWindow()
     {
         SCAttributeWindow.Instance.populateUI(Vector3.zero, true);
-        if (!(bool) (UnityEngine.Object) this.attributeWindow_)
+        if (!this.attributeWindow_)
             return;
         this.showResourceNeedOnCollide = true;
         this.attributeWindow_.populateUI((Vector3) Vector2.zero);
@@ -216,7 +216,7 @@ public class SCMainController : MonoBehaviour
         bool flag1 = false;
         bool flag2 = false;
         SCUIObject atModelPoint = this.getGridController().getUIObjectAtModelPoint(GLoc);
-        if ((UnityEngine.Object) atModelPoint != (UnityEngine.Object) null && atModelPoint is SCUIHabitant)
+        if (atModelPoint != null && atModelPoint is SCUIHabitant)
         {
             SCUIHabitant scuiHabitant = (SCUIHabitant) atModelPoint;
             if (((SCAnimal) animal.getobjectModel()).getAnimalType() == ((SCHabitant) atModelPoint.getobjectModel()).getHabitatType())
@@ -264,7 +264,7 @@ public class SCMainController : MonoBehaviour
             animal.removeBorders();
             this.removeObjectHighlightOnConfirmPosition();
             flag2 = true;
-            Debug.Log((object) "DESTROY");
+            Debug.Log("DESTROY");
             // A drop outside any pen destroys the animal. The pen-matched failure branches above
             // keep it, clearing only its borders.
             this.removeProposedObject();
@@ -276,9 +276,9 @@ public class SCMainController : MonoBehaviour
             flag2 = false;
         }
         // The proposal is always cleared when this returns, whatever the outcome.
-        if ((bool) (UnityEngine.Object) this.purchaseObjInfo_)
+        if (this.purchaseObjInfo_)
             this.purchaseObjInfo_ = (SCShopPurchaseObjectDto) null;
-        Debug.Log((object) "NULL");
+        Debug.Log("NULL");
         this.proposedObject_ = (SCUIObject) null;
         return flag1;
     }
@@ -291,7 +291,7 @@ public class SCMainController : MonoBehaviour
         int num1 = FocusCameraOnItem.Instance.isCamTransitioning() ? 1 : 0;
         if (num1 != 0)
             return;
-        if ((UnityEngine.Object) this.selectedObject_ != (UnityEngine.Object) null)
+        if (this.selectedObject_ != null)
         {
             this.hideSelectionBar();
             this.selectedObject_.removeBorders();
@@ -302,10 +302,10 @@ public class SCMainController : MonoBehaviour
         if (trainOrdersManager.isTrainMovingDuringTutorial())
             return;
         bool flag1 = false;
-        if ((UnityEngine.Object) this.proposedObject_ == (UnityEngine.Object) null)
+        if (this.proposedObject_ == null)
         {
             SCRacoon instance = UnityEngine.Object.FindObjectOfType<SCRacoon>();
-            if ((UnityEngine.Object) instance != (UnityEngine.Object) null && instance.handleSingleTouchEvent(modelPoint, pixelPoint))
+            if (instance != null && instance.handleSingleTouchEvent(modelPoint, pixelPoint))
                 return;
             // The tap that ends a long-press drag is swallowed once, so picking an object up does
             // not also deselect it.
@@ -317,9 +317,9 @@ public class SCMainController : MonoBehaviour
             else
             {
                 SCUIObject pointInGridTouchWindow = this.petsGridController_.findObjectInGridTouchWindowNearModelPointAndTouchPoint(modelPoint, pixelPoint);
-                if ((UnityEngine.Object) pointInGridTouchWindow != (UnityEngine.Object) null)
+                if (pointInGridTouchWindow != null)
                 {
-                    Debug.Log((object) "single touch event at model point");
+                    Debug.Log("single touch event at model point");
                     flag1 = true;
                     // Objects being removed ignore taps.
                     if (pointInGridTouchWindow.getObjectType() == sc_kObjectType.sc_kObjectTypeObstacle && ((SCUIObstacle) pointInGridTouchWindow).getCurrentState() == sc_kObstacleState.sc_kObstacleStateRemoving || pointInGridTouchWindow.getObjectType() == sc_kObjectType.sc_kObjectTypeTree && ((SCUITree) pointInGridTouchWindow).getCurrentState() == sc_kTreeState.sc_kTreeStateRemoving)
@@ -411,19 +411,19 @@ public class SCMainController : MonoBehaviour
                     }
                     this.handelClickOnObjects(pointInGridTouchWindow);
                 }
-                else if ((UnityEngine.Object) this.proposedObject_ != (UnityEngine.Object) null && this.proposedObject_ is SCUIAnimal)
+                else if (this.proposedObject_ != null && this.proposedObject_ is SCUIAnimal)
                     this.confirmAnimalAddition(this.proposedObject_.getObjectLocation());
                 else
                     this.confirmMove();
             }
         }
-        else if ((UnityEngine.Object) this.proposedObject_ != (UnityEngine.Object) null && this.proposedObject_ is SCUIAnimal)
+        else if (this.proposedObject_ != null && this.proposedObject_ is SCUIAnimal)
             this.confirmAnimalAddition(this.proposedObject_.getObjectLocation());
         else
             this.confirmMove();
         // Special objects and unfocusing are handled only when no object was hit and no move is
         // pending.
-        if ((UnityEngine.Object) this.proposedObject_ != (UnityEngine.Object) null || flag1)
+        if (this.proposedObject_ != null || flag1)
             return;
         bool flag3 = this.handleSpecialObjsSingleTouchEvent(modelPoint, pixelPoint);
         if (flag3)
@@ -451,7 +451,7 @@ public class SCMainController : MonoBehaviour
         if (SCSettings.isModelPointValid(modelPoint))
         {
             SCOrderTruck scOrderTruck = SCOrderTruck.sharedInstance();
-            if ((UnityEngine.Object) scOrderTruck != (UnityEngine.Object) null)
+            if (scOrderTruck != null)
             {
                 flag = scOrderTruck.handleSingleTouchEvent(modelPoint, pixelPoint);
                 if (flag)
@@ -475,7 +475,7 @@ public class SCMainController : MonoBehaviour
             if (scGameState.getGameMode() == sc_kGameMode.sc_kGameModeFarm)
             {
                 SCUIMoleMine scuiMoleMine = this.sCUIMoleMine;
-                if ((bool) (UnityEngine.Object) scuiMoleMine)
+                if (scuiMoleMine)
                     flag = scuiMoleMine.confirmToucheOnMine(modelPoint, (Vector3) pixelPoint);
                 if (flag)
                 {
@@ -512,14 +512,14 @@ public class SCMainController : MonoBehaviour
     public void objectSelectTouchEventAtModelPoint(GridPoint modelPoint, Vector2 pixelPoint)
     {
         SCGameState.sharedGameState().getFarmManager().getCurrentFarm().resetGrowingCropsArray();
-        if ((UnityEngine.Object) this.proposedObject_ == (UnityEngine.Object) null)
+        if (this.proposedObject_ == null)
         {
-            if ((UnityEngine.Object) this.selectedObject_ == (UnityEngine.Object) null)
+            if (this.selectedObject_ == null)
                 return;
             // A tree being removed cannot be picked up to move.
-            if ((bool) (UnityEngine.Object) this.selectedObject_ && this.selectedObject_.getObjectType() == sc_kObjectType.sc_kObjectTypeTree && ((SCUITree) this.selectedObject_).getCurrentState() == sc_kTreeState.sc_kTreeStateRemoving)
+            if (this.selectedObject_ && this.selectedObject_.getObjectType() == sc_kObjectType.sc_kObjectTypeTree && ((SCUITree) this.selectedObject_).getCurrentState() == sc_kTreeState.sc_kTreeStateRemoving)
                 return;
-            if ((UnityEngine.Object) this.selectedObject_ != (UnityEngine.Object) null && this.selectedObject_.getIsMovable())
+            if (this.selectedObject_ != null && this.selectedObject_.getIsMovable())
             {
                 this.proposedObject_ = this.selectedObject_;
                 this.createAttributeWindow(this.proposedObject_.transform.position);
@@ -533,7 +533,7 @@ public class SCMainController : MonoBehaviour
         else
         {
             this.confirmMove();
-            Debug.Log((object) "NULL");
+            Debug.Log("NULL");
             this.proposedObject_ = (SCUIObject) null;
         }
     }
@@ -550,11 +550,11 @@ public class SCMainController : MonoBehaviour
     {
         if (this.isSpecialObjectCliked)
             this.removeTimerWindow(true);
-        if ((bool) (UnityEngine.Object) this.selectedObject_)
+        if (this.selectedObject_)
             this.selectedObject_.removeBorders();
-        if (!(bool) (UnityEngine.Object) this.attributeWindow_)
+        if (!this.attributeWindow_)
             return;
-        if ((bool) (UnityEngine.Object) this.proposedObject_)
+        if (this.proposedObject_)
             this.proposedObject_.removeBorders();
         SCTutorialManager tutorialManager = SCGameState.sharedGameState().getTutorialManager();
         bool flag = tutorialManager.isDone(kTutorialStep.kTutorialChickenPurchaseAction);
@@ -566,11 +566,11 @@ public class SCMainController : MonoBehaviour
 
     public void hideAttributeWindow()
     {
-        if (!(bool) (UnityEngine.Object) this.attributeWindow_)
+        if (!this.attributeWindow_)
             return;
-        if ((bool) (UnityEngine.Object) this.selectedObject_)
+        if (this.selectedObject_)
             this.selectedObject_.removeBorders();
-        if ((bool) (UnityEngine.Object) this.proposedObject_)
+        if (this.proposedObject_)
             this.proposedObject_.removeBorders();
         this.attributeWindow_.RemoveAttributeWindow();
     }
@@ -589,7 +589,7 @@ public class SCMainController : MonoBehaviour
 
     public void removeTimerWindow(bool shouldObjectNull)
     {
-        if (!(bool) (UnityEngine.Object) this.timerWindow_)
+        if (!this.timerWindow_)
             return;
         SCControlLayer.sharedControlLayer().showLeftHud(true);
         SCControlLayer.sharedControlLayer().showMainHud(true);
@@ -598,7 +598,7 @@ public class SCMainController : MonoBehaviour
 
     public bool handelClickOnObjects(SCUIObject object1)
     {
-        if ((UnityEngine.Object) object1 == (UnityEngine.Object) null)
+        if (object1 == null)
             return false;
         SCTutorialManager tutorialManager = SCGameState.sharedGameState().getTutorialManager();
         bool isDone = tutorialManager.isDone(kTutorialStep.kTutorialDailyLoginNote);
@@ -635,7 +635,7 @@ public class SCMainController : MonoBehaviour
     private IEnumerator ResumeTutorialAfterDelay(SCTutorialManager _tutorialManager)
     {
         // The tutorial resumes one second later, giving the freshly loaded objects time to exist.
-        yield return (object) new WaitForSeconds(1f);
+        yield return new WaitForSeconds(1f);
         _tutorialManager.resumeTutorialsIfPending();
     }
 
@@ -655,7 +655,7 @@ public class SCMainController : MonoBehaviour
                 if (valueAtIndex != null)
                 {
                     SCUIObject objectFromModelR = SCUIObjectFactory.createUIObjectFromModelR(valueAtIndex);
-                    if (!((UnityEngine.Object) objectFromModelR == (UnityEngine.Object) null))
+                    if (!(objectFromModelR == null))
                     {
                         // 5041 is the shared sort order given to every loaded object.
                         objectFromModelR.reOrder(5041);
@@ -675,7 +675,7 @@ public class SCMainController : MonoBehaviour
                 if (valueAtIndex != null)
                 {
                     SCUIObject objectFromModelR = SCUIObjectFactory.createUIObjectFromModelR(valueAtIndex);
-                    if (!((UnityEngine.Object) objectFromModelR == (UnityEngine.Object) null))
+                    if (!(objectFromModelR == null))
                     {
                         objectFromModelR.reOrder(5041);
                         this.extendedGridController_.updateObjectAreaGrid(objectFromModelR, objectFromModelR.getObjectLocation(), objectFromModelR.getObjectSize());
@@ -692,7 +692,7 @@ public class SCMainController : MonoBehaviour
                 if (valueAtIndex != null)
                 {
                     SCUIObject objectFromModelR = SCUIObjectFactory.createUIObjectFromModelR(valueAtIndex);
-                    if (!((UnityEngine.Object) objectFromModelR == (UnityEngine.Object) null))
+                    if (!(objectFromModelR == null))
                     {
                         objectFromModelR.reOrder(5041);
                         this.gridController_.updateObjectAreaGrid(objectFromModelR, objectFromModelR.getObjectLocation(), objectFromModelR.getObjectSize());
@@ -709,7 +709,7 @@ public class SCMainController : MonoBehaviour
                 if (valueAtIndex != null)
                 {
                     SCUIObject objectFromModelR = SCUIObjectFactory.createUIObjectFromModelR(valueAtIndex);
-                    if (!((UnityEngine.Object) objectFromModelR == (UnityEngine.Object) null))
+                    if (!(objectFromModelR == null))
                     {
                         objectFromModelR.reOrder(5041);
                         this.gridController_.updateObjectAreaGrid(objectFromModelR, objectFromModelR.getObjectLocation(), objectFromModelR.getObjectSize());
@@ -727,7 +727,7 @@ public class SCMainController : MonoBehaviour
                 if (valueAtIndex != null)
                 {
                     SCUIObject objectFromModelR = SCUIObjectFactory.createUIObjectFromModelR(valueAtIndex);
-                    if (!((UnityEngine.Object) objectFromModelR == (UnityEngine.Object) null))
+                    if (!(objectFromModelR == null))
                     {
                         objectFromModelR.reOrder(5041);
                         this.gridController_.updateObjectAreaGrid(objectFromModelR, objectFromModelR.getObjectLocation(), objectFromModelR.getObjectSize());
@@ -754,7 +754,7 @@ public class SCMainController : MonoBehaviour
                 if (valueAtIndex != null)
                 {
                     SCUIObject objectFromModelR = SCUIObjectFactory.createUIObjectFromModelR(valueAtIndex);
-                    if (!((UnityEngine.Object) objectFromModelR == (UnityEngine.Object) null))
+                    if (!(objectFromModelR == null))
                     {
                         objectFromModelR.reOrder(5041);
                         this.gridController_.updateObjectAreaGrid(objectFromModelR, objectFromModelR.getObjectLocation(), objectFromModelR.getObjectSize());
@@ -771,7 +771,7 @@ public class SCMainController : MonoBehaviour
                 SCObject valueAtIndex = (SCObject) patches.getValueAtIndex(index);
                 // Patches have no null check, unlike the other lists.
                 SCUIObject objectFromModelR = SCUIObjectFactory.createUIObjectFromModelR(valueAtIndex);
-                if (!((UnityEngine.Object) objectFromModelR == (UnityEngine.Object) null))
+                if (!(objectFromModelR == null))
                 {
                     // Patches write the grid before reordering. Crop state is restored from the
                     // saved crop key.
@@ -795,7 +795,7 @@ public class SCMainController : MonoBehaviour
                 if (valueAtIndex != null)
                 {
                     SCUIObject objectFromModelR = SCUIObjectFactory.createUIObjectFromModelR(valueAtIndex);
-                    if (!((UnityEngine.Object) objectFromModelR == (UnityEngine.Object) null))
+                    if (!(objectFromModelR == null))
                     {
                         objectFromModelR.reOrder(5041);
                         this.gridController_.updateObjectAreaGrid(objectFromModelR, objectFromModelR.getObjectLocation(), objectFromModelR.getObjectSize());
@@ -814,7 +814,7 @@ public class SCMainController : MonoBehaviour
                 if (valueAtIndex != null)
                 {
                     SCUIObject objectFromModelR = SCUIObjectFactory.createUIObjectFromModelR(valueAtIndex);
-                    if (!((UnityEngine.Object) objectFromModelR == (UnityEngine.Object) null))
+                    if (!(objectFromModelR == null))
                     {
                         objectFromModelR.reOrder(5041);
                         this.gridController_.updateObjectAreaGrid(objectFromModelR, objectFromModelR.getObjectLocation(), objectFromModelR.getObjectSize());
@@ -837,7 +837,7 @@ public class SCMainController : MonoBehaviour
                 if (obj != null)
                 {
                     SCUIObject atModelR = SCUIObjectFactory.createUIObjectFromModelR(obj);
-                    if (!((UnityEngine.Object) atModelR == (UnityEngine.Object) null))
+                    if (!(atModelR == null))
                     {
                         atModelR.reOrder(5041);
                         this.gridController_.updateObjectAreaGrid(atModelR, atModelR.getObjectLocation(), atModelR.getObjectSize());
@@ -919,12 +919,12 @@ public class SCMainController : MonoBehaviour
 
     public void confirmMove()
     {
-        Debug.Log((object) "confirm move");
-        if ((UnityEngine.Object) this.proposedObject_ == (UnityEngine.Object) null)
+        Debug.Log("confirm move");
+        if (this.proposedObject_ == null)
         {
             if (!this.isSpecialObjectCliked && !SCGameState.sharedGameState().getTutorialManager().isTutorialActive())
             {
-                if ((UnityEngine.Object) this.selectedObject_ != (UnityEngine.Object) null)
+                if (this.selectedObject_ != null)
                 {
                     this.selectedObject_.removeBorders();
                     this.removeCurrentSelectedObject();
@@ -942,26 +942,26 @@ public class SCMainController : MonoBehaviour
             // Two cases refuse the placement. The first is a location of 255 on either axis, which
             // setDragTouchEndLocationOfObject also treats as no location. The second is a pending
             // shop purchase whose object still overlaps (highlighted) or is an animal.
-            if (objectLocation.x == byte.MaxValue || objectLocation.y == byte.MaxValue || (bool) (UnityEngine.Object) this.purchaseObjInfo_ && (this.proposedObject_.getObjectTouchState() == sc_kObjectTouchState.sc_kObjectTouchStateHighlighted || this.proposedObject_.getObjectType() == sc_kObjectType.sc_kObjectTypeAnimal))
+            if (objectLocation.x == byte.MaxValue || objectLocation.y == byte.MaxValue || this.purchaseObjInfo_ && (this.proposedObject_.getObjectTouchState() == sc_kObjectTouchState.sc_kObjectTouchStateHighlighted || this.proposedObject_.getObjectType() == sc_kObjectType.sc_kObjectTypeAnimal))
             {
                 this.addBubbleLabel(ELLocaleManager.EL_LOCAL_VALUE_CHAR("NOT_ENOUGH_SPACE"), (Vector2) this.proposedObject_.transform.position, 0.0f, 350f, false, new Color(), false);
                 this.adjustFenceForModelPoint(this.proposedObject_.getObjectLocation());
                 // An object that was moved has its grid cells cleared. A shop purchase was never
                 // written to the grid, so only its purchase record is destroyed.
-                if ((UnityEngine.Object) this.purchaseObjInfo_ == (UnityEngine.Object) null)
+                if (this.purchaseObjInfo_ == null)
                 {
                     this.gridController_.updateObjectAreaGrid((SCUIObject) null, this.proposedObject_.getObjectLocation(), this.proposedObject_.getObjectSize());
                 }
                 else
                 {
                     this.proposedObject_.removeBorders();
-                    UnityEngine.Object.Destroy((UnityEngine.Object) this.purchaseObjInfo_.gameObject);
+                    UnityEngine.Object.Destroy(this.purchaseObjInfo_.gameObject);
                     this.purchaseObjInfo_ = (SCShopPurchaseObjectDto) null;
                 }
                 this.proposedObject_.removeBorders();
                 // This destroys the SCUIObject component, not its GameObject. removeProposedObject
                 // destroys the whole GameObject instead.
-                UnityEngine.Object.Destroy((UnityEngine.Object) this.proposedObject_);
+                UnityEngine.Object.Destroy(this.proposedObject_);
                 this.proposedObject_ = (SCUIObject) null;
                 SCControlLayer.sharedControlLayer().openShop(kGShopsCategoryType.kGRecentlyOpenedShop, string.Empty);
                 SCGameState.sharedGameState().resumePosting();
@@ -971,7 +971,7 @@ public class SCMainController : MonoBehaviour
                 // A shop purchase is written into the area grid only here, once the drop is
                 // accepted. checkObjectPurchased creates the purchase record without touching the
                 // grid.
-                if ((bool) (UnityEngine.Object) this.purchaseObjInfo_ && this.proposedObject_.getObjectTouchState() != sc_kObjectTouchState.sc_kObjectTouchStateHighlighted)
+                if (this.purchaseObjInfo_ && this.proposedObject_.getObjectTouchState() != sc_kObjectTouchState.sc_kObjectTouchStateHighlighted)
                     this.gridController_.updateObjectAreaGrid(this.proposedObject_, this.proposedObject_.getObjectLocation(), this.proposedObject_.getObjectSize());
                 if (this.proposedObject_.isNewCreation_)
                 {
@@ -1019,7 +1019,7 @@ public class SCMainController : MonoBehaviour
     private void adjustFenceForModelPoint(GridPoint point, bool postDelta = true)
     {
         // Only decorations carry fences.
-        if ((UnityEngine.Object) this.proposedObject_ == (UnityEngine.Object) null || this.proposedObject_.getObjectType() != sc_kObjectType.sc_kObjectTypeDecoration)
+        if (this.proposedObject_ == null || this.proposedObject_.getObjectType() != sc_kObjectType.sc_kObjectTypeDecoration)
             return;
         SCUIDecoration proposedObject = (SCUIDecoration) this.proposedObject_;
         GridPoint currentLocation = proposedObject.getCurrentLocation();
@@ -1033,7 +1033,7 @@ public class SCMainController : MonoBehaviour
 
     public bool isObjectDraggingMode(GridPoint modelPoint, Vector2 pixelPoint)
     {
-        if ((UnityEngine.Object) this.proposedObject_ == (UnityEngine.Object) null)
+        if (this.proposedObject_ == null)
             return false;
         // A touch off the proposed object ends the move. Animals wait for an explicit drop
         // instead.
@@ -1080,13 +1080,13 @@ public class SCMainController : MonoBehaviour
     {
         // Starting a new shop placement discards an unplaced new object, or confirms a move of an
         // existing one.
-        if ((UnityEngine.Object) this.proposedObject_ != (UnityEngine.Object) null)
+        if (this.proposedObject_ != null)
         {
             if (this.proposedObject_.isNewCreation_)
             {
                 this.proposedObject_.removeBorders();
-                Debug.Log((object) "DESTROY");
-                UnityEngine.Object.Destroy((UnityEngine.Object) this.proposedObject_.gameObject);
+                Debug.Log("DESTROY");
+                UnityEngine.Object.Destroy(this.proposedObject_.gameObject);
                 this.proposedObject_ = (SCUIObject) null;
             }
             else
@@ -1109,9 +1109,9 @@ public class SCMainController : MonoBehaviour
 
     private void addAndProposeObject(SCUIObject obj)
     {
-        if ((UnityEngine.Object) obj == (UnityEngine.Object) null)
+        if (obj == null)
         {
-            Debug.Log((object) "E Error");
+            Debug.Log("E Error");
             SCMainController.sharedMainController().addBubbleLabel("Coming Soon. . . !\nJust be patient. Let the game come to you.\n Don't rush. Be quick, but don't hurry.", (Vector2) Camera.main.transform.position, 0.0f, 0.0f, false, new Color(), false);
         }
         else
@@ -1121,7 +1121,7 @@ public class SCMainController : MonoBehaviour
             Vector2 vector2 = (Vector2) obj.transform.position;
             // An x of 0 is logged as a suspected unpositioned creation, but the flow continues.
             if ((double) vector2.x == 0.0)
-                Debug.Log((object) "E Error");
+                Debug.Log("E Error");
             this.proposedObject_ = obj;
             obj.proposeMoveModelAndUIObject(objectLocation, vector2);
             this.isObjectDraggingMode_ = true;
@@ -1165,7 +1165,7 @@ public class SCMainController : MonoBehaviour
 
     public bool upgradeStorage(SCUIObject obj)
     {
-        if ((UnityEngine.Object) obj == (UnityEngine.Object) null)
+        if (obj == null)
             return false;
         return SCStorageController.sharedSCStorageController().upgradeStorage(obj);
     }
@@ -1180,11 +1180,11 @@ public class SCMainController : MonoBehaviour
             ELMap costInTickets = ((SCVGPetProduct) vgObject).getCostInTickets();
             if (costInTickets != null)
             {
-                if ((bool) (UnityEngine.Object) this.purchaseObjInfo_)
+                if (this.purchaseObjInfo_)
                 {
                     new SCResourceChecker(this.purchaseObjInfo_).performPurchaseActionWithTicketCost(costInTickets, actionID, true);
                     this.proposedObject_.removeBorders();
-                    UnityEngine.Object.Destroy((UnityEngine.Object) this.purchaseObjInfo_.gameObject);
+                    UnityEngine.Object.Destroy(this.purchaseObjInfo_.gameObject);
                     this.purchaseObjInfo_ = (SCShopPurchaseObjectDto) null;
                 }
                 else
@@ -1213,11 +1213,11 @@ public class SCMainController : MonoBehaviour
             }
             // When a shop purchase record exists, the charge goes through it and the record is
             // then destroyed. Without a record, the charge goes against the object itself.
-            if ((bool) (UnityEngine.Object) this.purchaseObjInfo_)
+            if (this.purchaseObjInfo_)
             {
                 new SCResourceChecker(this.purchaseObjInfo_).performPurchaseActionWithPrice(num, buyCurrencyType, actionID, true);
                 this.proposedObject_.removeBorders();
-                UnityEngine.Object.Destroy((UnityEngine.Object) this.purchaseObjInfo_.gameObject);
+                UnityEngine.Object.Destroy(this.purchaseObjInfo_.gameObject);
                 this.purchaseObjInfo_ = (SCShopPurchaseObjectDto) null;
             }
             else
@@ -1239,7 +1239,7 @@ public class SCMainController : MonoBehaviour
 
     public bool applyCurrentActionOnTouchesMovedAtModelPoint(GridPoint modelPoint)
     {
-        if ((UnityEngine.Object) this.proposedObject_ == (UnityEngine.Object) null)
+        if (this.proposedObject_ == null)
             return false;
         GridPoint modelPoint1 = new GridPoint(modelPoint.x, modelPoint.y);
         Vector2 atGridPoint = SCSettings.GetPositionAtGridPoint(modelPoint1);
@@ -1265,7 +1265,7 @@ public class SCMainController : MonoBehaviour
             SCUIObject atModelPoint = this.gridController_.getUIObjectAtModelPoint(modelPoint);
             // A matching pen with free room turns the animal's border yellow and the highlight
             // green, marking it as a valid drop.
-            if ((UnityEngine.Object) atModelPoint != (UnityEngine.Object) null && atModelPoint.getObjectType() == sc_kObjectType.sc_kObjectTypeHabitant && (((SCAnimal) this.proposedObject_.getobjectModel()).getAnimalType() == ((SCHabitant) atModelPoint.getobjectModel()).getHabitatType() && ((SCHabitant) atModelPoint.getobjectModel()).getAnimalCount() < ((SCUIHabitant) atModelPoint).getAnimalLimitCount()))
+            if (atModelPoint != null && atModelPoint.getObjectType() == sc_kObjectType.sc_kObjectTypeHabitant && (((SCAnimal) this.proposedObject_.getobjectModel()).getAnimalType() == ((SCHabitant) atModelPoint.getobjectModel()).getHabitatType() && ((SCHabitant) atModelPoint.getobjectModel()).getAnimalCount() < ((SCUIHabitant) atModelPoint).getAnimalLimitCount()))
             {
                 this.proposedObject_.updateBorders(new Color(1f, 1f, 0.0f));
                 this.changeObjectHighlightColor(false);
@@ -1279,12 +1279,12 @@ public class SCMainController : MonoBehaviour
 
     public bool applyCurrentActionOnTouchesEndAfterMoveAtModelPoint(GridPoint modelPoint, bool callbackCall)
     {
-        if ((UnityEngine.Object) this.selectedObject_ != (UnityEngine.Object) null)
+        if (this.selectedObject_ != null)
         {
             this.hideSelectionBar();
             this.removeCurrentSelectedObject();
         }
-        if ((UnityEngine.Object) this.proposedObject_ == (UnityEngine.Object) null)
+        if (this.proposedObject_ == null)
             return false;
         // A new object that has not been paid for stops here unless the call comes from a purchase
         // callback, which has already checked payment.
@@ -1304,11 +1304,11 @@ public class SCMainController : MonoBehaviour
 
     public void setPurchaseObjInfo(SCShopPurchaseObjectDto info)
     {
-        Debug.Log((object) "setting prurchase info");
+        Debug.Log("setting prurchase info");
         // A previous purchase record is only dereferenced here, not destroyed.
-        if ((bool) (UnityEngine.Object) this.purchaseObjInfo_)
+        if (this.purchaseObjInfo_)
             this.purchaseObjInfo_ = (SCShopPurchaseObjectDto) null;
-        if (!((UnityEngine.Object) info != (UnityEngine.Object) null))
+        if (!(info != null))
             return;
         this.purchaseObjInfo_ = info;
     }
@@ -1369,7 +1369,7 @@ public class SCMainController : MonoBehaviour
 
     public void hideSelectionBar()
     {
-        if (!((UnityEngine.Object) this.selectionSprite_ != (UnityEngine.Object) null))
+        if (!(this.selectionSprite_ != null))
             return;
         this.selectionSprite_.SetActive(false);
     }
@@ -1379,7 +1379,7 @@ public class SCMainController : MonoBehaviour
         bool flag1 = false;
         // Animals and pets are validated against pens and placement before any payment check. An
         // invalid drop destroys the proposal and returns false.
-        if ((UnityEngine.Object) this.proposedObject_ != (UnityEngine.Object) null && this.proposedObject_ is SCUIAnimal)
+        if (this.proposedObject_ != null && this.proposedObject_ is SCUIAnimal)
         {
             bool flag2 = false;
             if (this.proposedObject_.getObjectType() == sc_kObjectType.sc_kObjectTypePets)
@@ -1397,7 +1397,7 @@ public class SCMainController : MonoBehaviour
                     SCUIObject habitantForAnimalType = SCGameState.sharedGameState().getFarmManager().getHabitantForAnimalType(sc_kAnimalType.sc_kAnimalTypeHen);
                     FocusCameraOnItem.Instance.FocusCameraOnTarget(habitantForAnimalType.getTopPositon(), 400f);
                 }
-                if ((UnityEngine.Object) atModelPoint != (UnityEngine.Object) null && atModelPoint is SCUIHabitant)
+                if (atModelPoint != null && atModelPoint is SCUIHabitant)
                 {
                     SCUIHabitant scuiHabitant = (SCUIHabitant) atModelPoint;
                     if (((SCAnimal) this.proposedObject_.getobjectModel()).getAnimalType() == ((SCHabitant) atModelPoint.getobjectModel()).getHabitatType())
@@ -1426,10 +1426,10 @@ public class SCMainController : MonoBehaviour
             if (flag2)
             {
                 this.proposedObject_.removeBorders();
-                if ((UnityEngine.Object) this.purchaseObjInfo_ != (UnityEngine.Object) null)
+                if (this.purchaseObjInfo_ != null)
                 {
                     this.proposedObject_.removeBorders();
-                    UnityEngine.Object.Destroy((UnityEngine.Object) this.purchaseObjInfo_.gameObject);
+                    UnityEngine.Object.Destroy(this.purchaseObjInfo_.gameObject);
                     this.purchaseObjInfo_ = (SCShopPurchaseObjectDto) null;
                 }
                 this.proposedObject_.removeBorders();
@@ -1464,9 +1464,9 @@ public class SCMainController : MonoBehaviour
             // A purchase record left from an earlier attempt destroys the proposed object, but the
             // checks below still read proposedObject_, which is destroyed only at the end of the
             // frame.
-            if ((bool) (UnityEngine.Object) this.purchaseObjInfo_)
+            if (this.purchaseObjInfo_)
             {
-                Debug.Log((object) "Purchased info");
+                Debug.Log("Purchased info");
                 this.proposedObject_.removeBorders();
                 this.removeProposedObject();
                 this.purchaseObjInfo_ = (SCShopPurchaseObjectDto) null;
@@ -1520,7 +1520,7 @@ public class SCMainController : MonoBehaviour
                 return;
         }
         long dailyLoginUseTime = (long) SCGameState.sharedGameState().getUserStats().getDailyLoginUseTime();
-        Debug.Log((object) (">>> last SaveTime accessed :: " + (object) dailyLoginUseTime));
+        Debug.Log(">>> last SaveTime accessed :: " + dailyLoginUseTime);
         DateTime utcDateTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         DateTime localDateTime1 = utcDateTime.AddMilliseconds((double) dailyLoginUseTime).ToLocalTime();
         int year1 = localDateTime1.Year;
@@ -1541,15 +1541,15 @@ public class SCMainController : MonoBehaviour
         // The 6-hour rule makes the bonus available even when the calendar date has not changed.
         // For example, num2 = 6.0 passes while 5.9 does not.
         bool flag = num2 >= 6.0;
-        Debug.Log((object) (">>> previouseUse date " + (object) day1 + "," + (object) month1 + "," + (object) year1));
-        Debug.Log((object) (">>> previouseUse date " + (object) day2 + "," + (object) month2 + "," + (object) year2));
+        Debug.Log(">>> previouseUse date " + day1 + "," + month1 + "," + year1);
+        Debug.Log(">>> previouseUse date " + day2 + "," + month2 + "," + year2);
         int level = SCGameState.sharedGameState().getUser().getLevel();
         int unlockLevel1 = SCGameState.sharedGameState().getTrainOrdersManager().getTrainUnlockLevel();
         // The date parts are compared separately, not as one date. So a later year, a later month
         // or a later day number each make the bonus available on their own.
         if (flag || year1 < year2 || month1 < month2 || day1 < day2)
         {
-            Debug.Log((object) ">>>> Available login Bonus");
+            Debug.Log(">>>> Available login Bonus");
             // The free-bonus flag is cleared only when num1 reaches 1.0. A bonus made available by
             // the 6-hour rule or the date rule alone leaves that flag as it was.
             if (num1 >= 1.0)
@@ -1558,7 +1558,7 @@ public class SCMainController : MonoBehaviour
             // not the free-bonus flag was cleared.
             PlayerPrefs.SetInt("DAILY_SPIN_COUNT", 0);
             SCRacoon.getInstance().showDailyBonusChar();
-            if ((UnityEngine.Object) this.DailyLoginBonusBubble != (UnityEngine.Object) null)
+            if (this.DailyLoginBonusBubble != null)
                 this.DailyLoginBonusBubble.enabled = true;
         }
         else if (VGGameConfig.sharedInstance().isGreenAcresReskin() && level >= unlockLevel1)
@@ -1574,14 +1574,14 @@ public class SCMainController : MonoBehaviour
                 return;
             if (SCGameState.sharedGameState().getTrainOrdersManager().getTrainRepairStatus() == kGTrainRepairModeType.kgTrainReadyToRepair)
             {
-                Debug.Log((object) "1");
+                Debug.Log("1");
                 SCControlLayer.Instance.Tutorial_Racoon.showPopUp();
                 SCControlLayer.Instance.Tutorial_Racoon.setPositionByCCPoint(new Vector2(1600f, 400f));
                 SCControlLayer.Instance.Tutorial_Racoon.setDescription(ELLocaleManager.EL_LOCAL_VALUE_CHAR(Constants.LOCALIZE_KEY_TUTORIAL_TRAIN_ORDERS_INTRO_RACOON_REPAIR));
             }
             else if (SCGameState.sharedGameState().getTrainOrdersManager().getTrainRepairStatus() == kGTrainRepairModeType.kgTrainRepairing)
             {
-                Debug.Log((object) "2");
+                Debug.Log("2");
                 SCControlLayer.Instance.Tutorial_Racoon.showPopUp();
                 SCControlLayer.Instance.Tutorial_Racoon.setPositionByCCPoint(new Vector2(1600f, 400f));
                 SCControlLayer.Instance.Tutorial_Racoon.setDescription(ELLocaleManager.EL_LOCAL_VALUE_CHAR(Constants.LOCALIZE_KEY_TUTORIAL_TRAIN_ORDERS_INTRO_RACOON_REPAIRING));
@@ -1591,14 +1591,14 @@ public class SCMainController : MonoBehaviour
                 // Only the three repair states get a raccoon hint. Any other state shows nothing.
                 if (SCGameState.sharedGameState().getTrainOrdersManager().getTrainRepairStatus() != kGTrainRepairModeType.kgTrainRepaired)
                     return;
-                Debug.Log((object) "3");
+                Debug.Log("3");
                 SCControlLayer.Instance.Tutorial_Racoon.showPopUp();
                 SCControlLayer.Instance.Tutorial_Racoon.setPositionByCCPoint(new Vector2(1600f, 400f));
                 SCControlLayer.Instance.Tutorial_Racoon.setDescription(ELLocaleManager.EL_LOCAL_VALUE_CHAR(Constants.LOCALIZE_KEY_TUTORIAL_TRAIN_ORDERS_INTRO_RACOON_TRAIN_CALLED));
             }
         }
         else
-            Debug.Log((object) ">>>> Available login Bonus not available");
+            Debug.Log(">>>> Available login Bonus not available");
     }
 
     public void HideDailyLoginRacoon()
@@ -1608,7 +1608,7 @@ public class SCMainController : MonoBehaviour
 
     public void addBubbleLabel(string text, Vector2 position, float deltaX = 0.0f, float deltaY = 0.0f, bool isControlLayerPoint = false, Color color = default(Color), bool forceShow = false)
     {
-        Debug.Log((object) "showing status label");
+        Debug.Log("showing status label");
         // Only one status label shows at a time. Later calls are dropped until the fade-out
         // completes.
         if (!this.canShowStatusLabel)
@@ -1637,7 +1637,7 @@ public class SCMainController : MonoBehaviour
 
     public bool removeObject(SCUIObject obj, sc_kRemoveOperationType opType)
     {
-        if ((UnityEngine.Object) obj == (UnityEngine.Object) null)
+        if (obj == null)
             return false;
         bool pResult = false;
         if (obj.getIsInventoryMovable() || obj.getIsDeletable())
@@ -1691,7 +1691,7 @@ public class SCMainController : MonoBehaviour
 
     public void addObjectHighlightOnDrag()
     {
-        if ((UnityEngine.Object) this.proposedObject_ == (UnityEngine.Object) null)
+        if (this.proposedObject_ == null)
             return;
         GridSize objectSize = this.proposedObject_.getObjectSize();
         this.objectHighlight.SetActive(true);
@@ -1722,13 +1722,13 @@ public class SCMainController : MonoBehaviour
 
     public void Destroy1(GameObject gameobj)
     {
-        UnityEngine.Object.Destroy((UnityEngine.Object) gameobj);
+        UnityEngine.Object.Destroy(gameobj);
     }
 
     public void removeProposedObject()
     {
-        Debug.Log((object) "removing proposed obj");
-        UnityEngine.Object.Destroy((UnityEngine.Object) this.proposedObject_.gameObject);
+        Debug.Log("removing proposed obj");
+        UnityEngine.Object.Destroy(this.proposedObject_.gameObject);
         this.isObjectDragginAnimation = false;
         if (!SCGameState.sharedGameState().getTutorialManager().isTutorialActive())
             return;

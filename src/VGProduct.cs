@@ -123,7 +123,7 @@ public class VGProduct : VGItem
 		}
 		else
 		{
-			string strVisibleTo = (string)aRowResult.GetString(aStartCol++);
+			string strVisibleTo = aRowResult.GetString(aStartCol++);
 			if (strVisibleTo != null)
 			{
 				string[] vToArr = strVisibleTo.Split(new char[] { VGConstants.VG_PARSE_RECORD_SAPERTOR }, StringSplitOptions.RemoveEmptyEntries);
