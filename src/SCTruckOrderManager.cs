@@ -15,10 +15,9 @@ public class SCTruckOrderManager : ELObject
 		this.ordersPopupRefrence = null;
 	}
 
-	public void addOrder(SCOrdersModel outputModel)
+	public void addOrder(SCOrdersModel order)
 	{
-		this.ordersMap_.setKeyValue(outputModel.getTemplateNumber(), outputModel);
-		outputModel = null;
+		this.ordersMap_.setKeyValue(order.getTemplateNumber(), order);
 	}
 
 	public ELMap getOrdersMap()
@@ -45,48 +44,47 @@ public class SCTruckOrderManager : ELObject
 		ELArray orderItems = order.getOrderItems();
 		if (orderItems != null)
 		{
-			ELArray elarray = new ELArray();
-			int num = orderItems.count();
-			for (int i = 0; i < num; i++)
+			ELArray loggedItems = new ELArray();
+			int itemCount = orderItems.count();
+			for (int i = 0; i < itemCount; i++)
 			{
-				ELMap elmap = new ELMap();
-				SCOrderItemModel scorderItemModel = (SCOrderItemModel)orderItems.getValueAtIndex(i);
-				string metaId = scorderItemModel.getMetaId();
-				elmap.setKeyValue("product_id", new ELString(metaId));
-				int count = scorderItemModel.getCount();
-				elmap.setKeyValue("product_num", new ELInt(count));
-				elarray.addValue(elmap);
+				ELMap itemLog = new ELMap();
+				SCOrderItemModel orderItem = (SCOrderItemModel)orderItems.getValueAtIndex(i);
+				string metaId = orderItem.getMetaId();
+				itemLog.setKeyValue("product_id", new ELString(metaId));
+				int count = orderItem.getCount();
+				itemLog.setKeyValue("product_num", new ELInt(count));
+				loggedItems.addValue(itemLog);
 			}
-			if (elarray != null && elarray.count() > 0)
+			if (loggedItems != null && loggedItems.count() > 0)
 			{
-				elarray = null;
+				loggedItems = null;
 			}
 		}
 	}
 
 	public int getCountOfImpossibleOrders()
 	{
-		int num = 0;
-		ELArray elarray = this.ordersMap_.getAllKeysN();
-		if (elarray == null)
+		int impossibleCount = 0;
+		ELArray orderKeys = this.ordersMap_.getAllKeysN();
+		if (orderKeys == null)
 		{
-			return num;
+			return impossibleCount;
 		}
-		int num2 = elarray.count();
-		for (int i = 0; i < num2; i++)
+		int keyCount = orderKeys.count();
+		for (int i = 0; i < keyCount; i++)
 		{
-			string stringValueAtIndex = elarray.getStringValueAtIndex(i, string.Empty);
-			if (stringValueAtIndex.CompareTo(string.Empty) != 0)
+			string orderKey = orderKeys.getStringValueAtIndex(i, string.Empty);
+			if (orderKey.CompareTo(string.Empty) != 0)
 			{
-				SCOrdersModel scordersModel = (SCOrdersModel)this.ordersMap_.getValueForKey(stringValueAtIndex);
-				if (scordersModel.isOrderImpossible())
+				SCOrdersModel order = (SCOrdersModel)this.ordersMap_.getValueForKey(orderKey);
+				if (order.isOrderImpossible())
 				{
-					num++;
+					impossibleCount++;
 				}
 			}
 		}
-		elarray = null;
-		return num;
+		return impossibleCount;
 	}
 
 	/// <summary>
@@ -96,39 +94,38 @@ public class SCTruckOrderManager : ELObject
 	/// </summary>
 	public string deletePrevAndGenerateNew(string orderKey, SCOrderItemMenuCell orderCell, bool isInstant = false)
 	{
-		SCOrdersModel scordersModel = (SCOrdersModel)this.ordersMap_.getValueForKey(orderKey);
-		if (scordersModel != null)
+		SCOrdersModel oldOrder = (SCOrdersModel)this.ordersMap_.getValueForKey(orderKey);
+		if (oldOrder != null)
 		{
-			int position = scordersModel.getPosition();
-			string clientId = scordersModel.getClientId();
+			int position = oldOrder.getPosition();
+			string clientId = oldOrder.getClientId();
 			// The old entry is removed before the template controller runs, so a null result
 			// leaves the slot empty rather than keeping the old order.
 			this.ordersMap_.deleteValueForKey(orderKey);
-			SCOrderTemplateController scorderTemplateController = new SCOrderTemplateController();
-			ELArray elarray = scorderTemplateController.generateNewOrdersR(1);
-			if (elarray == null)
+			SCOrderTemplateController templateController = new SCOrderTemplateController();
+			ELArray newOrders = templateController.generateNewOrdersR(1);
+			if (newOrders == null)
 			{
-				scorderTemplateController = null;
 				return orderKey;
 			}
-			SCOrdersModel scordersModel2 = (SCOrdersModel)elarray.getValueAtIndex(0);
-			if (scordersModel2 != null)
+			SCOrdersModel newOrder = (SCOrdersModel)newOrders.getValueAtIndex(0);
+			if (newOrder != null)
 			{
 				if (isInstant)
 				{
-					scordersModel2.setIsNewOrder(true);
+					newOrder.setIsNewOrder(true);
 				}
-				scordersModel2.setPosition(position);
-				scordersModel2.setClientId(clientId);
+				newOrder.setPosition(position);
+				newOrder.setClientId(clientId);
 				// The key becomes the position string, so client id and template number both match
 				// the slot. A position of 3 gives key "3". The earlier setClientId call is
 				// overwritten here.
 				orderKey = position.ToString();
-				scordersModel2.setClientId(orderKey);
-				scordersModel2.setTemplateNumber(orderKey);
-				this.ordersMap_.setKeyValue(orderKey, scordersModel2);
-				orderCell.setCoinsCount(scordersModel2.getCoins());
-				orderCell.setXPsCount(scordersModel2.getXPs());
+				newOrder.setClientId(orderKey);
+				newOrder.setTemplateNumber(orderKey);
+				this.ordersMap_.setKeyValue(orderKey, newOrder);
+				orderCell.setCoinsCount(newOrder.getCoins());
+				orderCell.setXPsCount(newOrder.getXPs());
 				// Only a non-instant replacement gets a publish time of server time plus the
 				// level's delete delay, along with the level's speedup cost. Instant replacements
 				// are flagged as new instead.
@@ -137,14 +134,12 @@ public class SCTruckOrderManager : ELObject
 					long serverTime = VGGameLoader.sharedInstance().getServerTime();
 					int level = SCGameState.sharedGameState(true).getUser().getLevel();
 					int orderDeleteTimeForLevel = SCLevelManager.sharedSCLevelManager(true).getOrderDeleteTimeForLevel(level);
-					scordersModel2.setPublishTime(serverTime + orderDeleteTimeForLevel);
+					newOrder.setPublishTime(serverTime + orderDeleteTimeForLevel);
 					int orderSpeedupCostForLevel = SCLevelManager.sharedSCLevelManager(true).getOrderSpeedupCostForLevel(level);
-					scordersModel2.setSpeedUpCost(orderSpeedupCostForLevel);
+					newOrder.setSpeedUpCost(orderSpeedupCostForLevel);
 				}
-				SCDeltaManager.sharedDeltaManager(true).addObject(scordersModel2, sc_kObjectType.sc_kObjectTypeOrdersBoard);
+				SCDeltaManager.sharedDeltaManager(true).addObject(newOrder, sc_kObjectType.sc_kObjectTypeOrdersBoard);
 			}
-			elarray = null;
-			scorderTemplateController = null;
 		}
 		this.updateOrdersBoard();
 		return orderKey;
@@ -153,13 +148,13 @@ public class SCTruckOrderManager : ELObject
 	public bool getIsOrderCompleted(SCOrdersModel order)
 	{
 		ELArray orderItems = order.getOrderItems();
-		int num = orderItems.count();
+		int itemCount = orderItems.count();
 		bool result = true;
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < itemCount; i++)
 		{
-			SCOrderItemModel scorderItemModel = (SCOrderItemModel)orderItems.getValueAtIndex(i);
-			int countForKey = SCCentralStorageWrapper.sharedStorageWrapper(true).getCountForKey(scorderItemModel.getMetaId());
-			if (countForKey < scorderItemModel.getCount())
+			SCOrderItemModel orderItem = (SCOrderItemModel)orderItems.getValueAtIndex(i);
+			int countForKey = SCCentralStorageWrapper.sharedStorageWrapper(true).getCountForKey(orderItem.getMetaId());
+			if (countForKey < orderItem.getCount())
 			{
 				result = false;
 				break;
@@ -180,67 +175,64 @@ public class SCTruckOrderManager : ELObject
 	/// </summary>
 	public void shipOrder(SCOrdersPopup popup, SCOrderItemMenuCell orderCell, bool result)
 	{
-		SCOrdersModel scordersModel = (SCOrdersModel)this.ordersMap_.getValueForKey(popup.selectedOrder);
-		if (scordersModel == null)
+		SCOrdersModel order = (SCOrdersModel)this.ordersMap_.getValueForKey(popup.selectedOrder);
+		if (order == null)
 		{
 			return;
 		}
-		ELArray orderItems = scordersModel.getOrderItems();
-		int num = orderItems.count();
+		ELArray orderItems = order.getOrderItems();
+		int itemCount = orderItems.count();
 		SCGameState.sharedGameState(true).stopPosting();
 		// Builds a map from meta id to required count for the resource checker. Duplicate meta ids
 		// overwrite each other, so only the last count for an id is checked.
-		ELMap elmap = new ELMap();
-		for (int i = 0; i < num; i++)
+		ELMap requiredItems = new ELMap();
+		for (int i = 0; i < itemCount; i++)
 		{
-			SCOrderItemModel scorderItemModel = (SCOrderItemModel)orderItems.getValueAtIndex(i);
-			ELInt elint = new ELInt(scorderItemModel.getCount());
-			elmap.setKeyValue(scorderItemModel.getMetaId(), elint);
-			elint = null;
+			SCOrderItemModel orderItem = (SCOrderItemModel)orderItems.getValueAtIndex(i);
+			ELInt requiredCount = new ELInt(orderItem.getCount());
+			requiredItems.setKeyValue(orderItem.getMetaId(), requiredCount);
 		}
 		SCMainController.sharedMainController(true).showResourceNeedOnCollide = true;
-		SCResourceChecker scresourceChecker = new SCResourceChecker(popup);
-		bool flag = scresourceChecker.checkResourcesAvailablity(elmap, "default_msg", result);
-		scresourceChecker = null;
-		elmap = null;
+		SCResourceChecker resourceChecker = new SCResourceChecker(popup);
+		bool hasItems = resourceChecker.checkResourcesAvailablity(requiredItems, "default_msg", result);
 		// Delivery delay grows by 0.5 per item from a 0.3 base, then 0.2 is added and the total
 		// scaled by 0.75. Two items give (0.3 + 1.0 + 0.2) * 0.75 = 1.125.
-		float num2 = 0.3f;
-		if (flag)
+		float deliveryDelay = 0.3f;
+		if (hasItems)
 		{
-			for (int j = 0; j < num; j++)
+			for (int j = 0; j < itemCount; j++)
 			{
-				SCOrderItemModel scorderItemModel2 = (SCOrderItemModel)orderItems.getValueAtIndex(j);
-				Vector2 uidropPositionForShop = SCOrderTruck.sharedInstance().getUIDropPositionForShop();
+				SCOrderItemModel shippedItem = (SCOrderItemModel)orderItems.getValueAtIndex(j);
+				Vector2 dropPosition = SCOrderTruck.sharedInstance().getUIDropPositionForShop();
 				// Each consumed item's drop point is offset 50 units higher than the previous one,
 				// so the icons stack.
-				uidropPositionForShop = new Vector2(uidropPositionForShop.x, uidropPositionForShop.y + j * 50);
-				SCCentralStorageWrapper.sharedStorageWrapper(true).consumeItemForKey(scorderItemModel2.getMetaId(), scorderItemModel2.getCount(), uidropPositionForShop);
-				num2 += 0.5f;
+				dropPosition = new Vector2(dropPosition.x, dropPosition.y + j * 50);
+				SCCentralStorageWrapper.sharedStorageWrapper(true).consumeItemForKey(shippedItem.getMetaId(), shippedItem.getCount(), dropPosition);
+				deliveryDelay += 0.5f;
 			}
-			num2 += 0.2f;
-			num2 *= 0.75f;
+			deliveryDelay += 0.2f;
+			deliveryDelay *= 0.75f;
 			// The order is fetched again after consumption, and the base coins are multiplied by
 			// the event multiplier before posting. The log line shows the unmultiplied coins.
-			SCOrdersModel scordersModel2 = (SCOrdersModel)this.ordersMap_.getValueForKey(popup.selectedOrder);
-			int num3 = scordersModel2.getCoins();
-			int num4 = this.getCoinsMultiplierAndUpdateEventPointsForEvent();
-			num3 *= num4;
-			this.postDeliveredOrderToServer(num3, scordersModel2.getXPs(), "1");
+			SCOrdersModel shippedOrder = (SCOrdersModel)this.ordersMap_.getValueForKey(popup.selectedOrder);
+			int coins = shippedOrder.getCoins();
+			int coinsMultiplier = this.getCoinsMultiplierAndUpdateEventPointsForEvent();
+			coins *= coinsMultiplier;
+			this.postDeliveredOrderToServer(coins, shippedOrder.getXPs(), "1");
 			SC.Log(string.Concat(new object[]
 			{
 				"SCOrderTruck SCTruckOrderManager::shipOrder: coins : ",
-				scordersModel2.getCoins(),
+				shippedOrder.getCoins(),
 				" xps : ",
-				scordersModel2.getXPs(),
+				shippedOrder.getXPs(),
 				" popupselected order: ",
 				popup.selectedOrder
 			}));
-			SCOrderTruck.sharedInstance().deliverOrder(num2);
+			SCOrderTruck.sharedInstance().deliverOrder(deliveryDelay);
 			this.updateOrdersBoard();
 			SCTutorialManager tutorialManager = SCGameState.sharedGameState(true).getTutorialManager();
-			bool flag2 = tutorialManager.isDone(kTutorialStep.kTutorialOrderBoardTapAction);
-			if (!flag2)
+			bool orderBoardTapDone = tutorialManager.isDone(kTutorialStep.kTutorialOrderBoardTapAction);
+			if (!orderBoardTapDone)
 			{
 				tutorialManager.setDone(kTutorialStep.kTutorialOrderBoardTapAction, 1.5f);
 			}
@@ -316,30 +308,29 @@ public class SCTruckOrderManager : ELObject
 		{
 			return false;
 		}
-		int num = orders.count();
-		ELMap elmap = new ELMap();
-		for (int i = 0; i < num; i++)
+		int orderCount = orders.count();
+		ELMap filledPositions = new ELMap();
+		for (int i = 0; i < orderCount; i++)
 		{
-			ELMap emap = (ELMap)orders.getValueAtIndex(i);
-			SCOrdersModel scordersModel = new SCOrdersModel();
-			bool flag = scordersModel.populate(emap);
-			if (flag)
+			ELMap orderData = (ELMap)orders.getValueAtIndex(i);
+			SCOrdersModel order = new SCOrdersModel();
+			bool isPopulated = order.populate(orderData);
+			if (isPopulated)
 			{
-				this.ordersMap_.setKeyValue(scordersModel.getTemplateNumber(), scordersModel);
-				string key = scordersModel.getPosition().ToString();
-				ELInt elint = new ELInt(scordersModel.getPosition());
-				elmap.setKeyValue(key, elint);
+				this.ordersMap_.setKeyValue(order.getTemplateNumber(), order);
+				string positionKey = order.getPosition().ToString();
+				ELInt position = new ELInt(order.getPosition());
+				filledPositions.setKeyValue(positionKey, position);
 			}
 			else
 			{
-				scordersModel = null;
+				order = null;
 			}
 		}
 		if (addNewOrders)
 		{
-			this.addOrderToMapIfAvailable(elmap);
+			this.addOrderToMapIfAvailable(filledPositions);
 		}
-		elmap = null;
 		return true;
 	}
 
@@ -369,64 +360,61 @@ public class SCTruckOrderManager : ELObject
 		int ordersCountForLevel = SCLevelManager.sharedSCLevelManager(true).getOrdersCountForLevel(level);
 		// This can be zero or negative when the map already holds enough orders. In that case
 		// nothing is generated.
-		int num = ordersCountForLevel - this.ordersMap_.count();
+		int newOrderCount = ordersCountForLevel - this.ordersMap_.count();
 		if (fillPosMap == null || fillPosMap.count() < 1)
 		{
-			num = 2;
+			newOrderCount = 2;
 		}
-		bool flag = SCGameState.sharedGameState(true).getTutorialManager().isTutorialActive();
-		if (flag)
+		bool tutorialActive = SCGameState.sharedGameState(true).getTutorialManager().isTutorialActive();
+		if (tutorialActive)
 		{
 			if (fillPosMap == null || fillPosMap.count() < 1)
 			{
-				num = 1;
+				newOrderCount = 1;
 			}
 			else
 			{
 				return;
 			}
 		}
-		if (num > 0)
+		if (newOrderCount > 0)
 		{
-			SCOrderTemplateController scorderTemplateController = new SCOrderTemplateController();
-			ELArray elarray = scorderTemplateController.generateNewOrdersR(num);
-			if (elarray == null)
+			SCOrderTemplateController templateController = new SCOrderTemplateController();
+			ELArray newOrders = templateController.generateNewOrdersR(newOrderCount);
+			if (newOrders == null)
 			{
-				scorderTemplateController = null;
 				return;
 			}
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < newOrderCount; i++)
 			{
-				SCOrdersModel scordersModel = (SCOrdersModel)elarray.getValueAtIndex(i);
-				if (scordersModel != null)
+				SCOrdersModel newOrder = (SCOrdersModel)newOrders.getValueAtIndex(i);
+				if (newOrder != null)
 				{
-					// Generated orders with no XP are skipped, so fewer than num orders may be
+					// Generated orders with no XP are skipped, so fewer than newOrderCount orders may be
 					// added.
-					if (scordersModel.getXPs() > 0)
+					if (newOrder.getXPs() > 0)
 					{
-						// Falls back to sequential slots 1..num only when the map is empty or
+						// Falls back to sequential slots 1..newOrderCount only when the map is empty or
 						// there is no filled-position map. Otherwise the first free slot is taken.
-						int num2 = i + 1;
+						int position = i + 1;
 						if (this.ordersMap_.count() != 0 && fillPosMap != null)
 						{
-							num2 = this.getAvailablePosition(fillPosMap, ordersCountForLevel);
+							position = this.getAvailablePosition(fillPosMap, ordersCountForLevel);
 						}
-						string text = num2.ToString();
+						string positionKey = position.ToString();
 						if (fillPosMap != null)
 						{
-							fillPosMap.setKeyValue(text, new ELInt(num2));
+							fillPosMap.setKeyValue(positionKey, new ELInt(position));
 						}
-						scordersModel.setClientId(text);
-						scordersModel.setPosition(num2);
-						scordersModel.setTemplateNumber(text);
-						this.makeLog(scordersModel, "ORDERADDNEW");
-						SCDeltaManager.sharedDeltaManager(true).addObject(scordersModel, sc_kObjectType.sc_kObjectTypeOrdersBoard);
-						this.ordersMap_.setKeyValue(scordersModel.getTemplateNumber(), scordersModel);
+						newOrder.setClientId(positionKey);
+						newOrder.setPosition(position);
+						newOrder.setTemplateNumber(positionKey);
+						this.makeLog(newOrder, "ORDERADDNEW");
+						SCDeltaManager.sharedDeltaManager(true).addObject(newOrder, sc_kObjectType.sc_kObjectTypeOrdersBoard);
+						this.ordersMap_.setKeyValue(newOrder.getTemplateNumber(), newOrder);
 					}
 				}
 			}
-			elarray = null;
-			scorderTemplateController = null;
 		}
 	}
 
@@ -436,26 +424,24 @@ public class SCTruckOrderManager : ELObject
 	/// </summary>
 	public ELMap getFilledPosClientsMapR()
 	{
-		ELMap elmap = new ELMap();
-		ELArray elarray = this.ordersMap_.getAllKeysN();
-		if (elarray == null)
+		ELMap clients = new ELMap();
+		ELArray orderKeys = this.ordersMap_.getAllKeysN();
+		if (orderKeys == null)
 		{
-			elmap = null;
 			return null;
 		}
-		for (int i = 0; i < elarray.count(); i++)
+		for (int i = 0; i < orderKeys.count(); i++)
 		{
-			string stringValueAtIndex = elarray.getStringValueAtIndex(i, string.Empty);
-			SCOrdersModel scordersModel = (SCOrdersModel)this.ordersMap_.getValueForKey(stringValueAtIndex);
-			string clientMetaId = scordersModel.getClientMetaId();
+			string orderKey = orderKeys.getStringValueAtIndex(i, string.Empty);
+			SCOrdersModel order = (SCOrdersModel)this.ordersMap_.getValueForKey(orderKey);
+			string clientMetaId = order.getClientMetaId();
 			if (clientMetaId.CompareTo(string.Empty) != 0)
 			{
-				ELString elstring = new ELString(clientMetaId);
-				elmap.setKeyValue(clientMetaId, elstring);
+				ELString clientValue = new ELString(clientMetaId);
+				clients.setKeyValue(clientMetaId, clientValue);
 			}
 		}
-		elarray = null;
-		return elmap;
+		return clients;
 	}
 
 	/// <summary>
@@ -463,24 +449,22 @@ public class SCTruckOrderManager : ELObject
 	/// </summary>
 	public ELMap getFilledPosMapR()
 	{
-		ELMap elmap = new ELMap();
-		ELArray elarray = this.ordersMap_.getAllKeysN();
-		if (elarray == null)
+		ELMap filledPositions = new ELMap();
+		ELArray orderKeys = this.ordersMap_.getAllKeysN();
+		if (orderKeys == null)
 		{
-			elmap = null;
 			return null;
 		}
-		int num = elarray.count();
-		for (int i = 0; i < num; i++)
+		int orderCount = orderKeys.count();
+		for (int i = 0; i < orderCount; i++)
 		{
-			string stringValueAtIndex = elarray.getStringValueAtIndex(i, string.Empty);
-			SCOrdersModel scordersModel = (SCOrdersModel)this.ordersMap_.getValueForKey(stringValueAtIndex);
-			ELInt elint = new ELInt(scordersModel.getPosition());
-			string key = scordersModel.getPosition().ToString();
-			elmap.setKeyValue(key, elint);
+			string orderKey = orderKeys.getStringValueAtIndex(i, string.Empty);
+			SCOrdersModel order = (SCOrdersModel)this.ordersMap_.getValueForKey(orderKey);
+			ELInt position = new ELInt(order.getPosition());
+			string positionKey = order.getPosition().ToString();
+			filledPositions.setKeyValue(positionKey, position);
 		}
-		elarray = null;
-		return elmap;
+		return filledPositions;
 	}
 
 	/// <summary>
@@ -492,11 +476,11 @@ public class SCTruckOrderManager : ELObject
 	{
 		for (int i = 1; i <= totalPos; i++)
 		{
-			string text = i.ToString();
-			if (fillPosMap != null && !fillPosMap.getBoolValueForKey(text, 0L))
+			string positionKey = i.ToString();
+			if (fillPosMap != null && !fillPosMap.getBoolValueForKey(positionKey, 0L))
 			{
-				ELInt elint = new ELInt(i);
-				fillPosMap.setKeyValue(text, elint);
+				ELInt position = new ELInt(i);
+				fillPosMap.setKeyValue(positionKey, position);
 				return i;
 			}
 		}
@@ -511,10 +495,10 @@ public class SCTruckOrderManager : ELObject
 		}
 		for (int i = 0; i < newOrders.count(); i++)
 		{
-			SCOrdersModel scordersModel = (SCOrdersModel)newOrders.getValueAtIndex(i);
-			if (scordersModel != null)
+			SCOrdersModel order = (SCOrdersModel)newOrders.getValueAtIndex(i);
+			if (order != null)
 			{
-				SCDeltaManager.sharedDeltaManager(true).addObject(scordersModel, sc_kObjectType.sc_kObjectTypeOrdersBoard);
+				SCDeltaManager.sharedDeltaManager(true).addObject(order, sc_kObjectType.sc_kObjectTypeOrdersBoard);
 			}
 		}
 	}
@@ -528,25 +512,23 @@ public class SCTruckOrderManager : ELObject
 		{
 			return null;
 		}
-		ELArray elarray = new ELArray();
-		ELArray elarray2 = this.ordersMap_.getAllKeysN();
-		if (elarray2 == null || elarray2.count() <= 0)
+		ELArray ordersJson = new ELArray();
+		ELArray orderKeys = this.ordersMap_.getAllKeysN();
+		if (orderKeys == null || orderKeys.count() <= 0)
 		{
-			return elarray;
+			return ordersJson;
 		}
-		for (int i = 0; i < elarray2.count(); i++)
+		for (int i = 0; i < orderKeys.count(); i++)
 		{
-			string text = elarray2.getStringValueAtIndex(i, string.Empty);
-			SCOrdersModel scordersModel = (SCOrdersModel)this.ordersMap_.getValueForKey(text);
-			if (scordersModel != null)
+			string orderKey = orderKeys.getStringValueAtIndex(i, string.Empty);
+			SCOrdersModel order = (SCOrdersModel)this.ordersMap_.getValueForKey(orderKey);
+			if (order != null)
 			{
-				ELMap logMapR = scordersModel.getLogMapR();
-				elarray.addValue(logMapR);
-				logMapR = null;
+				ELMap logMapR = order.getLogMapR();
+				ordersJson.addValue(logMapR);
 			}
 		}
-		elarray2 = null;
-		return elarray;
+		return ordersJson;
 	}
 
 	/// <summary>
@@ -554,8 +536,8 @@ public class SCTruckOrderManager : ELObject
 	/// </summary>
 	public int getCoinsMultiplierAndUpdateEventPointsForEvent()
 	{
-		int num = 1;
-		return num;
+		int multiplier = 1;
+		return multiplier;
 	}
 
 	public void playEventPointBrazierEffectForEventPoints(int eventPoints)
