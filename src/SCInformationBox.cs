@@ -123,28 +123,28 @@ public class SCInformationBox : MonoBehaviour
 
 	private void renderIngrediantsView(string key, int boostUpFactor)
 	{
-		SCVGBarnProduct sCVGBarnProduct = (SCVGBarnProduct)VGObject.getObjectForKey(key);
-		int visibleFromLevel = sCVGBarnProduct.getVisibleFromLevel();
+		SCVGBarnProduct product = (SCVGBarnProduct)VGObject.getObjectForKey(key);
+		int visibleFromLevel = product.getVisibleFromLevel();
 		int level = SCGameState.sharedGameState(true).getUser().getLevel();
 		this.ingrediantItemNameLabel.enabled = true;
-		string text = sCVGBarnProduct.getName();
-		int outputCount = sCVGBarnProduct.getOutputCount();
+		string productName = product.getName();
+		int outputCount = product.getOutputCount();
 		// Only outputs above one get a suffix, e.g. a count of 3 shows "Name x3".
 		if (outputCount > 1)
 		{
-			text += " x";
-			text += outputCount;
+			productName += " x";
+			productName += outputCount;
 		}
-		this.ingrediantItemNameLabel.text = text;
+		this.ingrediantItemNameLabel.text = productName;
 		this.itemImageIcon.enabled = true;
-		string resourcePath = VGLoadUtil.getResourcePath(sCVGBarnProduct, sCVGBarnProduct.getResourceCheckPath(1));
+		string resourcePath = VGLoadUtil.getResourcePath(product, product.getResourceCheckPath(1));
 		this.itemImageIcon.sprite = SCUtil.LoadSprite(resourcePath);
 		// Below the unlock level only the unlock text is shown; time and ingredients are skipped.
 		if (level < visibleFromLevel)
 		{
 			this.descLabel.enabled = true;
-			string text2 = ELLocaleManager.EL_LOCAL_VALUE_CHAR("UNLOCK_AT_LEVEL") + " " + visibleFromLevel;
-			this.descLabel.text = text2;
+			string unlockText = ELLocaleManager.EL_LOCAL_VALUE_CHAR("UNLOCK_AT_LEVEL") + " " + visibleFromLevel;
+			this.descLabel.text = unlockText;
 			return;
 		}
 		this.descLabel.enabled = true;
@@ -152,34 +152,34 @@ public class SCInformationBox : MonoBehaviour
 		this.timeFlash.SetActive(false);
 		// Integer division: a processing time of 100 with boost factor 3 shows 33. A factor of 0
 		// would throw.
-		this.descLabel.text = SCUtil.getFormattedTime(sCVGBarnProduct.getProcessingTime() / boostUpFactor);
+		this.descLabel.text = SCUtil.getFormattedTime(product.getProcessingTime() / boostUpFactor);
 		// A boosted time is drawn in red with the flash visible; otherwise brown and hidden.
 		if (boostUpFactor > 1)
 		{
 			this.descLabel.color = this.red;
 			this.timeFlash.SetActive(true);
 		}
-		ELArray input = sCVGBarnProduct.getInput();
-		int num = input.count();
+		ELArray input = product.getInput();
+		int inputCount = input.count();
 		this.ingrediantItemImage1.gameObject.SetActive(false);
 		this.ingrediantItemImage2.gameObject.SetActive(false);
 		this.ingrediantItemImage3.gameObject.SetActive(false);
 		this.ingrediantItemImage4.gameObject.SetActive(false);
 		// Slots are indexed by ingredient position, so more than four inputs would run past the
 		// four-element lists.
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < inputCount; i++)
 		{
-			SCVGInputInfo sCVGInputInfo = (SCVGInputInfo)input.getValueAtIndex(i);
-			string id = sCVGInputInfo.getId();
-			int quantity = sCVGInputInfo.getQuantity();
+			SCVGInputInfo inputInfo = (SCVGInputInfo)input.getValueAtIndex(i);
+			string id = inputInfo.getId();
+			int quantity = inputInfo.getQuantity();
 			string thumnailImagePath = SCUtil.getThumnailImagePath(id);
-			string text3 = quantity.ToString();
+			string requiredCount = quantity.ToString();
 			int countForKey = SCCentralStorageWrapper.sharedStorageWrapper(true).getCountForKey(id);
 			this.ingrediantSprites[i].gameObject.SetActive(true);
 			this.ingrediantSprites[i].enabled = true;
 			this.ingrediantsRequiredCountLabels[i].enabled = true;
 			// Shown as "owned/required", e.g. "2/5", red when the owned count is short.
-			this.ingrediantsRequiredCountLabels[i].text = countForKey.ToString() + "/" + text3.ToString();
+			this.ingrediantsRequiredCountLabels[i].text = countForKey.ToString() + "/" + requiredCount.ToString();
 			this.ingrediantSprites[i].sprite = SCUtil.LoadSprite(thumnailImagePath);
 			this.ingrediantsRequiredCountLabels[i].color = Color.white;
 			if (countForKey < quantity)
@@ -234,88 +234,88 @@ public class SCInformationBox : MonoBehaviour
 		{
 			return;
 		}
-		string text = key.Split(new char[]
+		string keySegment = key.Split(new char[]
 		{
 			'_'
 		})[0];
-		int num = 0;
-		if (text != null)
+		int productKind = 0;
+		if (keySegment != null)
 		{
-			num = int.Parse(text);
+			productKind = int.Parse(keySegment);
 		}
 		this.descLabel.color = this.brown;
 		this.timeFlash.SetActive(false);
-		VGProduct vGProduct = null;
-		string text2;
-		// Kinds 1 and 3 return early when the key has no object, so vGProduct is set once the
+		VGProduct product = null;
+		string description;
+		// Kinds 1 and 3 return early when the key has no object, so product is set once the
 		// shared tail below runs.
-		if (num == 1)
+		if (productKind == 1)
 		{
-			SCVGProduct sCVGProduct = (SCVGProduct)VGObject.getObjectForKey(key);
-			if (sCVGProduct != null)
+			SCVGProduct shopProduct = (SCVGProduct)VGObject.getObjectForKey(key);
+			if (shopProduct != null)
 			{
-				text2 = sCVGProduct.getDescription();
-				vGProduct = sCVGProduct;
+				description = shopProduct.getDescription();
+				product = shopProduct;
 			}
 			else
 			{
 				return;
 			}
 		}
-		else if (num == 3)
+		else if (productKind == 3)
 		{
-			SCVGStorageOperationProduct sCVGStorageOperationProduct = (SCVGStorageOperationProduct)VGObject.getObjectForKey(key);
-			if (sCVGStorageOperationProduct != null)
+			SCVGStorageOperationProduct storageProduct = (SCVGStorageOperationProduct)VGObject.getObjectForKey(key);
+			if (storageProduct != null)
 			{
-				if (sCVGStorageOperationProduct != null)
+				if (storageProduct != null)
 				{
-					text2 = sCVGStorageOperationProduct.getDescription();
+					description = storageProduct.getDescription();
 				}
 				else if (boostUpFactor > 1)
 				{
-					text2 = sCVGStorageOperationProduct.getDescription();
-					int num2 = sCVGStorageOperationProduct.getProcessingTime() / boostUpFactor;
-					string formattedTime = SCUtil.getFormattedTime(num2);
+					description = storageProduct.getDescription();
+					int processingTime = storageProduct.getProcessingTime() / boostUpFactor;
+					string formattedTime = SCUtil.getFormattedTime(processingTime);
 					string text3 = ELLocaleManager.EL_LOCAL_VALUE_CHAR("BOOSTUP_PRODUCT_DESCRIPTION") + formattedTime;
-					text2 += text3;
+					description += text3;
 				}
 				else
 				{
-					text2 = sCVGStorageOperationProduct.getDescription();
+					description = storageProduct.getDescription();
 				}
-				vGProduct = sCVGStorageOperationProduct;
+				product = storageProduct;
 			}
 			else
 			{
 				return;
 			}
 		}
-		else if (num == 2)
+		else if (productKind == 2)
 		{
-			text = key.Split(new char[]
+			keySegment = key.Split(new char[]
 			{
 				'_'
 			})[1];
-			int num3 = int.Parse(text);
-			SCVGInAppItem sCVGInAppItem = (SCVGInAppItem)VGObject.getObjectForKey(key);
-			if (sCVGInAppItem != null)
+			int inAppType = int.Parse(keySegment);
+			SCVGInAppItem inAppItem = (SCVGInAppItem)VGObject.getObjectForKey(key);
+			if (inAppItem != null)
 			{
-				text2 = sCVGInAppItem.getDescription();
+				description = inAppItem.getDescription();
 			}
 			else
 			{
-				text2 = string.Empty;
+				description = string.Empty;
 			}
 			// For in-app items, a second segment of 2 shows the coin icon and 1 the gem icon; these items skip
 			// the name, level and resource-path handling below.
-			if (num3 == 2)
+			if (inAppType == 2)
 			{
-				this.descLabel.text = text2;
+				this.descLabel.text = description;
 				this.itemImageIcon.sprite = SCUtil.LoadSprite("Common/coin_icon");
 			}
-			else if (num3 == 1)
+			else if (inAppType == 1)
 			{
-				this.descLabel.text = text2;
+				this.descLabel.text = description;
 				this.itemImageIcon.sprite = SCUtil.LoadSprite("Common/gem_icon");
 			}
 			else
@@ -332,18 +332,18 @@ public class SCInformationBox : MonoBehaviour
 		}
 		this.descLabel.enabled = true;
 		this.itemImageIcon.enabled = true;
-		string name = vGProduct.getName();
+		string name = product.getName();
 		this.ingrediantItemNameLabel.enabled = true;
 		this.ingrediantItemNameLabel.text = name;
-		string resourcePath = VGLoadUtil.getResourcePath(vGProduct, vGProduct.getResourceCheckPath(1));
+		string resourcePath = VGLoadUtil.getResourcePath(product, product.getResourceCheckPath(1));
 		this.itemImageIcon.sprite = SCUtil.LoadSprite(resourcePath);
-		int visibleFromLevel = vGProduct.getVisibleFromLevel();
+		int visibleFromLevel = product.getVisibleFromLevel();
 		int level = SCGameState.sharedGameState(true).getUser().getLevel();
 		// A locked item has its description replaced by the unlock-level text.
 		if (level < visibleFromLevel)
 		{
-			text2 = ELLocaleManager.EL_LOCAL_VALUE("UNLOCK_AT_LEVEL") + " " + visibleFromLevel;
+			description = ELLocaleManager.EL_LOCAL_VALUE("UNLOCK_AT_LEVEL") + " " + visibleFromLevel;
 		}
-		this.descLabel.text = text2;
+		this.descLabel.text = description;
 	}
 }
