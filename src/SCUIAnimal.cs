@@ -79,8 +79,8 @@ public class SCUIAnimal : SCUIObject
 		
 		
 		SCDeltaManager.sharedDeltaManager(true).addObject(modelObject_, sc_kObjectType.sc_kObjectTypeAnimal);
-		SCAnimalAnimationUI componentInChildren = GetComponentInChildren<SCAnimalAnimationUI>();
-		if (componentInChildren)
+		SCAnimalAnimationUI animationUI = GetComponentInChildren<SCAnimalAnimationUI>();
+		if (animationUI)
 		{
 			// A pending delayed animation would otherwise overwrite the feeding state set just
 			// below.
@@ -88,29 +88,29 @@ public class SCUIAnimal : SCUIObject
 			{
 				StopCoroutine(ASYNCH_ACTION_COROUTINE);
 			}
-			componentInChildren.changeState("3");
+			animationUI.changeState("3");
 			SoundManager.sharedSoundManager(true).playAnimalFeedEffect();
 		}
 		moveToNextTargetPos();
-		SCUIHabitant componentInParent = GetComponentInParent<SCUIHabitant>();
-		SCHabitant sCHabitant = (SCHabitant)componentInParent.modelObject_;
-		SCVGHabitantProduct sCVGHabitantProduct = (SCVGHabitantProduct)sCHabitant.getVGObject();
+		SCUIHabitant habitant = GetComponentInParent<SCUIHabitant>();
+		SCHabitant habitantModel = (SCHabitant)habitant.modelObject_;
+		SCVGHabitantProduct habitantProduct = (SCVGHabitantProduct)habitantModel.getVGObject();
 		
 		
 		SCTutorialManager tutorialManager = SCGameState.sharedGameState(true).getTutorialManager();
-		SCAnimal sCAnimal = (SCAnimal)modelObject_;
+		SCAnimal animal = (SCAnimal)modelObject_;
 		kTutorialStep kTutorialStep = (kTutorialStep)SCGameState.sharedGameState(true).getUser().getTutorialStep();
 		
 		
-		if (kTutorialStep == kTutorialStep.kTutorialChickenFeedAction && sCAnimal.getAnimalType() == sc_kAnimalType.sc_kAnimalTypeHen)
+		if (kTutorialStep == kTutorialStep.kTutorialChickenFeedAction && animal.getAnimalType() == sc_kAnimalType.sc_kAnimalTypeHen)
 		{
 			tutorialManager.updateCounter(kTutorialStep);
 		}
 		// Here the poll interval is productionTime / (3 - 1), half the production time. With a
 		// production time of 600 the timer checks at 300 and 600, then stops one poll later.
-		int num = 3;
-		float num2 = 1f / (float)(num - 1);
-		float dt = (float)sCVGHabitantProduct.getProductionTime() * num2;
+		int pollCount = 3;
+		float pollFraction = 1f / (float)(pollCount - 1);
+		float dt = (float)habitantProduct.getProductionTime() * pollFraction;
 		if (productReadyTimer_ != null)
 		{
 			StopCoroutine(productReadyTimer_);
@@ -167,8 +167,7 @@ public class SCUIAnimal : SCUIObject
 				{
 					case sc_kAnimalState.sc_kAnimalStateIdle:
 						animalAnimationNode.changeState("3");
-						string stateStr8 = "3";
-						asynchAnimation(stateStr8);
+						asynchAnimation("3");
 						break;
 					case sc_kAnimalState.sc_kAnimalStateProductive:
 						updateChickenTutorialSpeedUpState(false);
@@ -177,8 +176,7 @@ public class SCUIAnimal : SCUIObject
 							StopCoroutine(WALK_SEQ_ACTION_COROUTINE);
 						}
 						animalAnimationNode.changeState("1");
-						string stateStr7 = "1";
-						asynchAnimation(stateStr7);
+						asynchAnimation("1");
 						break;
 					case sc_kAnimalState.sc_kAnimalStateHungry:
 						if (WALK_SEQ_ACTION_COROUTINE != null)
@@ -214,15 +212,15 @@ public class SCUIAnimal : SCUIObject
 	/// </summary>
 	private float getPercentComplete()
 	{
-		 SCUIHabitant componentInParent = transform.GetComponentInParent<SCUIHabitant>();
-		SCHabitant sCHabitant = (SCHabitant)componentInParent.modelObject_;
-		SCVGHabitantProduct sCVGHabitantProduct = (SCVGHabitantProduct)sCHabitant.getVGObject();
+		 SCUIHabitant habitant = transform.GetComponentInParent<SCUIHabitant>();
+		SCHabitant habitantModel = (SCHabitant)habitant.modelObject_;
+		SCVGHabitantProduct habitantProduct = (SCVGHabitantProduct)habitantModel.getVGObject();
 
 		int feedTime = (int)((SCAnimal)modelObject_).getFeedTime();
 		long serverTime = VGGameLoader.sharedInstance().getServerTime();
-		int num = (int)(serverTime - feedTime);
-		int productionTime = sCVGHabitantProduct.getProductionTime();
-		return Mathf.Min(100 * num / productionTime, 100);
+		int timeSinceFeed = (int)(serverTime - feedTime);
+		int productionTime = habitantProduct.getProductionTime();
+		return Mathf.Min(100 * timeSinceFeed / productionTime, 100);
 	}
 
 	/// <summary>
@@ -243,7 +241,7 @@ public class SCUIAnimal : SCUIObject
 		{
 			StopCoroutine(WALK_SEQ_ACTION_COROUTINE);
 		}
-		SCAnimalAnimationUI componentInChildren = GetComponentInChildren<SCAnimalAnimationUI>();
+		SCAnimalAnimationUI animationUI = GetComponentInChildren<SCAnimalAnimationUI>();
 		WALK_SEQ_ACTION_COROUTINE = StartCoroutine(Sequence());
 	}
 	
@@ -251,17 +249,17 @@ public class SCUIAnimal : SCUIObject
 	{
 		Vector2 to = (Vector2)transform.localPosition;
 		GridPoint randomTargetPointForAnimal = this.parentHabitant.getRandomTargetPointForAnimal(this,false);
-		double num = (double)Mathf.Pow((float)randomTargetPointForAnimal.x - transform.position.x, 2f);
-		double num2 = (double)Mathf.Pow((float)randomTargetPointForAnimal.y - transform.position.y, 2f);
-		float num3 = Mathf.Sqrt((float)(num + num2));
+		double dxSquared = (double)Mathf.Pow((float)randomTargetPointForAnimal.x - transform.position.x, 2f);
+		double dySquared = (double)Mathf.Pow((float)randomTargetPointForAnimal.y - transform.position.y, 2f);
+		float distance = Mathf.Sqrt((float)(dxSquared + dySquared));
 		// Walk time is distance divided by the model's velocity. A velocity of 0 or less falls
 		// back to 24, which also keeps the division away from zero.
-		int num5 = ((SCAnimal)modelObject_).getAnimalVelocity();
-		if (num5 <= 0) //invalid number - speed
+		int velocity = ((SCAnimal)modelObject_).getAnimalVelocity();
+		if (velocity <= 0) //invalid number - speed
 		{
-			num5 = 24;
+			velocity = 24;
 		}
-		float num4 = num3 / (float)num5;
+		float walkTime = distance / (float)velocity;
 		// The art faces opposite ways by species. Goats use scale x = 1 when walking toward larger
 		// x, and every other animal uses -1, so both face the direction of travel.
 		if ((float)randomTargetPointForAnimal.x > to.x)
@@ -290,7 +288,7 @@ public class SCUIAnimal : SCUIObject
 			}
 		}
 		animalTargetPoint = new Vector2(randomTargetPointForAnimal.x, randomTargetPointForAnimal.y);
-		timetoMoveToTargetPoint = num4;
+		timetoMoveToTargetPoint = walkTime;
 	}
 
 	private IEnumerator FeedSequence(float dt)
@@ -343,10 +341,10 @@ public class SCUIAnimal : SCUIObject
 
 	private void setAnimationState(string stateStr)
 	{
-		SCAnimalAnimationUI componentInChildren = GetComponentInChildren<SCAnimalAnimationUI>();
-		if ((bool)componentInChildren)
+		SCAnimalAnimationUI animationUI = GetComponentInChildren<SCAnimalAnimationUI>();
+		if ((bool)animationUI)
 		{
-			componentInChildren.changeState(stateStr);
+			animationUI.changeState(stateStr);
 		}
 	}
 
@@ -366,33 +364,33 @@ public class SCUIAnimal : SCUIObject
 		}
 		// The item pops out 60 units to the right of the animal. Experience is shown at the same
 		// spot.
-		Vector3 v = base.transform.position + new Vector3(60f, 0f, 0f);
+		Vector3 dropPosition = base.transform.position + new Vector3(60f, 0f, 0f);
 		SCGameState.sharedGameState(true).stopPosting();
-		bool flag = SCCentralStorageWrapper.sharedStorageWrapper(true).checkAndAddItem(feedItemKey, 1, v, true, 0f);
+		bool isAdded = SCCentralStorageWrapper.sharedStorageWrapper(true).checkAndAddItem(feedItemKey, 1, dropPosition, true, 0f);
 
-		if (flag)
+		if (isAdded)
 		{
 			((SCAnimal)modelObject_).setFeedTime(0L);
 			SCDeltaManager.sharedDeltaManager(true).addObject(modelObject_, sc_kObjectType.sc_kObjectTypeAnimal);
-			SCAnimalAnimationUI componentInChildren = GetComponentInChildren<SCAnimalAnimationUI>();
+			SCAnimalAnimationUI animationUI = GetComponentInChildren<SCAnimalAnimationUI>();
 			SCTutorialManager tutorialManager = SCGameState.sharedGameState(true).getTutorialManager();
-			SCAnimal sCAnimal = (SCAnimal)modelObject_;
+			SCAnimal animal = (SCAnimal)modelObject_;
 			kTutorialStep kTutorialStep = (kTutorialStep)SCGameState.sharedGameState(true).getUser().getTutorialStep();
-			if (kTutorialStep == kTutorialStep.kTutorialEggCollectAction && sCAnimal.getAnimalType() == sc_kAnimalType.sc_kAnimalTypeHen)
+			if (kTutorialStep == kTutorialStep.kTutorialEggCollectAction && animal.getAnimalType() == sc_kAnimalType.sc_kAnimalTypeHen)
 			{
 				tutorialManager.updateCounter(kTutorialStep);
 			}
-			if (componentInChildren != null)
+			if (animationUI != null)
 			{
-				componentInChildren.changeState("4");
+				animationUI.changeState("4");
 			}
 			Vector2 position = transform.position;
 			SCMainController.sharedMainController(true).checkAndGenerateTool(position);
-			SCVGStorageOperationProduct sCVGStorageOperationProduct = (SCVGStorageOperationProduct)VGObject.getObjectForKey(feedItemKey);
-			int completionXp = sCVGStorageOperationProduct.getCompletionXp();
+			SCVGStorageOperationProduct product = (SCVGStorageOperationProduct)VGObject.getObjectForKey(feedItemKey);
+			int completionXp = product.getCompletionXp();
 			if (completionXp > 0)
 			{
-				SCLevelController.sharedSCLevelController(true).updateExperienceLevel(completionXp, new Vector3(v.x, v.y));
+				SCLevelController.sharedSCLevelController(true).updateExperienceLevel(completionXp, new Vector3(dropPosition.x, dropPosition.y));
 			}
 			SoundManager.sharedSoundManager(true).playAnimalCollectProductEffect();
 			SCQuestManager questManager = SCGameState.sharedGameState(true).getQuestManager();
@@ -411,24 +409,24 @@ public class SCUIAnimal : SCUIObject
 	/// </summary>
 	private void updateChickenTutorialSpeedUpState(bool shouldUpdateCounter = false)
 	{
-		SCGameState sCGameState = SCGameState.sharedGameState(true);
-		SCTutorialManager tutorialManager = sCGameState.getTutorialManager();
-		SCAnimal sCAnimal = (SCAnimal)modelObject_;
-		bool flag = tutorialManager.isTutorialActive();
-		bool flag2 = sCAnimal.getAnimalType() == sc_kAnimalType.sc_kAnimalTypeHen;
-		if (flag && flag2)
+		SCGameState gameState = SCGameState.sharedGameState(true);
+		SCTutorialManager tutorialManager = gameState.getTutorialManager();
+		SCAnimal animal = (SCAnimal)modelObject_;
+		bool tutorialActive = tutorialManager.isTutorialActive();
+		bool isHen = animal.getAnimalType() == sc_kAnimalType.sc_kAnimalTypeHen;
+		if (tutorialActive && isHen)
 		{
-			bool flag3 = tutorialManager.isDone(kTutorialStep.kTutorialSpeedUpEggAction);
-			bool flag4 = sCGameState.getUser().getTutorialStep() == 12;
-			if (!flag3 && flag4)
+			bool speedUpEggDone = tutorialManager.isDone(kTutorialStep.kTutorialSpeedUpEggAction);
+			bool atSpeedUpEggStep = gameState.getUser().getTutorialStep() == (int)kTutorialStep.kTutorialSpeedUpEggAction;
+			if (!speedUpEggDone && atSpeedUpEggStep)
 			{
-				bool flag5 = false;
-				SCUIHabitant componentInParent = transform.GetComponentInParent<SCUIHabitant>();
-				if (componentInParent != null)
+				bool allProductive = false;
+				SCUIHabitant habitant = transform.GetComponentInParent<SCUIHabitant>();
+				if (habitant != null)
 				{
-					flag5 = componentInParent.checkAllAnimalsInState(sc_kAnimalState.sc_kAnimalStateProductive);
+					allProductive = habitant.checkAllAnimalsInState(sc_kAnimalState.sc_kAnimalStateProductive);
 				}
-				if (flag5)
+				if (allProductive)
 				{
 					tutorialManager.setDone(kTutorialStep.kTutorialSpeedUpEggAction, 0.5f);
 				}
@@ -477,14 +475,14 @@ public class SCUIAnimal : SCUIObject
 			parentHabitant.addToFeedingList(this);
 			// Same half-interval as feedAnimal, but only over the time still left: production 600
 			// with 200 already elapsed gives (600 - 200) / 2 = 200 seconds per poll.
-			int num = 3;
-			float num2 = 1f / (float)(num - 1);
-			SCUIHabitant componentInParent = GetComponentInParent<SCUIHabitant>();
-			SCHabitant sCHabitant = (SCHabitant)componentInParent.modelObject_;
-			SCVGHabitantProduct sCVGHabitantProduct = (SCVGHabitantProduct)sCHabitant.getVGObject();
+			int pollCount = 3;
+			float pollFraction = 1f / (float)(pollCount - 1);
+			SCUIHabitant habitant = GetComponentInParent<SCUIHabitant>();
+			SCHabitant habitantModel = (SCHabitant)habitant.modelObject_;
+			SCVGHabitantProduct habitantProduct = (SCVGHabitantProduct)habitantModel.getVGObject();
 			long serverTime = VGGameLoader.sharedInstance().getServerTime();
-			float num3 = serverTime - ((SCAnimal)modelObject_).getFeedTime();
-			float dt = ((float)sCVGHabitantProduct.getProductionTime() - num3) * num2;
+			float timeSinceFeed = serverTime - ((SCAnimal)modelObject_).getFeedTime();
+			float dt = ((float)habitantProduct.getProductionTime() - timeSinceFeed) * pollFraction;
 			if (productReadyTimer_ == null)
 			{
 				productReadyTimer_ = StartCoroutine(productReadyTimer(dt));
@@ -506,30 +504,28 @@ public class SCUIAnimal : SCUIObject
 	public void startCCBAnimation()
 	{
 		sp_.enabled = false;
-		SCVGAnimalProduct sCVGAnimalProduct = (SCVGAnimalProduct)((SCAnimal)modelObject_).getVGObject();
-		string resourceFolderPath = SCUtil.getResourceFolderPath(sCVGAnimalProduct, kGResourceType.kGResourceTypeZip);
+		SCVGAnimalProduct animalProduct = (SCVGAnimalProduct)((SCAnimal)modelObject_).getVGObject();
+		string resourceFolderPath = SCUtil.getResourceFolderPath(animalProduct, kGResourceType.kGResourceTypeZip);
 		string path = resourceFolderPath + "1";
-		GameObject gameObject = SCUtil.LoadGameObject(path);
-		if (gameObject != null)
+		GameObject prefab = SCUtil.LoadGameObject(path);
+		if (prefab != null)
 		{
-			GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(gameObject);
-			gameObject2.transform.SetParent(transform);
-			gameObject2.transform.localPosition = Vector3.zero;
+			GameObject animalObject = UnityEngine.Object.Instantiate<GameObject>(prefab);
+			animalObject.transform.SetParent(transform);
+			animalObject.transform.localPosition = Vector3.zero;
 			reOrder();
 		}
 		animalAnimationNode = GetComponentInChildren<SCAnimalAnimationUI>();
-		animalAnimationNode.setStoreKey(sCVGAnimalProduct.getKey());
+		animalAnimationNode.setStoreKey(animalProduct.getKey());
 		switch (getCurrentstate())
 		{
 			case sc_kAnimalState.sc_kAnimalStateIdle:
 				animalAnimationNode.changeState("3");
-				string stateStr3 = "3";
-				asynchAnimation(stateStr3);
+				asynchAnimation("3");
 				break;
 			case sc_kAnimalState.sc_kAnimalStateProductive:
 				animalAnimationNode.changeState("1");
-				string stateStr2 = "1";
-				asynchAnimation(stateStr2);
+				asynchAnimation("1");
 				break;
 			case sc_kAnimalState.sc_kAnimalStateHungry:
 				animalAnimationNode.changeState("4");
@@ -562,12 +558,12 @@ public class SCUIAnimal : SCUIObject
 
 	public override void speedUpCurrentProcess()
 	{
-		SCUIHabitant componentInParent = GetComponentInParent<SCUIHabitant>();
-		SCHabitant sCHabitant = (SCHabitant)componentInParent.modelObject_;
-		SCVGHabitantProduct sCVGHabitantProduct = (SCVGHabitantProduct)sCHabitant.getVGObject();
+		SCUIHabitant habitant = GetComponentInParent<SCUIHabitant>();
+		SCHabitant habitantModel = (SCHabitant)habitant.modelObject_;
+		SCVGHabitantProduct habitantProduct = (SCVGHabitantProduct)habitantModel.getVGObject();
 
 		long serverTime = VGGameLoader.sharedInstance().getServerTime();
-		int productionTime = sCVGHabitantProduct.getProductionTime();
+		int productionTime = habitantProduct.getProductionTime();
 		((SCAnimal)modelObject_).setFeedTime(serverTime - productionTime - 1L);
 		updateChickenTutorialSpeedUpState(true);
 		SCDeltaManager.sharedDeltaManager(true).addObject(modelObject_, sc_kObjectType.sc_kObjectTypeAnimal);
@@ -579,12 +575,11 @@ public class SCUIAnimal : SCUIObject
 		{
 			StopCoroutine(WALK_SEQ_ACTION_COROUTINE);
 		}
-		SCAnimalAnimationUI componentInChildren = GetComponentInChildren<SCAnimalAnimationUI>();
-		if ((bool)componentInChildren && previousState_ != sc_kAnimalState.sc_kAnimalStateProductive)
+		SCAnimalAnimationUI animationUI = GetComponentInChildren<SCAnimalAnimationUI>();
+		if ((bool)animationUI && previousState_ != sc_kAnimalState.sc_kAnimalStateProductive)
 		{
-			componentInChildren.changeState("1");
-			string stateStr = "1";
-			asynchAnimation(stateStr);
+			animationUI.changeState("1");
+			asynchAnimation("1");
 		}
 		parentHabitant.removeFromFeedingList(this);
 		parentHabitant.addAnimalToProductiveList(this);
@@ -592,24 +587,24 @@ public class SCUIAnimal : SCUIObject
 
 	public override void decreaseCurrentProcessTime()
 	{
-		SCUIHabitant componentInParent = GetComponentInParent<SCUIHabitant>();
-		SCHabitant sCHabitant = (SCHabitant)componentInParent.modelObject_;
-		SCVGHabitantProduct sCVGHabitantProduct = (SCVGHabitantProduct)sCHabitant.getVGObject();
-		int productionTime = sCVGHabitantProduct.getProductionTime();
+		SCUIHabitant habitant = GetComponentInParent<SCUIHabitant>();
+		SCHabitant habitantModel = (SCHabitant)habitant.modelObject_;
+		SCVGHabitantProduct habitantProduct = (SCVGHabitantProduct)habitantModel.getVGObject();
+		int productionTime = habitantProduct.getProductionTime();
 		long feedTime = ((SCAnimal)modelObject_).getFeedTime();
 		int remainingTime = SCUtil.getRemainingTime(feedTime, productionTime);
 		int speedUpTotalCost = SCAttributeWindow.Instance.speedUpTotalCost;
 		// The speed-up price scales with the time left: total cost 10, production 600 and 300
 		// remaining gives ceil(10 / 600 * 300) = 5. Above 2 the remaining time is halved; at 2 or
 		// below the process is finished outright.
-		int val = Mathf.CeilToInt((float)speedUpTotalCost / (float)productionTime * (float)remainingTime);
-		if (val > 2)
+		int speedUpCost = Mathf.CeilToInt((float)speedUpTotalCost / (float)productionTime * (float)remainingTime);
+		if (speedUpCost > 2)
 		{
 			// Moving the feed time earlier by half the remaining time leaves half the wait: 300
 			// remaining becomes 150.
-			int num = remainingTime / 2;
-			((SCAnimal)modelObject_).setFeedTime(feedTime - (long)num);
-			int remainingTime2 = SCUtil.getRemainingTime(((SCAnimal)modelObject_).getFeedTime(), productionTime);
+			int halfRemainingTime = remainingTime / 2;
+			((SCAnimal)modelObject_).setFeedTime(feedTime - (long)halfRemainingTime);
+			int newRemainingTime = SCUtil.getRemainingTime(((SCAnimal)modelObject_).getFeedTime(), productionTime);
 			if (productReadyTimer_ != null)
 			{
 				StopCoroutine(productReadyTimer_);
@@ -618,7 +613,7 @@ public class SCUIAnimal : SCUIObject
 			{
 				StopCoroutine(WALK_SEQ_ACTION_COROUTINE);
 			}
-			productReadyTimer_ = StartCoroutine(productReadyTimer((float)remainingTime2));
+			productReadyTimer_ = StartCoroutine(productReadyTimer((float)newRemainingTime));
 		}
 		else
 		{
@@ -632,12 +627,12 @@ public class SCUIAnimal : SCUIObject
 	/// </summary>
 	public void ResumeGameAfterPause()
 	{
-		SCUIHabitant componentInParent = GetComponentInParent<SCUIHabitant>();
-		if (componentInParent != null && getCurrentstate() == sc_kAnimalState.sc_kAnimalStateIdle)
+		SCUIHabitant habitant = GetComponentInParent<SCUIHabitant>();
+		if (habitant != null && getCurrentstate() == sc_kAnimalState.sc_kAnimalStateIdle)
 		{
-			SCHabitant sCHabitant = (SCHabitant)componentInParent.modelObject_;
-			SCVGHabitantProduct sCVGHabitantProduct = (SCVGHabitantProduct)sCHabitant.getVGObject();
-			int productionTime = sCVGHabitantProduct.getProductionTime();
+			SCHabitant habitantModel = (SCHabitant)habitant.modelObject_;
+			SCVGHabitantProduct habitantProduct = (SCVGHabitantProduct)habitantModel.getVGObject();
+			int productionTime = habitantProduct.getProductionTime();
 			long feedTime = ((SCAnimal)modelObject_).getFeedTime();
 			int remainingTime = SCUtil.getRemainingTime(feedTime, productionTime);
 			if (remainingTime <= 0)
@@ -654,9 +649,9 @@ public class SCUIAnimal : SCUIObject
 
 	public sc_kAnimalState getCurrentstate()
 	{
-		SCUIHabitant componentInParent = GetComponentInParent<SCUIHabitant>();
-		SCHabitant sCHabitant = (SCHabitant)componentInParent.modelObject_;
-		string storeKey = sCHabitant.getStoreKey();
+		SCUIHabitant habitant = GetComponentInParent<SCUIHabitant>();
+		SCHabitant habitantModel = (SCHabitant)habitant.modelObject_;
+		string storeKey = habitantModel.getStoreKey();
 		return ((SCAnimal)modelObject_).getCurrentstate(storeKey);
 	}
 
@@ -674,8 +669,8 @@ public class SCUIAnimal : SCUIObject
 		SCGameState.sharedGameState(true).stopPosting();
 		if (result)
 		{
-			bool flag = SCCentralStorageWrapper.sharedStorageWrapper(true).consumeItemForKey(feedItemKey_, 1, default(Vector2));
-			if (flag)
+			bool consumed = SCCentralStorageWrapper.sharedStorageWrapper(true).consumeItemForKey(feedItemKey_, 1, default(Vector2));
+			if (consumed)
 			{
 				feedAnimal(true);
 			}
@@ -690,18 +685,18 @@ public class SCUIAnimal : SCUIObject
 	private string populateLogInfoAngReturnBuyingEventKey(ELMap map)
 	{
 		SCObject modelObject = this.modelObject_;
-		ELString value = new ELString(modelObject.getStoreKey());
-		SCVGGridProduct sCVGGridProduct = (SCVGGridProduct)modelObject.getVGObject();
-		kGPremiumItemType buyCurrencyType = SCUtil.getBuyCurrencyType(sCVGGridProduct);
-		int value2 = sCVGGridProduct.getBuyBucketForCurrency((int)buyCurrencyType).getValue();
-		ELInt value3 = new ELInt(value2);
+		ELString animalId = new ELString(modelObject.getStoreKey());
+		SCVGGridProduct product = (SCVGGridProduct)modelObject.getVGObject();
+		kGPremiumItemType buyCurrencyType = SCUtil.getBuyCurrencyType(product);
+		int price = product.getBuyBucketForCurrency((int)buyCurrencyType).getValue();
+		ELInt paid = new ELInt(price);
 		string key = "coins_paid";
 		if (buyCurrencyType == kGPremiumItemType.kItemGem)
 		{
 			key = "gems_paid";
 		}
-		map.setKeyValue(key, value3);
-		map.setKeyValue("animal_id", value);
+		map.setKeyValue(key, paid);
+		map.setKeyValue("animal_id", animalId);
 		return "SHOPANIMAL";
 	}
 
@@ -716,16 +711,16 @@ public class SCUIAnimal : SCUIObject
 		{
 			return kGOperationCollisionResult.kCollisionFail;
 		}
-		SCUIHabitant componentInParent = GetComponentInParent<SCUIHabitant>();
-		ELArray feedInfoArray = componentInParent.getFeedInfoArray();
-		SCVGFeedInfo sCVGFeedInfo = (SCVGFeedInfo)feedInfoArray.getValueAtIndex(0);
+		SCUIHabitant habitant = GetComponentInParent<SCUIHabitant>();
+		ELArray feedInfoArray = habitant.getFeedInfoArray();
+		SCVGFeedInfo feedInfo = (SCVGFeedInfo)feedInfoArray.getValueAtIndex(0);
 		SCGameState.sharedGameState(true).stopPosting();
-		feedItemKey_ = sCVGFeedInfo.getStoreId() + "_" + sCVGFeedInfo.getCategoryId() + "_" + sCVGFeedInfo.getProductId();
+		feedItemKey_ = feedInfo.getStoreId() + "_" + feedInfo.getCategoryId() + "_" + feedInfo.getProductId();
 		if (getCurrentstate() == sc_kAnimalState.sc_kAnimalStateHungry && feedItemKey_.Equals(itemKey))
 		{
-			Vector2 v = transform.position;
-			bool flag = SCCentralStorageWrapper.sharedStorageWrapper(true).consumeItemForKey(feedItemKey_, 1, v);
-			if (flag)
+			Vector2 feedPosition = transform.position;
+			bool fed = SCCentralStorageWrapper.sharedStorageWrapper(true).consumeItemForKey(feedItemKey_, 1, feedPosition);
+			if (fed)
 			{
 				feedAnimal(false);
 				SCGameState.sharedGameState(true).resumePosting();
@@ -735,11 +730,11 @@ public class SCUIAnimal : SCUIObject
 			}
 			// Not enough feed: the resource checker offers to acquire it. If it succeeds,
 			// resourceNeededCallback consumes one unit and feeds the animal.
-			SCResourceChecker sCResourceChecker = new SCResourceChecker(this);
-			string name = modelObject_.getVGObject().getName();
-			string value = ELLocaleManager.EL_LOCAL_VALUE_CHAR("MESSAGE_NOT_ENOUGH_FEED");
-			string toastMsg = value + name;
-			sCResourceChecker.checkResourcesAvailablity(feedItemKey_, 1, toastMsg);
+			SCResourceChecker resourceChecker = new SCResourceChecker(this);
+			string animalName = modelObject_.getVGObject().getName();
+			string notEnoughFeedText = ELLocaleManager.EL_LOCAL_VALUE_CHAR("MESSAGE_NOT_ENOUGH_FEED");
+			string toastMsg = notEnoughFeedText + animalName;
+			resourceChecker.checkResourcesAvailablity(feedItemKey_, 1, toastMsg);
 			SCGameState.sharedGameState(true).resumePosting();
 			collidedSprite.hideOperationSprite();
 			return kGOperationCollisionResult.kCollisionResourceLow;
@@ -747,12 +742,12 @@ public class SCUIAnimal : SCUIObject
 		if (getCurrentstate() == sc_kAnimalState.sc_kAnimalStateProductive)
 		{
 			ELArray outputInfoArray = parentHabitant.getOutputInfoArray();
-			SCVGOutputInfo sCVGOutputInfo = (SCVGOutputInfo)outputInfoArray.getValueAtIndex(0);
-			string itemKey2 = sCVGOutputInfo.getStoreId() + "_" + sCVGOutputInfo.getCatId() + "_" + sCVGOutputInfo.getProdId();
-			bool flag2 = true;
+			SCVGOutputInfo outputInfo = (SCVGOutputInfo)outputInfoArray.getValueAtIndex(0);
+			string outputItemKey = outputInfo.getStoreId() + "_" + outputInfo.getCatId() + "_" + outputInfo.getProdId();
+			bool collected = true;
 			if (itemKey.Equals(Constants.KEY_COLLECT_ACTION))
 			{
-				flag2 = collectOutputProduct(itemKey2);
+				collected = collectOutputProduct(outputItemKey);
 			}
 			else
 			{
@@ -760,7 +755,7 @@ public class SCUIAnimal : SCUIObject
 				return kGOperationCollisionResult.kCollisionFail;
 			}
 			SCGameState.sharedGameState(true).resumePosting();
-			if (flag2)
+			if (collected)
 			{
 				parentHabitant.removeAnimalFromProductiveList(this);
 				parentHabitant.addAnimalToHungryList(this);
@@ -797,18 +792,18 @@ public class SCUIAnimal : SCUIObject
 			stateNotification.transform.localPosition = new Vector3(0f, 110f, 0f);
 		}
 		
-		string text = string.Empty;
+		string iconPath = string.Empty;
 		if (getCurrentstate() == sc_kAnimalState.sc_kAnimalStateHungry)
 		{
-			text = parentHabitant.getAnimalFeedIconPath();
+			iconPath = parentHabitant.getAnimalFeedIconPath();
 		}
 		else if (getCurrentstate() == sc_kAnimalState.sc_kAnimalStateProductive)
 		{
-			text = parentHabitant.getAnimalCollectIconPath();
+			iconPath = parentHabitant.getAnimalCollectIconPath();
 		}
-		if (text != string.Empty)
+		if (iconPath != string.Empty)
 		{
-			stateNotification.setItemIcon(text);
+			stateNotification.setItemIcon(iconPath);
 		}
 	}
 
