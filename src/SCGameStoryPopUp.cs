@@ -57,7 +57,7 @@ public class SCGameStoryPopup : SCBasePopUp
         yield return new WaitForSeconds(1f);
         // The Story preference is cleared before the Loading scene is loaded.
         PlayerPrefs.SetInt("Story", 0);
-        SCGameLoader.sharedSCGameLoader_ = (SCGameLoader) null;
+        SCGameLoader.sharedSCGameLoader_ = null;
         SceneManager.LoadScene("Loading");
     }
 

@@ -147,38 +147,38 @@ public class SCMainController : MonoBehaviour
 
     private bool addPetObject(SCUIPet animal, GridPoint GLoc)
     {
-        bool flag = false;
-        bool pReload = SCGameState.sharedGameState().getPetManager().checkAndAddPet(animal, GLoc);
+        bool reopenShop = false;
+        bool petAdded = SCGameState.sharedGameState().getPetManager().checkAndAddPet(animal, GLoc);
         animal.removeBorders();
         // The pet manager's result is not used, and this always returns false, so the shop is
         // never reopened for pets.
         if (this.purchaseObjInfo_)
-            this.purchaseObjInfo_ = (SCShopPurchaseObjectDto) null;
+            this.purchaseObjInfo_ = null;
         Debug.Log("null");
-        this.proposedObject_ = (SCUIObject) null;
-        return flag;
+        this.proposedObject_ = null;
+        return reopenShop;
     }
 
     public void confirmAnimalAddition(GridPoint modelPoint)
     {
         if (this.proposedObject_ && this.proposedObject_ is SCUIAnimal)
         {
-            bool flag = false;
+            bool reopenShop = false;
             if (this.proposedObject_.getObjectType() == sc_kObjectType.sc_kObjectTypePets)
             {
-                flag = this.addPetObject((SCUIPet) this.proposedObject_, modelPoint);
+                reopenShop = this.addPetObject((SCUIPet) this.proposedObject_, modelPoint);
             }
             else
             {
-                flag = this.addAnimal((SCUIAnimal) this.proposedObject_, modelPoint);
+                reopenShop = this.addAnimal((SCUIAnimal) this.proposedObject_, modelPoint);
                 SCTutorialManager tutorialManager = SCGameState.sharedGameState().getTutorialManager();
-                bool flag2 = tutorialManager.isTutorialActive();
-                bool flag3 = tutorialManager.isDone(kTutorialStep.kTutorialChickenPurchaseAction);
+                bool tutorialActive = tutorialManager.isTutorialActive();
+                bool chickenPurchaseDone = tutorialManager.isDone(kTutorialStep.kTutorialChickenPurchaseAction);
                 // During the tutorial after the chicken step, the shop is not reopened.
-                if (flag2 && flag3)
-                    flag = false;
+                if (tutorialActive && chickenPurchaseDone)
+                    reopenShop = false;
             }
-            if (flag)
+            if (reopenShop)
                 SCControlLayer.sharedControlLayer().openShop(kGShopsCategoryType.kGRecentlyOpenedShop, string.Empty);
         }
         // Posting is resumed even when no animal was proposed, balancing earlier stopPosting
@@ -213,8 +213,8 @@ public class SCMainController : MonoBehaviour
 
     public bool addAnimal(SCUIAnimal animal, GridPoint GLoc)
     {
-        bool flag1 = false;
-        bool flag2 = false;
+        bool roomLeft = false;
+        bool dropDestroyed = false;
         SCUIObject atModelPoint = this.getGridController().getUIObjectAtModelPoint(GLoc);
         if (atModelPoint != null && atModelPoint is SCUIHabitant)
         {
@@ -242,7 +242,7 @@ public class SCMainController : MonoBehaviour
                     // The caller reopens the shop while this returns true, meaning the pen still
                     // has room after this animal. For example, 2 animals with a limit of 4 gives 3
                     // < 4, which is true.
-                    flag1 = animalCount + 1 < habitLimitCnt;
+                    roomLeft = animalCount + 1 < habitLimitCnt;
                 }
                 else
                 {
@@ -263,24 +263,24 @@ public class SCMainController : MonoBehaviour
             this.addBubbleLabel(ELLocaleManager.EL_LOCAL_VALUE_CHAR(Constants.LOCALIZE_KEY_PLACE_IN_PENS), atGridPoint, 0.0f, 350f, false, new Color(), false);
             animal.removeBorders();
             this.removeObjectHighlightOnConfirmPosition();
-            flag2 = true;
+            dropDestroyed = true;
             Debug.Log("DESTROY");
             // A drop outside any pen destroys the animal. The pen-matched failure branches above
             // keep it, clearing only its borders.
             this.removeProposedObject();
         }
-        if (!flag2)
+        if (!dropDestroyed)
         {
             animal.removeBorders();
             this.removeObjectHighlightOnConfirmPosition();
-            flag2 = false;
+            dropDestroyed = false;
         }
         // The proposal is always cleared when this returns, whatever the outcome.
         if (this.purchaseObjInfo_)
-            this.purchaseObjInfo_ = (SCShopPurchaseObjectDto) null;
+            this.purchaseObjInfo_ = null;
         Debug.Log("NULL");
-        this.proposedObject_ = (SCUIObject) null;
-        return flag1;
+        this.proposedObject_ = null;
+        return roomLeft;
     }
 
     public void singleTouchEventAtModelPoint(GridPoint modelPoint, Vector2 pixelPoint)
@@ -288,8 +288,8 @@ public class SCMainController : MonoBehaviour
         SCFarm currentFarm = SCGameState.sharedGameState().getFarmManager().getCurrentFarm();
         // Taps made during a camera transition are ignored so the selection state cannot change
         // mid-focus.
-        int num1 = FocusCameraOnItem.Instance.isCamTransitioning() ? 1 : 0;
-        if (num1 != 0)
+        int camTransitioning = FocusCameraOnItem.Instance.isCamTransitioning() ? 1 : 0;
+        if (camTransitioning != 0)
             return;
         if (this.selectedObject_ != null)
         {
@@ -301,7 +301,7 @@ public class SCMainController : MonoBehaviour
         // Taps are ignored while the tutorial train moves.
         if (trainOrdersManager.isTrainMovingDuringTutorial())
             return;
-        bool flag1 = false;
+        bool objectTouched = false;
         if (this.proposedObject_ == null)
         {
             SCRacoon instance = UnityEngine.Object.FindObjectOfType<SCRacoon>();
@@ -320,7 +320,7 @@ public class SCMainController : MonoBehaviour
                 if (pointInGridTouchWindow != null)
                 {
                     Debug.Log("single touch event at model point");
-                    flag1 = true;
+                    objectTouched = true;
                     // Objects being removed ignore taps.
                     if (pointInGridTouchWindow.getObjectType() == sc_kObjectType.sc_kObjectTypeObstacle && ((SCUIObstacle) pointInGridTouchWindow).getCurrentState() == sc_kObstacleState.sc_kObstacleStateRemoving || pointInGridTouchWindow.getObjectType() == sc_kObjectType.sc_kObjectTypeTree && ((SCUITree) pointInGridTouchWindow).getCurrentState() == sc_kTreeState.sc_kTreeStateRemoving)
                         return;
@@ -395,13 +395,13 @@ public class SCMainController : MonoBehaviour
                         case sc_kObjectType.sc_kObjectTypeHabitant:
                             pointInGridTouchWindow.setObjectTouchState(sc_kObjectTouchState.sc_kObjectTouchStateShowAttribute);
                             this.selectedObject_ = pointInGridTouchWindow;
-                            bool flag2 = true;
+                            bool showPenDetails = true;
                             SCTutorialManager tutorialManager1 = SCGameState.sharedGameState().getTutorialManager();
                             if (tutorialManager1.isTutorialActive())
-                                flag2 = tutorialManager1.isDone(kTutorialStep.kTutorialChickenPurchaseAction);
+                                showPenDetails = tutorialManager1.isDone(kTutorialStep.kTutorialChickenPurchaseAction);
                             // Before the chicken step is done during the tutorial, tapping a pen
                             // opens the animal shop instead of its details.
-                            if (((SCUIHabitant) pointInGridTouchWindow).getCurrentstate() != sc_kHabitantState.sc_kHabitantStateReadyToBuy && flag2)
+                            if (((SCUIHabitant) pointInGridTouchWindow).getCurrentstate() != sc_kHabitantState.sc_kHabitantStateReadyToBuy && showPenDetails)
                             {
                                 this.focusCameraOnTarget();
                                 break;
@@ -423,10 +423,10 @@ public class SCMainController : MonoBehaviour
             this.confirmMove();
         // Special objects and unfocusing are handled only when no object was hit and no move is
         // pending.
-        if (this.proposedObject_ != null || flag1)
+        if (this.proposedObject_ != null || objectTouched)
             return;
-        bool flag3 = this.handleSpecialObjsSingleTouchEvent(modelPoint, pixelPoint);
-        if (flag3)
+        bool specialObjectTouched = this.handleSpecialObjsSingleTouchEvent(modelPoint, pixelPoint);
+        if (specialObjectTouched)
         {
             this.isSpecialObjectCliked = true;
         }
@@ -445,7 +445,7 @@ public class SCMainController : MonoBehaviour
         // Special objects do not respond during the tutorial.
         if (scGameState.getTutorialManager().isTutorialActive())
             return false;
-        bool flag = false;
+        bool touched = false;
         // Truck and free-gems character are checked inside the grid. Train, sea and mole mine are
         // checked only outside it.
         if (SCSettings.isModelPointValid(modelPoint))
@@ -453,31 +453,31 @@ public class SCMainController : MonoBehaviour
             SCOrderTruck scOrderTruck = SCOrderTruck.sharedInstance();
             if (scOrderTruck != null)
             {
-                flag = scOrderTruck.handleSingleTouchEvent(modelPoint, pixelPoint);
-                if (flag)
+                touched = scOrderTruck.handleSingleTouchEvent(modelPoint, pixelPoint);
+                if (touched)
                     return true;
             }
             if (this.freeGemsMan.activeSelf)
             {
-                int num = FreeGems_Character.instance.handleTouch((Vector3) pixelPoint) ? 1 : 0;
-                if (num != 0)
-                    return num != 0;
+                int freeGemsTouched = FreeGems_Character.instance.handleTouch((Vector3) pixelPoint) ? 1 : 0;
+                if (freeGemsTouched != 0)
+                    return freeGemsTouched != 0;
             }
         }
         else
         {
-            bool num1 = scGameState.getTrainOrdersManager().handleSpecialObjsSingleTouchEvent(modelPoint, pixelPoint);
-            if (num1)
-                return num1;
-            bool num2 = SCUISea.instance.handleTouch((Vector3) pixelPoint);
-            if (num2)
-                return num2;
+            bool trainTouched = scGameState.getTrainOrdersManager().handleSpecialObjsSingleTouchEvent(modelPoint, pixelPoint);
+            if (trainTouched)
+                return trainTouched;
+            bool seaTouched = SCUISea.instance.handleTouch((Vector3) pixelPoint);
+            if (seaTouched)
+                return seaTouched;
             if (scGameState.getGameMode() == sc_kGameMode.sc_kGameModeFarm)
             {
                 SCUIMoleMine scuiMoleMine = this.sCUIMoleMine;
                 if (scuiMoleMine)
-                    flag = scuiMoleMine.confirmToucheOnMine(modelPoint, (Vector3) pixelPoint);
-                if (flag)
+                    touched = scuiMoleMine.confirmToucheOnMine(modelPoint, (Vector3) pixelPoint);
+                if (touched)
                 {
                     this.selectedObject_ = (SCUIObject) scuiMoleMine;
                     if (!this.isCamFocucedOnItem && scuiMoleMine.getMineState() == kMoleMineState.kMoleMineStateProcessing)
@@ -534,7 +534,7 @@ public class SCMainController : MonoBehaviour
         {
             this.confirmMove();
             Debug.Log("NULL");
-            this.proposedObject_ = (SCUIObject) null;
+            this.proposedObject_ = null;
         }
     }
 
@@ -543,7 +543,7 @@ public class SCMainController : MonoBehaviour
         // The selection is kept while the camera stays focused on it.
         if (this.isCamFocucedOnItem)
             return;
-        this.selectedObject_ = (SCUIObject) null;
+        this.selectedObject_ = null;
     }
 
     public void removeAttributeWindow(bool shouldObjectNull = false)
@@ -557,11 +557,11 @@ public class SCMainController : MonoBehaviour
         if (this.proposedObject_)
             this.proposedObject_.removeBorders();
         SCTutorialManager tutorialManager = SCGameState.sharedGameState().getTutorialManager();
-        bool flag = tutorialManager.isDone(kTutorialStep.kTutorialChickenPurchaseAction);
-        if (tutorialManager.isTutorialActive() && flag)
+        bool chickenPurchaseDone = tutorialManager.isDone(kTutorialStep.kTutorialChickenPurchaseAction);
+        if (tutorialManager.isTutorialActive() && chickenPurchaseDone)
             tutorialManager.placeArrowOnGrid();
         this.attributeWindow_.RemoveAttributeWindow();
-        this.attributeWindow_ = (SCAttributeWindow) null;
+        this.attributeWindow_ = null;
     }
 
     public void hideAttributeWindow()
@@ -596,35 +596,35 @@ public class SCMainController : MonoBehaviour
         this.timerWindow_.gameObject.SetActive(false);
     }
 
-    public bool handelClickOnObjects(SCUIObject object1)
+    public bool handelClickOnObjects(SCUIObject tappedObject)
     {
-        if (object1 == null)
+        if (tappedObject == null)
             return false;
         SCTutorialManager tutorialManager = SCGameState.sharedGameState().getTutorialManager();
         bool isDone = tutorialManager.isDone(kTutorialStep.kTutorialDailyLoginNote);
         // Until the daily login note step is done, the orders board responds only in tutorial
         // mode.
-        if (object1.getObjectType() == sc_kObjectType.sc_kObjectTypeOrdersBoard && !isDone)
+        if (tappedObject.getObjectType() == sc_kObjectType.sc_kObjectTypeOrdersBoard && !isDone)
         {
-            bool flag = object1.isInTutorialMode();
-            if (!flag)
+            bool inTutorialMode = tappedObject.isInTutorialMode();
+            if (!inTutorialMode)
                 return false;
         }
         // Tapping a decoration barn or storage while the camera is focused confirms the pending
         // move instead of opening it.
-        if ((object1.getObjectType() == sc_kObjectType.sc_kObjectTypeDecorationBarn || object1.getObjectType() == sc_kObjectType.sc_kObjectTypeDecorationStorage) && this.isCamFocucedOnItem)
+        if ((tappedObject.getObjectType() == sc_kObjectType.sc_kObjectTypeDecorationBarn || tappedObject.getObjectType() == sc_kObjectType.sc_kObjectTypeDecorationStorage) && this.isCamFocucedOnItem)
         {
             this.confirmMove();
             return false;
         }
-        object1.applyBubbleEffect();
-        return object1.handelClickOnObject();
+        tappedObject.applyBubbleEffect();
+        return tappedObject.handelClickOnObject();
     }
 
     public void createAttributeWindow(Vector3 pixelPoint)
     {
         // The pending operation is cleared even if the window is then refused.
-        SCMainController.sharedMainController().selectedOperation_ = (SCOperation) null;
+        SCMainController.sharedMainController().selectedOperation_ = null;
         if (!SCGameState.sharedGameState().getPopUpManager().canAdd())
             return;
         this.attributeWindow_ = SCAttributeWindow.Instance.getInstance((Vector2) pixelPoint);
@@ -783,7 +783,7 @@ public class SCMainController : MonoBehaviour
                 }
             }
         }
-        ELArray array2 = (ELArray) null;
+        ELArray array2 = null;
         // Barns, silos and NPC visitors are not loaded while visiting a neighbour.
         if (SCGameState.sharedGameState().getGameMode() != sc_kGameMode.sc_kGameModeVisitingNeighbor)
             array2 = farmManager.getCurrentFarm().getBarns();
@@ -803,7 +803,7 @@ public class SCMainController : MonoBehaviour
                 }
             }
         }
-        ELArray array3 = (ELArray) null;
+        ELArray array3 = null;
         if (SCGameState.sharedGameState().getGameMode() != sc_kGameMode.sc_kGameModeVisitingNeighbor)
             array3 = farmManager.getCurrentFarm().getSilos();
         if (array3 != null)
@@ -956,13 +956,13 @@ public class SCMainController : MonoBehaviour
                 {
                     this.proposedObject_.removeBorders();
                     UnityEngine.Object.Destroy(this.purchaseObjInfo_.gameObject);
-                    this.purchaseObjInfo_ = (SCShopPurchaseObjectDto) null;
+                    this.purchaseObjInfo_ = null;
                 }
                 this.proposedObject_.removeBorders();
                 // This destroys the SCUIObject component, not its GameObject. removeProposedObject
                 // destroys the whole GameObject instead.
                 UnityEngine.Object.Destroy(this.proposedObject_);
-                this.proposedObject_ = (SCUIObject) null;
+                this.proposedObject_ = null;
                 SCControlLayer.sharedControlLayer().openShop(kGShopsCategoryType.kGRecentlyOpenedShop, string.Empty);
                 SCGameState.sharedGameState().resumePosting();
             }
@@ -1008,7 +1008,7 @@ public class SCMainController : MonoBehaviour
                 this.proposedObject_.reOrder(5041);
                 this.proposedObject_.removeBorders();
                 this.removeAttributeWindow();
-                this.proposedObject_ = (SCUIObject) null;
+                this.proposedObject_ = null;
                 SCGameState.sharedGameState().resumePosting();
             }
         }
@@ -1087,7 +1087,7 @@ public class SCMainController : MonoBehaviour
                 this.proposedObject_.removeBorders();
                 Debug.Log("DESTROY");
                 UnityEngine.Object.Destroy(this.proposedObject_.gameObject);
-                this.proposedObject_ = (SCUIObject) null;
+                this.proposedObject_ = null;
             }
             else
             {
@@ -1185,7 +1185,7 @@ public class SCMainController : MonoBehaviour
                     new SCResourceChecker(this.purchaseObjInfo_).performPurchaseActionWithTicketCost(costInTickets, actionID, true);
                     this.proposedObject_.removeBorders();
                     UnityEngine.Object.Destroy(this.purchaseObjInfo_.gameObject);
-                    this.purchaseObjInfo_ = (SCShopPurchaseObjectDto) null;
+                    this.purchaseObjInfo_ = null;
                 }
                 else
                     new SCResourceChecker(this.proposedObject_).performPurchaseActionWithTicketCost(costInTickets, actionID, false);
@@ -1218,7 +1218,7 @@ public class SCMainController : MonoBehaviour
                 new SCResourceChecker(this.purchaseObjInfo_).performPurchaseActionWithPrice(num, buyCurrencyType, actionID, true);
                 this.proposedObject_.removeBorders();
                 UnityEngine.Object.Destroy(this.purchaseObjInfo_.gameObject);
-                this.purchaseObjInfo_ = (SCShopPurchaseObjectDto) null;
+                this.purchaseObjInfo_ = null;
             }
             else
                 new SCResourceChecker(this.proposedObject_).performPurchaseActionWithPrice(num, buyCurrencyType, actionID, false);
@@ -1307,7 +1307,7 @@ public class SCMainController : MonoBehaviour
         Debug.Log("setting prurchase info");
         // A previous purchase record is only dereferenced here, not destroyed.
         if (this.purchaseObjInfo_)
-            this.purchaseObjInfo_ = (SCShopPurchaseObjectDto) null;
+            this.purchaseObjInfo_ = null;
         if (!(info != null))
             return;
         this.purchaseObjInfo_ = info;
@@ -1430,11 +1430,11 @@ public class SCMainController : MonoBehaviour
                 {
                     this.proposedObject_.removeBorders();
                     UnityEngine.Object.Destroy(this.purchaseObjInfo_.gameObject);
-                    this.purchaseObjInfo_ = (SCShopPurchaseObjectDto) null;
+                    this.purchaseObjInfo_ = null;
                 }
                 this.proposedObject_.removeBorders();
                 this.removeProposedObject();
-                this.proposedObject_ = (SCUIObject) null;
+                this.proposedObject_ = null;
                 return false;
             }
         }
@@ -1448,7 +1448,7 @@ public class SCMainController : MonoBehaviour
             this.proposedObject_.removeBorders();
             this.removeObjectHighlightOnConfirmPosition();
             this.removeProposedObject();
-            this.proposedObject_ = (SCUIObject) null;
+            this.proposedObject_ = null;
             return false;
         }
         bool pResult = false;
@@ -1469,7 +1469,7 @@ public class SCMainController : MonoBehaviour
                 Debug.Log("Purchased info");
                 this.proposedObject_.removeBorders();
                 this.removeProposedObject();
-                this.purchaseObjInfo_ = (SCShopPurchaseObjectDto) null;
+                this.purchaseObjInfo_ = null;
             }
             // A fresh purchase record on a new GameObject carries the product, type and drop point
             // through the purchase flow. confirmMove or purchaseProposedObject destroys it.
@@ -1775,7 +1775,7 @@ public class SCMainController : MonoBehaviour
     public void Reload()
     {
         // The loader singleton is cleared so a fresh one is created after scene 1 loads.
-        SCGameLoader.sharedSCGameLoader_ = (SCGameLoader) null;
+        SCGameLoader.sharedSCGameLoader_ = null;
         SceneManager.LoadScene(1);
     }
 }
