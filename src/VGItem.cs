@@ -2,8 +2,8 @@ using System.Data;
 using LitJson;
 
 /// <summary>
-/// A leaf entry of a category. It registers under "{catKey}_{id}" in the category's item map and in
-/// the access map.
+/// A leaf entry of a category. It registers under its id in the category's item map and under
+/// "{catKey}_{id}" in the access map.
 /// </summary>
 public class VGItem : VGObject
 {
