@@ -53,11 +53,11 @@ public class SCHand_TutorialActions : MonoBehaviour
 
 	private void setHarvestActionInitialPosition()
 	{
-		if (this._user.getTutorialStep() == 2 || this._user.getTutorialStep() == 4)
+		if (this._user.getTutorialStep() == (int)kTutorialStep.kTutorialCropsHarvestingAction || this._user.getTutorialStep() == (int)kTutorialStep.kTutorialCropsSeedingAction)
 		{
 			base.transform.position = item.position;
 			this.hand.SetActive(true);
-			if (this._user.getTutorialStep() == 2)
+			if (this._user.getTutorialStep() == (int)kTutorialStep.kTutorialCropsHarvestingAction)
 			{
 				this.patchObjects = SCGameState.sharedGameState(true).getFarmManager().getPlowPatchesByStateR(sc_kPatchState.sc_kPatchStateFilled);
 			}
@@ -120,7 +120,7 @@ public class SCHand_TutorialActions : MonoBehaviour
 
 	private void setChickenPurchaseInitialPosition()
 	{
-		if (this._user.getTutorialStep() == 9 && canPlay)
+		if (this._user.getTutorialStep() == (int)kTutorialStep.kTutorialChickenPurchaseAction && canPlay)
 		{
 			// With no proposed object, no further pass is scheduled.
 			if (SCMainController.sharedMainController(true).proposedObject_ != null)
@@ -166,7 +166,7 @@ public class SCHand_TutorialActions : MonoBehaviour
 	{
 		// canPlay is cleared by disableHandAnimation, so a pass already queued by a tween callback
 		// exits here instead of reshowing the hand.
-		if (canPlay && (this._user.getTutorialStep() == 11 || this._user.getTutorialStep() == 14))
+		if (canPlay && (this._user.getTutorialStep() == (int)kTutorialStep.kTutorialFirstChickenFeedAction || this._user.getTutorialStep() == (int)kTutorialStep.kTutorialSecondChickenFeedAction))
 		{
 			base.transform.position = item.position;
 			this.hand.SetActive(true);
@@ -213,7 +213,7 @@ public class SCHand_TutorialActions : MonoBehaviour
 
 	private System.Collections.Generic.IEnumerator<float> playBreadMakingAction_E()
 	{
-		if (this._user.getTutorialStep() == 20 && canPlay)
+		if (this._user.getTutorialStep() == (int)kTutorialStep.kTutorialBreadMakingAction && canPlay)
 		{
 			yield return MEC.Timing.WaitForSeconds(1f);
 			this.hand.SetActive(true);

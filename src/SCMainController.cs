@@ -1102,7 +1102,7 @@ public class SCMainController : MonoBehaviour
             return;
         int tutorialStep = SCGameState.sharedGameState().getUser().getTutorialStep();
         // Tutorial steps 9 and 16 hide the arrow popup while the item is dragged.
-        if (tutorialStep != 9 && tutorialStep != 16)
+        if (tutorialStep != (int)kTutorialStep.kTutorialChickenPurchaseAction && tutorialStep != (int)kTutorialStep.kTutorialBuyBreadMakerAction)
             return;
         SCTutorialArrow.instance.HidePopUp();
     }
@@ -1126,7 +1126,7 @@ public class SCMainController : MonoBehaviour
             obj.proposeMoveModelAndUIObject(objectLocation, vector2);
             this.isObjectDraggingMode_ = true;
             int tutorialStep = SCGameState.sharedGameState().getUser().getTutorialStep();
-            if (tutorialStep != 9)
+            if (tutorialStep != (int)kTutorialStep.kTutorialChickenPurchaseAction)
                 return;
             SCHand_TutorialActions.instance.playChickenPurchaseAction();
         }
@@ -1392,7 +1392,7 @@ public class SCMainController : MonoBehaviour
                 SCUIObject atModelPoint = this.getGridController().getUIObjectAtModelPoint(modelPoint);
                 // Tutorial step 9 is the chicken purchase step, so the camera is pointed at the
                 // hen pen. This throws if no hen pen exists.
-                if (SCGameState.sharedGameState().getUser().getTutorialStep() == 9)
+                if (SCGameState.sharedGameState().getUser().getTutorialStep() == (int)kTutorialStep.kTutorialChickenPurchaseAction)
                 {
                     SCUIObject habitantForAnimalType = SCGameState.sharedGameState().getFarmManager().getHabitantForAnimalType(sc_kAnimalType.sc_kAnimalTypeHen);
                     FocusCameraOnItem.Instance.FocusCameraOnTarget(habitantForAnimalType.getTopPositon(), 400f);
@@ -1419,7 +1419,7 @@ public class SCMainController : MonoBehaviour
                     Vector2 atGridPoint = SCSettings.GetPositionAtGridPoint(modelPoint);
                     this.addBubbleLabel(ELLocaleManager.EL_LOCAL_VALUE_CHAR(Constants.LOCALIZE_KEY_PLACE_IN_PENS), atGridPoint, 0.0f, 350f, false, new Color(), false);
                     flag2 = true;
-                    if (SCGameState.sharedGameState().getUser().getTutorialStep() == 9)
+                    if (SCGameState.sharedGameState().getUser().getTutorialStep() == (int)kTutorialStep.kTutorialChickenPurchaseAction)
                         SCTutorialArrow.instance.ShowUIArrow(kTutorialArrowContainerType.kContainerAttributeFinishNow);
                 }
             }
@@ -1443,7 +1443,7 @@ public class SCMainController : MonoBehaviour
             if (this.proposedObject_.getObjectType() == sc_kObjectType.sc_kObjectTypeDecoration)
                 this.adjustFenceForModelPoint(this.proposedObject_.getObjectLocation(), false);
             this.addBubbleLabel(ELLocaleManager.EL_LOCAL_VALUE_CHAR("NOT_ENOUGH_SPACE"), (Vector2) this.proposedObject_.transform.position, 0.0f, 350f, false, new Color(), false);
-            if (SCGameState.sharedGameState().getUser().getTutorialStep() == 16)
+            if (SCGameState.sharedGameState().getUser().getTutorialStep() == (int)kTutorialStep.kTutorialBuyBreadMakerAction)
                 SCTutorialArrow.instance.ShowUIArrow(kTutorialArrowContainerType.kContainerAttributeFinishNow);
             this.proposedObject_.removeBorders();
             this.removeObjectHighlightOnConfirmPosition();

@@ -98,7 +98,7 @@ public class SCMakerOperation : SCOperation
 		{
 			int tutorialStep = SCGameState.sharedGameState().getUser().getTutorialStep();
 			// At tutorial step 20 the hand hint replays when the drag leaves the maker.
-			if (tutorialStep == 20)
+			if (tutorialStep == (int)kTutorialStep.kTutorialBreadMakingAction)
 			{
 				SCHand_TutorialActions.instance.playBreadMakingAction();
 			}

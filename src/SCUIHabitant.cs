@@ -182,7 +182,7 @@ public class SCUIHabitant : SCUIObject
 		if(isTutorialActive)
 		{
 			bool isTutorialSpeedUpEggActionDone = tutorialManager.isDone (kTutorialStep.kTutorialSpeedUpEggAction);
-			bool isUserInCorrectTutorialStep = (gameState.getUser().getTutorialStep() == 12);
+			bool isUserInCorrectTutorialStep = (gameState.getUser().getTutorialStep() == (int)kTutorialStep.kTutorialSpeedUpEggAction);
 			if (!isTutorialSpeedUpEggActionDone && isUserInCorrectTutorialStep) 
 			{
 				bool areAllAnimalsInProductiveState = checkAllAnimalsInState (sc_kAnimalState.sc_kAnimalStateProductive);
