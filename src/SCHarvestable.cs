@@ -48,8 +48,8 @@ public class SCHarvestable : SCObject
 
 	public override bool populate(ELMap aMap)
 	{
-		bool flag = base.populate(aMap);
-		if (!flag)
+		bool isPopulated = base.populate(aMap);
+		if (!isPopulated)
 		{
 			return false;
 		}
@@ -74,13 +74,13 @@ public class SCHarvestable : SCObject
 	{
 		// Ticks are 100 ns units, so dividing by 10,000,000 gives whole seconds, the unit
 		// startedAt_ is compared in.
-		long num = DateTime.Now.Ticks / (long)10000000;
+		long now = DateTime.Now.Ticks / (long)10000000;
 		long harvestTime = this.getHarvestTime();
-		long num2 = num - harvestTime;
-		long num3 = (long)processingTime;
+		long elapsed = now - harvestTime;
+		long totalTime = (long)processingTime;
 		// Integer percent of processingTime elapsed, clamped to 0..100. Example: started 30 s ago
 		// with processingTime 120 gives 25. A processingTime of 0 throws DivideByZeroException.
-		float a = Mathf.Max((float)(100L * num2 / num3), 0f);
+		float a = Mathf.Max((float)(100L * elapsed / totalTime), 0f);
 		return Mathf.Min(a, 100f);
 	}
 

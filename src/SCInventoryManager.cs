@@ -14,18 +14,18 @@ public class SCInventoryManager : ELObject
 	/// </summary>
 	public bool loadFromServer(ELArray inventoryArray)
 	{
-		bool flag = true;
+		bool isPopulated = true;
 		for (int i = 0; i < inventoryArray.count(); i++)
 		{
-			flag = true;
+			isPopulated = true;
 			ELMap aMap = (ELMap)inventoryArray.getValueAtIndex(i);
-			SCInventoryItemModel sCInventoryItemModel = new SCInventoryItemModel();
-			flag = sCInventoryItemModel.populate(aMap);
-			if (!flag)
+			SCInventoryItemModel item = new SCInventoryItemModel();
+			isPopulated = item.populate(aMap);
+			if (!isPopulated)
 			{
 				return false;
 			}
-			this.addObject(sCInventoryItemModel);
+			this.addObject(item);
 		}
 		return true;
 	}
@@ -102,27 +102,27 @@ public class SCInventoryManager : ELObject
 		{
 			return 0;
 		}
-		ELArray allKeysN = this.inventoryMap_.getAllKeysN();
-		if (allKeysN == null || allKeysN.count() < 1)
+		ELArray itemKeys = this.inventoryMap_.getAllKeysN();
+		if (itemKeys == null || itemKeys.count() < 1)
 		{
 			return 0;
 		}
-		int num = 0;
-		for (int i = 0; i < allKeysN.count(); i++)
+		int total = 0;
+		for (int i = 0; i < itemKeys.count(); i++)
 		{
 			// Empty keys are skipped, so items stored under an empty id are not counted toward the
 			// limit.
-			string stringValueAtIndex = allKeysN.getStringValueAtIndex(i, string.Empty);
-			if (stringValueAtIndex != string.Empty)
+			string itemKey = itemKeys.getStringValueAtIndex(i, string.Empty);
+			if (itemKey != string.Empty)
 			{
-				SCInventoryItemModel sCInventoryItemModel = (SCInventoryItemModel)this.inventoryMap_.getValueForKey(stringValueAtIndex);
-				if (sCInventoryItemModel != null)
+				SCInventoryItemModel item = (SCInventoryItemModel)this.inventoryMap_.getValueForKey(itemKey);
+				if (item != null)
 				{
-					num += sCInventoryItemModel.getCount();
+					total += item.getCount();
 				}
 			}
 		}
-		return num;
+		return total;
 	}
 
 	public bool consumeItemForKey(string metaKey, int consumptionCount)

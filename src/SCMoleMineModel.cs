@@ -27,10 +27,10 @@ public class SCMoleMineModel : SCObject
     /// </summary>
     public bool populateMineModel(ELMap aMap)
     {
-        int num;
-        int num2;
-        string strB = "";
-        ELArray allKeysN = null;
+        int keyCount;
+        int keyIndex;
+        string rewardKey = "";
+        ELArray rewardKeys = null;
         this.cid_ = aMap.getStringValueForKey("cid", string.Empty);
         if (this.cid_ == string.Empty)
         {
@@ -59,21 +59,21 @@ public class SCMoleMineModel : SCObject
         {
             this.rewardMeta_ = new ELMap();
         }
-        allKeysN = map2.getAllKeysN();
-        if (allKeysN != null)
+        rewardKeys = map2.getAllKeysN();
+        if (rewardKeys != null)
         {
-            num = allKeysN.count();
-            num2 = 0;
-            while (num2 < num)
+            keyCount = rewardKeys.count();
+            keyIndex = 0;
+            while (keyIndex < keyCount)
             {
                 // Empty key strings are skipped, and every value is stored as an int (default 0).
-                strB = allKeysN.getStringValueAtIndex(num2, string.Empty);
-                if (strB.Length > 0)
+                rewardKey = rewardKeys.getStringValueAtIndex(keyIndex, string.Empty);
+                if (rewardKey.Length > 0)
                 {
-                    int val = map2.getIntValueForKey(strB, 0);
-                    this.rewardMeta_.setKeyValue(strB, new ELInt(val));
+                    int val = map2.getIntValueForKey(rewardKey, 0);
+                    this.rewardMeta_.setKeyValue(rewardKey, new ELInt(val));
                 }
-                num2++;
+                keyIndex++;
             }
             return true;
         }
@@ -134,18 +134,18 @@ public class SCMoleMineModel : SCObject
         {
             this.rewardMeta_ = new ELMap();
         }
-        int num = 1;
+        int suffix = 1;
         string key = meta;
-        bool flag = true;
-        while (flag)
+        bool keyTaken = true;
+        while (keyTaken)
         {
-            key = meta + "-" + num;
-            int num2 = this.rewardMeta_.getIntValueForKey(key, ((int) 0));
-            if (num2 <= 0)
+            key = meta + "-" + suffix;
+            int storedQuantity = this.rewardMeta_.getIntValueForKey(key, ((int) 0));
+            if (storedQuantity <= 0)
             {
-                flag = false;
+                keyTaken = false;
             }
-            num++;
+            suffix++;
         }
         this.rewardMeta_.setKeyValue(key, new ELInt(quantity));
     }
