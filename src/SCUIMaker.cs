@@ -416,11 +416,7 @@ public class SCUIMaker : SCUIObject
 		}
 		else if (this.isMakerBoosting())
 		{
-			SCVGMakerProduct makerProduct = (SCVGMakerProduct)this.modelObject_.getVGObject();
-			if (makerProduct != null)
-			{
-				boostUpFactor = (long)makerProduct.getBoostUpFactor();
-			}
+			boostUpFactor = (long)this.getBoostUpFactor();
 		}
 		int processingTime = (int)((long)operationProduct.getProcessingTime() / boostUpFactor);
 		// A nonzero time back-dates the start, as populateSlotsFromServer does to resume an order
