@@ -21,10 +21,10 @@ public class SCTrainCar : MonoBehaviour
 	void Awake()
 	{
 		// Only the first car registers as the static instance, but every car still keeps its own
-		// object.
+		// object and sprite.
+		carSp_ = GetComponent<SpriteRenderer> ();
 		if (trainCar_ == null) {
 			trainCar_ = this;
-			carSp_ = GetComponent<SpriteRenderer> ();
 		} else if (trainCar_ != this) {
 
 		}
@@ -47,10 +47,6 @@ public class SCTrainCar : MonoBehaviour
 			return;
 
 		Sprite sprite = Resources.Load<Sprite> ("Ship/" + path);
-		// Cars other than the first never set carSp_ in Awake, so it is fetched here lazily.
-		if (carSp_ == null) {
-			carSp_ = GetComponent<SpriteRenderer> ();
-		}
 
 		if (sprite != null) {
 			carSp_.sprite = sprite;
@@ -109,9 +105,6 @@ public class SCTrainCar : MonoBehaviour
 	public bool isMyTouch(Vector2 pixelPoint) {
 		Vector3 wp = Camera.main.ScreenToWorldPoint(pixelPoint);
 		Vector2 touchPos = new Vector2(wp.x, wp.y);
-		if (carSp_ == null) {
-			carSp_ = GetComponent<SpriteRenderer> ();
-		}
 		// Compares on x and y only, so the sprite's depth does not matter.
 		bool touchStatus = carSp_.bounds.Contains(touchPos);
 
