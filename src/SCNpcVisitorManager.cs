@@ -15,7 +15,7 @@ public  class SCNpcVisitorManager
 	
 	public  string  STRING_KEY_MAX_TREIS = "max_tries";
 	
-	public  string NPC_STANDING_POINTS = "[{\"pos_x\":36,\"pos_y\":26},{\"pos_x\":36,\"pos_y\":23},{\"pos_x\":36,\"pos_y\":22},{\"pos_x\":36,\"pos_y\":26},{\"pos_x\":35,\"pos_y\":23},{\"pos_x\":35,\"pos_y\":22}]";
+	public  string NPC_STANDING_POINTS = "[{\"pos_x\":36,\"pos_y\":26},{\"pos_x\":36,\"pos_y\":23},{\"pos_x\":36,\"pos_y\":22},{\"pos_x\":35,\"pos_y\":26},{\"pos_x\":35,\"pos_y\":23},{\"pos_x\":35,\"pos_y\":22}]";
 	public  string NPC_APPLICABLE_CATEGORIES = "[{\"store_key\":3,\"category_key\":1},{\"store_key\":3,\"category_key\":2},{\"store_key\":3,\"category_key\":3},{\"store_key\":3,\"category_key\":4},{\"store_key\":3,\"category_key\":6}]";
 	
 	public  string STRING_KEY_NPC = "NPC";

@@ -12,6 +12,8 @@ public class SCPeddlerUI : SCWalkCharacterUI
 	private bool isGoing_;
 	private bool isPopUpOpen_;
 	private bool isPeddlerTimeEnd_;
+	private Coroutine peddlerTimeEndCort_;
+	private Coroutine displayPeddlerCort_;
 	/// <summary>
 	/// Public because the manager reads it to double the walk time when rescheduling mid-walk.
 	/// </summary>
@@ -134,9 +136,8 @@ public class SCPeddlerUI : SCWalkCharacterUI
 		{
 			if(enableTrade)
 			{
-				// StopCoroutine given a newly created enumerator does not stop a coroutine that is
-				// already running.
-				StopCoroutine(peddlerTimeEndCallback(false, 0.5f));
+				if(peddlerTimeEndCort_ != null)
+					StopCoroutine(peddlerTimeEndCort_);
 				isPeddlerGoing_ = true;
 				goPeddlerGo(tradeStatus);
 			}
@@ -267,7 +268,7 @@ public class SCPeddlerUI : SCWalkCharacterUI
 				// now 3000 give 5200 seconds before the trader leaves on its own.
 				if(goingTime >= 0L)
 				{
-					StartCoroutine(peddlerTimeEndCallback(false, goingTime));
+					peddlerTimeEndCort_ = StartCoroutine(peddlerTimeEndCallback(false, goingTime));
 				}
 				else
 				{
@@ -290,7 +291,8 @@ public class SCPeddlerUI : SCWalkCharacterUI
 			// The timeout is put off while the popup is open. The next trade call then sends the
 			// trader away.
 			isPeddlerTimeEnd_ = true;
-			StopCoroutine(peddlerTimeEndCallback(false, 0.5f));
+			if(peddlerTimeEndCort_ != null)
+				StopCoroutine(peddlerTimeEndCort_);
 			return;
 		}
 		walkingSpeed_ = 300;
@@ -358,7 +360,7 @@ public class SCPeddlerUI : SCWalkCharacterUI
 			displayPeddlerAfterTime = displayPeddlerAfterTime - (long)goingTotalTime();
 			if(displayPeddlerAfterTime >= 0L)
 			{
-				StartCoroutine(DisplayPeddlerCallback(displayPeddlerAfterTime));
+				displayPeddlerCort_ = StartCoroutine(DisplayPeddlerCallback(displayPeddlerAfterTime));
 				position_ = sc_kNPCVisitorPosition.sc_kNPCVisitorPositionNew;
 			}
 			else
@@ -398,7 +400,8 @@ public class SCPeddlerUI : SCWalkCharacterUI
 	//characterGoing
 	public override void characterGoing()
 	{
-		StopCoroutine(peddlerTimeEndCallback(false, 0.5f));
+		if(peddlerTimeEndCort_ != null)
+			StopCoroutine(peddlerTimeEndCort_);
 		bool isSpecialOrder = ((SCPeddlerModel)modelObject_).getIsSpecialOrder();
 		if(isSpecialOrder)
 		{
@@ -475,8 +478,7 @@ public class SCPeddlerUI : SCWalkCharacterUI
 	}
 	public void unSchedulePeddlerArrival()
 	{
-		// Called with a new enumerator, so a DisplayPeddlerCallback already waiting is not
-		// cancelled.
-		StopCoroutine(DisplayPeddlerCallback(0f));
+		if(displayPeddlerCort_ != null)
+			StopCoroutine(displayPeddlerCort_);
 	}
 }

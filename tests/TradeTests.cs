@@ -48,6 +48,24 @@ public class TradeTests
 	}
 
 	[Fact]
+	public void PeddlerPaidBeforeItsStayEndsIsNotSentOffAgainWhenItWouldHaveEnded()
+	{
+		Start();
+		// It stays at its stall until 30 s after its arrival (peddler_stay_time); the trade sends it off with its next order.
+		SCPeddlerManager peddlers = SCPeddlerManager.getInstance();
+		float stayEnd = Time.time + (peddlers.getPeddlerModel().getArrivalTime() + 30 - VGGameLoader.sharedInstance().getServerTime());
+		peddlers.getPeddler().handleTouch();
+		Object.FindObjectOfType<SCPeddlerPopUp>().buyButtonPressed();
+		long arrival = peddlers.getPeddlerModel().getArrivalTime();
+		string lastItems = peddlers.getPeddlerModel().getLastItem() + "," + peddlers.getPeddlerModel().getSecondLastItem();
+
+		UnityPlayer.RunUntil(() => Time.time > stayEnd + 2f, 1800);
+
+		Assert.Equal(arrival, peddlers.getPeddlerModel().getArrivalTime());
+		Assert.Equal(lastItems, peddlers.getPeddlerModel().getLastItem() + "," + peddlers.getPeddlerModel().getSecondLastItem());
+	}
+
+	[Fact]
 	public void SpecialOrderBringsTheChosenItem()
 	{
 		Start();
@@ -165,6 +183,16 @@ public class TradeTests
 		Assert.Equal(xp + 2, User().getExperience());
 		ELMap saved = Saved(persistent);
 		Assert.Equal(coins + order.getcoinRewarded(), ((ELMap)saved.getValueForKey("user")).getIntValueForKey("coins", 0));
+	}
+
+	[Fact]
+	public void VisitorsAreGivenStandingPointsApart()
+	{
+		Start();
+		// The six standing points are handed out one to each visitor until all are taken.
+		SCNpcVisitorManager visitors = new SCNpcVisitorManager();
+		string[] points = Enumerable.Range(0, 6).Select(i => visitors.getAvailaleNPCPosition(new SCNpcVisitorModel())).Select(p => p.x + "," + p.y).ToArray();
+		Assert.Equal(6, points.Distinct().Count());
 	}
 
 	[Fact]
