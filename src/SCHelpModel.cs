@@ -1,17 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// All fields are static, so every instance shares one help record and populating one overwrites
-/// the others.
+/// One help request: the client id it is for, its helper and its status.
 /// </summary>
 public class SCHelpModel : ELObject
 {
-		protected static string clientID_ = string.Empty;
-		protected static string helperID_ = string.Empty;
-		protected static string helperFbId_ = string.Empty;
-		protected static string helperName_ = string.Empty;
-		protected static int sessionNum_ = 0;
-		protected static sc_kHelpType helpStatus_ = sc_kHelpType.sc_kHelpTypeNone;
+		protected string clientID_ = string.Empty;
+		protected string helperID_ = string.Empty;
+		protected string helperFbId_ = string.Empty;
+		protected string helperName_ = string.Empty;
+		protected int sessionNum_ = 0;
+		protected sc_kHelpType helpStatus_ = sc_kHelpType.sc_kHelpTypeNone;
 		
 		public SCHelpModel ()
 		{

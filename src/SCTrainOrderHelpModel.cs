@@ -1,5 +1,5 @@
 /// <summary>
-/// Help request for a train order; every payload is built from the shared SCHelpModel fields.
+/// Help request for a train order; every payload is built from its own SCHelpModel fields.
 /// </summary>
 public class SCTrainOrderHelpModel : SCHelpModel
 {
@@ -10,12 +10,12 @@ public class SCTrainOrderHelpModel : SCHelpModel
 	public override ELMap getMapR()
 	{
 		ELMap map = new ELMap();
-		map.setKeyValue("session_num", new ELInt(SCHelpModel.sessionNum_));
-		map.setKeyValue("cid", new ELString(SCHelpModel.clientID_));
-		map.setKeyValue("helper_id", new ELString(SCHelpModel.helperID_));
-		map.setKeyValue("help_status", new ELInt((int)SCHelpModel.helpStatus_));
-		map.setKeyValue("helper_facebook_id", new ELString(SCHelpModel.helperFbId_));
-		map.setKeyValue("helper_name", new ELString(SCHelpModel.helperName_));
+		map.setKeyValue("session_num", new ELInt(sessionNum_));
+		map.setKeyValue("cid", new ELString(clientID_));
+		map.setKeyValue("helper_id", new ELString(helperID_));
+		map.setKeyValue("help_status", new ELInt((int)helpStatus_));
+		map.setKeyValue("helper_facebook_id", new ELString(helperFbId_));
+		map.setKeyValue("helper_name", new ELString(helperName_));
 		return map;
 	}
 

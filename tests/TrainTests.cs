@@ -162,6 +162,13 @@ public class TrainTests
 		Assert.Equal(1, ((ELMap)saved.getValueForKey("train")).getIntValueForKey("help_used_count", 0));
 		ELArray savedOrders = (ELArray)saved.getValueForKey("train_orders");
 		Assert.Equal((int)sc_kTrainOrderState.sc_kTrainOrderStateHelpRequested, ((ELMap)savedOrders.getValueAtIndex(4)).getIntValueForKey("state", -1));
+
+		// Help asked on a second order is a request of its own: each order keeps its own.
+		SelectOrder(popup, Train().getTrainOrderForId("5"));
+		popup.askForHelpButtonPressed();
+		SCTrainOrdersHelpManager helps = Train().getTrainOrdersHelpManager(false);
+		Assert.Equal("4", helps.getTrainHelpModelByOrderId("4")?.getClientID());
+		Assert.Equal("5", helps.getTrainHelpModelByOrderId("5")?.getClientID());
 	}
 
 	[Fact]
