@@ -43,8 +43,7 @@ public class SCTutorialArrow : MonoBehaviour
     public Transform parentForFinishNowArrowMaker;
 
     /// <summary>
-    /// Moves the order-board hint onto the truck arrow. HidePopUp does not turn the truck arrow
-    /// off, so it stays as it is.
+    /// Moves the order-board hint onto the truck arrow, until HidePopUp turns it off.
     /// </summary>
     public void ChangePositionOfOrderBoardArrow()
     {
@@ -176,6 +175,7 @@ public class SCTutorialArrow : MonoBehaviour
         Arrow_UI.SetActive(false);
         Arrow_Grid.SetActive(false);
         Arrow_OrderBoard.SetActive(false);
+        Arrow_OrderBoard_Truck.SetActive(false);
         Arrow_MainContainer.SetActive(false);
         Arrow_AttributeWindow.SetActive(false);
     }

@@ -16,7 +16,7 @@ public class OrderTests
 	}
 
 	// Taps the orders board on the farm and selects the order at the given board position, as a tap on its cell does.
-	static SCOrdersPopup OpenOrdersBoard(int position)
+	internal static SCOrdersPopup OpenOrdersBoard(int position)
 	{
 		SCUIObject board = Object.FindObjectsOfType<SCUIFeaturedItem>().First(o => o.modelObject_ != null && o.getObjectType() == sc_kObjectType.sc_kObjectTypeOrdersBoard);
 		SCMainController.sharedMainController().handelClickOnObjects(board);

@@ -234,6 +234,30 @@ public class ProgressTests
 		Assert.Equal(0, User().getTutorialCounter());
 	}
 
+	[Fact]
+	public void TheOrderBoardStepsShowTheArrowAtTheTruckUntilTheNextStep()
+	{
+		// The farm saved at the orders board step (steps 0 to 24 done).
+		string persistent = Play.NewPersistentFolder();
+		string state = File.ReadAllText(Path.Combine(UnityPlayer.FindAssetsFolder(), "Resources", "SampleGameState.json"));
+		state = state.Replace("\"tutorial_step\": 30", "\"tutorial_step\": 25").Replace("\"tutorial_completion_flag\": -1", "\"tutorial_completion_flag\": 33554431");
+		File.WriteAllText(Path.Combine(persistent, "SampleGameState.txt"), state);
+		StartNewGame(persistent);
+		Assert.Equal(kTutorialStep.kTutorialOrderBoardTapAction, Step());
+		GameObject truckArrow = (GameObject)typeof(SCTutorialArrow).GetField("Arrow_OrderBoard_Truck", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(SCControlLayer.Instance.Tutorial_Arrow);
+
+		SCOrdersPopup board = OrderTests.OpenOrdersBoard(1);
+		Assert.True(truckArrow.activeSelf);
+		board.shipOrderClicked();
+		Next();
+		Assert.Equal(kTutorialStep.kTutorialOrderShipNote, Step());
+		SCTutorialMessageLayer.instance.okButtonPressed();
+		Next();
+
+		Assert.Equal(kTutorialStep.kTutorialTruckReturnWaitAction, Step());
+		Assert.False(truckArrow.activeSelf);
+	}
+
 	// The player drags the shop's hen onto the coop at (30, 40) (as in ShopTests).
 	static void BuyAHen()
 	{
