@@ -93,6 +93,11 @@ public class ELSqliteDbManager : ELObject
 	}
 	
 	
+	public ELSqliteStatus getSqliteStatus()
+	{
+		return sqliteStatus_;
+	}
+	
 	private bool doesTableExists(string pTableName, ELSqliteStatus pSqliteStatus)
 	{
 		 

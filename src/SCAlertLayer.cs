@@ -84,11 +84,6 @@ public class SCAlertLayer : SCBasePopUp {
 
 	public bool init()
 	{
-		if (!init())
-		{
-			return false;
-		}
-		
 		return true;
 	}
 	

@@ -91,6 +91,7 @@ public class SCCustomItemPopUp : SCBasePopUp {
 
 			lblDesFreeItem.text = ELLocaleManager.EL_LOCAL_VALUE_CHAR(Constants.LOCALIZE_KEY_TEXT_CUSTOM_ITEM_DETAIL_FREE_ITEM);
 			string path = SCUtil.getThumnailImagePath(itemKey);
+			spItemIcon.sprite = SCUtil.LoadSprite(path);
 		}else{
 			// Every other type falls through to the double daily bonus layout.
 			nodeDoubleBonus.gameObject.SetActive(true);

@@ -481,10 +481,11 @@ public class SCFarm : ELObject {
 	}
 
     /// <summary>
-    /// Counts from obstaclesArray_, not from obstaclesMap_.
+    /// Counts the obstacles now in obstaclesMap_.
     /// </summary>
     public int getCactiCount()
     {
+		obstaclesArray_ = getObstacles();
 		if(obstaclesArray_!=null)
 		{
 			int count=obstaclesArray_.count();
@@ -504,6 +505,7 @@ public class SCFarm : ELObject {
     
     public int getRocksCount()
     {
+		obstaclesArray_ = getObstacles();
 		if(obstaclesArray_!=null)
         {
 			int count=obstaclesArray_.count();

@@ -199,9 +199,9 @@ public class SCGameLoader : VGGameLoaderDelegate
 				case kGStoreId.kGStoreIdSCVGObject:           
 	              string queryStr = "select " + VGStore.getQueryCols () + " from stores where _id = " + 1;
 				  SC.LogQuery(queryStr);
-				  // The status is passed by value, so the check below sees only the result of
-				  // opening.
+				  // The status is passed by value, so the result is read back from the manager.
 				  storeDBManager.execSelectQuery<SCVGStore>(queryStr, sqliteStatus, null, null);
+				  sqliteStatus = storeDBManager.getSqliteStatus();
 			      if(sqliteStatus.statusCode != kELSqliteDbstatusCode.kELSqliteDbstatusCodeOk)
 			      {
 				    return sqliteStatus.statusCode;
@@ -212,6 +212,7 @@ public class SCGameLoader : VGGameLoaderDelegate
 				  string str = "select " + VGStore.getQueryCols () + " from stores where _id = " + 2;
 				  SC.LogQuery(str);
 				  storeDBManager.execSelectQuery<SCVGConfigurationStore>(str, sqliteStatus, null, null);
+				  sqliteStatus = storeDBManager.getSqliteStatus();
 				  if(sqliteStatus.statusCode != kELSqliteDbstatusCode.kELSqliteDbstatusCodeOk)
 			      {
 				    return sqliteStatus.statusCode;
@@ -222,6 +223,7 @@ public class SCGameLoader : VGGameLoaderDelegate
 				  string queryStr1 = "select " + VGStore.getQueryCols () + " from stores where _id = " + 3;
 				  SC.LogQuery(queryStr1);
 				  storeDBManager.execSelectQuery<SCVGOperationsStore>(queryStr1, sqliteStatus, null, null);
+				  sqliteStatus = storeDBManager.getSqliteStatus();
 				  if(sqliteStatus.statusCode != kELSqliteDbstatusCode.kELSqliteDbstatusCodeOk)
 			      {
 				    return sqliteStatus.statusCode;

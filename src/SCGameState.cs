@@ -317,7 +317,7 @@ public class SCGameState
     }
     public bool canRemoveCurrentPopUp()
     {
-        return popUpStack.getHead().canBeRemoved();
+        return popUpManager_.canRemoveCurrentPopUp();
     }
     public SCMakerOperationManager getMakerOperationManager()
     {

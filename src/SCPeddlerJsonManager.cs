@@ -53,11 +53,11 @@ public class SCPeddlerJsonManager : ELObject
     }
 
     /// <summary>
-    /// The argument is not used; the lookup always uses the current user level, and it records the
-    /// matched range start in firstIndex_.
+    /// Looks up the range that holds the given level, and records the matched range start in
+    /// firstIndex_.
     /// </summary>
     public ELMap getLevelInfoForLevel(int plevel){
-        int userLevel = SCGameState.sharedGameState().getUser().getLevel();
+        int userLevel = plevel;
         string strValue = userLevel.ToString();
         ELMap returnable_ = null;
         

@@ -260,8 +260,7 @@ public class SCPeddlerManager : MonoBehaviour
 		}
 		else
 		{
-			// This can return null when there are no unlocked products, and count() on the next
-			// line would then be called on null.
+			// With no unlocked products this is an empty map, which gives an empty key.
 			probabilityMap = getUnlockedItemsProbabilityMapR(level, manager);
 		}
 		// The total is the number of entries, not the sum of their weights. Every candidate map

@@ -36,8 +36,7 @@ public class SCPetManager : SCAnimalManager
 	}
 
 	/// <summary>
-	/// If no house matches, this returns the last house checked, not null. It returns null only
-	/// when there are no houses at all.
+	/// Returns null when no house matches.
 	/// </summary>
 	public SCPetHouse getHouseModel(sc_kAnimalType type, string habitatId)
 	{
@@ -48,9 +47,10 @@ public class SCPetManager : SCAnimalManager
 		
 		for (int i = 0; i < count; i++)
 		{
-			findHouse = (SCPetHouse)petHousesArray.getValueAtIndex(i);
-			if (findHouse.getHabitatType() == type && findHouse.getClientId() == habitatId)
+			SCPetHouse house = (SCPetHouse)petHousesArray.getValueAtIndex(i);
+			if (house.getHabitatType() == type && house.getClientId() == habitatId)
 			{
+				findHouse = house;
 				break;
 			}
 			

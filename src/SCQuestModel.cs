@@ -82,8 +82,9 @@ public class SCQuestModel: ELObject {
 			// timeSlotsMap
 			ELArray timeSlotsArray = (ELArray)map.getValueForKey(GConstants.kG_KEY_TIME_SLOTS);
 			bool emptyArray = true;
-			// A missing slot array leaves timeSlotsMap unchanged; the return value is not used.
+			// A save without a slot array gives an empty slot map.
 			emptyArray  =populateSlotMapFromServerArray(timeSlotsArray);
+			if (!emptyArray) timeSlotsMap = new ELMapI();
 		}
 		return true;
 	}
@@ -199,7 +200,7 @@ public class SCQuestModel: ELObject {
 
 		string json = "{" + "\"cid\":" + "\"" + clientId_ + "\"" 
 			+ ",\"meta_id\":" + "\"" + quest_meta_id_ + "\"" 
-			+ ",\"stage\":" + stage_
+			+ ",\"stage\":" + (int)stage_
 			+ ",\"count\":" + count_
 			+ ",\"status\":" + status_ 
 			+ "}";

@@ -1012,7 +1012,7 @@ public class SCUIPet : SCUIAnimal {
 	public bool isMyTouch (Vector3 pixelPoint)
 	{
 		sc_kTouchType type = SCMainController.sharedMainController().getTouchDetectionType();
-		bool isMyTouch = true;
+		bool isMyTouch = false;
 		if(type == sc_kTouchType.sc_kTouchTypeGLReadPixel)
 		{
 			if(isCcbi_)
@@ -1036,7 +1036,7 @@ public class SCUIPet : SCUIAnimal {
 		}
 		
 		// isTransparentWithSprite reports transparency, so the result is flipped: an opaque pixel
-		// is a hit.
+		// is a hit, and so is any touch on an animated pet, which is not checked.
 		return isMyTouch?false:true;
 	}
 

@@ -161,12 +161,9 @@ public class SCWalkCharacterUI : SCLayer {
 	}
 
 	/// <summary>
-	/// The base version advances the index once more, on top of the advance already made in
-	/// moveOnComingPath.
+	/// The base version only waits a frame; moveOnComingPath has already advanced the index.
 	/// </summary>
 	public virtual IEnumerator comingPathCallback() {
-		pathIndex_++;
-
 		yield return null;
 	}
 

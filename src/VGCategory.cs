@@ -22,9 +22,8 @@ public class VGCategory : VGObject
 	public override void processQuery(ELSqliteDbManager aDbManager, IDataReader aRowResult, ELSqliteStatus pSqliteStatus, System.Object aParentRef, System.Object aCustomObj)
 	{
 		
-		// Unlike the subclasses, this table name repeats the category id in both places, e.g.
-		// category 3 reads "store3cats3prods".
-		string qString = "select " + VGProduct.getQueryCols() + " from store" + id_ + "cats" + id_ + "prods";
+		// Like the subclasses, e.g. store 3, category 2 reads "store3cat2prods".
+		string qString = "select " + VGProduct.getQueryCols() + " from store" + storeRef_.getID() + "cat" + id_ + "prods";
 		SC.LogQuery (qString);
 		
 		// Simple categories build plain VGItem rows, which have no buy or sell data.
